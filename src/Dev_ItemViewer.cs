@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it does nothing.
+/// </summary>
+public class Dev_ItemViewer : MonoBehaviour
+{
+}

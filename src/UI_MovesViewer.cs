@@ -1,0 +1,89 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Shows the dance-move cards of one creature, drawing its model each frame.
+/// </summary>
+public class UI_MovesViewer : UI_Panel, IRecordInstance
+{
+	public static UI_MovesViewer instance;
+
+	public ListBehaviourHandler cardRenderers;
+
+	public OobletStats oobletToView;
+
+	public Mesh msh;
+
+	public Texture2D tex;
+
+	public ContainedText header;
+
+	public Transform oobletHook;
+
+	public void RecordInstance()
+	{
+		instance = this;
+	}
+
+	public void Update()
+	{
+		// The model is not drawn once closing has started.
+		if (!closing)
+		{
+			oobletToView.UIOoblet().BeDrawn(oobletHook);
+			// Cancel is only read when this panel is the top modal and not still opening, so it
+			// cannot close a dialog stacked above.
+			if (!opening && !((UnityEngine.Object)ManagerSingleton<UIManager>.I().highestModal != (UnityEngine.Object)this))
+			{
+				InputController.GetInputObjects(out InputController inputController, out Rewired.Player player);
+				if (inputController.CancelBtn(player))
+				{
+					BeginClose();
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Stop every mesh renderer under the panel so they do not keep rendering after close.
+	/// </summary>
+	public override void OnPanelIsClosing()
+	{
+		RenderUIMesh[] componentsInChildren = GetComponentsInChildren<RenderUIMesh>();
+		foreach (RenderUIMesh renderUIMesh in componentsInChildren)
+		{
+			renderUIMesh.End();
+		}
+	}
+
+	public void Init(OobletStats ooblet)
+	{
+		oobletToView = ooblet;
+		int num = ooblet.moveSet.moves.Length;
+		// The render delegate is appended, so Init must run once per panel or each card renders
+		// repeatedly.
+		cardRenderers.renderDelegate = (ListBehaviourHandler.ItemDelegate)Delegate.Combine(cardRenderers.renderDelegate, new ListBehaviourHandler.ItemDelegate(RenderCard));
+		cardRenderers.FillList(num);
+		header.SetText(ooblet.NickName + "'s dance moves");
+	}
+
+	private void RenderCard(int index, Transform root)
+	{
+		RenderUIMesh componentInChildren = ((Component)root).GetComponentInChildren<RenderUIMesh>();
+		BattleMove_New visual = oobletToView.moveSet.moves[index].moveObj;
+		bool hasBeenUnlocked = oobletToView.moveSet.moves[index].hasBeenUnlocked;
+		componentInChildren.Render(msh, (Material)null, tex);
+		((Component)root.Find("nameOfCard_unlocked")).gameObject.SetActive(hasBeenUnlocked);
+		((Component)root.Find("nameOfCard_locked")).gameObject.SetActive(!hasBeenUnlocked);
+		// Locked moves show "?" and skip the special mesh render so the move is not revealed.
+		if (hasBeenUnlocked)
+		{
+			((Component)root.Find("nameOfCard_unlocked")).GetComponent<ContainedText>().SetText(visual.visualName_obj);
+			OtugItem.SpecialMeshRender_Static(componentInChildren.GetRendereredMesh(), visual);
+		}
+		else
+		{
+			((Component)root.Find("nameOfCard_locked")).GetComponent<ContainedText>().SetText("?");
+		}
+	}
+}
