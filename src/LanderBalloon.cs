@@ -1,4 +1,5 @@
 using SoldeNix;
+using SoldeNix.PlatformServices;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.ResourceManagement.AsyncOperations;

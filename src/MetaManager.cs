@@ -6,8 +6,8 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using LaundryBear;
-using LaundryBear.PlatformServices;
+using SoldeNix;
+using SoldeNix.PlatformServices;
 
 public class MetaManager : MonoBehaviour, SaveableClass
 {

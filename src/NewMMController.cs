@@ -1,9 +1,9 @@
 using Prime31.ZestKit;
-using LaundryBear.PlatformServices;
+using SoldeNix.PlatformServices;
 using System.Collections;
 using UnityEngine;
 using System;
-using LaundryBear;
+using SoldeNix;
 using UnityEngine.SceneManagement;
 
 public class NewMMController : MonoBehaviour

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SoldeNix;
+using PlatformServices = SoldeNix.PlatformServices;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,5 @@
-using LaundryBear;
-using LaundryBear.PlatformServices;
+using SoldeNix;
+using SoldeNix.PlatformServices;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

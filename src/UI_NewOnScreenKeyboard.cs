@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LaundryBear;
-using LaundryBear.PlatformServices;
+using SoldeNix;
+using SoldeNix.PlatformServices;
 using Rewired;
 using TMPro;
 using UnityEngine;

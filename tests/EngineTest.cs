@@ -27,6 +27,14 @@ public abstract class EngineTest : IDisposable
         for (int i = 0; i < count; i++) EngineLoop.Step(deltaTime);
     }
 
+    /// <summary>A blank asset of an art type, as the asset loader makes for a name.</summary>
+    protected static T Blank<T>(string name) where T : UnityEngine.Object
+    {
+        var asset = (T)Activator.CreateInstance(typeof(T), true);
+        asset.name = name;
+        return asset;
+    }
+
     protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)
     {
         Assert.True((expected - actual).magnitude < tolerance, $"expected {expected}, got {actual}");

@@ -41,7 +41,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] bool m_Enabled = true;
+        [NonSerialized] internal bool m_Enabled = true;
 
         public bool enabled
         {

@@ -37,6 +37,7 @@ namespace UnityEngine
             {
                 case WaitForSeconds w: return Time.time - m_WaitStart >= w.m_Seconds;
                 case Coroutine c: return c.m_Done;
+                case AsyncOperation op: return op.isDone;
                 default: return true;
             }
         }

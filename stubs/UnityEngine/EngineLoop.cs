@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop: the one member that no game file calls. host/ and the tests call Step to run
-// one frame: Start for new scripts, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines, then the
-// objects destroyed during the frame go.
+// one frame: the scene loads asked for, Start for new scripts, FixedUpdate, Update, coroutines, LateUpdate,
+// end-of-frame coroutines, then the objects destroyed during the frame go and the frame's key presses end.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -23,6 +23,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
+            SceneManagement.SceneManager.LoadPending();
 
             List<MonoBehaviour> starting;
             while ((starting = Behaviours.Where(b => b.m_Running && !b.m_Started).ToList()).Count > 0)
@@ -38,9 +39,10 @@ namespace UnityEngine
             List<(Object obj, float at)> due;
             while ((due = s_Destroys.Where(d => d.at <= Time.time).ToList()).Count > 0)
                 foreach (var d in due) { s_Destroys.Remove(d); d.obj.DestroyNow(); }
+            Input.EndFrame();
         }
 
-        /// <summary>Empties the scene and sets the clock back to zero, as a fresh start of the player.</summary>
+        /// <summary>Empties the scene and sets the clock, input, screen and scenes back, as a fresh start of the player.</summary>
         public static void Reset()
         {
             foreach (GameObject go in GameObjects)
@@ -57,6 +59,10 @@ namespace UnityEngine
             Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
+            Input.Reset();
+            Screen.Reset();
+            QualitySettings.Reset();
+            SceneManagement.SceneManager.Reset();
         }
 
         static void Send(string message)

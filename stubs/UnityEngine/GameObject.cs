@@ -68,6 +68,7 @@ namespace UnityEngine
                 return transform;
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
+            Cloner.FillDefaults(component);
             Attach(component);
             component.RefreshState();
             return component;

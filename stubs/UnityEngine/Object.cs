@@ -139,6 +139,7 @@ namespace UnityEngine
             foreach (Component c in source.m_Components.Skip(1))
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                if (c is Behaviour b) ((Behaviour)copy).m_Enabled = b.m_Enabled;
                 clone.Attach(copy);
                 map[c] = copy;
             }
@@ -148,6 +149,30 @@ namespace UnityEngine
         }
 
         static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
+
+        /// <summary>As Unity's serializer leaves them on a script or asset of the game: a serialized string, array,
+        /// list or [Serializable] class is never null.</summary>
+        public static void FillDefaults(object target, int depth = 0)
+        {
+            for (Type t = target.GetType(); t != null && !IsEngineType(t) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || f.IsInitOnly || f.GetValue(target) != null) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        object value = Activator.CreateInstance(ft);
+                        FillDefaults(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
+                }
+        }
 
         public static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
         {
@@ -185,6 +210,13 @@ namespace UnityEngine
                 var list = (System.Collections.IList)Activator.CreateInstance(t);
                 foreach (object item in (System.Collections.IList)value) list.Add(Unskip(Copy(item, map, depth + 1, engine)));
                 return list;
+            }
+            if (engine && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                var dict = (System.Collections.IDictionary)Activator.CreateInstance(t);
+                foreach (System.Collections.DictionaryEntry e in (System.Collections.IDictionary)value)
+                    dict[e.Key] = Unskip(Copy(e.Value, map, depth + 1, engine));
+                return dict;
             }
             if (t.IsSerializable || IsEngineType(t))
             {

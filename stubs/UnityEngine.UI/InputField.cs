@@ -1,0 +1,5 @@
+// Stand-in for Unity's InputField: a selectable text entry; the game only checks for its presence.
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable { }
+}
