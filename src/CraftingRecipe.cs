@@ -159,7 +159,7 @@ public class CraftingRecipe : OobletsItem
     {
         for (int i = 0; i < inItems.Length; i++)
         {
-            Cell cell = c.GetCellContainingItem(inItems[i].itm);
+            InventoryCell cell = c.GetCellContainingItem(inItems[i].itm);
             cell.ConsumeAmt(inItems[i].amt);
         }
     }

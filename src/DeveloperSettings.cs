@@ -18,6 +18,10 @@ public class DeveloperSettings : ScriptableObject
 	public DevToolsType devToolsType;
 
 	public enum ControlScheme { controller, keyboardAndMouse, justKeyboard }
+	/// <summary>
+	/// Named by UI_TooltipHUD's using alias; no value of it is used.
+	/// </summary>
+	public enum PlayerToggle { }
 	public enum DevTools { off, editorOnly, on }
 	public const int versionVariant = 0;
 	
@@ -154,7 +158,7 @@ public class DeveloperSettings : ScriptableObject
 
 	public enum BuildType
 	{
-		steam, xboxLegacy_unused, none, egs, Switch, xboxOne, xboxSeries
+		steam, xboxLegacy_unused, none, egs, Switch, xboxOne, xboxSeries, psn, xboxSeriesKIT
 	}
 
 	public BuildType buildType {

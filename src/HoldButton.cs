@@ -79,7 +79,7 @@ public class HoldButton : Button
             if (!isSelected) return;
 
             InputController controller;
-            Player player;
+            Rewired.Player player;
             InputController.GetInputObjects(out controller, out player);
 
             if (controller.ConfirmBtnDown(player))

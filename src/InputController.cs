@@ -109,7 +109,7 @@ public class InputController : ManagerSingleton<InputController>
 		{
 			display = UI_Settings.controllerConnected_generic.ToString();
 		}
-		UIManager.I().GetPanel<UI_ErrorTip>().Init(display, 3f, false, true, false);
+		UIManager.I().GetPanel<UI_ErrorTip>().Init(display, 3, false, true, false);
 		StartCoroutine(UpdateControllersDelay());
 	}
 	void ControllerDisconnected(ControllerStatusChangedEventArgs args)
@@ -121,7 +121,7 @@ public class InputController : ManagerSingleton<InputController>
 		{
 			display = UI_Settings.controllerDisconnected_generic.ToString();
 		}
-		UIManager.I().GetPanel<UI_ErrorTip>().Init(display, 3f, false, true, false);
+		UIManager.I().GetPanel<UI_ErrorTip>().Init(display, 3, false, true, false);
 		StartCoroutine(UpdateControllersDelay());
 	}
 
@@ -364,7 +364,7 @@ public class InputController : ManagerSingleton<InputController>
 	[MethodImpl(MethodImplOptions.AggressiveInlining)]
 	public Rewired.Player Controller()
 	{
-		return Services.ServiceManager.GetRewiredPlayer();
+		return ServiceLocator.GetService<ServiceManager>().GetRewiredPlayer();
 	}
     bool BuildIsDesktop()
 	{
@@ -645,7 +645,7 @@ public class InputController : ManagerSingleton<InputController>
 		}
 		if (DecorateBtn(cached_Controller))
 		{
-			UI_NewFurnitureEditor.TryFurnish();
+			UI_NewFurnitureEditor.TryFurnish(false);
 		}
 		if (!NewFreeCam.freeCamRunning && GrumboireBtn(cached_Controller))
 		{
@@ -1049,7 +1049,7 @@ public class InputController : ManagerSingleton<InputController>
 			}
 		}
 
-		if (ReInput.controllers.joystickCount == 0 && ServiceLocator.GetService<Services.ServiceManager>().SupportsNonJoystickControllers())
+		if (ReInput.controllers.joystickCount == 0 && ServiceLocator.GetService<ServiceManager>().SupportsNonJoystickControllers())
 		{
 			MetaManager.I().SetControlSchemeTo(DeveloperSettings.ControlScheme.keyboardAndMouse);
 		}

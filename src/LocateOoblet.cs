@@ -24,7 +24,7 @@ public class LocateOoblet : MonoBehaviour, IInteractable{
 
     public StaticNPCData getOobletNPCInfo{
         get{
-            if (npcIBelongTo == NPCName.noBody)
+            if (npcIBelongTo == NPCName.nobody)
                 return oobletNpcInfo;
             return StaticNPCData.Get(npcIBelongTo);
         }
@@ -208,7 +208,7 @@ public class LocateOoblet : MonoBehaviour, IInteractable{
     }
 
     public void DetermineAction(PlayerInteraction i) {
-        if (i.btnPress == PlayerInteraction.Button.mainAction)
+        if (i.btnPress == 0)
             i.completeAction += FindOoblet;
     }
 

@@ -393,7 +393,7 @@ public class MetaManager : MonoBehaviour, SaveableClass
             }
             else
             {
-                controlMode = (int)DeveloperSettings.ControlScheme.keyboard;
+                controlMode = (int)DeveloperSettings.ControlScheme.keyboardAndMouse;
             }
            
             return this;

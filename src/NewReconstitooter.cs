@@ -70,12 +70,12 @@ public class NewReconstitooter : MonoBehaviour, IInteractable
       return;
     }
 
-    if (i.btnPress == InputController.InputButtonPress.btn0)
+    if (i.btnPress == 0)
     {
       i.completeAction += BeginReconstitoot;
     }
     // A direct deposit is offered only for a non-empty hotbar item that can be reconstitooted.
-    if (i.btnPress == InputController.InputButtonPress.btn1 && !i.hotbarItem.IsEmpty())
+    if (i.btnPress == 1 && !i.hotbarItem.IsEmpty())
     {
       if (UI_NewReconstitooter.CanReconstitoot(i.hotbarItem))
       {

@@ -56,7 +56,7 @@ public class OobletScanner : MonoBehaviour, IInteractable
         figurineReward.rewardType = Reward.RewardType.item;
         figurineReward.quantity = 1;
 
-        Figurine fig = FigurineLibrary.Get().GetFig(toResearch.oobletType.species, toResearch.rarity);
+        FigurineItem fig = FigurineLibrary.Get().GetFig(toResearch.oobletType.species, toResearch.rarity);
         figurineReward.item = fig;
         // A species and rarity with no figurine leaves figurineReward null, so readers must handle
         // a money-only reward.

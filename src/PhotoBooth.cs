@@ -104,7 +104,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 
 	public void DetermineAction(PlayerInteraction i)
 	{
-		if (i.btnPress == PlayerInteraction.ButtonPress.PadNorth)
+		if (i.btnPress == 0)
 		{
 			i.completeAction = (PlayerInteraction.InteractionDelegate)Delegate.Combine(i.completeAction, new PlayerInteraction.InteractionDelegate(TakePhoto));
 		}
@@ -453,7 +453,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 	{
 		// Falls back to fallbackHumanHook when the pose group has no child named "human".
 		Transform hook = ((!(pose.transform.Find("human") == null)) ? pose.transform.Find("human") : fallbackHumanHook);
-		if (npcIfApplicable == NPCName.none)
+		if (npcIfApplicable == NPCName.nobody)
 		{
 			humanClone = UnityEngine.Object.Instantiate(Player.instance.transform.Find("allPieces").gameObject, hook);
 		}

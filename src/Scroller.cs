@@ -58,7 +58,7 @@ public class Scroller : MonoBehaviour
 	{
 		//scroll wheel
 		InputController controller;
-		Player player;
+		Rewired.Player player;
 		InputController.GetInputObjects(out controller, out player);
 
 		var sAxis = -controller.ScrollAxis(player);

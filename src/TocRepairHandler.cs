@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using SoldeNix;
 
 /// <summary>
 /// Rebuilds the save index from the save files found on disk, then restarts the app.
@@ -129,7 +130,7 @@ public class TocRepairHandler : MonoBehaviour
                 
             }
 
-            newest = mostRecentDate % Services.ServiceManager.GetNumberOfSavesPerSlot();
+            newest = mostRecentDate % ServiceLocator.GetService<ServiceManager>().GetNumberOfSavesPerSlot();
             // If no data has a readable meta entry, indexOfNewest stays -1 and this lookup throws.
             newestData = datas[indexOfNewest];
         }
@@ -199,12 +200,12 @@ public class TocRepairHandler : MonoBehaviour
         {
             //foreach directory, look for all autoSaves
             var directory = directories[i];
-            Services.ServiceManager.GetFiles(directory, (pathsToIndividualAutoSaves) =>
+            ServiceLocator.GetService<ServiceManager>().GetFiles(directory, (pathsToIndividualAutoSaves) =>
             {
                 for (int autoSaveIndex = 0; autoSaveIndex < pathsToIndividualAutoSaves.Length; autoSaveIndex++)
                 {
                     string pathToIndividualAutoSave = pathsToIndividualAutoSaves[autoSaveIndex];
-                    Services.ServiceManager.LoadFileAsync(pathToIndividualAutoSave, (result, content) =>
+                    ServiceLocator.GetService<ServiceManager>().LoadFileAsync(pathToIndividualAutoSave, (result, content) =>
                     {
                         if (result == SoldeNix.PlatformServices.StorageResult.Success)
                         {

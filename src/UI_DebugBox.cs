@@ -313,7 +313,7 @@ public class UI_DebugBox : UI_Panel, IRecordInstance
 
     private void LoadScene(SceneTag scene)
     {
-        ServiceSingleton<GameManager>.I().sceneTransition = new SceneTransition(scene, 0, .4f, .4f);
+        ServiceSingleton<GameManager>.I().sceneTransition = new SceneTransition(scene, .4f, .4f);
         ServiceSingleton<GameManager>.I().BeginLoadScene();
     }
 

@@ -42,7 +42,7 @@ public class UI_FigurineGroup : UI_Panel, IRecordInstance {
 		this.figurineGroup = figurineGroup;
 		groupList = group;
 
-		Player.BeInvisible();
+		Player.instance.BeVisible(false);
 
 		hooks.submitDelegate += SelectHook;
 		hooks.renderDelegate += RenderHook;
@@ -179,7 +179,7 @@ public class UI_FigurineGroup : UI_Panel, IRecordInstance {
 	}
 
 	public override void OnPanelIsClosing() {
-		Player.BeVisible();
+		Player.instance.BeVisible(true);
 		ServiceSingleton<GameManager>.I().GoToNormalState();
 		CameraLerp.InstantDefault();
 	}

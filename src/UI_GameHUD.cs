@@ -218,7 +218,7 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
         if (!ServiceSingleton<GameManager>.I().InNormalState()) return;
 
         InputController inpController;
-        Player user;
+        Rewired.Player user;
         InputController.GetInputObjects(out inpController, out user);
 
         if (inpController.inPrecisionMode == false)

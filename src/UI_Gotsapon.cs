@@ -141,7 +141,7 @@ public class UI_Gotsapon : UI_Panel, IRecordInstance
             return;
         }
         InputController inpController;
-        Player user;
+        Rewired.Player user;
         InputController.GetInputObjects(out inpController, out user);
 
         // Cancel closes the panel and releases the machine in the same frame.

@@ -83,7 +83,7 @@ public class UI_GrumboireNewOoblets : UI_Panel, IRecordInstance, IGrumboirePage
             return;
         
         InputController inputCtrl;
-        Player inputPlayer;
+        Rewired.Player inputPlayer;
         InputController.GetInputObjects(out inputCtrl, out inputPlayer);
 
         // While details are focused, cancel only backs out of the details and the tab keys are

@@ -108,7 +108,7 @@ public class UI_HairChooser_New : UI_Panel, IRecordInstance
         for (int i = 0; i < ManagerSingleton<ShopManager>.I().hairShop.availableItems.Length; i++)
         {
             if (ManagerSingleton<ShopManager>.I().hairShop.availableItems[i].item.displayType ==
-                (changingFacialHair ? CollectableItem.DisplayType.facialHair : CollectableItem.DisplayType.hair))
+                (changingFacialHair ? PurchaseDisplayType.facialHair : PurchaseDisplayType.hair))
             {
                 list.Add(ManagerSingleton<ShopManager>.I().hairShop.availableItems[i].item as HairMeshItem);
             }
@@ -199,7 +199,7 @@ public class UI_HairChooser_New : UI_Panel, IRecordInstance
             return;    
         }
         
-        Player user;
+        Rewired.Player user;
         InputController inpController;
         InputController.GetInputObjects(out inpController, out user);
 

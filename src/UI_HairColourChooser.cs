@@ -238,7 +238,7 @@ public class UI_HairColourChooser : UI_Panel, IRecordInstance {
 			return;
 			
 		InputController con;
-		Player player;
+		Rewired.Player player;
 		InputController.GetInputObjects(out con, out player);
 		
 		if(con.HotItemUp(player) || con.HotItemDown(player))

@@ -160,7 +160,7 @@ public class UI_HomebuddyDialog : UI_Panel, IRecordInstance {
 		if(closing)
 			return;
 			
-		InputController con; Player player;
+		InputController con; Rewired.Player player;
 		InputController.GetInputObjects(out con, out player);
 		
 		

@@ -73,7 +73,7 @@ public class UI_HotBar : UI_Panel, IRecordInstance {
 	private void Update()
 	{
 		InputController con;
-		Player player;
+		Rewired.Player player;
 		InputController.GetInputObjects(out con, out player);
 		
 		// Hotbar-down steps the selection back by one and hotbar-up forward by one.

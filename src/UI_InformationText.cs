@@ -93,7 +93,7 @@ public class UI_InformationText : UI_Panel, IRecordInstance {
 		if(!ready)
 			return;
 		
-		InputController con; Player player;
+		InputController con; Rewired.Player player;
 		InputController.GetInputObjects(out con, out player);
 		
 		

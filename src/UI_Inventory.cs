@@ -177,7 +177,7 @@ public class UI_Inventory : UI_Panel, IRecordInstance, IGrumboirePage
             invRend.lbh.xButtonDelegate += RightClickCell;
         }
         invRend.lbh.stackButtonDelegate += SplitStack;
-        invRend.Refresh();
+        invRend.Refresh(false);
         invRend.ResizeForGrumboire(invRend.transform.parent);
 
         GetGotClubhouseTokens();
@@ -202,7 +202,7 @@ public class UI_Inventory : UI_Panel, IRecordInstance, IGrumboirePage
         root.GetComponent<Image>().color = chColors[indexInAll];
         CollectableItem gotItem = clubhouseTokens_got[index];
         root.GetComponent<ContainedText>().SetText(ManagerSingleton<InventoryManager>.I().clubhouseTokenInventory.NumberOfThisItem(gotItem).ToString());
-        root.Find("mesh").GetComponent<RenderUIMesh>().Render(clubhouseTokens_got[index].mesh, replacementtexture: clubhouseTokens_got[index].replacementTexture);
+        root.Find("mesh").GetComponent<RenderUIMesh>().Render(clubhouseTokens_got[index].mesh, null, clubhouseTokens_got[index].replacementTexture);
     }
 
     void GetGotClubhouseTokens() {
@@ -400,7 +400,7 @@ public class UI_Inventory : UI_Panel, IRecordInstance, IGrumboirePage
             ManagerSingleton<InventoryManager>.I().RefreshInventorySize();
         }
         DrawDuplicateTile();
-        invRend.Refresh();
+        invRend.Refresh(false);
         invRend.ResizeForGrumboire(invRend.transform.parent);
     }
 
@@ -443,7 +443,7 @@ public class UI_Inventory : UI_Panel, IRecordInstance, IGrumboirePage
         }
 
         InputController input;
-        Player inputPlayer;
+        Rewired.Player inputPlayer;
         InputController.GetInputObjects(out input, out inputPlayer);
 
         //all of tehse things need to turn off input or else we get the "continuous input" issue
@@ -454,7 +454,7 @@ public class UI_Inventory : UI_Panel, IRecordInstance, IGrumboirePage
                 ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(placeItemFirst.ToString(), -1, false, true);
                 return;
             }
-            UI_GrumboireModal.OpenNext(this, UILibrary.GrumboirePage.inventory);
+            UI_GrumboireModal.OpenNext(this, UILibrary.GrumboirePage.inventory, 1);
             UIPlayer.I().BeHidden();
         }
 

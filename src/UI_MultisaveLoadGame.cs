@@ -199,7 +199,7 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 		// off; confirming runs the same load.
 		if (toLoad.tocEntry.everExperimental && !DeveloperSettings.Get().Experimental())
 		{
-			ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(null, 1).Init(UI_Settings.experimetnalAlert.ToString(), 0f, hold: false);
+			ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(null, 1).Init(UI_Settings.experimetnalAlert.ToString(), 0f, yesHoldOnly: false);
 			UI_ConfirmationDialog.instance.action += LoadGame;
 		}
 		else
@@ -226,7 +226,7 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 			deleteThisDirectory = saveDatas[selectedSave].directory;
 			deleteThis_gameName = saveDatas[selectedSave].gameName;
 			string text = "Are you sure you want to delete this ([playername]) save file? Hold to confirm.".Replace("[playername]", GetPlayerName(saveDatas[selectedSave]));
-			ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>().Init(text, 0f, hold: true);
+			ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>().Init(text, 0f, yesHoldOnly: true);
 			// The dialog needs a hold to confirm, then the saving panel runs before the files are
 			// removed.
 			UI_ConfirmationDialog.instance.holdAction += FinishDelete;

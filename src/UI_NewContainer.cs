@@ -212,7 +212,7 @@ public class UI_NewContainer : UI_Panel, IRecordInstance {
 
 		// Keyboard-primary players get a dedicated button for the half or single action, while
 		// other schemes show a modifier hint instead.
-		if (MetaManager.I().ControlScheme() == DeveloperSettings.ControlScheme.keyboardPrimary) {
+		if (MetaManager.I().ControlScheme() == DeveloperSettings.ControlScheme.justKeyboard) {
 			tt.btn2 = hasHeldCellInContainer ? cellIsEmpty || UI_DepositTest.heldCell.template == cell.template ? dropOneTooltip.ToString() : "" : cellIsEmpty ? "" : moveHalfTooltip.ToString();
 		}
 		else {
@@ -468,7 +468,7 @@ public class UI_NewContainer : UI_Panel, IRecordInstance {
             UpdatePrevTooltip();
         }
 
-        InputController inputController; Player rePlayer;
+        InputController inputController; Rewired.Player rePlayer;
 		InputController.GetInputObjects(out inputController, out rePlayer);
 
 		// Cancel with an item held first tries to put the item back, and returns so the same press

@@ -144,7 +144,7 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 			this.UpdateKeyboardMode();
 		}
 		InputController inputController;
-		Player player;
+		Rewired.Player player;
 		InputController.GetInputObjects(out inputController, out player);
 		// With allowClose false the cancel button is ignored, forcing the player to submit a name.
 		if (this.allowClose && inputController.CancelBtn(player))

@@ -261,7 +261,7 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 			return;
 		}
 		InputController inputController;
-		Player player;
+		Rewired.Player player;
 		InputController.GetInputObjects(out inputController, out player);
 		if (inputController.CancelBtn(player))
 		{
@@ -391,7 +391,7 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 		bool flag = ManagerSingleton<OobletManager>.I().Followbabies_SpaceInEntourage();
 		OobletStats oobletStats = furn.oobcoop_assignedOoblets[index];
 		UI_OobCoopUI.ClearJobsForThisOoblet(oobletStats);
-		oobletStats.status = (flag ? OobletStats.Status.cooollabe : OobletStats.Status.idle);
+		oobletStats.status = (flag ? OobletStats.Status.following : OobletStats.Status.atHome);
 		oobletStats.workScene = SceneTag.notApplicable;
 		oobletStats.cached_coop = null;
 		if (tag != ItemTag.processor)

@@ -26,7 +26,7 @@ public class UI_OobCoopUpgrade : UI_Panel, IRecordInstance
 			return;
 		}
 		InputController inputController;
-		Player player;
+		Rewired.Player player;
 		InputController.GetInputObjects(out inputController, out player);
 		if (inputController.CancelBtn(player))
 		{

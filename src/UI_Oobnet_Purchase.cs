@@ -182,7 +182,7 @@ public class UI_Oobnet_Purchase : UI_OobnetPage, IRecordInstance
     public void Update()
     {
         InputController inputController;
-        Player playerInput;
+        Rewired.Player playerInput;
         InputController.GetInputObjects(out inputController, out playerInput);
 
         // Cancel input only closes this popup while it is the topmost modal, so a dialog opened

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using TMPro;
-using ServiceLocator;
+using SoldeNix;
 using Badges;
 using Rewired;
 
@@ -250,7 +250,7 @@ public class UI_PlayerShopCatalog : UI_Panel, IRecordInstance {
             return;
 
         InputController input;
-        Player rewiredPlayer;
+        Rewired.Player rewiredPlayer;
 
         InputController.GetInputObjects(out input, out rewiredPlayer);
 

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Rewired;
-using ServiceLocator;
+using SoldeNix;
 
 using Prime31.ZestKit;
 
@@ -152,7 +152,7 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
             yield return null;
         }
 
-        ServiceLocator.ServiceSingleton<AudioManager>.I().PlaySequence(AudioLibrary.Get().playerXP);
+        ServiceSingleton<AudioManager>.I().PlaySequence(AudioLibrary.Get().playerXP);
 
         if(cancelAnimation) {
             yield return null;
@@ -217,7 +217,7 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
             return;
 
         InputController input;
-        Player rewiredPlayer;
+        Rewired.Player rewiredPlayer;
 
         InputController.GetInputObjects(out input, out rewiredPlayer);
 
@@ -317,6 +317,6 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
 
     void SummaryEnded() {
         CameraLerp.InstantDefault();
-        ServiceLocator.ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.normal);
+        ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.normal);
     }
 }

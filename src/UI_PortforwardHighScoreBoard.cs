@@ -27,7 +27,7 @@ public class UI_PortforwardHighScoreBoard : UI_Panel, IRecordInstance {
             return;
 
         InputController input;
-        Player rewiredPlayer;
+        Rewired.Player rewiredPlayer;
 
         InputController.GetInputObjects(out input, out rewiredPlayer);
 
@@ -78,7 +78,7 @@ public class UI_PortforwardHighScoreBoard : UI_Panel, IRecordInstance {
     }
 
     static Minigames.ArcadeHighScoreContext GetHS(string id) {
-        var hs = ServiceLocator.ManagerSingleton<Minigames.ArcadeMinigamesManager>.I().GetHighScores(id);
+        var hs = ManagerSingleton<Minigames.ArcadeMinigamesManager>.I().GetHighScores(id);
         // A minigame with no stored scores yields its first entry through SafeFetch, which
         // RenderHS treats as possibly null.
         return HelperMonkey.SafeFetch(0, hs);

@@ -24,7 +24,7 @@ public class UI_QuestPanel : UI_Panel, IRecordInstance
 
 	public void Update()
 	{
-		InputController.GetInputObjects(out InputController i, out Player p);
+		InputController.GetInputObjects(out InputController i, out Rewired.Player p);
 		if (i.CancelBtn(p))
 		{
 			BeginClose();

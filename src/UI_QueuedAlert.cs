@@ -108,7 +108,7 @@ public class UI_QueuedAlert : UI_Panel, IRecordInstance
 
 	public static bool ShouldAlert()
 	{
-		return !ManagerSingleton<UIManager>.I().modalOpen && ServiceSingleton<GameManager>.I().currentState == GameManager.State.running && ManagerSingleton<UIManager>.I().alertQueue != null && ManagerSingleton<UIManager>.I().alertQueue.Count > 0;
+		return !ManagerSingleton<UIManager>.I().modalOpen && ServiceSingleton<GameManager>.I().currentState == GameManager.GameState.normal && ManagerSingleton<UIManager>.I().alertQueue != null && ManagerSingleton<UIManager>.I().alertQueue.Count > 0;
 	}
 
 	/// <summary>

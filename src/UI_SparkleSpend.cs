@@ -308,7 +308,7 @@ public class UI_SparkleSpend : UI_Panel, IRecordInstance
         desc = GraphicsLibrary.Get().HighlightRichText_Yellow(desc);
 
         string msg = spendConf.ToString(new string[] { selectedRew.cost.ToString(), ItemLibrary.Get().zowie.DisplayName(false), desc });
-        ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(1).Init(msg, 0, false);
+        ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(null, 1).Init(msg, 0, false);
         // The purchase runs only if the player confirms; selectedRew holds the chosen reward until
         // then.
         UI_ConfirmationDialog.instance.action += DoBuyReward;

@@ -35,7 +35,7 @@ public class UI_TinstleTaskEnded : UI_Panel, IRecordInstance
     void Awake()
     {
         // Opens the generic modal first so UI_GenericModal.instance exists when Init tints it.
-        ManagerSingleton<UIManager>.I().GetPanel<UI_GenericModal>(4);
+        ManagerSingleton<UIManager>.I().GetPanel<UI_GenericModal>(null, 4);
     }
 
     public void Init(TownProjectTag tag)

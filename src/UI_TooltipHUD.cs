@@ -439,7 +439,7 @@ public class UI_TooltipHUD : UI_Panel, IRecordInstance
 		if (show)
 		{
 			var iconAction = new string[]{"Context1", "Context2", "Context3"};
-			var iconIndex = InputController.I().GetIconForAction(iconAction[index]);
+			var iconIndex = InputController.I().GetIconForAction(iconAction[index], Rewired.AxisRange.Positive, false);
 			tt.btnSprite.sprite = iconIndex;
 
 			tt.energyCircle.SetActive(tt.energy);

@@ -183,7 +183,7 @@ public class UI_TownMap : UI_Panel, IRecordInstance
         if (opening || closing) return;
 
         InputController ico;
-        Player player;
+        Rewired.Player player;
         InputController.GetInputObjects(out ico, out player);
 
         if (ico.CancelBtn(player))
@@ -222,7 +222,7 @@ public class UI_TownMap : UI_Panel, IRecordInstance
             SceneTag sceneTag = nPCStatus.currentScene;
 
             // No current scene, or no scene info, puts the marker at world origin.
-            if (sceneTag == SceneTag.none) { DrawPos(Vector3.zero, rectTransform); return; }
+            if (sceneTag == SceneTag.notApplicable) { DrawPos(Vector3.zero, rectTransform); return; }
 
             SceneInfo sI = SceneInfo.Get(sceneTag);
 

@@ -1,6 +1,6 @@
 using System;
 using OobSave;
-using PlayerOoblet;
+using static PlayerOoblet;
 using Stats;
 using UnityEngine;
 
@@ -92,7 +92,7 @@ namespace TileStuff
         {
             // Order matters: the placing-rotation press comes first, then a tile with a job blocks
             // everything else, so no other action can happen on a busy tile.
-            if (i.btnPress == PlayerInteraction.BtnPress.xBtn && i.hotbarItem.IsPlaceable())
+            if (i.btnPress == 1 && i.hotbarItem.IsPlaceable())
             {
                 i.completeAction += RotateObject;
                 return;
@@ -100,7 +100,7 @@ namespace TileStuff
 
             if (OobletJobHandler.TileHasJob(this))
             {
-                if (i.btnPress == PlayerInteraction.BtnPress.aBtn)
+                if (i.btnPress == 0)
                 {
                     i.completeAction += CantInteract_Job;
                 }
@@ -108,13 +108,13 @@ namespace TileStuff
                 return;
             }
 
-            if (i.btnPress == PlayerInteraction.BtnPress.aBtn && i.hotbarItem.IsPlaceable())
+            if (i.btnPress == 0 && i.hotbarItem.IsPlaceable())
             {
                 i.completeAction += TryToPlaceItemHere;
                 return;
             }
 
-            if (IsWeedy() && i.btnPress == PlayerInteraction.BtnPress.aBtn &&
+            if (IsWeedy() && i.btnPress == 0 &&
                 SystemToggle.Get().removeWeeds)
             {
                 i.completeAction += BecomeNotWeedy;
@@ -124,7 +124,7 @@ namespace TileStuff
                 return;
             }
 
-            if (status == TileStatus.empty && i.btnPress == PlayerInteraction.BtnPress.aBtn &&
+            if (status == TileStatus.empty && i.btnPress == 0 &&
                 i.hotbarItem.ItemNameIs("hoe"))
             {
                 FarmData().HoeAction(i);

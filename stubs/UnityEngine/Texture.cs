@@ -70,6 +70,13 @@ namespace UnityEngine
         }
 
         internal Color GetPixelRaw(int x, int y) { return m_Pixels[y * m_Width + x]; }
+
+        internal void Reinitialize(int width, int height, Color[] pixels)
+        {
+            m_Width = width;
+            m_Height = height;
+            m_Pixels = pixels;
+        }
     }
 
     public class RenderTexture : Texture
@@ -119,6 +126,62 @@ namespace UnityEngine
             WriteChunk(png, "IEND", new byte[0]);
             return png.ToArray();
         }
+
+        /// <summary>Reads an 8-bit RGB or RGBA PNG (as EncodeToPNG writes) into the texture, resizing it; false if the
+        /// data is not such a PNG.</summary>
+        public static bool LoadImage(Texture2D tex, byte[] data)
+        {
+            if (data == null || data.Length < 8 || data[0] != 137 || data[1] != 80) return false;
+            int w = 0, h = 0, channels = 0;
+            var idat = new MemoryStream();
+            for (int at = 8; at + 8 <= data.Length;)
+            {
+                int len = ReadInt(data, at);
+                string type = Encoding.ASCII.GetString(data, at + 4, 4);
+                if (type == "IHDR")
+                {
+                    w = ReadInt(data, at + 8);
+                    h = ReadInt(data, at + 12);
+                    if (data[at + 16] != 8 || data[at + 20] != 0) return false;
+                    channels = data[at + 17] == 6 ? 4 : data[at + 17] == 2 ? 3 : 0;
+                }
+                else if (type == "IDAT") idat.Write(data, at + 8, len);
+                at += 12 + len;
+            }
+            if (channels == 0 || w <= 0 || h <= 0) return false;
+            var rows = new MemoryStream();
+            idat.Position = 0;
+            using (var z = new ZLibStream(idat, CompressionMode.Decompress)) z.CopyTo(rows);
+            byte[] raw = rows.ToArray();
+            int stride = w * channels;
+            if (raw.Length < h * (stride + 1)) return false;
+            var prev = new byte[stride];
+            var pixels = new Color[w * h];
+            for (int y = 0; y < h; y++)
+            {
+                int filter = raw[y * (stride + 1)];
+                var row = new byte[stride];
+                Array.Copy(raw, y * (stride + 1) + 1, row, 0, stride);
+                for (int i = 0; i < stride; i++)
+                {
+                    int a = i >= channels ? row[i - channels] : 0, b = prev[i], c = i >= channels ? prev[i - channels] : 0;
+                    int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
+                    int add = filter == 1 ? a : filter == 2 ? b : filter == 3 ? (a + b) / 2
+                        : filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
+                    row[i] = (byte)(row[i] + add);
+                }
+                for (int x = 0; x < w; x++)
+                {
+                    int o = x * channels;
+                    pixels[(h - 1 - y) * w + x] = new Color(row[o] / 255f, row[o + 1] / 255f, row[o + 2] / 255f, channels == 4 ? row[o + 3] / 255f : 1f);
+                }
+                prev = row;
+            }
+            tex.Reinitialize(w, h, pixels);
+            return true;
+        }
+
+        static int ReadInt(byte[] b, int at) { return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3]; }
 
         static byte ToByte(float f) { return (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255f); }
 

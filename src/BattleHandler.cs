@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Runs a dance battle: each turn the player has some beats to spend on the moves in their hand; each move
+/// scores its power and keeps its ooblet busy for its turns; then the opponents score. First to the target wins.
+/// </summary>
+public class BattleHandler : ManagerSingleton<BattleHandler>
+{
+	public enum BattleState
+	{
+		notInBattle,
+		playerChooseMove,
+		opponentTurn,
+		battleOver
+	}
+
+	public BattleState battleState_new = BattleState.notInBattle;
+
+	public int beatsPerTurn = 3;
+	public int pointsToWin = 30;
+
+	public BattlePlan plan;
+	public List<MoveInBattle> hand = new List<MoveInBattle>();
+	public MoveInBattle chosenMove;
+	public int beatsLeft;
+	public int playerPoints;
+	public int opponentPoints;
+	public bool playerWon;
+
+	Dictionary<OobletStats, int> busyTurns = new Dictionary<OobletStats, int>();
+
+	public static bool currentlyInBattle
+	{
+		get { return HasInstance && instance.battleState_new != BattleState.notInBattle; }
+	}
+
+	public static bool StateIsNot(BattleState s)
+	{
+		return !HasInstance || instance.battleState_new != s;
+	}
+
+	/// <summary>
+	/// The battle starts with the player's following ooblets against the plan's opponents; the hand holds
+	/// every unlocked move of theirs.
+	/// </summary>
+	public void BeginBattle(BattlePlan p)
+	{
+		plan = p;
+		hand.Clear();
+		busyTurns.Clear();
+		chosenMove = null;
+		playerPoints = 0;
+		opponentPoints = 0;
+		playerWon = false;
+		ManagerSingleton<OobletManager>.I().playerCancelledBattle = false;
+		List<PlayerOoblet> mine = ManagerSingleton<OobletManager>.I().playerOoblets;
+		for (int i = 0; i < mine.Count; i++)
+		{
+			OobletStats s = mine[i] == null ? null : mine[i].stats;
+			if (s == null || s.status != OobletStats.Status.following || s.moveSet == null || s.moveSet.moves == null)
+				continue;
+			for (int m = 0; m < s.moveSet.moves.Length; m++)
+			{
+				OobletStats.MoveSlot slot = s.moveSet.moves[m];
+				if (slot != null && slot.hasBeenUnlocked && slot.moveObj != null)
+					hand.Add(new MoveInBattle(slot.moveObj, s.level - 1, s));
+			}
+		}
+		beatsLeft = beatsPerTurn;
+		battleState_new = BattleState.playerChooseMove;
+	}
+
+	public void ChosenCardChanged()
+	{
+		chosenMove = BattleCardInHand.selectedCard == null ? null : BattleCardInHand.selectedCard.move;
+	}
+
+	public bool IsBusy(OobletStats ooblet)
+	{
+		int turns;
+		return ooblet != null && busyTurns.TryGetValue(ooblet, out turns) && turns > 0;
+	}
+
+	/// <summary>
+	/// Performs the move if it can be: its beats are spent and its power scored.
+	/// </summary>
+	public bool PerformMove(MoveInBattle m)
+	{
+		if (battleState_new != BattleState.playerChooseMove || m == null || !m.CanBePerformed())
+			return false;
+		BattleMove_New.MoveLevel l = m.move.GetLvl(m.level);
+		beatsLeft -= l.ap;
+		playerPoints += l.power;
+		if (m.ooblet != null && l.turns > 0)
+			busyTurns[m.ooblet] = l.turns;
+		if (m.move.cardType == BattleMove_New.CardType.oneTimeUseGeneric)
+			hand.Remove(m);
+		ManagerSingleton<Stats.Statistics>.I().battleMovesUsedToday.Add(m.move);
+		if (playerPoints >= pointsToWin)
+			EndBattle(true);
+		return true;
+	}
+
+	/// <summary>
+	/// The opponents dance, busy ooblets rest a turn, and the player's beats come back.
+	/// </summary>
+	public void EndTurn()
+	{
+		if (battleState_new != BattleState.playerChooseMove)
+			return;
+		battleState_new = BattleState.opponentTurn;
+		opponentPoints += plan == null ? 0 : plan.OpponentPowerPerTurn();
+		if (opponentPoints >= pointsToWin)
+		{
+			EndBattle(false);
+			return;
+		}
+		List<OobletStats> keys = new List<OobletStats>(busyTurns.Keys);
+		for (int i = 0; i < keys.Count; i++)
+			busyTurns[keys[i]]--;
+		beatsLeft = beatsPerTurn;
+		battleState_new = BattleState.playerChooseMove;
+	}
+
+	public void EndBattle(bool won)
+	{
+		playerWon = won;
+		battleState_new = BattleState.battleOver;
+		if (won)
+		{
+			ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.winBattle);
+			BattleRewarder.GiveRewards(plan, hand);
+		}
+		battleState_new = BattleState.notInBattle;
+	}
+}

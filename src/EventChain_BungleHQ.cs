@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// An event chain of the world; its step is QuestManager.bungleHQ_state.
+/// </summary>
+public class EventChain_BungleHQ : WorldEventChain
+{
+	public enum EventState
+	{
+		notStarted,
+		inHQ,
+		serverDone,
+		done,
+	}
+
+	public static EventChain_BungleHQ instance;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		instance = this;
+	}
+
+	public static EventState GetES()
+	{
+		return ManagerSingleton<QuestManager>.I().bungleHQ_state;
+	}
+
+	public static void SetES(EventState state)
+	{
+		ManagerSingleton<QuestManager>.I().bungleHQ_state = state;
+	}
+
+	/// <summary>
+	/// The server battle's panel is closed: the server is dealt with.
+	/// </summary>
+	public void ServerUIDone()
+	{
+		SetES(EventState.serverDone);
+	}
+
+	public override bool IsAlmostFinished()
+	{
+		return GetES() == EventState.serverDone;
+	}
+}

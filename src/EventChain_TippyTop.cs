@@ -1,0 +1,69 @@
+using UnityEngine;
+
+/// <summary>
+/// An event chain of the world; its step is QuestManager.tippyTop_state.
+/// </summary>
+public class EventChain_TippyTop : WorldEventChain
+{
+	public enum EventState
+	{
+		notStarted,
+		arrived,
+		turnOn,
+		towerOn,
+		done,
+	}
+
+	public static EventChain_TippyTop instance;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		instance = this;
+	}
+
+	public static EventState GetES()
+	{
+		return ManagerSingleton<QuestManager>.I().tippyTop_state;
+	}
+
+	public static void SetES(EventState state)
+	{
+		ManagerSingleton<QuestManager>.I().tippyTop_state = state;
+	}
+
+	/// <summary>
+	/// 0 warm to 1 frozen: the cold creeps in on Tippy Top until its tower sends.
+	/// </summary>
+	public float coldness;
+	public float coldPerSecond = 0.01f;
+
+	static TextObject tooCold;
+
+	public static void LocalizeStrings()
+	{
+		tooCold = TextObject.Create("EventChain_TippyTop/tooCold", "Brrr! It's too cold to stay up here...");
+	}
+
+	public static float GetColdness()
+	{
+		return instance != null ? instance.coldness : 0f;
+	}
+
+	void Update()
+	{
+		bool warm = GetES() >= EventState.towerOn || ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() != SceneTag.tippytop;
+		coldness = Mathf.MoveTowards(coldness, warm ? 0f : 1f, coldPerSecond * Time.deltaTime);
+	}
+
+	public void LeverPulled()
+	{
+		OobnetSignal.TurnOn(OobnetSignal.Tower.tippyTop);
+		SetES(EventState.towerOn);
+	}
+
+	public override bool IsAlmostFinished()
+	{
+		return GetES() == EventState.towerOn;
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A panel that is a page of the grumboire.
+/// </summary>
+public interface IGrumboirePage
+{
+	UILibrary.GrumboirePage PageOfGrumboire();
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// What farm work costs and how long it takes, for the player and for coop ooblets.
+/// </summary>
+[CreateAssetMenu(fileName = "JobLibrary", menuName = "Scriptable/New Job Library")]
+public class JobLibrary : ScriptableObject
+{
+	public int energyCost_harvest = 1;
+	public int energyCost_snapBranch = 2;
+	/// <summary>
+	/// Seconds a planting (or weeding) takes.
+	/// </summary>
+	public float plantDuration = 0.6f;
+	/// <summary>
+	/// Minutes a coop ooblet works at one job once it is there.
+	/// </summary>
+	public int oobletWorkMinutes = 30;
+
+	public static JobLibrary Get()
+	{
+		return DataLibrary.Get().jobLibrary;
+	}
+}

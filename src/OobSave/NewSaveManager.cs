@@ -1,0 +1,307 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SoldeNix;
+using SoldeNix.PlatformServices;
+using UnityEngine;
+
+namespace OobSave
+{
+	/// <summary>
+	/// Writes and reads the save files through the platform storage: each game has a folder under SaveData,
+	/// with its autosaves in numbered slots (SaveData/gameName/3.sav), and the table of contents (OobletsTOC)
+	/// says which slot is the newest. A save file is one AllSaveableData: a list of records per saved type,
+	/// where objects refer to each other by their index in those lists.
+	/// </summary>
+	public class NewSaveManager : ManagerSingleton<NewSaveManager>
+	{
+		public const string saveFolder = "SaveData";
+
+		/// <summary>
+		/// A save file picked from the debug menu, loaded in place of a saved game by the next LoadGame(null).
+		/// </summary>
+		public static TextAsset debugLoadingBakedSaveFile;
+
+		/// <summary>
+		/// Index 0 of every list is an empty record, so that index 0 stands for "nothing"; the first saved
+		/// object of a type is at index 1.
+		/// </summary>
+		[Serializable]
+		public class AllSaveableData
+		{
+			public List<MetaManager_Save> listOfMetaManager = new List<MetaManager_Save> { null };
+			public List<GameManager_Save> listOfGameManager = new List<GameManager_Save> { null };
+			public List<InventoryManager_Save> listOfInventoryManager = new List<InventoryManager_Save> { null };
+			public List<PlayerOoblet_Save> listOfPlayerOoblet = new List<PlayerOoblet_Save> { null };
+			public List<TileStuffTileData_Save> listOfTileStuffTileData = new List<TileStuffTileData_Save> { null };
+			public List<HarvestedItemPlayerEffect_Save> listOfHarvestedItemPlayerEffect = new List<HarvestedItemPlayerEffect_Save> { null };
+		}
+
+		AllSaveableData data;
+		readonly List<SaveableClass> savedObjects = new List<SaveableClass>();
+		readonly Dictionary<object, object> loadedObjects = new Dictionary<object, object>();
+
+		public AllSaveableData SD()
+		{
+			return data;
+		}
+
+		public static string GameFolder(string gameName)
+		{
+			return saveFolder + "/" + gameName;
+		}
+
+		public static string SaveFilePath(string gameName, int slot)
+		{
+			return GameFolder(gameName) + "/" + slot + ".sav";
+		}
+
+		/// <summary>
+		/// Only numbered .sav files are saves; anything else in a game's folder is skipped.
+		/// </summary>
+		public static bool DontLoadSave(string path)
+		{
+			string file = Path.GetFileName(path);
+			return !file.EndsWith(".sav") || !int.TryParse(file.Substring(0, file.Length - 4), out int _);
+		}
+
+		/// <summary>
+		/// An autosave is safe only while the game is being played, not loading or quitting, with the player
+		/// in the world and the game in its normal state.
+		/// </summary>
+		public static bool SafeToSave_ViaAutoSave()
+		{
+			MetaManager meta = MetaManager.I();
+			return meta.state == MetaManager.MetaManagerState.game && !meta.dontAllowSave && !meta.gameLoading && !meta.quitting
+				&& Player.instance != null && ServiceSingleton<GameManager>.I().InNormalState();
+		}
+
+		/// <summary>
+		/// Writes the game into the slot of its save count (MetaManager.saveIndex_capped), then counts on
+		/// and records the save in the table of contents.
+		/// </summary>
+		public void SaveGame()
+		{
+			MetaManager meta = MetaManager.I();
+			if (string.IsNullOrEmpty(meta.gameName))
+			{
+				meta.CreateNewSaveFile();
+			}
+			MetaManager.MarkEarlyAcessOrExperimental(meta, DeveloperSettings.Get());
+			meta.versionSavedOn = DeveloperSettings.VersionString(true);
+			meta.versionSavedOn_asArr = DeveloperSettings.VersionArr();
+
+			data = new AllSaveableData();
+			GetSaved(meta);
+			new GameManager_Save().Save(this, ServiceSingleton<GameManager>.I());
+			new InventoryManager_Save().Save(this, ManagerSingleton<InventoryManager>.I());
+			// The marks only hold for this save; the next one writes every object again.
+			foreach (SaveableClass saved in savedObjects)
+			{
+				saved.isSaved = false;
+			}
+			savedObjects.Clear();
+
+			AllSaveableData written = data;
+			int slot = meta.saveIndex_capped;
+			string path = SaveFilePath(meta.gameName, slot);
+			ServiceLocator.GetService<ServiceManager>().SaveFileAsync(path, JsonUtility.ToJson(written), result =>
+			{
+				if (result != StorageResult.Success)
+				{
+					Debug.LogError("could not write " + path);
+					return;
+				}
+				meta.saveIndex++;
+				OobletsTOC.LoadIfNull(() =>
+				{
+					RecordInToc(written, slot);
+					WriteFile_TOC();
+				});
+			});
+		}
+
+		static void RecordInToc(AllSaveableData saved, int slot)
+		{
+			MetaManager_Save meta = saved.listOfMetaManager[1];
+			List<OobletsTOC.SaveGame> saveGames = OobletsTOC.Get().saveGames;
+			OobletsTOC.SaveGame entry = saveGames.Find(s => s.gameName == meta.gameName);
+			if (entry == null)
+			{
+				entry = new OobletsTOC.SaveGame();
+				entry.gameName = meta.gameName;
+				saveGames.Add(entry);
+			}
+			entry.latestSave = slot;
+			entry.gameDay = saved.listOfGameManager[1].day;
+			entry.gummies = saved.listOfInventoryManager[1].money;
+			entry.playerName = saved.listOfInventoryManager[1].playerName;
+			entry.saveFileDate = meta.saveFileDate;
+			entry.version = meta.versionSavedOn;
+			entry.everExperimental = meta.everExperimental_ifKnown;
+		}
+
+		/// <summary>
+		/// Loads the newest autosave of a game (or, for null, the baked save picked in the debug menu) into
+		/// the game's objects, then calls onSuccess; onError when there is no readable save.
+		/// </summary>
+		public void LoadGame(OobletsTOC.SaveGame sg, Action onSuccess, Action onError)
+		{
+			if (sg == null)
+			{
+				TextAsset baked = debugLoadingBakedSaveFile;
+				debugLoadingBakedSaveFile = null;
+				if (baked == null)
+				{
+					onError?.Invoke();
+					return;
+				}
+				Load(baked.text, onSuccess, onError);
+				return;
+			}
+			ServiceLocator.GetService<ServiceManager>().LoadFileAsync(SaveFilePath(sg.GameNameCorrected(), sg.latestSave), (result, content) =>
+			{
+				if (result != StorageResult.Success)
+				{
+					onError?.Invoke();
+					return;
+				}
+				Load(content, onSuccess, onError);
+			});
+		}
+
+		void Load(string json, Action onSuccess, Action onError)
+		{
+			AllSaveableData read = null;
+			try
+			{
+				read = JsonUtility.FromJson<AllSaveableData>(json);
+			}
+			catch (ArgumentException e)
+			{
+				Debug.LogError(e.Message);
+			}
+			if (read == null || read.listOfMetaManager.Count < 2)
+			{
+				onError?.Invoke();
+				return;
+			}
+			data = read;
+			loadedObjects.Clear();
+			MetaManager meta = MetaManager.I();
+			meta.gameLoading = true;
+			GetLoadedObject<MetaManager, MetaManager_Save>(1, data.listOfMetaManager);
+			GetLoadedObject<GameManager, GameManager_Save>(1, data.listOfGameManager);
+			GetLoadedObject<InventoryManager, InventoryManager_Save>(1, data.listOfInventoryManager);
+			// The next autosave goes to the slot after the loaded one, so the loaded save is kept.
+			meta.saveIndex++;
+			meta.gameLoading = false;
+			loadedObjects.Clear();
+			onSuccess?.Invoke();
+		}
+
+		/// <summary>
+		/// Writes the table of contents to storage, then calls onComplete (whether or not it was written).
+		/// </summary>
+		public static void WriteFile_TOC(Action onComplete = null)
+		{
+			ServiceLocator.GetService<ServiceManager>().SaveFileAsync(OobletsTOC.path, JsonUtility.ToJson(OobletsTOC.Get()), result =>
+			{
+				if (result != StorageResult.Success)
+				{
+					Debug.LogError("could not write the table of contents");
+				}
+				onComplete?.Invoke();
+			});
+		}
+
+		#region used by the *_Save records
+
+		/// <summary>
+		/// Puts a record in its list and marks the object saved at that index.
+		/// </summary>
+		public void AddSaved<S>(SaveableClass src, List<S> list, S record)
+		{
+			src.savedIndex = list.Count;
+			src.isSaved = true;
+			list.Add(record);
+			savedObjects.Add(src);
+		}
+
+		/// <summary>
+		/// The index of an object's record, writing it first if this save has not yet; 0 for nothing or for
+		/// an instance that is not worth keeping.
+		/// </summary>
+		public int GetSaved(SaveableClass obj)
+		{
+			if (obj == null || !obj.isImportantInstance)
+			{
+				return 0;
+			}
+			if (!obj.isSaved)
+			{
+				obj.Save(this);
+			}
+			return obj.savedIndex;
+		}
+
+		public int[] GetSavedObjects_FromList<T>(List<T> list) where T : SaveableClass
+		{
+			return list == null ? new int[0] : GetSavedObjects_FromArray(list.ToArray());
+		}
+
+		public int[] GetSavedObjects_FromArray<T>(T[] array) where T : SaveableClass
+		{
+			if (array == null)
+			{
+				return new int[0];
+			}
+			int[] indexes = new int[array.Length];
+			for (int i = 0; i < array.Length; i++)
+			{
+				indexes[i] = GetSaved(array[i]);
+			}
+			return indexes;
+		}
+
+		/// <summary>
+		/// The object of the record at index (null for 0); a record is loaded once per load, so objects that
+		/// referred to one object refer to one object again.
+		/// </summary>
+		public T GetLoadedObject<T, S>(int index, List<S> list) where T : class where S : SaveData<T>
+		{
+			if (list == null || index <= 0 || index >= list.Count || list[index] == null)
+			{
+				return null;
+			}
+			S record = list[index];
+			if (!loadedObjects.TryGetValue(record, out object loaded))
+			{
+				loaded = record.Load(this);
+				loadedObjects[record] = loaded;
+			}
+			return (T)loaded;
+		}
+
+		public List<T> GetLoadedObjects_ToList<T, S>(int[] indexes, List<S> list) where T : class where S : SaveData<T>
+		{
+			return new List<T>(GetLoadedObjects_ToArray<T, S>(indexes, list));
+		}
+
+		public T[] GetLoadedObjects_ToArray<T, S>(int[] indexes, List<S> list) where T : class where S : SaveData<T>
+		{
+			if (indexes == null)
+			{
+				return new T[0];
+			}
+			T[] loaded = new T[indexes.Length];
+			for (int i = 0; i < indexes.Length; i++)
+			{
+				loaded[i] = GetLoadedObject<T, S>(indexes[i], list);
+			}
+			return loaded;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using TileStuff;
+
+/// <summary>
+/// The work of coop ooblets, one step per game tick: a job is chosen, the ooblet walks to it, works at it,
+/// and is done. A job on a tile marks the tile, so the player can't use it meanwhile.
+/// </summary>
+public static class OobletJobHandler
+{
+	public const int ticksToWalk = 2;
+	public const int ticksToWork = 3;
+	public const int ticksToWander = 4;
+
+	/// <summary>
+	/// Ticks left in the step a job is at (walking or working).
+	/// </summary>
+	static Dictionary<PlayerOoblet.OobletJob, int> ticksLeft = new Dictionary<PlayerOoblet.OobletJob, int>();
+
+	public static bool TileHasJob(TileData tile)
+	{
+		return tile != null && !PlayerOoblet.OobletJob.IsNull(tile.oobletJobOnThisTile);
+	}
+
+	public static void TickWork(OobletStats ooblet)
+	{
+		if (ooblet == null)
+			return;
+		if (ooblet.status != OobletStats.Status.oobcoop && ooblet.status != OobletStats.Status.oobcoop_new)
+		{
+			if (ooblet.job != null)
+				EndJob(ooblet);
+			return;
+		}
+		PlayerOoblet.OobletJob job = ooblet.job;
+		if (job == null)
+		{
+			job = new PlayerOoblet.OobletJob();
+			job.belongsTo = ooblet;
+			job.jobType = OobletJobType.none;
+			job.jobState = PlayerOoblet.OobletJobState.choose;
+			ooblet.job = job;
+		}
+		int left;
+		ticksLeft.TryGetValue(job, out left);
+		switch (job.jobState)
+		{
+			case PlayerOoblet.OobletJobState.choose:
+				Choose(job);
+				break;
+			case PlayerOoblet.OobletJobState.chosen:
+				ticksLeft[job] = job.jobType == OobletJobType.wander ? ticksToWander : ticksToWalk;
+				job.jobState = PlayerOoblet.OobletJobState.moving;
+				break;
+			case PlayerOoblet.OobletJobState.moving:
+				if (left > 1)
+				{
+					ticksLeft[job] = left - 1;
+					break;
+				}
+				job.jobState = job.jobType == OobletJobType.wander ? PlayerOoblet.OobletJobState.done : PlayerOoblet.OobletJobState.at;
+				break;
+			case PlayerOoblet.OobletJobState.at:
+				ticksLeft[job] = ticksToWork;
+				job.jobState = PlayerOoblet.OobletJobState.doing;
+				break;
+			case PlayerOoblet.OobletJobState.doing:
+				if (left > 1)
+				{
+					ticksLeft[job] = left - 1;
+					break;
+				}
+				DoJob(job);
+				job.jobState = PlayerOoblet.OobletJobState.done;
+				break;
+			case PlayerOoblet.OobletJobState.done:
+			case PlayerOoblet.OobletJobState.cancel:
+				EndJob(ooblet);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// A job already placed on a tile (its jobLocation_tile set) is kept if the tile still needs it and the
+	/// coop can do it; otherwise the ooblet wanders.
+	/// </summary>
+	static void Choose(PlayerOoblet.OobletJob job)
+	{
+		TileData tile = job.jobLocation_tile;
+		if (tile != null && tile.IsWeedy() && CoopCan(job.belongsTo, OobletJobType.weed)
+			&& (tile.oobletJobOnThisTile == null || tile.oobletJobOnThisTile == job))
+		{
+			job.jobType = OobletJobType.weed;
+			job.jobLocation_scene = tile.scene;
+			job.jobLocation_position = tile.position;
+			tile.oobletJobOnThisTile = job;
+		}
+		else
+		{
+			job.jobType = OobletJobType.wander;
+			job.jobLocation_tile = null;
+		}
+		job.jobState = PlayerOoblet.OobletJobState.chosen;
+	}
+
+	static bool CoopCan(OobletStats ooblet, OobletJobType type)
+	{
+		TileObject_Furniture coop = ooblet.MyCoop();
+		return coop != null && coop.PossibleJobs().Contains(type);
+	}
+
+	static void DoJob(PlayerOoblet.OobletJob job)
+	{
+		TileData tile = job.jobLocation_tile;
+		if (tile == null)
+			return;
+		if (job.jobType == OobletJobType.weed)
+			tile.BecomeNotWeedy(null);
+	}
+
+	static void EndJob(OobletStats ooblet)
+	{
+		PlayerOoblet.OobletJob job = ooblet.job;
+		if (job != null)
+		{
+			ticksLeft.Remove(job);
+			if (job.jobLocation_tile != null && job.jobLocation_tile.oobletJobOnThisTile == job)
+				job.jobLocation_tile.oobletJobOnThisTile = null;
+		}
+		ooblet.job = null;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The data of the player's buildings (DataLibrary.playerBuildingLibrary).
+/// </summary>
+public class PlayerBuildingLibrary : ScriptableObject
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How an item for sale is shown on a shop shelf.
+/// </summary>
+public enum PurchaseDisplayType
+{
+	normal,
+	hair,
+	facialHair
+}

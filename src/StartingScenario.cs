@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// How a new game begins: the scene it starts in, how it starts (the full intro or straight into play), and the
+/// day, hour and weather of its first day.
+/// </summary>
+public class StartingScenario : ScriptableObject
+{
+	public enum GameInitType
+	{
+		normal,
+		quickstart_normal,
+		fullTutorialIntroScene,
+	}
+
+	public string visualName;
+	[TextArea]
+	public string description;
+	public SceneTag defaultScene = SceneTag.playerFarm;
+	public GameInitType gameInitType;
+	public int startingDay = 1;
+	public int startingTick = GameManager.morningTick;
+	public GameManager.DayTag startingWeather;
+
+	/// <summary>
+	/// The scenario of the game being started or played.
+	/// </summary>
+	public static StartingScenario Get()
+	{
+		return MetaManager.I().currentScenario;
+	}
+
+	/// <summary>
+	/// Sets the clock and weather of the new game's first day.
+	/// </summary>
+	public void Initialize()
+	{
+		GameManager gm = ServiceSingleton<GameManager>.I();
+		gm.day = startingDay;
+		gm.overnightSleepCounter = 0;
+		gm.timeOfDayInTicks = startingTick;
+		gm.ticksAsFloat = startingTick;
+		gm.todayTag = startingWeather;
+	}
+}

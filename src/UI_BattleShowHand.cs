@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The player's hand in a battle: one card per move, fanned out. Hovering a card selects it; clicking it
+/// dances the move.
+/// </summary>
+public class UI_BattleShowHand : UI_Panel, IRecordInstance
+{
+	public static UI_BattleShowHand instance;
+
+	public BattleCardInHand cardPrefab;
+	public Transform handRoot;
+
+	public List<BattleCardInHand> cards = new List<BattleCardInHand>();
+
+	public void RecordInstance()
+	{
+		instance = this;
+	}
+
+	public void Init()
+	{
+		for (int i = 0; i < cards.Count; i++)
+		{
+			if (cards[i] != null)
+				Destroy(cards[i].gameObject);
+		}
+		cards.Clear();
+		List<MoveInBattle> hand = ManagerSingleton<BattleHandler>.I().hand;
+		for (int i = 0; i < hand.Count; i++)
+		{
+			BattleCardInHand card = Instantiate(cardPrefab, handRoot);
+			card.gameObject.SetActive(true);
+			card.Init(hand[i], handRoot);
+			cards.Add(card);
+		}
+	}
+
+	public void ThisCardWasSelected(BattleCardInHand card)
+	{
+		BattleCardInHand.selectedCard = card;
+		ManagerSingleton<BattleHandler>.I().ChosenCardChanged();
+	}
+
+	/// <summary>
+	/// Dances the card's move; a card that was danced is put away, and the others are redrawn, since fewer
+	/// beats may be left for them.
+	/// </summary>
+	public void ThisCardWasClickedOn(BattleCardInHand card)
+	{
+		if (!ManagerSingleton<BattleHandler>.I().PerformMove(card.move))
+			return;
+		card.SetState(BattleCardInHand.CardState.hidden);
+		for (int i = 0; i < cards.Count; i++)
+		{
+			if (cards[i] != null && cards[i] != card)
+				cards[i].Refresh();
+		}
+	}
+}
