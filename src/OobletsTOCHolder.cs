@@ -1,21 +1,12 @@
 /// <summary>
 /// Holds the table of contents of the saves (OobSave.OobletsTOC) for the whole run, once it is loaded.
 /// </summary>
-public class OobletsTOCHolder
+public class OobletsTOCHolder : ManagerSingleton<OobletsTOCHolder>
 {
-	static OobletsTOCHolder instance;
-
+	[System.NonSerialized]
 	public OobSave.OobletsTOC toc;
+	[System.NonSerialized]
 	public bool loaded;
-
-	public static OobletsTOCHolder I()
-	{
-		if (instance == null)
-		{
-			instance = new OobletsTOCHolder();
-		}
-		return instance;
-	}
 
 	public static bool Loaded()
 	{

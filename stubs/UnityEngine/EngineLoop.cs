@@ -42,6 +42,19 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        /// <summary>Starts the player as Unity does before its first scene: runs the game's static methods marked
+        /// [RuntimeInitializeOnLoadMethod] (host/ and tests call this; no game file does).</summary>
+        public static void StartPlayer()
+        {
+            try { System.Reflection.Assembly.Load("Game"); }
+            catch (System.IO.IOException) { }
+            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            var game = System.AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => System.Array.Exists(a.GetReferencedAssemblies(), r => r.Name == "Stubs"));
+            foreach (var method in game.SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(flags)))
+                if (method.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) method.Invoke(null, null);
+        }
+
         /// <summary>Empties the scene and sets the clock, input, screen and scenes back, as a fresh start of the player.</summary>
         public static void Reset()
         {
