@@ -61,12 +61,18 @@ public class InventoryManager : ManagerSingleton<InventoryManager>
 
 	protected override void Init()
 	{
-		if (playerInventory == null)
+		// The serializer leaves a blank container here (never null): the pockets are made unless a save gave them.
+		if (playerInventory == null || !playerInventory.isPlayerInventory)
 		{
 			playerInventory = new InventoryContainer(0, true);
 		}
+		// The journal's inventory page counts the tokens in this purse from the start.
+		if (clubhouseTokenInventory == null)
+		{
+			clubhouseTokenInventory = new InventoryContainer();
+		}
 		RefreshInventorySize();
-		if (playerEffectSlots == null)
+		if (playerEffectSlots == null || playerEffectSlots.Length == 0)
 		{
 			playerEffectSlots = new HarvestedItem.PlayerEffect[Enum.GetValues(typeof(HarvestedItem.ItemConsumeEffect)).Length];
 		}

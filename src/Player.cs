@@ -53,7 +53,11 @@ public class Player : ManagerSingleton<Player>
 		else if (hasPathTarget)
 			MoveTowards(pathTarget, pathSprint, 0.1f);
 		else
+		{
 			Move(velocity, sprinting);
+			// The input steers anew each frame; when it stops (a dialogue, a menu, a cutscene) the player stops.
+			velocity = Vector3.zero;
+		}
 	}
 
 	public PlayerAnimator PA()
@@ -64,8 +68,8 @@ public class Player : ManagerSingleton<Player>
 	#region movement
 
 	/// <summary>
-	/// The stick's or keys' direction (length up to 1). Moving away leaves an interaction not yet begun, and a
-	/// clicked path.
+	/// The stick's or keys' direction (length up to 1) for this frame. Moving away leaves an interaction not yet
+	/// begun, and a clicked path.
 	/// </summary>
 	public void SetVelocity(Vector3 v, bool sprint)
 	{

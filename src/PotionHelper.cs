@@ -137,12 +137,10 @@ public class PotionHelper : MonoBehaviour
 			return;
 		}
 		PotionHelper.oobletChosen = ooblet;
-		// The format reads "use {0} on {1}", yet the nickname is passed first and the potion name
-		// second.
 		string confirmThis = PotionHelper.areYouSure.ToString(new string[]
 		{
-			PotionHelper.oobletChosen.NickName,
-			GraphicsLibrary.Highlight(PotionHelper.potionBeingUsed.template.DisplayName(false))
+			GraphicsLibrary.Highlight(PotionHelper.potionBeingUsed.template.DisplayName(false)),
+			PotionHelper.oobletChosen.NickName
 		});
 		UI_ConfirmationDialog panel3 = ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(null, 1);
 		panel3.Init(confirmThis, 0f, false);

@@ -44,7 +44,7 @@ public class SeedItem : CollectableItem
 				return TextObject.Create("oobletsItem/unusualOobletSeed", "unusual {0} seed").ToString(OobletSpeciesData.Get(associatedOoblet).visualName_obj);
 			}
 		}
-		return base.DisplayName();
+		return base.DisplayName(plural);
 	}
 
 	public string SeedHelperDesc()

@@ -275,9 +275,8 @@ public class UI_HairColourChooser : UI_Panel, IRecordInstance {
 		bool hasItem = ManagerSingleton<Stats.Statistics>.I().PlayerHasOwnedThis(availableColours[index]);
 		
 		
-		// Compares the row's colour item against the saved hair mesh item; when they match the row
-		// shows as current with an empty button label.
-		bool isSelected = (availableColours[index] == originalHair);
+		// The row of the hair colour worn on opening shows as current, with an empty button label.
+		bool isSelected = (availableColours[index].colour == originalHairColour);
 		
 		if(isSelected)
 			hasItem = true;

@@ -51,8 +51,16 @@ public class UI_SimpleItemDescriber : MonoBehaviour
 		mode = Mode.slurry;
 	}
 
+	/// <summary>
+	/// No item (UI_FloatingItemDescriber.DescribeThis allows none) renders blank.
+	/// </summary>
 	public void RenderDescription_Generic(CollectableItem item)
 	{
+		if (item == null)
+		{
+			CustomDescription("", "", OverallTag.none);
+			return;
+		}
 		header.text = item.DisplayName();
 		description.text = item.GetDescription(true);
 		RenderTag(item.overallTag);

@@ -96,8 +96,14 @@ public class WorldItemManager : ManagerSingleton<WorldItemManager>
 		RenderInterior(house);
 	}
 
+	/// <summary>
+	/// The shop wears one floor and one wallpaper throughout: the ones PlayerShopManager keeps.
+	/// </summary>
 	public void RenderPlayerShopInterior()
 	{
+		PlayerShopManager shop = ManagerSingleton<PlayerShopManager>.I();
+		playerShop.floorA = playerShop.floorB = playerShop.floorC = shop.shopFlooring;
+		playerShop.wallpaperA = playerShop.wallpaperB = playerShop.wallpaperC = shop.shopWallpaper;
 		RenderInterior(playerShop);
 	}
 

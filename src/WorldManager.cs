@@ -93,24 +93,19 @@ public class WorldManager : ManagerSingleton<WorldManager>
 		}
 
 		/// <summary>
-		/// A random ooblet, of the species the player can meet, at a rarity not researched yet; null when all are.
+		/// The ooblet the scanner takes: the first of the player's ooblets following now (in the world) whose
+		/// species and rarity are not researched yet; null when none is.
 		/// </summary>
 		public static OobletStats GetNonResearchedOoblet()
 		{
-			List<OobletStats> candidates = new List<OobletStats>();
-			List<OobletSpecies> species = OobletLibrary.Get().AppropriateOoblets();
-			for (int i = 0; i < species.Count; i++)
+			List<PlayerOoblet> owned = ManagerSingleton<OobletManager>.I().playerOoblets;
+			for (int i = 0; i < owned.Count; i++)
 			{
-				for (int r = 0; r < rarities.Length; r++)
-				{
-					if (OobletHasBeenResearched(species[i], rarities[r])) continue;
-					OobletStats oob = OobletLibrary.Get().GetOobletType(species[i]).Clone();
-					oob.rarity = rarities[r];
-					candidates.Add(oob);
-				}
+				OobletStats oob = owned[i] == null ? null : owned[i].stats;
+				if (oob != null && oob.status == OobletStats.Status.following && oob.oobletInWorld != null && !OobletHasBeenResearched(oob))
+					return oob;
 			}
-			if (candidates.Count == 0) return null;
-			return candidates[UnityEngine.Random.Range(0, candidates.Count)];
+			return null;
 		}
 	}
 

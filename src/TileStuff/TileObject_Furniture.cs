@@ -124,11 +124,6 @@ namespace TileStuff
 					i.completeAction += OpenOobcoop;
 					return;
 				}
-				if (item.recipeGroup != Items.RecipeGroup.none)
-				{
-					i.completeAction += Cook;
-					return;
-				}
 				if (item.IsTaggedAs(ItemTag.lamp))
 				{
 					i.completeAction += ToggleLamp;
@@ -180,11 +175,6 @@ namespace TileStuff
 			interior.coop = this;
 			interior.Refresh();
 			ManagerSingleton<UIManager>.I().GetPanel<UI_OobCoopUI>().Init(this);
-		}
-
-		void Cook(PlayerInteraction i)
-		{
-			ManagerSingleton<UIManager>.I().GetPanel<UI_Oven>().Init(item.recipeGroup);
 		}
 
 		void ToggleLamp(PlayerInteraction i)

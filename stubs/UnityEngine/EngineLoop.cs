@@ -55,9 +55,12 @@ namespace UnityEngine
                 if (method.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) method.Invoke(null, null);
         }
 
-        /// <summary>Empties the scene and sets the clock, input, screen and scenes back, as a fresh start of the player.</summary>
+        /// <summary>Empties the scene (running OnDisable and OnDestroy, as quitting does) and sets the clock, input, screen
+        /// and scenes back, as a fresh start of the player.</summary>
         public static void Reset()
         {
+            // As when the player quits: every object gets its OnDisable and OnDestroy.
+            foreach (GameObject go in GameObjects.Where(g => g.transform.m_Parent == null).ToList()) go.DestroyNow();
             foreach (GameObject go in GameObjects)
             {
                 go.m_Destroyed = true;

@@ -68,7 +68,7 @@ namespace UnityEngine
                 return transform;
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
-            Cloner.FillDefaults(component);
+            Cloner.FillDefaults(component, 0, false);
             Attach(component);
             component.RefreshState();
             return component;

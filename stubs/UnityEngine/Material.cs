@@ -50,6 +50,7 @@ namespace UnityEngine
         }
 
         public void SetFloat(int nameID, float value) { m_Floats[nameID] = value; }
+        public float GetFloat(string name) { return m_Floats.TryGetValue(Shader.PropertyToID(name), out float f) ? f : 0f; }
         public Color GetColor(string name) { return m_Colors.TryGetValue(Shader.PropertyToID(name), out Color c) ? c : Color.white; }
         public void SetColor(string name, Color value) { m_Colors[Shader.PropertyToID(name)] = value; }
         public void SetTextureOffset(string name, Vector2 value) { m_Offsets[Shader.PropertyToID(name)] = value; }

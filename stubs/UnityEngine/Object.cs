@@ -151,8 +151,10 @@ namespace UnityEngine
         static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
 
         /// <summary>As Unity's serializer leaves them on a script or asset of the game: a serialized string, array,
-        /// list or [Serializable] class is never null.</summary>
-        public static void FillDefaults(object target, int depth = 0)
+        /// list or [Serializable] class is never null. Without classes (a script made by AddComponent, which nothing
+        /// deserializes), a [Serializable] class field stays as the script leaves it: MetaManager loads its null
+        /// userPrefs from PlayerPrefs.</summary>
+        public static void FillDefaults(object target, int depth = 0, bool classes = true)
         {
             for (Type t = target.GetType(); t != null && !IsEngineType(t) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
@@ -164,7 +166,7 @@ namespace UnityEngine
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
-                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                    else if (classes && depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
                         && ft.GetConstructor(Type.EmptyTypes) != null)
                     {
                         object value = Activator.CreateInstance(ft);

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+using Day = GameManager.DayTag;
+using Level = DataLibrary.AvoidanceLevel;
+
+public class DataLibraryTests : G0Test
+{
+	[Fact]
+	public void Avoidance_BandsKeptUnlessForced()
+	{
+		Assert.Equal(3, new GameObject("player").AddComponent<Player>().navMeshAgent.avoidancePriority);
+		var agent = new GameObject("npc").AddComponent<NavMeshAgent>();
+		agent.avoidancePriority = 10;
+		DataLibrary.SetAgentAvoidance(agent, Level.walkingNPC);
+		Assert.Equal(10, agent.avoidancePriority);
+		DataLibrary.SetAgentAvoidance(agent, Level.ooblet);
+		Assert.InRange(agent.avoidancePriority, 44, 63);
+		DataLibrary.SetAgentAvoidance(agent, Level.nudgeableNPC, true);
+		Assert.InRange(agent.avoidancePriority, 24, 43);
+	}
+
+	[Fact]
+	public void LightingPreset()
+	{
+		DaySchedule sunny = New<DaySchedule>(), snowyInside = New<DaySchedule>();
+		sunny.tags = new[] { new DaySchedule.TagPair() };
+		snowyInside.tags = new[] { new DaySchedule.TagPair { weather = Day.snowy, sceneTag = LightingSceneTag.interior } };
+		data.dayPresets = new[] { sunny, snowyInside };
+		Assert.Equal((snowyInside, sunny), (data.GetLightingPresetByTags(Day.snowy, LightingSceneTag.interior), data.GetLightingPresetByTags(Day.snowy, 0)));
+	}
+}

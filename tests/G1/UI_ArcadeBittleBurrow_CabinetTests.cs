@@ -1,0 +1,13 @@
+using Minigames.ArcadeBittleBurrow;
+using Xunit;
+
+public class UI_ArcadeBittleBurrow_CabinetTests : G1Test
+{
+	[Fact]
+	public void OpeningTheCabinet_ShowsTheStartScreen()
+	{
+		Arcade();
+		Assert.Same(UIManager.I().GetPanel<UI_ArcadeBittleBurrow_Cabinet>(), UI_ArcadeBittleBurrow_Cabinet.instance);
+		Assert.NotNull(Open<UI_ArcadeBittleBurrow_StartScreen>());
+	}
+}

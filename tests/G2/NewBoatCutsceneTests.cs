@@ -1,0 +1,48 @@
+using TMPro;
+using UnityEngine;
+using Xunit;
+using static Xunit.Assert;
+
+public class NewBoatCutsceneTests : G2Test
+{
+	[Fact]
+	public void TheRideSailsJumpsAndEnds()
+	{
+		var intro = New<LightingSettings>();
+		intro.lightColor = Color.red;
+		lib.introLighting = New<DaySchedule>();
+		lib.introLighting.chunks = new[] { new DaySchedule.DayChunk { end = 1440, setting = intro } };
+		new GameObject("light").AddComponent<LightingSystem>();
+		lib.npcLibrary.npcs = new[] { New<StaticNPCData>() };
+		lib.npcLibrary.npcs[0].npc = NPCName.boatman;
+		sounds.ambiences = new[] { new AudioLibrary.AmbientAudioProperties { tag = AudioLibrary.AmbienceTag.ocean, dayAmbience = Blank<AudioClip>("sea") } };
+		var captions = View<UI_BoatCutscene>();
+		captions.caption = Kid<TMP_Text>(captions.transform, "caption");
+		var logo = View<UI_AnimatedLogo>();
+		logo.logo = (RectTransform)logo.transform;
+		new GameObject("boatcutsceneDisableMe");
+		var ride = new GameObject("ride").AddComponent<NewBoatCutscene>();
+		ride.boat = new GameObject("boat").transform;
+		Kid<AudioSource>(ride.boat, "engine");
+		ride.playerHook = Kid(ride.boat, "seat");
+		ride.captainHook = Kid<InteractionHook>(ride.boat, "helm").transform;
+		(ride.jumptohere = Kid(null, "island")).position = Vector3.forward * 500;
+		ride.disableTheseAtEnd = new GameObject[0];
+		bool ended = false;
+		ride.endAction += () => ended = true;
+		Frames(1);
+		ride.BeginCutscene();
+		Frames(4, 1f);
+		Equal(Color.red, LightingSystem.instance.shown.lightColor);
+		Same(ride.playerHook, player.transform.parent);
+		Same(ride.captainHook, NPCController.Get(NPCName.boatman).transform.parent);
+		Equal("sea", AmbienceManager.I().source.clip.name);
+		Frames(38, 0.5f);
+		InRange(ride.boat.position.z, 500f, 530f);
+		True(ended && player.transform.parent);
+		FadeInFadeOut.I().SetValue(1);
+		Frames(10, 0.5f);
+		Null(player.transform.parent);
+		Gone(ride);
+	}
+}

@@ -1,0 +1,15 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Xunit.Assert;
+
+public class ProxyItemTests : G2Test
+{
+	[Fact]
+	public void GetItem_PicksAnyAtRandom()
+	{
+		var proxy = New<ProxyItem>();
+		proxy.proxyFor = new[] { Item("a"), Item("b") };
+		Equal(proxy.proxyFor, Enumerable.Range(0, 40).Select(_ => Call(proxy, "GetItem")).Distinct().OrderBy(i => ((Object)i).name));
+	}
+}

@@ -1,0 +1,18 @@
+using Xunit;
+using static Xunit.Assert;
+
+public class UI_Oobnet_SignNotifTests : G6Test
+{
+	[Fact]
+	public void ClosesAfterItsTime_EvenPaused()
+	{
+		View<UI_Oobnet_SignNotif>();
+		var notice = Open<UI_Oobnet_SignNotif>();
+		UnityEngine.Time.timeScale = 0f;
+		notice.Init(1f);
+		Frames(9);
+		False(notice.closing);
+		Frames(2);
+		True(notice.closing);
+	}
+}

@@ -1,0 +1,20 @@
+using Xunit;
+using static Xunit.Assert;
+
+public class UI_ReconstitootTooltipTests : G6Test
+{
+	[Fact]
+	public void CountsTrash_BoopRecounts()
+	{
+		var trash = Item("TrashItem");
+		items.items = new[] { trash };
+		InventoryManager.PlayerInv().Add(trash, 3);
+		UI_ReconstitootTooltip.Boop();
+		View<UI_ReconstitootTooltip>("text canIndicator");
+		var tip = Open<UI_ReconstitootTooltip>();
+		Equal("3", tip.text.text);
+		InventoryManager.PlayerInv().Add(trash, 2);
+		UI_ReconstitootTooltip.Boop();
+		Equal("5", tip.text.text);
+	}
+}

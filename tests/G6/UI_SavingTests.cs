@@ -1,0 +1,23 @@
+using static Xunit.Assert;
+
+public class UI_SavingTests : G6Test
+{
+	[Xunit.Fact]
+	public void GoDelete_RunsWork_SaysDone_Closes()
+	{
+		View<UI_Saving>("t:T");
+		var saving = Open<UI_Saving>();
+		int runs = 0;
+		saving.Go_Delete();
+		Frames(2);
+		saving.action += () => runs++;
+		Equal("Deleting...", Str(saving));
+		Frames(4);
+		Equal(1, runs);
+		Frames(4);
+		Equal("Save deleted!", Str(saving));
+		False(UI_Saving.ClosingOrClosed());
+		Frames(4);
+		True(UI_Saving.ClosingOrClosed() && runs == 1);
+	}
+}
