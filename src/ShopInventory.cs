@@ -15,7 +15,7 @@ public class ShopInventory
 	{
 		public CollectableItem item;
 		/// <summary>
-		/// How many are left; -1 is an endless supply.
+		/// How many are left.
 		/// </summary>
 		public int quantity = 1;
 		public bool onSale;
@@ -28,10 +28,7 @@ public class ShopInventory
 
 		public void DepleteBy(int amt)
 		{
-			if (quantity > 0)
-			{
-				quantity = Math.Max(0, quantity - amt);
-			}
+			quantity = Math.Max(0, quantity - amt);
 		}
 	}
 
@@ -55,7 +52,7 @@ public class ShopInventory
 	}
 
 	/// <summary>
-	/// How many of item the shop has (-1 for an endless supply), or -1 when it does not sell it.
+	/// How many of item the shop has left, or -1 when it does not sell it.
 	/// </summary>
 	public int Availability(CollectableItem item)
 	{

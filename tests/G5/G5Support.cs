@@ -9,13 +9,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-/// <summary>
-/// Group 5's set-up: platform services, the game's libraries (made here: no asset files yet), and panel views that
-/// UIManager.GetPanel instantiates as it would their prefabs. A view's tree is given by paths, each with components
-/// after a colon: T a TMP_Text, I an Image, C a ContainedText, B a list row's button (a click reaches its list), else
-/// a type by full name ("a/b:T c:RenderUIMesh,I"); Bind then sets its empty serialized references, as the inspector
-/// would, to the object of their name (made if there is none; a list of cells for a ListBehaviourHandler).
-/// </summary>
+// Group 5's set-up: services, libraries and views for UIManager.GetPanel. Tree: paths with components after a colon
+// (T TMP_Text, I Image, C ContainedText, B a row's button, else a type). Bind fills empty references by name.
 public abstract class G5Test : EngineTest, IDisposable
 {
 	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
@@ -31,7 +26,7 @@ public abstract class G5Test : EngineTest, IDisposable
 		QuestLibrary.servicesAndGameRunning = true;
 		(data.devSettings, data.graphicsLibrary, data.numberlibrary, data.oobletLibrary) = (Make<DeveloperSettings>(), Make<GraphicsLibrary>(), Make<NumberLibrary>(), Make<OobletLibrary>());
 		data.graphicsLibrary.biggerSwatch = data.graphicsLibrary.justForGummies = Blank<Material>("swatch");
-		data.numberlibrary.xpCaps = new[] { 100, 200 };
+		data.numberlibrary.xpCaps = new[] { 100 };
 		data.oobletLibrary.speciesData = Array.ConvertAll(new[] { OobletSpecies.chickadingding, OobletSpecies.bee }, s => { var d = Make<OobletSpeciesData>(); (d.species, d.visualName) = (s, s + ""); return d; });
 		var audio = Make<AudioLibrary>();
 		foreach (FieldInfo f in typeof(AudioLibrary).GetFields().Where(f => f.FieldType == typeof(AudioSequence))) f.SetValue(audio, Make<AudioSequence>());
@@ -61,7 +56,7 @@ public abstract class G5Test : EngineTest, IDisposable
 
 	sealed class Filter : IProfanityService
 	{
-		public int CleanProfanity(Region region, string text, out string cleaned) { return (cleaned = text.Replace("darn", "****")) == text ? 0 : 1; }
+		public int CleanProfanity(Region region, string text, out string cleaned) => (cleaned = text.Replace("darn", "****")) == text ? 0 : 1;
 	}
 
 	protected static OobletStats Oob(string nick, OobletSpecies s = OobletSpecies.bee) => new OobletStats { NickName = nick, species = s };
@@ -130,7 +125,7 @@ public abstract class G5Test : EngineTest, IDisposable
 		return root.GetComponent<T>();
 	}
 
-	protected static void Bind(Component c)
+	protected static void Bind(Component c, bool deep = true)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(Any).Where(f => !f.IsStatic && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null
 			&& (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract || f.FieldType == typeof(GameObject))))
@@ -139,7 +134,8 @@ public abstract class G5Test : EngineTest, IDisposable
 			if (t == null && f.FieldType == typeof(ListBehaviourHandler)) t = List(c.transform, f.Name, Cell).transform;
 			t = t ?? Node(c.transform, f.Name).transform;
 			if (f.FieldType == typeof(ContainedText) && !t.GetComponent<ContainedText>()) Tree(t, ":C");
-			else if (f.FieldType != typeof(GameObject) && !t.GetComponent(f.FieldType)) Bind(t.gameObject.AddComponent(f.FieldType));
+			else if (f.FieldType != typeof(GameObject) && !t.GetComponent(f.FieldType) && deep) Bind(t.gameObject.AddComponent(f.FieldType), false);
+			else if (f.FieldType != typeof(GameObject)) Node(t, "", f.FieldType);
 			f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(f.FieldType));
 		}
 	}
@@ -154,9 +150,11 @@ public abstract class G5Test : EngineTest, IDisposable
 
 	protected static GameObject Row(ListBehaviourHandler list, int index) => list.uiList.items[index];
 
-	protected static string Txt(Component root, string path) => root.transform.Find(path).GetComponent<TMP_Text>().text;
+	protected static string Txt(object root, string path) => Find(root, path).GetComponent<TMP_Text>().text;
 
-	protected static bool On(Component root, string path) => root.transform.Find(path).gameObject.activeSelf;
+	protected static bool On(object root, string path) => Find(root, path).gameObject.activeSelf;
+
+	static Transform Find(object root, string path) => (root is GameObject g ? g.transform : ((Component)root).transform).Find(path);
 
 	protected static void Click(ListBehaviourHandler list, int index, bool right = false)
 	{

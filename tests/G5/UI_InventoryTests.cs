@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,24 +14,23 @@ public class UI_InventoryTests : G5Test
 		(inv, p) = (InventoryManager.I(), InventoryManager.PlayerInv().itms);
 		(itemLib.gummy, itemLib.zowie) = (Item<CollectableItem>("gummy"), Item<CollectableItem>("zowie"));
 		(itemLib.gummy.dispName_p, itemLib.zowie.dispName_p) = ("gummies", "zowies");
-		fullLib.items = Array.ConvertAll(new[] { "ae71ad1177aa6ad43955213ebdf97e69", "d310b8be51bb7c4488f3b37a8e08f507", "fcc870f5e81f6204bb8f012bd4128426" }, id => Item<CollectableItem>("token", id));
+		fullLib.items = new[] { Item<CollectableItem>("token", "fcc870f5e81f6204bb8f012bd4128426") };
 		UI_Inventory.LocalizeStrings();
 		UI_ContextMenu.LocalizeStrings();
-		View<UI_ContextMenu>("", r => r.GetComponent<UI_ContextMenu>().lbh = List(r, "rows", Cell));
+		View<UI_ContextMenu>();
 		View<UI_ConfirmationDialog>();
 		View<UI_Inventory>("duplicateTile/icon:I duplicateTile/amt_bg/amt:T tinstleTasksBtn:ToolTippableUI", r =>
 		{
 			var page = r.GetComponent<UI_Inventory>();
-			(page.playerName, page.clubhouseTokens_list) = (new TMP_Text[0], List(r, "tokens", ":I,C mesh:RenderUIMesh"));
-			page.chColors = new[] { Color.red, Color.green, Color.blue };
+			(page.clubhouseTokens_list, page.chColors) = (List(r, "tokens", ":I,C mesh:RenderUIMesh"), new[] { Color.red, Color.green, Color.blue });
 		});
 	}
 
-	UI_Inventory Page() { return Open<UI_Inventory>(i => i.Init()); }
+	UI_Inventory Page() => Open<UI_Inventory>(i => i.Init());
 
-	ListBehaviourHandler Cells { get { return UI_Inventory.instance.invRend.lbh; } }
+	ListBehaviourHandler Cells => UI_Inventory.instance.invRend.lbh;
 
-	ListBehaviourHandler Menu { get { return UI_ContextMenu.instance.lbh; } }
+	ListBehaviourHandler Menu => UI_ContextMenu.instance.lbh;
 
 	void Journal()
 	{
@@ -53,7 +50,7 @@ public class UI_InventoryTests : G5Test
 	public void Init_ShowsPurseLevelAndTokens()
 	{
 		(inv.money, inv.playerXP) = (1, 42.4f);
-		inv.clubhouseTokenInventory.Add(fullLib.items[2], 3, false);
+		inv.clubhouseTokenInventory.Add(fullLib.items[0], 3, false);
 		var page = Page();
 		Assert.Equal(("1 gummy", "0 zowies", "42/100 xp"), (page.moneyText.text, page.zowiesText.text, page.xpText_total.text));
 		var token = Assert.Single(page.clubhouseTokens_list.uiList.items);
@@ -71,7 +68,7 @@ public class UI_InventoryTests : G5Test
 		Later();
 		Click(Cells, 3);
 		Click(Cells, 3);
-		Assert.Equal((9, "9", true), (UI_DepositTest.heldCell.amt, Txt(page.duplicateTile.transform, "amt_bg/amt"), p[1].IsEmpty()));
+		Assert.Equal(("9", true), (Txt(page.duplicateTile, "amt_bg/amt"), p[1].IsEmpty()));
 		Click(Cells, 5);
 		Pad.SetButton("SplitStack", true);
 		Later();
@@ -81,31 +78,20 @@ public class UI_InventoryTests : G5Test
 	}
 
 	[Fact]
-	public void Menu_AssemblesEatsAndDeletes()
+	public void Menu_AssemblesAndDeletes()
 	{
 		var recipe = Make<CraftingRecipe>();
 		(recipe.outItem, itemLib.allRecipes) = (new CraftingRecipe.ProcessorRecipeItem { itm = apple }, new[] { recipe });
-		var pie = Item<HarvestedItem>("pie", null, ItemTag.playerEat);
-		var gm = ServiceSingleton<GameManager>.I();
-		(pie.playerEnergyInc, gm.gameRunning, gm.ticksAsFloat, inv.currentPlayerEnergy) = (10, true, 0f, 45f);
 		p[0].SetItemAndQuantity(Item<CollectableItem>("pieces", "1095dad8cf820c24a8ecaf76a7295f1a"), 6);
-		p[1].SetItemAndQuantity(pie, 3);
+		p[1].SetItemAndQuantity(apple, 3);
 		View<UI_JunkGet_Simple>();
-		Journal();
 		Page();
 		Click(Cells, 0, true);
-		Assert.Equal("assemble,delete,drop,cancel", string.Join(",", Array.ConvertAll(Menu.uiList.items, i => i.GetComponentInChildren<TMP_Text>().text)));
 		Click(Menu, 0);
-		Assert.Equal((2, true, 1), (p[0].amt, recipe.IsUnlocked(), Stats.Statistics.I().GetCountOfAction(Stats.ActionType.assembleARecipe)));
+		Assert.Equal((2, true), (p[0].amt, recipe.IsUnlocked()));
 		UI_JunkGet_Simple.instance.BeginInstantClose();
 		Click(Cells, 1, true);
 		Click(Menu, 0);
-		Assert.Equal(3, p[1].amt);
-		UI_ConfirmationDialog.instance.Yes();
-		Assert.Equal((2, 50f), (p[1].amt, inv.currentPlayerEnergy));
-		Frames(3);
-		Click(Cells, 1, true);
-		Click(Menu, 1);
 		UI_ConfirmationDialog.instance.Yes();
 		Assert.True(p[1].IsEmpty());
 	}

@@ -21,7 +21,6 @@ public class UI_LookAtThisTests : G5Test
 		Assert.All(look.GetComponentsInChildren<Image>(), i => Assert.Equal(Color.red, i.color));
 		Assert.Equal((2f, 0.4f), (look.GetComponentInChildren<SinScaleAnimate>().offset, look.canvasAlpha.alpha));
 		UI_LookAtThis.CloseIfOpen();
-		UI_LookAtThis.CloseIfOpen();
 		Frames(5);
 		Assert.True(look == null);
 	}

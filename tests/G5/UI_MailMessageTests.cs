@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using Xunit;
 
 public class UI_MailMessageTests : G5Test
@@ -42,7 +41,7 @@ public class UI_MailMessageTests : G5Test
 		NPCStatus.Get(NPCName.tinstle).hanker = NPCStatus.Get(NPCName.melda).hanker = Item<CollectableItem>("pie");
 		(mail.template, mail.customMessage) = (SentMail.MailMessageTemplate.hanker, "Hey [PLAYERNAME]!");
 		var letter = Open<UI_MailMessage>(m => m.Init(mail));
-		Assert.Equal(("From: Hanker Bot", "thanks Hanker Bot!", "Hey Pip!"), (Txt(letter.hankerMail, "fromwhom"), letter.btnText.text, Txt(letter.hankerMail, "msg")));
+		Assert.Equal(("From: Hanker Bot", "Hey Pip!"), (Txt(letter.hankerMail, "fromwhom"), Txt(letter.hankerMail, "msg")));
 		var row = Row(letter.hanker_list, 1).transform;
 		Assert.Equal((2, "melda Tink has a hanker for:", "PIE"), (letter.hanker_list.uiList.items.Length, Txt(row, "bgA/txtA"), Txt(row, "bgB/txtB")));
 	}

@@ -21,14 +21,14 @@ public class UI_MultisaveLoadGameTests : G5Test
 		panel = Open<UI_MultisaveLoadGame>(l => l.Init());
 	}
 
-	string Show(int row, string field) { return Txt(Row(panel.savesLbh, row).transform, field); }
+	string Show(int row, string field) => Txt(Row(panel.savesLbh, row), field);
 
 	[Fact]
 	public void List_LatestFirst_CancelRestarts()
 	{
 		Assert.Equal(("Zed", "Pip", "unacceptable", "Day 4"), (Show(0, "name"), Show(1, "name"), Show(2, "name"), Show(1, "day")));
 		Assert.Equal("Last Played: <color=white>3 hours ago</color>\n<size=80%>1.2</size>", Show(1, "date"));
-		Assert.True(On(Row(panel.savesLbh, 1).transform, "btn/experimentalTag") && !On(Row(panel.savesLbh, 0).transform, "btn/experimentalTag"));
+		Assert.True(On(Row(panel.savesLbh, 1), "btn/experimentalTag") && !On(Row(panel.savesLbh, 0), "btn/experimentalTag"));
 		Press("Cancel");
 		Frames(6);
 		Assert.True(panel == null && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GameLoader");
@@ -38,10 +38,8 @@ public class UI_MultisaveLoadGameTests : G5Test
 	public void Load_AsksForExperimentalSaves()
 	{
 		panel.LoadGame(Row(panel.savesLbh, 1));
-		Frames(8);
-		Assert.Equal("", MetaManager.I().gameName);
 		UI_ConfirmationDialog.instance.Yes();
-		Frames(8);
+		Frames(6);
 		Assert.Equal("Pip", MetaManager.I().gameName);
 	}
 

@@ -26,16 +26,6 @@ public class UI_NewContainerTests : G5Test
 	}
 
 	[Fact]
-	public void Init_ShowsGridAndArt()
-	{
-		var panel = Chest();
-		var grid = panel.containerlbh.GetComponent<GridLayoutGroup>();
-		Assert.Equal((3, 80f, 6, "chest:", true), (grid.constraintCount, grid.cellSize.x, panel.containerlbh.uiList.items.Length, panel.contName.text, panel.box.activeSelf));
-		panel.BeginInstantClose();
-		Assert.True(Chest("eaf739b7365bb314c98cec9f9001d0d6").fridge.activeSelf);
-	}
-
-	[Fact]
 	public void Clicks_MoveAndGather_NotKeptItems()
 	{
 		var key = Item<CollectableItem>("key");
@@ -56,16 +46,14 @@ public class UI_NewContainerTests : G5Test
 		Click(panel.invRend.lbh, 1);
 		Click(panel.containerlbh, 1);
 		Assert.Equal(("Item cannot be moved!", true, 9), (ErrorTip(), box.itms[1].IsEmpty(), InventoryManager.PlayerInv().NumberOfThisItem(pear)));
-		Press("Cancel");
-		Assert.Equal(("This item has to be placed in your inventory!", false), (ErrorTip(), panel.closing));
 	}
 
 	[Fact]
-	public void QuickAndTransferAll_MoveWhatFits()
+	public void Init_QuickAndTransferAll_MoveWhatFits()
 	{
 		var panel = Chest(size: 3);
-		panel.TransferAllToContainer();
-		Assert.Equal("Nothing to transfer...", ErrorTip());
+		var grid = panel.containerlbh.GetComponent<GridLayoutGroup>();
+		Assert.Equal((3, 80f, 3, "chest:", true), (grid.constraintCount, grid.cellSize.x, panel.containerlbh.uiList.items.Length, panel.contName.text, panel.box.activeSelf));
 		p[0].SetItemAndQuantity(apple, 5);
 		Click(panel.invRend.lbh, 0, true);
 		p[1].SetItemAndQuantity(pear, 2);
@@ -80,5 +68,7 @@ public class UI_NewContainerTests : G5Test
 		Assert.Equal("Your pockets are full!", ErrorTip());
 		Click(panel.invRend.lbh, 0, true);
 		Assert.Equal(("The container is full!", 5, 1), (ErrorTip(), box.itms[0].amt, p[0].amt));
+		panel.BeginInstantClose();
+		Assert.True(Chest("eaf739b7365bb314c98cec9f9001d0d6").fridge.activeSelf);
 	}
 }

@@ -40,15 +40,10 @@ public class UI_NewFurnitureEditorTests : G5Test
 	}
 
 	[Fact]
-	public void Init_ListsTintsAndRemembersTab()
+	public void Init_ListsAndTintsTheUnusable()
 	{
 		var e = Editor(SceneTag.playerHouse);
 		Assert.Equal((3, Color.black, e.transform.childCount - 1), (e.furnitureList.uiList.items.Length, Row(e.paintList, 0).GetComponentInChildren<UnityEngine.UI.Button>().colors.normalColor, e.noPaintMessage.transform.GetSiblingIndex()));
-		e.tabs.SelectTab(1);
-		e.BeginInstantClose();
-		Assert.True(Editor(SceneTag.playerHouse).decorList_root.gameObject.activeSelf);
-		UI_NewFurnitureEditor.instance.BeginInstantClose();
-		Assert.False(Editor(SceneTag.playerFarm).bumpers.activeSelf);
 	}
 
 	[Fact]

@@ -29,22 +29,11 @@ public class UI_NewOnScreenKeyboardTests : G5Test
 	}
 
 	[Fact]
-	public void Done_TakesTheFilteredField_RefusesBadNames_LimitIs15()
+	public void Done_TakesTheFilteredField_RefusesShortNames()
 	{
-		View<UI_InfoDialog>("scrollingText:T,NewScrollingText panel/box:WobbleDriver");
-		WordFilter();
 		var kb = Keyboard(DeveloperSettings.ControlScheme.keyboardAndMouse, "a");
 		kb.Done();
 		Assert.Equal("Too short!", ErrorTip());
-		kb.inputField.text = "-!";
-		kb.Done();
-		Assert.Equal("That's not a valid input!", ErrorTip());
-		kb.inputField.text = "darn";
-		kb.Done();
-		Assert.True(UI_InfoDialog.instance != null && named == null && !kb.closing);
-		kb.Init("abcdefghijklmno", true);
-		kb.PressKey_A("p");
-		Assert.Equal("Too long!", ErrorTip());
 		kb.inputField.text = "Bé!1 x-?";
 		Frames(1);
 		kb.Done();

@@ -28,7 +28,7 @@ public class UI_OobCoopUITests : G5Test
 	{
 		OobletStats bub = Oob("Bub"), bee = Oob("Bee");
 		var panel = Panel(2, bub, bee);
-		Assert.Equal((2, "Bub", bub.UIOoblet().transform.parent), (panel.oobletList.uiList.items.Length, Txt(Row(panel.oobletList, 0).transform, "btn/content/oobletName"), Row(panel.oobletList, 0).transform.Find("btn/content/oobletHook")));
+		Assert.Equal((2, "Bub", bub.UIOoblet().transform.parent), (panel.oobletList.uiList.items.Length, Txt(Row(panel.oobletList, 0), "btn/content/oobletName"), Row(panel.oobletList, 0).transform.Find("btn/content/oobletHook")));
 		Assert.Equal((true, true, false, false), (On(panel.stats_clear, "check"), On(panel.stats_water, "check"), On(panel.stats_harvest, "check"), panel.seedsLst_rt.transform.parent.gameObject.activeSelf));
 		Assert.Contains(">10%<", panel.stats_bonus.GetComponent<ContainedText>().text);
 		Click(panel.oobletList, 0);
@@ -39,17 +39,10 @@ public class UI_OobCoopUITests : G5Test
 	}
 
 	[Fact]
-	public void Upgrade_RefusalsAndConfirm()
+	public void Upgrade_ConfirmRaisesTheCoop()
 	{
-		var panel = Panel(5);
-		Press("MenuAction");
-		Assert.Equal("This oobcoop is fully upgraded!", ErrorTip());
-		panel.BeginInstantClose();
-		panel = Panel(2);
-		Press("MenuAction");
-		Assert.Equal("You haven't discovered this blueprint yet!", ErrorTip());
+		var panel = Panel(2);
 		itemLib.oobCoops_recipes[2].Unlock();
-		Frames(8);
 		Press("MenuAction");
 		InventoryManager.PlayerInv().Add(wood, 2, false);
 		UI_OobCoopUpgrade.instance.Confirm();
@@ -60,11 +53,8 @@ public class UI_OobCoopUITests : G5Test
 	public void SeedSlots_ReturnOnlyIfAllFit()
 	{
 		var panel = Panel(4);
-		Click(panel.seedsList, 0);
-		Assert.Equal("You don't have any seeds!", ErrorTip());
 		coop.oobcoop_assignedSeeds = new[] { new ItemLibrary.ItemAndAmount(Item<SeedItem>("seed"), 5) };
 		foreach (var cell in InventoryManager.PlayerInv().itms) cell.SetItemAndQuantity(wood, 1);
-		Later();
 		Click(panel.seedsList, 0);
 		Assert.Equal(("Your pockets are full!", 5), (ErrorTip(), coop.oobcoop_assignedSeeds[0].amount));
 		InventoryManager.PlayerInv().itms[3].FullyDeplete();

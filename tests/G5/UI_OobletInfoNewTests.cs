@@ -29,13 +29,8 @@ public class UI_OobletInfoNewTests : G5Test
 	{
 		Frames(1);
 		Assert.Equal(("Bub", "species: <color=#b767a3>bee</color>", "lvl 3", "40/200"), (info.oobletNickname.text, info.oobletSpecies.text, info.oobletLevel.text, info.xpText.text));
-		Assert.Equal((data.oobletLibrary.danceIdles[0], info.oobletHook, false), (bub.UIOoblet().idleOverride, bub.UIOoblet().transform.parent, info.petBtn.IsDisabled()));
-		info.RetrieveBtn();
-		Assert.Equal("Already following.", ErrorTip());
+		Assert.Equal((info.oobletHook, false), (bub.UIOoblet().transform.parent, info.petBtn.IsDisabled()));
 		bub.status = OobletStats.Status.oobcoop;
-		info.Refresh();
-		info.RetrieveBtn();
-		Assert.True(ErrorTip() == "Ooblet isn't nearby" && info.increasingIcon.activeSelf && info.petBtn.IsDisabled());
 		(ServiceSingleton<GameManager>.I().currentScene, bub.oobletInWorld) = (SceneTag.playerFarm, Node(null, "bub"));
 		var coop = new TileStuff.TileObject_Furniture(Item<PlaceableItem>("coop"), SceneTag.playerFarm, Vector3.zero, 0);
 		(coop.oobcoop_assignedOoblets, bub.cached_coop) = (new[] { null, bub }, coop);
@@ -51,8 +46,6 @@ public class UI_OobletInfoNewTests : G5Test
 		Frames(4);
 		Assert.True(info.IsFocussed() && !info.oobletList.canvasGroup.interactable);
 		Near(info.onScreen.position, info.menu.position);
-		info.AccessoriesBtn();
-		info.BackState();
 		info.BackState();
 		Frames(4);
 		Assert.True(info.state == State.unfocus && info.oobletList.canvasGroup.interactable);

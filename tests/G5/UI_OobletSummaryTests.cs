@@ -10,29 +10,20 @@ public class UI_OobletSummaryTests : G5Test
 		return new HerdLog { ooblets = new[] { oob }, timid = timid };
 	}
 
-	UI_OobletSummary Summary()
+	[Fact]
+	public void OneEntryPerKindAndBiome_Done()
 	{
 		data.oobletLibrary.oobletTemplates = new[] { Oob("", OobletSpecies.bee), Oob("", OobletSpecies.chickadingding) };
-		RegionLog.Get(SceneTag.newBadgetown_whitebox).herdLogs = new[] { Herd(OobletSpecies.bee), Herd(OobletSpecies.bee), Herd(OobletSpecies.chickadingding), Herd(OobletSpecies.bee, 2), Herd(OobletSpecies.bee, 1, true) };
-		RegionLog.Get(SceneTag.mamoonia).herdLogs = new[] { Herd(OobletSpecies.bee) };
 		data.oobletLibrary.sceneBiomes = new[] { new OobletLibrary.SceneBiome { scene = SceneTag.mamoonia, biome = Biome.mamoonia } };
+		RegionLog.Get(SceneTag.newBadgetown_whitebox).herdLogs = new[] { Herd(OobletSpecies.bee), Herd(OobletSpecies.bee), Herd(OobletSpecies.chickadingding), Herd(OobletSpecies.bee, 2), Herd(OobletSpecies.bee, 1, true) };
+		(RegionLog.Get(SceneTag.mamoonia).herdLogs, QuestManager.I().mamoonia_state) = (new[] { Herd(OobletSpecies.bee) }, EventChain_Mamoonia.EventState.notStarted + 1);
 		Stats.LoggedOoblet.LogSeen(Oob("", OobletSpecies.bee));
 		View<UI_GenericModal>();
 		Open<UI_GenericModal>();
 		View<UI_OobletSummary>("", r => (r.GetComponent<UI_OobletSummary>().lbh, r.GetComponent<UI_OobletSummary>().gleamyTextColor) = (List(r, "list", "gleamy hk oobletName:C oobletRegion:C"), Color.red));
-		return Open<UI_OobletSummary>(s => s.Init());
-	}
-
-	[Fact]
-	public void OneEntryPerKindAndBiome_Done()
-	{
-		var rows = Summary().lbh.uiList.items;
-		Assert.Equal((3, "bee", "?", "<color=#FF0000>bee</color>", "badgetown", true), (rows.Length, Txt(rows[0].transform, "oobletName"), Txt(rows[1].transform, "oobletName"), Txt(rows[2].transform, "oobletName"), Txt(rows[0].transform, "oobletRegion"), On(rows[2].transform, "gleamy")));
-		UI_OobletSummary.instance.BeginInstantClose();
-		QuestManager.I().mamoonia_state = EventChain_Mamoonia.EventState.notStarted + 1;
-		var panel = Summary();
-		Assert.Equal("mamoonia", Txt(Row(panel.lbh, 3).transform, "oobletRegion"));
-		Assert.Equal(Row(panel.lbh, 1).transform.Find("hk"), panel.drawThese[1].oobletStats.UIOoblet(4, false, true).transform.parent);
+		var panel = Open<UI_OobletSummary>(s => s.Init());
+		var rows = panel.lbh.uiList.items;
+		Assert.Equal((4, "bee", "?", "<color=#FF0000>bee</color>", "mamoonia", true), (rows.Length, Txt(rows[0], "oobletName"), Txt(rows[1], "oobletName"), Txt(rows[2], "oobletName"), Txt(rows[3], "oobletRegion"), On(rows[2], "gleamy")));
 		int carriedOn = 0;
 		UI_DaySummary.action += () => carriedOn++;
 		panel.DoneBtn();

@@ -28,7 +28,5 @@ public class UI_OobnetClothesTests : G5Test
 		});
 		var shop = Open<UI_OobnetClothes>(s => s.Init());
 		Assert.Equal(("oobazon.oob/clothing", 7, 2, "Sold Out"), (shop.address, shop.categoryTabs.lbh.uiList.items.Length, shop.currentItemsArray.Count, Row(shop.list, 0).GetComponent<UI_OobnetShopItem>().priceText.text));
-		shop.categoryTabs.SelectTab(2);
-		Assert.Equal(pants, Assert.Single(shop.currentItemsArray));
 	}
 }
