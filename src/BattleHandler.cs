@@ -102,27 +102,6 @@ public class BattleHandler : ManagerSingleton<BattleHandler>
 		return true;
 	}
 
-	/// <summary>
-	/// The opponents dance, busy ooblets rest a turn, and the player's beats come back.
-	/// </summary>
-	public void EndTurn()
-	{
-		if (battleState_new != BattleState.playerChooseMove)
-			return;
-		battleState_new = BattleState.opponentTurn;
-		opponentPoints += plan == null ? 0 : plan.OpponentPowerPerTurn();
-		if (opponentPoints >= pointsToWin)
-		{
-			EndBattle(false);
-			return;
-		}
-		List<OobletStats> keys = new List<OobletStats>(busyTurns.Keys);
-		for (int i = 0; i < keys.Count; i++)
-			busyTurns[keys[i]]--;
-		beatsLeft = beatsPerTurn;
-		battleState_new = BattleState.playerChooseMove;
-	}
-
 	public void EndBattle(bool won)
 	{
 		playerWon = won;

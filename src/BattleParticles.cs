@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The particles of a battle (sparkles of the moves, confetti of a win).
+/// The particles of a battle; the game reads only its helper's switch.
 /// </summary>
 public class BattleParticles : MonoBehaviour
 {
@@ -11,20 +11,5 @@ public class BattleParticles : MonoBehaviour
 		/// When set, battles play fewer particles (a debug switch for slow machines).
 		/// </summary>
 		public static bool particles_optimiz;
-	}
-
-	public ParticleSystem[] full;
-	public ParticleSystem[] optimized;
-
-	public void Play()
-	{
-		ParticleSystem[] set = ParticleHelper.particles_optimiz ? optimized : full;
-		if (set == null)
-			return;
-		for (int i = 0; i < set.Length; i++)
-		{
-			if (set[i] != null)
-				set[i].Play();
-		}
 	}
 }

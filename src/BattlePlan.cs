@@ -82,15 +82,4 @@ public class BattlePlan
 		}
 		previewBodies.Clear();
 	}
-
-	/// <summary>
-	/// What the opponents score each turn: their levels added up.
-	/// </summary>
-	public int OpponentPowerPerTurn()
-	{
-		int p = 0;
-		for (int i = 0; i < opponents.Count; i++)
-			p += Mathf.Max(1, opponents[i].level);
-		return p;
-	}
 }

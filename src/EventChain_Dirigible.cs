@@ -25,8 +25,4 @@ public class EventChain_Dirigible : WorldEventChain
 		return ManagerSingleton<QuestManager>.I().dirigible_state;
 	}
 
-	public void SetES(EventState state)
-	{
-		ManagerSingleton<QuestManager>.I().dirigible_state = state;
-	}
 }

@@ -20,16 +20,6 @@ public class EventChain_OobletIslands : WorldEventChain
 		instance = this;
 	}
 
-	public static EventState GetES()
-	{
-		return ManagerSingleton<QuestManager>.I().oobletIslands_state;
-	}
-
-	public static void SetES(EventState state)
-	{
-		ManagerSingleton<QuestManager>.I().oobletIslands_state = state;
-	}
-
 	/// <summary>
 	/// The island the boat goes to while the event runs.
 	/// </summary>

@@ -1,14 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A scene's event as written (an arrival, a tutorial, a trail's quest): who takes part, what is said, the
-/// cutscene it plays and the quest it gives.
+/// A scene's event as written (an arrival, a tutorial, a trail's quest); the game names it as a type only.
 /// </summary>
 public class EventTemplate : ScriptableObject
 {
-	public SceneTag scene;
-	public NPCName[] npcs = new NPCName[0];
-	public DialogueGroup dialogue;
-	public CutsceneTemplate cutscene;
-	public QuestData questGiven;
 }

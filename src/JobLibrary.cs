@@ -12,10 +12,6 @@ public class JobLibrary : ScriptableObject
 	/// Seconds a planting (or weeding) takes.
 	/// </summary>
 	public float plantDuration = 0.6f;
-	/// <summary>
-	/// Minutes a coop ooblet works at one job once it is there.
-	/// </summary>
-	public int oobletWorkMinutes = 30;
 
 	public static JobLibrary Get()
 	{

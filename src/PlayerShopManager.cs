@@ -18,13 +18,11 @@ public class PlayerShopManager : ManagerSingleton<PlayerShopManager>
 	}
 
 	/// <summary>
-	/// A day the shop runs an event: the kinds of item that sell as event items that day.
+	/// A day the shop runs an event.
 	/// </summary>
 	[Serializable]
 	public class ShopEventDay
 	{
-		public string eventName;
-		public ItemTag[] eventTags;
 	}
 
 	/// <summary>

@@ -7,7 +7,6 @@ public class QuestData : ScriptableObject
 {
 	public string questName;
 	[TextArea]
-	public string description;
 	public NPCName giver;
 	/// <summary>
 	/// Shown with its steps on the game HUD while it runs.

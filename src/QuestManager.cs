@@ -47,7 +47,6 @@ public class QuestManager : ManagerSingleton<QuestManager>
 	{
 		public DailyChallengeTemplate template;
 		public QuestStatus quest;
-		public bool rewarded;
 	}
 
 	public void BroadcastString(string s)

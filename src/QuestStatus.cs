@@ -46,16 +46,6 @@ public class QuestStatus
 		return progress[index] >= subQuests[index].amount;
 	}
 
-	public bool IsComplete()
-	{
-		for (int i = 0; i < subQuests.Length; i++)
-		{
-			if (!SubQuestIsComplete(i))
-				return false;
-		}
-		return true;
-	}
-
 	public SubQuest FirstIncompleteSubQuest()
 	{
 		for (int i = 0; i < subQuests.Length; i++)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A letter in the player's mailbox (WorldManager.mail): a normal letter from an NPC or a custom sender, written
+/// A letter in the player's mailbox: a normal letter from an NPC or a custom sender, written
 /// from a SendableMailData, or the hanker bot's list of what the NPCs hanker for.
 /// </summary>
 [Serializable]

@@ -5,5 +5,4 @@ using UnityEngine;
 /// </summary>
 public class UICollection : ScriptableObject
 {
-	public GameObject[] views;
 }

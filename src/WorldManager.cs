@@ -14,7 +14,6 @@ public class WorldManager : ManagerSingleton<WorldManager>
 	public List<RegionData.ReconstitooterData> reconstitooters = new List<RegionData.ReconstitooterData>();
 	public List<NPCStatus> npcStatuses = new List<NPCStatus>();
 	public List<NPCName> hankerNPCs = new List<NPCName>();
-	public List<SentMail> mail = new List<SentMail>();
 
 	public List<ResearchOoblet> rugnoliasResearch = new List<ResearchOoblet>();
 
