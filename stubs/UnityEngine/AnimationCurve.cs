@@ -35,27 +35,10 @@ namespace UnityEngine
             }
         }
 
-        public int length { get { return m_Keys.Length; } }
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
-        public int AddKey(float time, float value)
-        {
-            Keyframe[] k = new Keyframe[m_Keys.Length + 1];
-            m_Keys.CopyTo(k, 0);
-            k[m_Keys.Length] = new Keyframe(time, value);
-            keys = k;
-            return Array.FindIndex(m_Keys, key => key.time == time);
         }
 
         /// <summary>Sets both tangents of a key to the mean slope towards its neighbours; weight flattens it towards 0.</summary>

@@ -25,8 +25,6 @@ namespace UnityEngine
             m_Stack.Push(routine);
         }
 
-        internal bool WaitsForEndOfFrame { get { return m_Wait is WaitForEndOfFrame; } }
-
         /// <summary>Whether the yielded instruction lets the routine go on now; nothing resumes in the frame it yielded.</summary>
         internal bool Ready(bool endOfFrame)
         {

@@ -27,6 +27,8 @@ namespace UnityEngine
             get { return m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition); }
             set { localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
         }
+        List<Transform> Siblings { get { return m_Parent?.m_Children ?? EngineLoop.GameObjects.Where(g => g.transform.m_Parent == null).Select(g => g.transform).ToList(); } }
+        public int GetSiblingIndex() { return Siblings.IndexOf(this); }
 
         public Quaternion rotation
         {
@@ -76,7 +78,6 @@ namespace UnityEngine
         }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
@@ -107,15 +108,12 @@ namespace UnityEngine
             parent?.m_Children.Add(this);
         }
 
-        List<Transform> Siblings { get { return m_Parent?.m_Children ?? EngineLoop.GameObjects.Where(g => g.transform.m_Parent == null).Select(g => g.transform).ToList(); } }
-        public int GetSiblingIndex() { return Siblings.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
             m_Parent.m_Children.Remove(this);
             m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
         }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public bool IsChildOf(Transform parent)
@@ -134,11 +132,6 @@ namespace UnityEngine
                 if (t == null) return null;
             }
             return t;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_Children.ToList()) child.SetParent(null);
         }
 
         /// <summary>Puts another kind of transform in this one's place (AddComponent of a RectTransform).</summary>
