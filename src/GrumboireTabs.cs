@@ -24,4 +24,36 @@ public class GrumboireTabs : MonoBehaviour
 			}
 		}
 	}
+
+	/// <summary>
+	/// The input of a journal page while it is the top modal: cancel (or, on keyboard and mouse, the journal button)
+	/// closes the journal with the page; the tab and hotbar buttons turn to the next or previous page.
+	/// </summary>
+	public static void PageInput(UI_Panel page, UILibrary.GrumboirePage current)
+	{
+		if (page.closing || ManagerSingleton<UIManager>.I().highestModal != page)
+			return;
+
+		InputController inputCtrl;
+		Rewired.Player inputPlayer;
+		InputController.GetInputObjects(out inputCtrl, out inputPlayer);
+
+		if (inputCtrl.CancelBtn(inputPlayer) ||
+			(inputCtrl.GrumboireBtn(inputPlayer) &&
+			 MetaManager.I().ControlScheme() == DeveloperSettings.ControlScheme.keyboardAndMouse))
+		{
+			UI_GrumboireModal.Close();
+			page.BeginClose();
+			return;
+		}
+
+		if (inputCtrl.TabRightBtn(inputPlayer) || inputCtrl.HotItemUp(inputPlayer))
+		{
+			UI_GrumboireModal.OpenNext(page, current, 1);
+		}
+		else if (inputCtrl.TabLeftBtn(inputPlayer) || inputCtrl.HotItemDown(inputPlayer))
+		{
+			UI_GrumboireModal.OpenNext(page, current, -1);
+		}
+	}
 }

@@ -60,42 +60,6 @@ public class UI_AlmanacFriends : UI_Panel, IRecordInstance, IGrumboirePage
 
     void Update()
     {
-        if (closing)
-            return;
-
-        // Only the top modal reads the input, so a dialog over the page takes it.
-        if (ManagerSingleton<UIManager>.I().highestModal != this)
-            return;
-
-        InputController inputCtrl;
-        Rewired.Player inputPlayer;
-        InputController.GetInputObjects(out inputCtrl, out inputPlayer);
-
-        // On keyboard and mouse the journal button closes too.
-        if (inputCtrl.CancelBtn(inputPlayer) ||
-            (inputCtrl.GrumboireBtn(inputPlayer) &&
-             MetaManager.I().ControlScheme() == DeveloperSettings.ControlScheme.keyboardAndMouse))
-        {
-            CloseGrumboire();
-            return;
-        }
-
-        if (inputCtrl.TabRightBtn(inputPlayer) || inputCtrl.HotItemUp(inputPlayer))
-        {
-            UI_GrumboireModal.OpenNext(this, UILibrary.GrumboirePage.friends, 1);
-        }
-        else if (inputCtrl.TabLeftBtn(inputPlayer) || inputCtrl.HotItemDown(inputPlayer))
-        {
-            UI_GrumboireModal.OpenNext(this, UILibrary.GrumboirePage.friends, -1);
-        }
-    }
-
-    /// <summary>
-    /// Closes the journal and this page together.
-    /// </summary>
-    public void CloseGrumboire()
-    {
-        UI_GrumboireModal.Close();
-        BeginClose();
+        GrumboireTabs.PageInput(this, UILibrary.GrumboirePage.friends);
     }
 }
