@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+/// <summary>The program as host/ starts it: the player's start-up registers the services and opens the project's own
+/// data (src/Resources). Panels come from their own views through UIManager; libraries through their own Get().</summary>
+public abstract class GameTest : EngineTest, System.IDisposable
+{
+    protected GameTest()
+    {
+        EngineLoop.StartPlayer();
+    }
+
+    public new void Dispose()
+    {
+        MetaManager.allowPlay = MetaManager.BuildValidateState.unknown;
+        base.Dispose();
+    }
+
+    /// <summary>As a validated build would be: the licence check passes from here on.</summary>
+    protected static void BehindTheCheck()
+    {
+        MetaManager.allowPlay = MetaManager.BuildValidateState.success;
+    }
+
+    /// <summary>The first scene's object boots the menu, as host/ does.</summary>
+    protected static void Boot()
+    {
+        var firstScene = new GameObject("NewMMController");
+        firstScene.SetActive(false);
+        firstScene.AddComponent<NewMMController>().onAwake = true;
+        firstScene.SetActive(true);
+        Frames(90, 0.05f);
+    }
+
+    /// <summary>A pointer click on the active object at that path, then a moment for it to take effect.</summary>
+    protected static void Click(string path)
+    {
+        GameObject target = GameObject.Find(path);
+        Assert.True(target != null, "no active object at " + path);
+        Click(target);
+    }
+
+    protected static void Click(GameObject target)
+    {
+        ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Frames(20, 0.05f);
+    }
+
+    /// <summary>A Rewired action held for one frame.</summary>
+    protected static void Press(string action)
+    {
+        Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
+        player.SetButton(action, true);
+        EngineLoop.Step(0.05f);
+        player.SetButton(action, false);
+        EngineLoop.Step(0.05f);
+    }
+
+    protected static T Opened<T>() where T : UI_Panel
+    {
+        return UIManager.I().GetOpenPanel<T>();
+    }
+}
