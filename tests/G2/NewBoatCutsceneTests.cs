@@ -1,4 +1,3 @@
-using TMPro;
 using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
@@ -8,18 +7,7 @@ public class NewBoatCutsceneTests : G2Test
 	[Fact]
 	public void TheRideSailsJumpsAndEnds()
 	{
-		var intro = New<LightingSettings>();
-		intro.lightColor = Color.red;
-		lib.introLighting = New<DaySchedule>();
-		lib.introLighting.chunks = new[] { new DaySchedule.DayChunk { end = 1440, setting = intro } };
 		new GameObject("light").AddComponent<LightingSystem>();
-		lib.npcLibrary.npcs = new[] { New<StaticNPCData>() };
-		lib.npcLibrary.npcs[0].npc = NPCName.boatman;
-		sounds.ambiences = new[] { new AudioLibrary.AmbientAudioProperties { tag = AudioLibrary.AmbienceTag.ocean, dayAmbience = Blank<AudioClip>("sea") } };
-		var captions = View<UI_BoatCutscene>();
-		captions.caption = Kid<TMP_Text>(captions.transform, "caption");
-		var logo = View<UI_AnimatedLogo>();
-		logo.logo = (RectTransform)logo.transform;
 		new GameObject("boatcutsceneDisableMe");
 		var ride = new GameObject("ride").AddComponent<NewBoatCutscene>();
 		ride.boat = new GameObject("boat").transform;
@@ -33,10 +21,11 @@ public class NewBoatCutsceneTests : G2Test
 		Frames(1);
 		ride.BeginCutscene();
 		Frames(4, 1f);
-		Equal(Color.red, LightingSystem.instance.shown.lightColor);
+		Equal("Not far now!", UI_BoatCutscene.instance.caption.text);
+		Equal(DataLibrary.Get().introLighting.chunks[0].setting.lightColor, LightingSystem.instance.shown.lightColor);
 		Same(ride.playerHook, player.transform.parent);
 		Same(ride.captainHook, NPCController.Get(NPCName.boatman).transform.parent);
-		Equal("sea", AmbienceManager.I().source.clip.name);
+		Equal("ocean_waves", AmbienceManager.I().source.clip.name);
 		Frames(38, 0.5f);
 		InRange(ride.boat.position.z, 500f, 530f);
 		True(ended && player.transform.parent);

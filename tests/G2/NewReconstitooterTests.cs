@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class NewReconstitooterTests : G2Test
+public class NewReconstitooterTests : G2OldTest
 {
 	readonly NewReconstitooter machine;
 	readonly CollectableItem can;

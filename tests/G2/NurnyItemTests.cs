@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
@@ -8,9 +7,8 @@ public class NurnyItemTests : G2Test
 	[Fact]
 	public void VariationsPickMeshes()
 	{
-		var nurny = New<NurnyItem>();
-		nurny.meshes = new[] { Blank<Mesh>("a"), Blank<Mesh>("b") };
+		var nurny = Item<NurnyItem>("nurny");
 		Same(nurny.meshes[1], nurny.GetMesh(1));
-		Equal(new[] { 0, 1 }, Enumerable.Range(0, 40).Select(_ => nurny.GetRandomVariation()).Distinct().OrderBy(i => i));
+		Equal(new[] { 0, 1, 2 }, Enumerable.Range(0, 60).Select(_ => nurny.GetRandomVariation()).Distinct().OrderBy(i => i));
 	}
 }

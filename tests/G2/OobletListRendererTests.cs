@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class OobletListRendererTests : G2Test
+public class OobletListRendererTests : G2OldTest
 {
 	[Fact]
 	public void RowsShowSortedOoblets_BusyGreyed_DrawnInView()

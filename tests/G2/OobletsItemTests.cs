@@ -7,20 +7,15 @@ public class OobletsItemTests : G2Test
 	[Fact]
 	public void RenderUIMesh_InTextureElseMaterialElseSwatch()
 	{
-		lib.graphicsLibrary.biggerSwatch = Blank<Material>("swatch");
-		var turnip = Item("turnip");
-		turnip.mesh = Blank<Mesh>("turnip");
 		var view = new GameObject("icon").AddComponent<RenderUIMesh>();
-		turnip.RenderUIMesh(view);
-		Transform shown = view.GetRendereredMesh().transform;
-		var look = shown.GetComponent<MeshRenderer>();
-		Equal(Vector3.one * 3f, shown.localScale);
-		Same(lib.graphicsLibrary.biggerSwatch, look.sharedMaterial);
-		turnip.replacementMaterial = Blank<Material>("own");
-		turnip.RenderUIMesh(view);
-		Same(turnip.replacementMaterial, look.sharedMaterial);
-		turnip.replacementTexture = Blank<Texture2D>("painted");
-		turnip.RenderUIMesh(view);
-		Same(turnip.replacementTexture, look.sharedMaterial.mainTexture);
+		MeshRenderer Shown(string item)
+		{
+			Item(item).RenderUIMesh(view);
+			return view.GetRendereredMesh().GetComponent<MeshRenderer>();
+		}
+		Same(GraphicsLibrary.Get().biggerSwatch, Shown("caroot").sharedMaterial);
+		Equal(Vector3.one * 3f, view.GetRendereredMesh().transform.localScale);
+		Same(Item("lamp").replacementMaterial, Shown("lamp").sharedMaterial);
+		Same(Item("GotsaponToken").replacementTexture, Shown("GotsaponToken").sharedMaterial.mainTexture);
 	}
 }

@@ -8,8 +8,7 @@ public class ProxyItemTests : G2Test
 	[Fact]
 	public void GetItem_PicksAnyAtRandom()
 	{
-		var proxy = New<ProxyItem>();
-		proxy.proxyFor = new[] { Item("a"), Item("b") };
+		var proxy = Item<ProxyItem>("RandomCrop");
 		Equal(proxy.proxyFor, Enumerable.Range(0, 40).Select(_ => Call(proxy, "GetItem")).Distinct().OrderBy(i => ((Object)i).name));
 	}
 }

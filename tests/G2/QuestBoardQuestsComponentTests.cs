@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class QuestBoardQuestsComponentTests : G2Test
+public class QuestBoardQuestsComponentTests : G2OldTest
 {
 	[Fact]
 	public void OrdersAreShown_Accepted_Delivered_Dropped()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class SimpleScrollerTests : G2Test
+public class SimpleScrollerTests : G2OldTest
 {
 	[Fact]
 	public void TheWheelScrollsContentUnderTheMask_FittingContentStaysUp()
