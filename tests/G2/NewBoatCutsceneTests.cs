@@ -25,7 +25,7 @@ public class NewBoatCutsceneTests : G2Test
 		Equal(DataLibrary.Get().introLighting.chunks[0].setting.lightColor, LightingSystem.instance.shown.lightColor);
 		Same(ride.playerHook, player.transform.parent);
 		Same(ride.captainHook, NPCController.Get(NPCName.boatman).transform.parent);
-		Equal("ocean_waves", AmbienceManager.I().source.clip.name);
+		Equal("oceanWaves", AmbienceManager.I().source.clip.name);
 		Frames(38, 0.5f);
 		InRange(ride.boat.position.z, 500f, 530f);
 		True(ended && player.transform.parent);

@@ -7,7 +7,7 @@ public class NurnyItemTests : G2Test
 	[Fact]
 	public void VariationsPickMeshes()
 	{
-		var nurny = Item<NurnyItem>("nurny");
+		var nurny = Item<NurnyItem>("Nurny");
 		Same(nurny.meshes[1], nurny.GetMesh(1));
 		Equal(new[] { 0, 1, 2 }, Enumerable.Range(0, 60).Select(_ => nurny.GetRandomVariation()).Distinct().OrderBy(i => i));
 	}

@@ -13,9 +13,9 @@ public class OobletsItemTests : G2Test
 			Item(item).RenderUIMesh(view);
 			return view.GetRendereredMesh().GetComponent<MeshRenderer>();
 		}
-		Same(GraphicsLibrary.Get().biggerSwatch, Shown("caroot").sharedMaterial);
+		Same(GraphicsLibrary.Get().biggerSwatch, Shown("Caroot").sharedMaterial);
 		Equal(Vector3.one * 3f, view.GetRendereredMesh().transform.localScale);
-		Same(Item("lamp").replacementMaterial, Shown("lamp").sharedMaterial);
+		Same(Item("Lamp").replacementMaterial, Shown("lamp").sharedMaterial);
 		Same(Item("GotsaponToken").replacementTexture, Shown("GotsaponToken").sharedMaterial.mainTexture);
 	}
 }

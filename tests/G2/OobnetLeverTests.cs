@@ -3,7 +3,7 @@ using Xunit;
 using static Xunit.Assert;
 using Tower = OobnetSignal.Tower;
 
-public class OobnetLeverTests : G2OldTest
+public class OobnetLeverTests : G2Test
 {
 	public OobnetLeverTests() => GameManager.I().CreateEventChains();
 
@@ -16,12 +16,11 @@ public class OobnetLeverTests : G2OldTest
 	[Fact]
 	public void APullAtTheChainsStepTurnsTheTowerOn()
 	{
-		sounds.towerFlipSwitch = Sound("switch");
 		var lever = Lever(Tower.mamoonia);
 		False(Use(lever, 0).HasAction());
 		EventChain_Mamoonia.SetES(EventChain_Mamoonia.EventState.inTower_afterCutscene);
 		Use(lever, 0);
-		Equal(new[] { "switch" }, Played());
+		Equal(new[] { "towerSwitch" }, Played());
 		True(OobnetSignal.GetTowerStates()[(int)Tower.mamoonia]);
 		Equal(EventChain_Mamoonia.EventState.towerOn, EventChain_Mamoonia.GetES());
 	}

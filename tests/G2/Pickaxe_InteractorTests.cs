@@ -2,16 +2,14 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class Pickaxe_InteractorTests : G2OldTest
+public class Pickaxe_InteractorTests : G2Test
 {
 	[Fact]
 	public void Btn0Mines_ClicksSwingWithEnergy_CancelStops()
 	{
-		var hud = View<UI_MiningUI>();
-		hud.swingHint = hud.stopHint = hud.energyText = Kid<TMPro.TMP_Text>(hud.transform, "t");
 		var spot = Build<Pickaxe_Interactor>(p =>
 		{
-			p.pickaxePrefab = new GameObject("pickaxe");
+			p.pickaxePrefab = Resources.Load<GameObject>("Prefabs/Pickaxe");
 			p.playerHook = p.transform;
 			p.worldPickaxe = Kid<MeshRenderer>(p.transform, "pick");
 		});
@@ -19,9 +17,10 @@ public class Pickaxe_InteractorTests : G2OldTest
 		PlayerAnimator anim = player.PA();
 		Use(spot, 0);
 		False(spot.worldPickaxe.enabled);
-		NotNull(player.rightHand.Find("pickaxe(Clone)"));
+		NotNull(player.rightHand.Find("Pickaxe(Clone)"));
 		Equal(GameManager.GameState.cutscene_noFrame, State());
 		Frames(10);
+		Equal("energy: 10", UI_MiningUI.instance.energyText.text);
 		Press("Select");
 		Equal("Pickaxe_Clink", anim.currentClip);
 		IM.currentPlayerEnergy = 4;
@@ -30,6 +29,7 @@ public class Pickaxe_InteractorTests : G2OldTest
 		Press("Cancel");
 		True(spot.worldPickaxe.enabled);
 		Equal(GameManager.GameState.normal, State());
-		Null(player.rightHand.Find("pickaxe(Clone)"));
+		Null(player.rightHand.Find("Pickaxe(Clone)"));
+		Gone(UI_MiningUI.instance);
 	}
 }

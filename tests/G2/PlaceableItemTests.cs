@@ -7,7 +7,7 @@ public class PlaceableItemTests : G2Test
 	[Fact]
 	public void FurniturePrice_ContainerDescription()
 	{
-		var chest = Item<PlaceableItem>("chest");
+		var chest = Item<PlaceableItem>("Chest");
 		Equal(new[] { 40, 20, 4 }, new[] { chest.BuyPrice(), chest.BuyPrice(true), chest.ContainerColumns() });
 		Equal("A container for <color=#76b532>12</color> items.", chest.GetDescription());
 	}
@@ -15,7 +15,7 @@ public class PlaceableItemTests : G2Test
 	[Fact]
 	public void RenderInWorld_PlacesItLinkedToItsData()
 	{
-		var lamp = Item<PlaceableItem>("lamp");
+		var lamp = Item<PlaceableItem>("Lamp");
 		var data = new TileStuff.TileObject_Furniture(lamp, SceneTag.playerHouse, Vector3.zero, 1);
 		Transform t = lamp.RenderInWorld(Vector3.one, 1, data).transform;
 		Equal(Vector3.one, t.position);

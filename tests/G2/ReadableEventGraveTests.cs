@@ -3,7 +3,7 @@ using Xunit;
 using static EventChain_HalloweenEvent.EventState;
 using static Xunit.Assert;
 
-public class ReadableEventGraveTests : G2OldTest
+public class ReadableEventGraveTests : G2Test
 {
 	[Fact]
 	public void Btn0ShowsTheText_AdvancesHalloween()
@@ -18,7 +18,7 @@ public class ReadableEventGraveTests : G2OldTest
 		Equal(GameManager.GameState.dialogue, State());
 		Same(grave.transform, CamOn());
 		Equal(isActive, EventChain_HalloweenEvent.instance.GetES());
-		UI_InfoDialog.instance.End();
+		Click("UIManager/UI/UI_InfoDialog/panel/box/ok");
 		Same(player.transform, CamOn());
 		Equal(GameManager.GameState.normal, State());
 	}

@@ -2,12 +2,12 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class ReadableSignTests : G2OldTest
+public class ReadableSignTests : G2Test
 {
 	[Fact]
 	public void Btn0ShowsTheText_PlayerHiddenTillClosed()
 	{
-		var body = Kid<MeshRenderer>(player.transform, "body");
+		var body = player.GetComponentInChildren<MeshRenderer>();
 		var sign = Build<ReadableSign>(s => s.textToRead = "Welcome!");
 		sign.cameraHook = sign.transform;
 		Use(sign, 0);
@@ -15,7 +15,7 @@ public class ReadableSignTests : G2OldTest
 		False(body.enabled);
 		Equal(GameManager.GameState.dialogue, State());
 		Same(sign.transform, CamOn());
-		UI_InfoDialog.instance.End();
+		Click("UIManager/UI/UI_InfoDialog/panel/box/ok");
 		True(body.enabled);
 		Equal(GameManager.GameState.normal, State());
 	}

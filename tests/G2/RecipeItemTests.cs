@@ -6,9 +6,9 @@ public class RecipeItemTests : G2Test
 	[Fact]
 	public void NamedAndDescribedByItsOutput()
 	{
-		var recipe = Item<RecipeItem>("carootCakeRecipe");
-		Equal("caroot cake recipe", recipe.QuantifiedName(2));
-		Equal(Item("carootCake").GetDescription(), recipe.GetDescription());
+		var recipe = Item<RecipeItem>("CarootSoupRecipeCard");
+		Equal("Caroot Soup recipe", recipe.QuantifiedName(2));
+		Equal(Item("CarootSoup").GetDescription(), recipe.GetDescription());
 		Equal(30, recipe.BuyPrice(true));
 	}
 }
