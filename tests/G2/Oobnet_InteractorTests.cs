@@ -2,16 +2,11 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class Oobnet_InteractorTests : G2OldTest
+public class Oobnet_InteractorTests : G2Test
 {
 	[Fact]
 	public void Btn0OpensTheOobnet_ExitGivesBackPlay()
 	{
-		var overlay = View<UI_OobnetOverlay>();
-		overlay.loadingScreen = overlay.gameObject;
-		overlay.loadingBar = overlay.transform;
-		overlay.loadTime = 100;
-		View<UI_OobnetModal>();
 		var signal = new GameObject("signal").AddComponent<OobnetSignal>();
 		signal.particles = new[] { Kid<ParticleSystem>(signal.transform, "sparks") };
 		var pc = new GameObject("pc").AddComponent<Oobnet_Interactor>();
@@ -22,8 +17,10 @@ public class Oobnet_InteractorTests : G2OldTest
 		Frames(1);
 		Use(pc, 0);
 		Equal(GameManager.GameState.cutscene_noFrame, State());
-		UI_OobnetModal.instance.currentPage = new GameObject("home").AddComponent<UI_OobnetHome>();
-		UI_OobnetModal.instance.ForceCloseOobnet(false);
+		Frames(30);
+		IsType<UI_OobnetHome>(UI_OobnetModal.instance.currentPage);
+		Press("Cancel");
+		Gone(UI_OobnetModal.instance);
 		Equal(GameManager.GameState.normal, State());
 		Same(player.transform, CamOn());
 		new GameObject("pc2").AddComponent<Oobnet_Interactor>().oobnetSignal = signal;

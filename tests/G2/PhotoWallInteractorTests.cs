@@ -2,24 +2,23 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class PhotoWallInteractorTests : G2OldTest
+public class PhotoWallInteractorTests : G2Test
 {
 	[Fact]
 	public void Btn0OpensTheWall_BakedPhotosHungOnce()
 	{
-		lib.unlockLibrary.bakedPhotos = new[] { new UnlockLibrary.BakedPhotoBoothPhoto { slot = 3, uuid = "a" }, new UnlockLibrary.BakedPhotoBoothPhoto() };
-		var view = View<UI_PhotoWall>();
-		view.lbh = List(view.transform, "empty");
-		Kid<UnityEngine.UI.RawImage>(view.lbh.uiList.sourceItem.transform, "notEmpty/btn/photo");
-		view.photoPositions = Kid(view.transform, "spots");
-		for (int i = 0; i < 12; i++) Kid(view.photoPositions, "s" + i);
 		var wall = new GameObject("wall").AddComponent<PhotoWallInteractor>();
 		var im = IM;
 		Use(wall, 0);
 		Equal(12, im.photoWall.Count);
-		True(im.photoWall[3].baked && im.photoWall[3].photoUUID == "a");
-		Equal(new[] { im.photoWall[3] }, im.photoLibrary);
+		True(im.photoWall[3].baked && im.photoWall[3].photoUUID == UnlockLibrary.Get().bakedPhotos[0].uuid);
+		Equal(new[] { im.photoWall[3], im.photoWall[8] }, im.photoLibrary);
+		GameObject[] slots = UI_PhotoWall.instance.lbh.uiList.items;
+		True(slots[8].transform.Find("notEmpty").gameObject.activeSelf);
+		False(slots[0].transform.Find("notEmpty").gameObject.activeSelf);
+		Equal(UI_PhotoWall.instance.photoPositions.GetChild(8).position, slots[8].transform.position);
 		im.photoWall[3] = null;
+		UI_PhotoWall.instance.BeginInstantClose();
 		Use(wall, 0);
 		Null(im.photoWall[3]);
 	}
