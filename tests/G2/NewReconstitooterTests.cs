@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class NewReconstitooterTests : G2OldTest
+public class NewReconstitooterTests : G2Test
 {
 	readonly NewReconstitooter machine;
 	readonly CollectableItem can;
@@ -11,13 +11,6 @@ public class NewReconstitooterTests : G2OldTest
 	public NewReconstitooterTests()
 	{
 		can = Item("TrashItem");
-		TaskView(TownProjectTag.reconstitooterNew);
-		View<UI_NewReconstitooter>();
-		var hud = View<UI_ReconstitooterHUD>();
-		hud.isModal = false;
-		hud.indicator = (RectTransform)hud.transform;
-		hud.slurryNum = Kid<TMPro.TMP_Text>(hud.transform, "n");
-		hud.meter = Kid<UI_LinearMeter>(hud.transform, "n");
 		machine = Build<NewReconstitooter>(m =>
 		{
 			m.identifier = "town";
@@ -33,13 +26,15 @@ public class NewReconstitooterTests : G2OldTest
 		False(Use(machine, 0).HasAction());
 		task.Status = TownProjectStatus.available;
 		Use(machine, 0);
-		UI_TinstleTaskInitiate.instance.Yes();
+		Equal("Build the reconstitooter", UI_TinstleTaskInitiate.instance.tpheader.text);
+		Click("UIManager/UI/UI_TinstleTaskInitiate/buttons/yes");
 		Equal(TownProjectStatus.active, task.Status);
 		Use(machine, 0);
 		Frames(5);
 		Gone(UI_NewReconstitooter.instance);
 		Frames(6);
 		Same(machine, UI_NewReconstitooter.instance.machine);
+		Equal("0/10", UI_NewReconstitooter.instance.queueText.text);
 		Press("Cancel");
 		Gone(UI_NewReconstitooter.instance);
 		Equal(GameManager.GameState.normal, State());
@@ -56,13 +51,12 @@ public class NewReconstitooterTests : G2OldTest
 	[Fact]
 	public void WorkingItAnimatesSoundsAndShowsHud()
 	{
-		sounds.reconstitootFinishSound = Sound("done");
 		var recon = RegionData.ReconstitooterData.Get("town");
 		recon.AddItem(can, 5);
 		Frames(1);
 		True(machine.bouncyAnimate.enabled);
 		recon.Process(5);
-		Equal(new[] { "done" }, Played());
+		Contains("reconstitootDing", Played());
 		Frames(1);
 		False(machine.bouncyAnimate.enabled);
 		Equal("5", UI_ReconstitooterHUD.instance.slurryNum.text);

@@ -3,16 +3,12 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class OobletScannerTests : G2OldTest
+public class OobletScannerTests : G2Test
 {
 	readonly OobletScanner scanner;
 
 	public OobletScannerTests()
 	{
-		TaskView(TownProjectTag.scanner);
-		lib.npcLibrary.npcs = new[] { New<StaticNPCData>() };
-		lib.npcLibrary.npcs[0].npc = NPCName.rugnolia;
-		lib.npcLibrary.npcs[0].visualName = "Rug";
 		scanner = new GameObject("scanner").AddComponent<OobletScanner>();
 		scanner.dialogueHook = Kid<InteractionHook>(scanner.transform, "talk").transform;
 		(scanner.oobletHook = Kid(scanner.transform, "bed")).position = Vector3.up;
@@ -24,9 +20,10 @@ public class OobletScannerTests : G2OldTest
 	{
 		TownProjectState.Get(TownProjectTag.scanner).Status = TownProjectStatus.available;
 		Use(scanner, 0);
-		UI_TinstleTaskInitiate.instance.Yes();
+		Equal("Build Rugnolia a scanner", UI_TinstleTaskInitiate.instance.tpheader.text);
+		Click("UIManager/UI/UI_TinstleTaskInitiate/buttons/yes");
 		Use(scanner, 0);
-		Equal("I'm not around right now, come back later - Rug", InfoShown());
+		Equal("I'm not around right now, come back later - Rugnolia", InfoShown());
 		var rugnolia = WorldManager.I().InstanceNPC(NPCName.rugnolia, Kid(null, "lab"));
 		rugnolia.transform.position = Vector3.right;
 		Use(scanner, 0);
@@ -45,6 +42,7 @@ public class OobletScannerTests : G2OldTest
 		OobletScanner.WhatOobletAreWeAboutToResearch();
 		Same(chick, OobletScanner.toResearch);
 		Equal(300, OobletScanner.reward.quantity);
+		Same(Item("GleamyChickadingdingFigurine"), OobletScanner.figurineReward.item);
 	}
 
 	[Fact]
@@ -58,6 +56,6 @@ public class OobletScannerTests : G2OldTest
 		Frames(8, 0.5f);
 		Equal(from, body.position);
 		True(WorldManager.ResearchOoblet.OobletHasBeenResearched(bee));
-		Equal("bee scan complete", UI_BetterLittleAlert.instance.message.text);
+		Equal("Bee scan complete", UI_BetterLittleAlert.instance.message.text);
 	}
 }

@@ -3,38 +3,33 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class ReconstitooterTests : G2OldTest
+public class ReconstitooterTests : G2Test
 {
 	[Fact]
 	public void ConfirmsTurnCansIntoPrizes_TillCancel()
 	{
-		var tip = View<UI_ReconstitootTooltip>();
-		tip.isModal = false;
-		tip.text = Kid<TMPro.TMP_Text>(tip.transform, "n");
 		var can = Item("TrashItem");
-		ItemLibrary.Get().gummy = Item("GummiesItem");
-		var nurny = Item("nurny");
-		var token = Item("GotsaponToken");
-		sounds.harvest = Sound("toot");
 		var machine = new GameObject("machine").AddComponent<Reconstitooter>();
 		machine.playerHook = machine.pickupHook = machine.transform;
 		False(Use(machine, 0).HasAction());
 		var task = TownProjectState.Get(TownProjectTag.legacy_cleanupTrash);
 		task.Status = TownProjectStatus.active;
-		lib.unlockLibrary.reconstitootCustscene = New<CutsceneTemplate>();
 		Use(machine, 0);
 		Equal(TownProjectStatus.activeSeen, task.Status);
+		Frames(30);
 		Use(machine, 0);
 		Equal("You don't have any Mystery Cans to reconstitoot", InfoShown());
 		UI_InfoDialog.instance.End();
 		Inv().Add(can, 2);
 		Use(machine, 0);
-		Frames(10);
+		Frames(12);
+		Equal("2", UI_ReconstitootTooltip.instance.text.text);
 		Press("Select");
+		Frames(2);
 		Press("Select");
 		Equal(0, Inv().NumberOfThisItem(can));
 		Frames(10);
-		Equal(2, IM.money + Inv().NumberOfThisItem(nurny) + Inv().NumberOfThisItem(token));
+		Equal(2, IM.money + Inv().NumberOfThisItem(Item("Nurny")) + Inv().NumberOfThisItem(Item("GotsaponToken")));
 		Press("Select");
 		Equal("You don't have any more Mystery Cans to reconstitoot!", InfoShown());
 		UI_InfoDialog.instance.End();
@@ -42,6 +37,6 @@ public class ReconstitooterTests : G2OldTest
 		Press("Cancel");
 		False(PickupSpawner.useSpitCurve);
 		Equal(GameManager.GameState.normal, State());
-		True(player.GetComponentInChildren<ToolJoint>().transform.GetChild(0).gameObject.activeSelf);
+		Gone(UI_ReconstitootTooltip.instance);
 	}
 }
