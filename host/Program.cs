@@ -1,7 +1,7 @@
 // The start: the engine's part only. It starts the player (the game's start-up), creates the first scene's object
 // (NewMMController), and runs the frame loop in real time. It stands in for the screen and the input devices: each
 // line on standard input is a command, and after each one the active panels are printed with the texts they show.
-//   click <object path>   a pointer click on that UI object (paths as printed, e.g. UIManager/UI/UI_Eula/agree)
+//   click <object path>   a pointer click (down, up, click) on that UI object (paths as printed, e.g. UIManager/UI/UI_Eula/agree)
 //   press <action>        a Rewired action held for one frame (e.g. press Context1)
 //   quit                  quits through the platform (IPlatform.Quit)
 using System;
@@ -67,7 +67,10 @@ static class Program
             case "click":
                 GameObject target = GameObject.Find(arg);
                 if (target == null) { Console.WriteLine("no active object at " + arg); return; }
-                ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                var pointer = new PointerEventData(EventSystem.current);
+                ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerClickHandler);
                 EngineLoop.Step(FrameTime);
                 break;
             case "press":

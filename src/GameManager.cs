@@ -162,7 +162,8 @@ public class GameManager : ServiceSingleton<GameManager>
 
 	/// <summary>
 	/// Loads the scene of sceneTransition: fades the screen out, loads it, puts the player at its entrance (or where
-	/// the save left them), and fades back in.
+	/// the save left them) with the game's HUD (closed again on a scene that is not a game's), tells MetaManager which
+	/// scene has loaded, and fades back in.
 	/// </summary>
 	public void BeginLoadScene()
 	{
@@ -188,15 +189,17 @@ public class GameManager : ServiceSingleton<GameManager>
 			yield return null;
 
 		currentScene = st.scene;
-		bool gameScene = st.scene != SceneTag.reuseableNonGameScenes && st.scene != SceneTag.notApplicable;
+		bool gameScene = st.scene != SceneTag.reuseableNonGameScenes && st.scene != SceneTag.notApplicable && st.scene != SceneTag.emptyscene;
 		if (gameScene)
 		{
 			PlacePlayer(st, from);
 			gameRunning = true;
+			ManagerSingleton<UIManager>.I().GetPanel<UI_GameHUD>();
 		}
 		else
 		{
 			gameRunning = false;
+			UI_GameHUD.CloseLatest();
 		}
 		if (ManagerSingleton<InputController>.HasInstance)
 			ManagerSingleton<InputController>.instance.SceneLoaded();
@@ -204,6 +207,7 @@ public class GameManager : ServiceSingleton<GameManager>
 			LightingSystem.instance.FetchAppropriateLightingSettings();
 		if (gameScene && st.enterNormalMode)
 			TransitionState(GameState.normal);
+		MetaManager.I().SceneLoaded(st.SceneName(), st.scene);
 
 		if (st.fadeIn > 0f)
 			yield return FadeInFadeOut.I().BeginFadeToNotBlack(st.fadeIn, 0f, FadeInFadeOut.fademode.circle);

@@ -24,4 +24,5 @@ public enum SceneTag
 	dirigibleExterior,
 	pantsabearHill,
 	tippytop,
+	emptyscene,
 }

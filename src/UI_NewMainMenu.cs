@@ -203,7 +203,7 @@ public class UI_NewMainMenu : UI_Panel, IRecordInstance
     public void LoadSaveGame()
     {
         if (!GameManager.BuildIsAuth()) { return; }
-        GameManager.I().sceneTransition = new SceneTransition("emptyScene", 0.4f, 0.4f);
+        GameManager.I().sceneTransition = new SceneTransition("emptyscene", 0.4f, 0.4f);
         MetaManager.I().EnterState(MetaManager.MetaManagerState.loadSavedGame);
         GameManager.I().BeginLoadScene();
     }

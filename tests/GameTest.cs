@@ -33,7 +33,7 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Frames(90, 0.05f);
     }
 
-    /// <summary>A pointer click on the active object at that path, then a moment for it to take effect.</summary>
+    /// <summary>A pointer click (down, up, click) on the active object at that path, then a moment for it to take effect.</summary>
     protected static void Click(string path)
     {
         GameObject target = GameObject.Find(path);
@@ -41,10 +41,13 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Click(target);
     }
 
-    protected static void Click(GameObject target)
+    protected static void Click(GameObject target, int frames = 20)
     {
-        ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-        Frames(20, 0.05f);
+        var pointer = new PointerEventData(EventSystem.current);
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerClickHandler);
+        Frames(frames, 0.05f);
     }
 
     /// <summary>A Rewired action held for one frame.</summary>
