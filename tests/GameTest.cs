@@ -33,12 +33,41 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Frames(90, 0.05f);
     }
 
+    protected const string Menu = "UIManager/UI/UI_NewMainMenu/buttons/";
+
+    /// <summary>Booted to the main menu: the EULA agreed to on a fresh data folder, the news panel's Play.</summary>
+    protected static void ToTheMenu(bool fresh = true)
+    {
+        Boot();
+        if (fresh) Click("UIManager/UI/UI_Eula/agree");
+        Click("UIManager/UI/UI_DevNews/play");
+    }
+
+    /// <summary>New Game from the menu, the name typed into the keyboard's field, Done.</summary>
+    protected static void NewGame(string name)
+    {
+        Click(Menu + "newGame");
+        Frames(40, 0.05f);
+        Assert.NotNull(Opened<UI_SaveFileCreator2>());
+        UI_NewOnScreenKeyboard.instance.inputField.text = name;
+        Click("UIManager/UI/UI_NewOnScreenKeyboard/done");
+        Frames(40, 0.05f);
+    }
+
+    /// <summary>A new game in play from a fresh data folder, behind the licence check: the player, the HUD, the clock.</summary>
+    protected static void InPlay(string name = "Bo")
+    {
+        BehindTheCheck();
+        ToTheMenu();
+        NewGame(name);
+    }
+
     /// <summary>A pointer click (down, up, click) on the active object at that path, then a moment for it to take effect.</summary>
-    protected static void Click(string path)
+    protected static void Click(string path, int frames = 20)
     {
         GameObject target = GameObject.Find(path);
         Assert.True(target != null, "no active object at " + path);
-        Click(target);
+        Click(target, frames);
     }
 
     protected static void Click(GameObject target, int frames = 20)

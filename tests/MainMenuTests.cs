@@ -8,26 +8,6 @@ using Xunit;
 /// game in play.</summary>
 public class MainMenuTests : GameTest
 {
-    const string Menu = "UIManager/UI/UI_NewMainMenu/buttons/";
-
-    static void ToTheMenu(bool fresh = true)
-    {
-        Boot();
-        if (fresh) Click("UIManager/UI/UI_Eula/agree");
-        Click("UIManager/UI/UI_DevNews/play");
-    }
-
-    /// <summary>New Game from the menu, the name typed into the keyboard's field, Done.</summary>
-    static void NewGame(string name)
-    {
-        Click(Menu + "newGame");
-        Frames(40, 0.05f);
-        Assert.NotNull(Opened<UI_SaveFileCreator2>());
-        UI_NewOnScreenKeyboard.instance.inputField.text = name;
-        Click("UIManager/UI/UI_NewOnScreenKeyboard/done");
-        Frames(40, 0.05f);
-    }
-
     static UI_MultisaveLoadGame Load()
     {
         Click(Menu + "load");
@@ -43,9 +23,7 @@ public class MainMenuTests : GameTest
     /// <summary>A game in play, saved by its own autosave, then the program quits and starts again.</summary>
     void PlayedAndSaved(string name)
     {
-        BehindTheCheck();
-        ToTheMenu();
-        NewGame(name);
+        InPlay(name);
         Player.instance.transform.position = new Vector3(3f, 0f, 4f);
         Frames(65, 1f);
         EngineLoop.Reset();
@@ -56,9 +34,7 @@ public class MainMenuTests : GameTest
     [Fact]
     public void NewGame_NamedOnTheKeyboard_StartsAGameInPlay_WithThePlayerHudAndClock()
     {
-        BehindTheCheck();
-        ToTheMenu();
-        NewGame("Bo");
+        InPlay("Bo");
 
         Assert.True(Player.HasInstance);
         Assert.Equal("Bo", InventoryManager.I().PlayerName);
@@ -135,9 +111,7 @@ public class MainMenuTests : GameTest
     [Fact]
     public void Autosave_FirstAfterAMinute_ThenEveryThree_RetriedShortlyWhileUnsafe()
     {
-        BehindTheCheck();
-        ToTheMenu();
-        NewGame("Bo");
+        InPlay("Bo");
         string game = Path.Combine(dataDir, "SaveData", MetaManager.I().gameName);
         Frames((int)(59f - Time.time), 1f);
         Assert.False(File.Exists(Path.Combine(game, "0.sav")));
@@ -151,5 +125,64 @@ public class MainMenuTests : GameTest
         GameManager.I().GoToNormalState();
         Frames(11, 1f);
         Assert.True(File.Exists(Path.Combine(game, "1.sav")));
+    }
+
+    [Fact]
+    public void OnAPad_TheKeysTypeTheName_FirstLetterUpperCase()
+    {
+        BehindTheCheck();
+        ToTheMenu();
+        Rewired.Player input = Rewired.ReInput.players.GetPlayer(0);
+        Rewired.Joystick pad = Rewired.ReInput.controllers.AddJoystick("Pad");
+        input.SetButton("QuestToggle", true, pad);
+        Frames(1, 0.05f);
+        input.SetButton("QuestToggle", false, pad);
+        MetaManager.I().SetControlSchemeTo(DeveloperSettings.ControlScheme.controller);
+        Click(Menu + "newGame");
+        Frames(40, 0.05f);
+        var keyboard = Opened<UI_NewOnScreenKeyboard>();
+        Assert.False(keyboard.keyboardGrp.activeSelf);
+        Assert.Equal("B", keyboard.transform.Find("keys/b/rune").GetComponent<TMP_Text>().text);
+        foreach (string key in new[] { "b", "o", "space", "b", "backspace", "o" })
+            Click("UIManager/UI/UI_NewOnScreenKeyboard/keys/" + key, 1);
+        Assert.Equal("Bo o", keyboard.outputText.text.TrimEnd('_'));
+        Assert.Equal("b", keyboard.transform.Find("keys/b/rune").GetComponent<TMP_Text>().text);
+        Click("UIManager/UI/UI_NewOnScreenKeyboard/done", 40);
+        Assert.Equal("Bo o", InventoryManager.I().PlayerName);
+        Assert.True(Player.HasInstance);
+    }
+
+    [Fact]
+    public void TheKeyboardField_DropsWhatANameCannotHold_AndRefusesOneLetter()
+    {
+        BehindTheCheck();
+        ToTheMenu();
+        Click(Menu + "newGame");
+        Frames(40, 0.05f);
+        var keyboard = Opened<UI_NewOnScreenKeyboard>();
+        keyboard.inputField.text = "a";
+        Click("UIManager/UI/UI_NewOnScreenKeyboard/done", 2);
+        Assert.Equal("Too short!", Opened<UI_ErrorTip>().textContainer.text);
+        Assert.False(Player.HasInstance);
+
+        keyboard.inputField.text = "Bé!1 x-?";
+        Frames(1, 0.05f);
+        Assert.Equal("B! x-?", keyboard.inputField.text);
+        Click("UIManager/UI/UI_NewOnScreenKeyboard/done", 40);
+        Assert.Equal("B! x-?", InventoryManager.I().PlayerName);
+    }
+
+    [Fact]
+    public void CancellingTheName_GoesBackToTheStart()
+    {
+        BehindTheCheck();
+        ToTheMenu();
+        Click(Menu + "newGame");
+        Frames(40, 0.05f);
+        Press("Cancel");
+        Frames(5, 0.05f);
+        Assert.Null(Opened<UI_SaveFileCreator2>());
+        Assert.Equal("GameLoader", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.False(Player.HasInstance);
     }
 }
