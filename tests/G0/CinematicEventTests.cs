@@ -6,19 +6,16 @@ public class CinematicEventTests : G0Test
 	Player player;
 	CameraLerp cam;
 
-	CinematicEvent Event(string routine, params float[] values)
+	// The scene's event object, wired to the project's template.
+	CinematicEvent Event(string template)
 	{
 		if (player == null)
 		{
-			(data.cameraLibrary = New<CameraLibrary>()).defaultSetting = New<CameraSetting>();
 			(player = new GameObject("player").AddComponent<Player>()).navMeshAgent.velocity = Vector3.one;
 			(cam = new GameObject("cam").AddComponent<CameraLerp>()).cameraTarget = player.transform;
 		}
-		var t = New<CinematicEventTemplate>();
-		(t.routineName, t.values, t.curves) = (routine, values, new[] { AnimationCurve.Linear(0, 0, 1, 1) });
-		t.cameraSettings = new[] { New<CameraSetting>(), New<CameraSetting>() };
 		var ev = new GameObject("event").AddComponent<CinematicEvent>();
-		(ev.t, ev.particleSystems, ev.objects) = (t, new ParticleSystem[0], new[] { new GameObject("a"), new GameObject("b") });
+		(ev.t, ev.particleSystems, ev.objects) = (Resources.Load<CinematicEventTemplate>("Cinematics/" + template), new ParticleSystem[0], new[] { new GameObject("a"), new GameObject("b") });
 		return ev;
 	}
 
@@ -27,7 +24,7 @@ public class CinematicEventTests : G0Test
 	[Fact]
 	public void Trigger_AutoPlay_Totem()
 	{
-		var ev = Event("Totem", 0.1f, 1f, 0.1f, 0.1f);
+		var ev = Event("Totem");
 		(ev.isTriggerObject, ev.transform.position, State) = (true, new Vector3(0, 50, 4), GameManager.GameState.dialogue);
 		Frames(2);
 		Assert.False(ev.playing);
@@ -38,7 +35,7 @@ public class CinematicEventTests : G0Test
 		Near(Vector3.up, ev.objects[0].transform.localPosition);
 		State = GameManager.GameState.normal;
 		Frames(2);
-		var auto = Event("Totem", 1f, 1f, 1f, 1f);
+		var auto = Event("Totem");
 		auto.autoPlay = true;
 		Frames(1);
 		Assert.Equal((false, true), (ev.playing, auto.playing));
@@ -47,14 +44,14 @@ public class CinematicEventTests : G0Test
 	[Fact]
 	public void Cemetary_TurnsGate_ThenEnds()
 	{
-		var ev = Event("Cemetary", 1f, 0.5f, 0.5f, 1f);
+		var ev = Event("Cemetary");
 		Transform gate = ev.objects[0].transform;
 		ev.Play();
 		Assert.Equal((ev.objects[1].transform, ev.t.cameraSettings[0]), (cam.cameraTarget, cam.cameraSetting));
 		Frames(18);
 		Assert.Equal(90f, gate.localEulerAngles.y, 1);
 		Frames(6);
-		Assert.Equal((player.transform, data.cameraLibrary.defaultSetting), (cam.cameraTarget, cam.cameraSetting));
+		Assert.Equal((player.transform, CameraLibrary.Get().defaultSetting), (cam.cameraTarget, cam.cameraSetting));
 		Frames(11);
 		Assert.Equal(0f, gate.localEulerAngles.y, 1);
 		ev.RoutineEnded();

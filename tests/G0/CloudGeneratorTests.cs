@@ -7,7 +7,6 @@ public class CloudGeneratorTests : G0Test
 	[Fact]
 	public void Awake_RingsSkyWithClouds()
 	{
-		(data.graphicsLibrary.clouds, data.graphicsLibrary.airShinies) = (new[] { Blank<Mesh>("a") }, new GameObject("shinies"));
 		var sky = new GameObject("sky");
 		sky.SetActive(false);
 		var gen = sky.AddComponent<CloudGenerator>();
@@ -20,6 +19,7 @@ public class CloudGeneratorTests : G0Test
 			Assert.InRange(cloud.localPosition.magnitude, 399.9f, 600.1f);
 			Assert.InRange(cloud.localScale.x, 10f, 15f);
 			Assert.Equal((cloud.localScale.x * 0.4f, true, ShadowCastingMode.Off), (cloud.localScale.y, cloud.localPosition.y >= 0, cloud.GetComponent<MeshRenderer>().shadowCastingMode));
+			Assert.Contains(cloud.GetComponent<MeshFilter>().sharedMesh, GraphicsLibrary.Get().clouds);
 		}
 		Frames(3);
 		Assert.Equal((sky.transform, 70f * Mathf.Sin(10f * Time.time) + 70f), (gen.airShinies.parent, gen.airShinies.localPosition.y));

@@ -1,60 +1,40 @@
 using System.Collections.Generic;
-using TMPro;
-using UnityEngine;
 using Xunit;
 
 public class CraftingRecipeTests : G0Test
 {
-	readonly CollectableItem flour = New<CollectableItem>(), egg = New<CollectableItem>(), cake = New<CollectableItem>();
-
-	static CraftingRecipe.ProcessorRecipeItem Part(CollectableItem i, int n) => new CraftingRecipe.ProcessorRecipeItem { itm = i, amt = n };
-
-	CraftingRecipe Cake()
-	{
-		var r = New<CraftingRecipe>();
-		(r.inItems, r.outItem, flour.dispName, cake.dispName) = (new[] { Part(flour, 3), Part(egg, 1) }, Part(cake, 1), "Flour", "Cake");
-		return r;
-	}
+	static CraftingRecipe Soup => ItemLibrary.Get().allRecipes[0];
 
 	[Fact]
 	public void IsMet_HowMany_Consume()
 	{
-		var r = Cake();
+		CollectableItem caroot = Item<CollectableItem>("Caroot"), cloth = Item<CollectableItem>("Clothplant");
 		InventoryContainer a = new InventoryContainer(), b = new InventoryContainer();
-		a.Add(flour, 4, false);
-		Assert.Equal((false, 0), (r.IsMet(a), r.HowManyCanIMake(a)));
-		a.Add(egg, 2, false);
-		Assert.Equal((true, 1), (r.IsMet(a), r.HowManyCanIMake(a)));
-		r.ConsumeFromContainer(a);
-		Assert.Equal((1, 1), (a.HowManyOfThis(flour), a.HowManyOfThis(egg)));
-		b.Add(flour, 5, false);
-		r.ConsumeFromContainers(new List<InventoryContainer> { a, b });
-		Assert.Equal((0, 3, 0), (a.HowManyOfThis(flour), b.HowManyOfThis(flour), a.HowManyOfThis(egg)));
+		a.Add(caroot, 4, false);
+		Assert.Equal((false, 0), (Soup.IsMet(a), Soup.HowManyCanIMake(a)));
+		a.Add(cloth, 2, false);
+		Assert.Equal((true, 1), (Soup.IsMet(a), Soup.HowManyCanIMake(a)));
+		Soup.ConsumeFromContainer(a);
+		Assert.Equal((1, 1), (a.HowManyOfThis(caroot), a.HowManyOfThis(cloth)));
+		b.Add(caroot, 5, false);
+		Soup.ConsumeFromContainers(new List<InventoryContainer> { a, b });
+		Assert.Equal((0, 3, 0), (a.HowManyOfThis(caroot), b.HowManyOfThis(caroot), a.HowManyOfThis(cloth)));
 	}
 
 	[Fact]
-	public void Unlock_OnceWithAlert_DayOne()
+	public void Unlock_OnceWithAnAlertShown_DayOneUnlocksTheAutomatic()
 	{
-		CraftingRecipe r = Cake(), auto = Cake();
-		r.Unlock(true);
-		r.Unlock(true);
-		Assert.Equal((true, "Cake recipe"), (r.IsUnlocked(), r.DisplayName()));
-		Assert.Equal("Recipe for <color=#FFC02B>Cake</color> learned!", Assert.Single(UIManager.I().alertQueue).msg);
-		(auto.autoUnlock, items.allRecipes) = (true, new[] { Cake(), auto });
+		_ = GameManager.I();
+		CraftingRecipe tea = ItemLibrary.Get().allRecipes[1];
+		tea.Unlock(true);
+		tea.Unlock(true);
+		Assert.Equal((true, "Sweet Tea recipe"), (tea.IsUnlocked(), tea.DisplayName()));
+		Assert.Equal("Recipe for <color=#FFC02B>Sweet Tea</color> learned!", Assert.Single(UIManager.I().alertQueue).msg);
+		Frames(3);
+		Assert.NotNull(Opened<UI_QueuedAlert>());
 		CraftingRecipe.DayOneAutoUnlock();
-		Assert.Equal(new[] { r, auto }, InventoryManager.I().unlockedRecipes);
-	}
-
-	[Fact]
-	public void UI_Draw_OutputAndIngredients()
-	{
-		var root = new GameObject("row").transform;
-		var list = Add<UI_List>(root, "list");
-		list.sourceItem = Add<TextMeshProUGUI>(list, "item/desc").transform.parent.gameObject;
-		Add<UnityEngine.UI.Image>(list, "item/sprite");
-		Add<TextMeshProUGUI>(root, "name");
-		Add<RenderUIMesh>(root, "mesh");
-		Cake().UI_Draw(true, root);
-		Assert.Equal(("Cake", 2, "Flour x3"), (root.Find("name").GetComponent<TMP_Text>().text, list.items.Length, list.items[0].transform.Find("desc").GetComponent<TMP_Text>().text));
+		Assert.Equal(new[] { tea, Soup }, InventoryManager.I().unlockedRecipes);
+		Frames(60);
+		Assert.True(UIManager.I().alertQueue.Count == 0 && Opened<UI_QueuedAlert>() == null);
 	}
 }

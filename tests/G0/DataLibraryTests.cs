@@ -21,12 +21,8 @@ public class DataLibraryTests : G0Test
 	}
 
 	[Fact]
-	public void LightingPreset()
+	public void LightingPreset_ByWeatherAndPlace_ElseTheFirst()
 	{
-		DaySchedule sunny = New<DaySchedule>(), snowyInside = New<DaySchedule>();
-		sunny.tags = new[] { new DaySchedule.TagPair() };
-		snowyInside.tags = new[] { new DaySchedule.TagPair { weather = Day.snowy, sceneTag = LightingSceneTag.interior } };
-		data.dayPresets = new[] { sunny, snowyInside };
-		Assert.Equal((snowyInside, sunny), (data.GetLightingPresetByTags(Day.snowy, LightingSceneTag.interior), data.GetLightingPresetByTags(Day.snowy, 0)));
+		Assert.Equal(("SnowyInterior", "SunnyDay"), (Data.GetLightingPresetByTags(Day.snowy, LightingSceneTag.interior).name, Data.GetLightingPresetByTags(Day.snowy, 0).name));
 	}
 }

@@ -6,7 +6,7 @@ public class DeveloperSettingsTests : G0Test
 	[Fact]
 	public void Version_AndCameraOffset()
 	{
-		D dev = data.devSettings;
+		D dev = DeveloperSettings.Get();
 		Assert.Equal((true, false, D.BuildBranch.release), (dev.IsFullRelease(), dev.IsEarlyAccess(), dev.buildBranch));
 		Assert.Equal(("1.0.0", "v1.0.0_a_a", "1_0_0_a_a"), (dev.ShortVersionString(), D.VersionString(true), D.VersionString(false, true)));
 		bool before = D.toggleCameraOffset;
@@ -17,7 +17,7 @@ public class DeveloperSettingsTests : G0Test
 	[Fact]
 	public void BulkDevTools_OnlyWithDevTools()
 	{
-		D dev = data.devSettings;
+		D dev = DeveloperSettings.Get();
 		dev.BulkDevTools();
 		Assert.False(dev.massDevToolsEnabled);
 		(dev.devTools, dev.devToolsType) = (D.DevTools.on, D.DevToolsType.all);

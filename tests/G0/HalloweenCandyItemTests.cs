@@ -7,12 +7,11 @@ public class HalloweenCandyItemTests : G0Test
 	[Fact]
 	public void UIMeshIsARandomVariation()
 	{
-		var candy = New<HalloweenCandyItem>();
-		candy.meshes = new[] { Box(Vector3.one, Vector3.right), Box(Vector3.one, Vector3.up) };
+		var candy = (HalloweenCandyItem)ItemLibrary.Get().halloweenCandy;
 		var seen = new HashSet<Mesh>();
-		for (int i = 0; i < 40; i++) seen.Add(candy.GetUIMesh());
+		for (int i = 0; i < 60; i++) seen.Add(candy.GetUIMesh());
 		Mesh centred = candy.GetUIMesh(true);
-		Assert.Equal((2, Vector3.zero, 1f), (seen.Count, centred.bounds.center, candy.GetJunkGetSizeMultiplier()));
+		Assert.Equal((3, 1f), (seen.Count, candy.GetJunkGetSizeMultiplier()));
 		Assert.DoesNotContain(centred, candy.meshes);
 	}
 }

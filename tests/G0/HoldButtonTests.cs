@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -14,7 +15,9 @@ public class HoldButtonTests : G0Test
 		(held, _) = (new GameObject("held"), new GameObject("es", typeof(EventSystem)));
 		var b = new GameObject("hold").AddComponent<HoldButton>();
 		(b.requiredHoldTime, b.fractionTimeUntilFill, b.filledImage) = (1f, 0.5f, Add<SlicedFilledImage>(b, "fill"));
-		Wire(b.onHeldClick, held, "SetActive", false);
+		// As its inspector wires it: the hold acts only on persistent listeners.
+		typeof(UnityEngine.Events.UnityEventBase).GetMethod("AddPersistentListener", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+			.Invoke(b.onHeldClick, new object[] { held, "SetActive", false });
 		b.onClick.AddListener(() => said.Add("click"));
 		b.onButtonPressed.AddListener(() => said.Add("down"));
 		b.onButtonReleased.AddListener(() => said.Add("up"));

@@ -18,7 +18,7 @@ public class ArcadeBittleBurrowPlayerTests : G1Test
 		var body = Ball(Arcade()).GetComponent<Rigidbody>();
 		P.SetAxis("Horizontal Movement", 1f);
 		Frames(2);
-		Assert.Contains("dig", heard);
+		Assert.Contains("arcadeDig", heard);
 		Assert.True(body.velocity.x > 0f && !body.useGravity);
 		Assert.Equal(-4f, body.velocity.y, 3);
 		body.transform.position = ArcadeBittleBurrowCamera.instance.transform.position + Vector3.down * 10f;
@@ -42,6 +42,6 @@ public class ArcadeBittleBurrowPlayerTests : G1Test
 		ball.position = kill.position + Vector3.up * 3f;
 		Frames(1);
 		Assert.True(Time.timeScale == 1f && !m.IsPlaying && ArcadeBittleBurrowPlayer.instance == null);
-		Assert.NotNull(Open<UI_ArcadeBittleBurrow_GameOver>());
+		Assert.NotNull(Opened<UI_ArcadeBittleBurrow_GameOver>());
 	}
 }

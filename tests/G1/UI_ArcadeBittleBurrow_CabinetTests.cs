@@ -8,6 +8,6 @@ public class UI_ArcadeBittleBurrow_CabinetTests : G1Test
 	{
 		Arcade();
 		Assert.Same(UIManager.I().GetPanel<UI_ArcadeBittleBurrow_Cabinet>(), UI_ArcadeBittleBurrow_Cabinet.instance);
-		Assert.NotNull(Open<UI_ArcadeBittleBurrow_StartScreen>());
+		Assert.NotNull(Opened<UI_ArcadeBittleBurrow_StartScreen>());
 	}
 }

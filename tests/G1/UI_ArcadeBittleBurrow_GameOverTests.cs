@@ -16,18 +16,19 @@ public class UI_ArcadeBittleBurrow_GameOverTests : G1Test
 		m.StartGame();
 		Frames(10);
 		m.GameOver();
-		var over = Open<UI_ArcadeBittleBurrow_GameOver>();
+		var over = Opened<UI_ArcadeBittleBurrow_GameOver>();
 		var music = MusicManager.I().source;
-		Button next = over.GetComponentInChildren<Button>();
-		Frames(2);
+		Button next = over.transform.Find("continue").GetComponent<Button>();
+		EngineLoop.Step(0.1f);
+		EngineLoop.Step(0.1f);
 		Assert.True(Shown(over, "gameOverTitle") && Shown(over, "newBestLabel") && !next.interactable && music.pitch < 1f);
 		Assert.Equal("score: 4", TextAt(over, "scoreBox/txtScoreBg"));
 		Frames(15);
 		Assert.True(next.interactable && EventSystem.current.currentSelectedGameObject == next.gameObject);
 		Frames(22);
 		Assert.Same(m.menuMusicA, music.clip);
-		Click(next);
-		Assert.True(over.closing && Open<UI_ArcadeBittleBurrow_StartScreen>() != null);
+		Click(next.gameObject);
+		Assert.True(Opened<UI_ArcadeBittleBurrow_GameOver>() == null && Opened<UI_ArcadeBittleBurrow_StartScreen>() != null);
 	}
 
 	[Fact]
@@ -36,9 +37,8 @@ public class UI_ArcadeBittleBurrow_GameOverTests : G1Test
 		ArcadeBittleBurrowManager m = Arcade();
 		ArcadeMinigamesManager.I().AddHighScore(ArcadeBittleBurrowManager.GetMinigameID(), "Bo", 7, true);
 		m.ShowStartScreen();
-		UI_ArcadeBittleBurrow_StartScreen.instance.OnHighscoresBtn();
-		var over = Open<UI_ArcadeBittleBurrow_GameOver>();
-		Frames(2);
+		Click(Opened<UI_ArcadeBittleBurrow_StartScreen>().transform.Find("highscores").gameObject);
+		var over = Opened<UI_ArcadeBittleBurrow_GameOver>();
 		Assert.False(Shown(over, "gameOverTitle") || Shown(over, "scoreBox") || Shown(over, "newBestLabel"));
 		Assert.Equal("<color=#fff0c3>1. Bo - 7</color>", TextAt(over, "highscore/1"));
 		Assert.Equal("2. -", TextAt(over, "highscore/2"));

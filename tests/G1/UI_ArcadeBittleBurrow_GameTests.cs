@@ -10,7 +10,7 @@ public class UI_ArcadeBittleBurrow_GameTests : G1Test
 		ArcadeBittleBurrowManager m = Arcade();
 		Frames(1);
 		m.StartGame();
-		var hud = Open<UI_ArcadeBittleBurrow_Game>();
+		var hud = Opened<UI_ArcadeBittleBurrow_Game>();
 		Assert.Same(m.RenderText, hud.GetComponentInChildren<RawImage>().texture);
 		Assert.Equal(1f, hud.canvasGroup.alpha);
 		Frames(10);

@@ -1,4 +1,3 @@
-using Minigames;
 using Minigames.ArcadeBittleBurrow;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -8,23 +7,21 @@ public class UI_ArcadeBittleBurrow_StartScreenTests : G1Test
 {
 	static UI_ArcadeBittleBurrow_StartScreen Start(ArcadeBittleBurrowManager m, int tickets)
 	{
-		var lib = ScriptableObject.CreateInstance<ItemLibrary>();
-		lib.arcadeTicket = ScriptableObject.CreateInstance<CollectableItem>();
-		Set(typeof(ItemLibrary), "loaded", lib);
-		InventoryManager.PlayerInv().Add(lib.arcadeTicket, tickets, false);
+		InventoryManager.PlayerInv().Add(ItemLibrary.Get().arcadeTicket, tickets, false);
 		m.ShowStartScreen();
-		return Open<UI_ArcadeBittleBurrow_StartScreen>();
+		return Opened<UI_ArcadeBittleBurrow_StartScreen>();
 	}
+
+	static void Press(UI_Panel p, string button) => Click(p.transform.Find(button).gameObject);
 
 	[Fact]
 	public void Start_PlaysMenuMusic_ThenSpendsATicketIfAnyAndStartsTheGame()
 	{
 		ArcadeBittleBurrowManager m = Arcade();
 		var start = Start(m, 0);
-		Frames(12);
 		Assert.Same(m.menuMusicA, MusicManager.I().source.clip);
-		start.OnStartBtn();
-		Assert.False(start.closing);
+		Press(start, "start");
+		Assert.NotNull(Opened<UI_ArcadeBittleBurrow_StartScreen>());
 		InventoryManager.PlayerInv().Add(ItemLibrary.Get().arcadeTicket, 2, false);
 		start.OnStartBtn();
 		start.OnStartBtn();
@@ -39,9 +36,11 @@ public class UI_ArcadeBittleBurrow_StartScreenTests : G1Test
 		var start = Start(Arcade(), 0);
 		Transform howToPlay = start.transform.Find("howToPlay");
 		Assert.False(howToPlay.gameObject.activeSelf);
-		start.OnHowToPlayBtn();
+		Press(start, "howToPlayBtn");
 		Assert.True(howToPlay.gameObject.activeSelf && !start.CanOpenQuitMenu());
 		Assert.Same(howToPlay.Find("ok").gameObject, EventSystem.current.currentSelectedGameObject);
+		Press("Pause");
+		Assert.Null(Opened<UI_QuitMinigame>());
 		Press("Cancel");
 		Assert.True(!howToPlay.gameObject.activeSelf && start.CanOpenQuitMenu());
 	}
@@ -51,8 +50,20 @@ public class UI_ArcadeBittleBurrow_StartScreenTests : G1Test
 	{
 		ArcadeBittleBurrowManager m = Arcade();
 		GM.currentState = GameManager.GameState.cutscene_noFrame;
-		Start(m, 0).BtnOnQuit();
-		Frames(3);
-		Assert.True(Open<UI_ArcadeBittleBurrow_StartScreen>() == null && m == null && GM.InNormalState());
+		Press(Start(m, 0), "quit");
+		Assert.True(Opened<UI_ArcadeBittleBurrow_StartScreen>() == null && m == null && GM.InNormalState());
+	}
+
+	[Fact]
+	public void Pause_AsksToQuit_ContinueStays_QuitLeaves()
+	{
+		ArcadeBittleBurrowManager m = Arcade();
+		Start(m, 0);
+		Press("Pause");
+		Click("UIManager/UI/UI_QuitMinigame/continue");
+		Assert.True(Opened<UI_QuitMinigame>() == null && m != null);
+		Press("Pause");
+		Click("UIManager/UI/UI_QuitMinigame/quit");
+		Assert.True(Opened<UI_ArcadeBittleBurrow_StartScreen>() == null && m == null);
 	}
 }
