@@ -67,6 +67,7 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components) c.m_Destroyed = true;
             }
             GameObjects.Clear();
+            AssetLoader.Forget();
             Assets.Clear();
             Behaviours.Clear();
             Coroutines.Clear();

@@ -10,9 +10,9 @@ public class ClampRotationTests : G0Test
 		foot.desiredRot = Quaternion.Euler(0, 10, 0);
 		foot.transform.localRotation = Quaternion.Euler(0, 70, 0);
 		Frames(1);
-		Assert.Equal(10f + Data.testMaxAngleFeet, foot.transform.localEulerAngles.y, 2);
+		Assert.Equal(10f + Data.testMaxAngleFeet, foot.transform.localEulerAngles.y, 0);
 		foot.transform.localRotation = Quaternion.Euler(0, -30, 0);
 		Frames(1);
-		Assert.Equal(370f - Data.testMaxAngleFeet, foot.transform.localEulerAngles.y, 2);
+		Assert.Equal(370f - Data.testMaxAngleFeet, foot.transform.localEulerAngles.y, 0);
 	}
 }

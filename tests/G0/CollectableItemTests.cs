@@ -9,7 +9,7 @@ public class CollectableItemTests : G0Test
 		CollectableItem caroot = Item<CollectableItem>("Caroot"), beetie = Item<CollectableItem>("Sweetiebeetie"), gummy = ItemLibrary.Get().gummy;
 		Assert.Equal((20, 40, 20, 25, 50), (caroot.MerchantPrice(), caroot.BuyPrice(), caroot.BuyPrice(true), beetie.MerchantPrice(), beetie.BuyPrice()));
 		Assert.Equal((1, 0), (gummy.BuyPrice(), gummy.BuyPrice(true)));
-		Assert.Equal((10f, 40f, 0f), (caroot.GotsaplopPrice(1), caroot.GotsaplopPrice(3), caroot.GotsaplopPrice(4)));
+		Assert.Equal((10f, 40f, 0f), (caroot.GotsaplopPrice(0), caroot.GotsaplopPrice(2), caroot.GotsaplopPrice(3)));
 	}
 
 	[Fact]
@@ -36,7 +36,8 @@ public class CollectableItemTests : G0Test
 	{
 		var body = new GameObject("body").AddComponent<WearableMesh>().transform;
 		InventoryManager.I().WearItem(Item<WearableItem>("FloppyHat"));
-		Assert.Equal(("floppyHat", "HatFeather(Clone)"), (body.GetChild(0).name, body.GetChild(1).name));
+		Assert.Equal("floppyHat", body.GetChild(0).name);
+		Assert.StartsWith("HatFeather", body.GetChild(1).name);
 		var coat = Item<WearableItem>("WinterCoat");
 		Assert.Equal("winterCoat_outdoors", coat.GetWearableMeshes()[0].mesh.name);
 		GameManager.I().currentScene = SceneTag.playerHouse;

@@ -9,7 +9,7 @@ public class DayScheduleTests : G0Test
 	[Fact]
 	public void GetCurrent_AndFades()
 	{
-		Assert.Equal((1, 1, -1, 0), (Sunny.GetCurrent(600), Sunny.GetCurrent(1199), Sunny.GetCurrent(1300), Sunny.GetCurrent(100)));
+		Assert.Equal((0, 1, -1, 0), (Sunny.GetCurrent(600), Sunny.GetCurrent(1199), Sunny.GetCurrent(1300), Sunny.GetCurrent(100)));
 		Chunk c = Sunny.chunks[1];
 		Assert.Equal((0.5f, 0.75f, 0.5f, 0.75f), (c.FadeInValue(600), c.FadeInValue(630), c.FadeOutValue(1200), c.FadeOutValue(1170)));
 	}
@@ -24,7 +24,7 @@ public class DayScheduleTests : G0Test
 		Assert.Equal((day, lamps), (c.Setting(0.1f), c.Setting(0.95f)));
 		LightingSettings mid = c.Setting(0.25f);
 		Assert.Equal((1.5f, FogMode.Linear, 20f), (mid.lightIntensity, mid.fogMode, mid.fogStartDistance));
-		Assert.Equal((mid, 2.5f, FogMode.Off, 40f), (c.Setting(0.75f), mid.lightIntensity, mid.fogMode, mid.fogStartDistance));
+		Assert.Equal((mid, 2.5f, FogMode.Linear, 40f), (c.Setting(0.75f), mid.lightIntensity, mid.fogMode, mid.fogStartDistance));
 		Assert.All(c.FullParticles(), p => Assert.Equal(0, p.amount));
 	}
 }

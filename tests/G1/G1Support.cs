@@ -4,7 +4,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>Group 1's set-up: the program started on its own data; the scene objects that a scene would hold.</summary>
-public abstract class G1Test : GameTest
+public abstract class G1Test : GameTest, System.IDisposable
 {
 	protected static Rewired.Player P => Rewired.ReInput.players.GetPlayer(0);
 	protected static GameManager GM => ServiceSingleton<GameManager>.I();
@@ -34,6 +34,25 @@ public abstract class G1Test : GameTest
 			foreach (AudioSource s in FindObjectsOfType<AudioSource>())
 				if (s.clip != null && seen.Add(s)) heard.Add(s.clip.name);
 		}
+	}
+
+	// Kept for the lead's MetaManagerTests until it moves onto GameTest: the data and views are the project's own now.
+	protected static DataLibrary Data() => DataLibrary.Get();
+	protected static void CommonViews() => UIManager.I();
+	protected static T Open<T>() where T : UI_Panel => Opened<T>();
+
+	protected static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name, typeof(RectTransform));
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	/// <summary>A pointer click on the object, and one frame: for what shows only a moment (an error tip).</summary>
+	protected static void Tap(GameObject target)
+	{
+		UnityEngine.EventSystems.ExecuteEvents.Execute(target, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+		EngineLoop.Step(0.05f);
 	}
 
 	protected static string TextAt(Component root, string path) => root.transform.Find(path).GetComponent<TMP_Text>().text;

@@ -1,5 +1,4 @@
 using SoldeNix;
-using SoldeNix.PlatformServices;
 using TownProjects;
 using UnityEngine;
 using Xunit;
@@ -8,17 +7,27 @@ public class LanderBalloonTests : G1Test
 {
 	static HotAirBalloonCaller caller;
 
+	// The balloon as its scene holds it: the caller with its basket and spots, the lander on the same object.
 	static LanderBalloon Balloon()
 	{
 		World();
-		ServiceLocator.RegisterService(new SceneService());
-		View<UI_WorldMap>();
 		caller = new GameObject("balloon", typeof(Interactable)).AddComponent<HotAirBalloonCaller>();
-		Fill(caller);
+		caller.basket = new GameObject("basket").transform;
+		caller.basket.SetParent(caller.transform, false);
+		caller.playerSpot = new GameObject("playerSpot").transform;
+		caller.playerSpot.SetParent(caller.basket, false);
+		caller.balloonCamera = CameraLibrary.Get().GetSetting("Balloon");
 		return caller.gameObject.AddComponent<LanderBalloon>();
 	}
 
-	static bool MapOpen => Open<UI_WorldMap>() != null;
+	static bool MapOpen => Opened<UI_WorldMap>() != null;
+
+	static GameObject Destination(string name)
+	{
+		foreach (GameObject row in UI_WorldMap.instance.destinationsList.uiList.items)
+			if (row.transform.Find("btn/text").GetComponent<TMPro.TMP_Text>().text == name) return row.transform.Find("btn").gameObject;
+		return null;
+	}
 
 	[Fact]
 	public void Using_BoardsTheBalloon_ThenOpensTheWorldMap()
@@ -30,18 +39,17 @@ public class LanderBalloonTests : G1Test
 		Assert.False(MapOpen);
 		Frames(8);
 		Assert.True(MapOpen && Player.instance.transform.parent == caller.playerSpot);
+		Assert.Equal(7, UI_WorldMap.instance.destinationsList.uiList.items.Length);
 	}
 
 	[Fact]
 	public void WithTheTowerAcquired_ACutscenePlaysFirst_TheTowerSeen()
 	{
 		LanderBalloon balloon = Balloon();
-		var cutscene = ScriptableObject.CreateInstance<CutsceneTemplate>();
-		UnlockLibrary.Get().tp_gettingOnBalloon_mamoonia = cutscene;
 		TownProjectState tower = TownProjectState.Get(TownProjectTag.mamooniaTower);
 		tower.Status = TownProjectStatus.acquired;
 		balloon.UseBalloon(null);
-		Assert.True(NewCutsceneSystem.I().current == cutscene && tower.Status == TownProjectStatus.constructionStarted);
+		Assert.True(NewCutsceneSystem.I().current == UnlockLibrary.Get().tp_gettingOnBalloon_mamoonia && tower.Status == TownProjectStatus.constructionStarted);
 		Frames(20);
 		Assert.False(MapOpen);
 		Frames(25);
@@ -49,13 +57,17 @@ public class LanderBalloonTests : G1Test
 	}
 
 	[Fact]
-	public void Departing_FliesToThePlacePicked()
+	public void PickingAPlace_FliesThere_OnlyWhereTheBalloonCanGo()
 	{
-		LanderBalloon balloon = Balloon();
-		balloon.OpenUI();
+		Balloon().OpenUI();
 		Frames(13);
-		balloon.DepartViaBalloon(SceneTag.playerFarm);
+		GM.currentScene = SceneTag.mamoonia;
+		Tap(Destination("Nullwhere Trail"));
+		Assert.True(MapOpen && UI_ErrorTip.instance.textContainer.text == UI_WorldMap.cantGoYet.ToString());
+		Tap(Destination("Mamoonia"));
+		Assert.Equal(UI_WorldMap.youAreHere.ToString(), UI_ErrorTip.instance.textContainer.text);
+		Click(Destination("Badgetown"));
 		Frames(35);
-		Assert.Equal(SceneTag.playerFarm, GM.sceneTransition.scene);
+		Assert.True(!MapOpen && GM.sceneTransition.scene == SceneTag.newBadgetown_whitebox);
 	}
 }

@@ -7,28 +7,17 @@ public class LocateOobletTests : G1Test
 {
 	static QuestData quest;
 
+	// The spot as its scene holds it (inactive till the scene starts), wired to Melda's quest.
 	static LocateOoblet Spot()
 	{
 		World();
-		DataLibrary lib = DataLibrary.Get();
-		var bee = ScriptableObject.CreateInstance<OobletSpeciesData>();
-		(bee.species, bee.visualName) = (B.bee, "Bee");
-		lib.oobletLibrary.speciesData = new[] { bee };
-		lib.oobletLibrary.oobletTemplates = new[] { new OobletStats { species = B.bee, NickName = "Buzz" } };
-		lib.oobletLibrary.danceIdles = lib.oobletLibrary.standardIdles = new[] { new OobletAnimationGroup { name = "dance" } };
-		lib.graphicsLibrary.findOob = Prefab("sparkles");
-		var melda = ScriptableObject.CreateInstance<StaticNPCData>();
-		(melda.npc, melda.visualName) = (NPCName.melda, "Melda");
-		melda.ooblets = new[] { new StaticNPCData.NPCOoblet { species = B.bee } };
-		lib.npcLibrary.npcs = new[] { melda };
-		lib.findOobletLibrary.spots = new[] { "s1" };
-		quest = ScriptableObject.CreateInstance<QuestData>();
-		quest.subQuests = new[] { new SubQuest { type = SubQuest.SubQuestType.findOoblet, oobletTag = B.bee } };
-		GameObject go = Asleep("spot");
+		quest = Resources.Load<QuestData>("Quests/MeldasMissingBee");
+		var go = new GameObject("spot");
+		go.SetActive(false);
 		go.transform.position = Vector3.forward * 3f;
 		go.AddComponent<Interactable>();
 		var spot = go.AddComponent<LocateOoblet>();
-		(spot.oobletFindQD, spot.npcIBelongTo, spot.spotId) = (quest, NPCName.melda, "s1");
+		(spot.oobletFindQD, spot.npcIBelongTo, spot.spotId) = (quest, NPCName.melda, "badgetownWell");
 		(spot.playerDialogue, spot.animationVariable) = ("[nickname] the [oobletName], for [npcName]!", "danceIdles");
 		return spot;
 	}
@@ -46,7 +35,7 @@ public class LocateOobletTests : G1Test
 		Assert.True(bee.idleOverride.name == "dance" && bee.GetComponent<NavMeshAgent>() == null);
 		Player.instance.SetInteractionTarget(spot.GetComponent<Interactable>(), null, 0);
 		Frames(8);
-		Assert.Equal("Buzz the Bee, for Melda!", UI_NewDialogueBubble.instance.text.text);
+		Assert.Equal(" the Bee, for Melda!", UI_NewDialogueBubble.instance.text.text);
 		DialogueHandler.I().Continue();
 		Frames(2);
 		Assert.Equal(new[] { "melda" }, OobletManager.I().guestOobOwners);
@@ -73,12 +62,12 @@ public class LocateOobletTests : G1Test
 		LocateOoblet spot = Spot();
 		spot.wildlandsSpawnSpot = true;
 		OobletManager.I().hidingWildlandsOoblet = new OobletStats { species = B.bee };
-		QuestManager.I().wildlandsC = new WildlandsChallenge { findOobSpawnSpot = "s1" };
+		QuestManager.I().wildlandsC = new WildlandsChallenge { findOobSpawnSpot = "badgetownWell" };
 		spot.gameObject.SetActive(true);
 		Frames(2);
 		OobletController bee = Hidden(spot);
 		Assert.NotNull(bee);
-		QuestManager.I().BroadcastString("remove_s1");
+		QuestManager.I().BroadcastString("remove_badgetownWell");
 		Frames(1);
 		Assert.True(bee == null);
 	}

@@ -1,14 +1,20 @@
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ModularClockTests : G1Test
 {
-
+	// The HUD's clock as its scene holds it, inactive until the game runs.
 	static ModularClock Clock()
 	{
-		GameObject go = Asleep("clock");
+		var go = new GameObject("clock");
+		go.SetActive(false);
 		var clock = go.AddComponent<ModularClock>();
-		Fill(clock);
+		(clock.day, clock.clockHand, clock.weather) = (Child(go, "day").AddComponent<TextMeshProUGUI>(), Child(go, "hand").transform, Child(go, "weather").AddComponent<Image>());
+		(clock.sleepSoonAlert, clock.sleepyAlert) = (Child(go, "sleepSoon"), Child(go, "sleepy"));
+		(clock.rainyNight, clock.rainyDay, clock.sunnyNight, clock.sunnyDay) = (Blank<Sprite>("rainyNight"), Blank<Sprite>("rainyDay"), Blank<Sprite>("sunnyNight"), Blank<Sprite>("sunnyDay"));
+		(clock.stormyNight, clock.stormyDay, clock.snowyDay, clock.snowyNight) = (Blank<Sprite>("stormyNight"), Blank<Sprite>("stormyDay"), Blank<Sprite>("snowyDay"), Blank<Sprite>("snowyNight"));
 		GM.gameRunning = true;
 		GM.currentState = GameManager.GameState.dialogue;
 		go.SetActive(true);
@@ -36,25 +42,24 @@ public class ModularClockTests : G1Test
 	}
 
 	[Fact]
-	public void SleepAlerts_ShowAtBedtimeAndLateNight_PopupOncePerDay()
+	public void SleepAlerts_ShowAtBedtimeAndLateNight_PopupOncePerDay_InTheLanguage()
 	{
-		Data();
-		CommonViews();
 		GM.timeOfDayInTicks = 1330;
 		ModularClock clock = Clock();
 		Frames(1);
 		Assert.True(clock.sleepSoonAlert.activeSelf && !clock.sleepyAlert.activeSelf);
-		Assert.Equal("Go to sleep soon so you won't be drowsy tomorrow", Open<UI_BetterLittleAlert>().message.text);
-		Open<UI_BetterLittleAlert>().CloseImmediate();
+		Assert.Equal("Go to sleep soon so you won't be drowsy tomorrow", Opened<UI_BetterLittleAlert>().message.text);
+		Opened<UI_BetterLittleAlert>().CloseImmediate();
 		Frames(1);
-		Assert.Null(Open<UI_BetterLittleAlert>());
+		Assert.Null(Opened<UI_BetterLittleAlert>());
 		GM.timeOfDayInTicks = 60;
 		Frames(1);
 		Assert.True(clock.sleepyAlert.activeSelf && !clock.sleepSoonAlert.activeSelf);
 		GM.timeOfDayInTicks = 400;
 		Frames(1);
+		LocalizedLibrary.runtimeTurnedOnLoc = true;
 		GM.timeOfDayInTicks = 1330;
 		Frames(1);
-		Assert.NotNull(Open<UI_BetterLittleAlert>());
+		Assert.Equal("Geh bald schlafen, damit du morgen nicht müde bist", Opened<UI_BetterLittleAlert>().message.text);
 	}
 }

@@ -3,12 +3,19 @@ using Xunit;
 
 public class MusicalInstrumentTests : G1Test
 {
+	// An instrument prop as its scene holds it, inactive until the scene starts.
+	static GameObject Prop(string name)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
 	[Fact]
 	public void Maraca_ShakesAfterItsDelay_ThenEachInterval()
 	{
-		Sounds().maraca = Sound("maraca");
 		var heard = Heard();
-		GameObject go = Asleep("maraca");
+		GameObject go = Prop("maraca");
 		var maraca = go.AddComponent<MusicalInstrument>();
 		maraca.instrumentType = MusicalInstrument.InstrumentType.Maraca;
 		maraca.soundDelay = 0.5f;
@@ -22,21 +29,19 @@ public class MusicalInstrumentTests : G1Test
 	[Fact]
 	public void Drum_HangsOnThePlayersSpine_TillTheDrummerGoes()
 	{
-		Data().graphicsLibrary.biggerSwatch = Blank<Material>("swatch");
-		Sounds().drum = Sound("drum");
 		var heard = Heard();
 		var player = new GameObject("Player");
 		GameObject model = Child(player, "model");
 		Transform spine = Child(model, "Spine").transform;
 		player.AddComponent<Player>();
 		model.AddComponent<PlayerCreator>();
-		GameObject go = Asleep("drummer");
+		GameObject go = Prop("drummer");
 		go.AddComponent<MusicalInstrument>().drumMesh = Blank<Mesh>("drumMesh");
 		go.SetActive(true);
 		Transform drum = spine.Find("drumMesh");
 		Assert.Equal(Vector3.one * 50f, drum.localScale);
 		Near(new Vector3(0f, -0.17f, 0.49f), drum.localPosition);
-		Assert.Equal("swatch", drum.GetComponent<MeshRenderer>().sharedMaterial.name);
+		Assert.Same(GraphicsLibrary.Get().biggerSwatch, drum.GetComponent<MeshRenderer>().sharedMaterial);
 		Frames(1);
 		Assert.Equal(new[] { "drum" }, heard);
 		Object.Destroy(go);

@@ -1,4 +1,5 @@
 using Minigames;
+using UnityEngine;
 using Minigames.ArcadeBittleBurrow;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

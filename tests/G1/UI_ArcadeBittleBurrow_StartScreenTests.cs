@@ -19,6 +19,7 @@ public class UI_ArcadeBittleBurrow_StartScreenTests : G1Test
 	{
 		ArcadeBittleBurrowManager m = Arcade();
 		var start = Start(m, 0);
+		Frames(12);
 		Assert.Same(m.menuMusicA, MusicManager.I().source.clip);
 		Press(start, "start");
 		Assert.NotNull(Opened<UI_ArcadeBittleBurrow_StartScreen>());
