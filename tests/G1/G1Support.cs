@@ -11,6 +11,7 @@ public abstract class G1Test : GameTest, System.IDisposable
 
 	protected G1Test()
 	{
+		ForeignLibraries.LetGo();
 		Interactable.interactablesQuadTree.Clear();
 		Interactable.dynamicInteractables.Clear();
 	}
