@@ -21,5 +21,6 @@ public static class GameStartup
 		{
 			Debug.LogError("GameStartup: no DataLibrary in Resources");
 		}
+		TextLibrary.LocalizeStrings_Glob();
 	}
 }

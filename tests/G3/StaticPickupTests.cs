@@ -12,11 +12,12 @@ public class StaticPickupTests : G3Test
 
 	static List<RegionLog.StaticPickupData> Saved() { return RegionLog.Get(GameManager.I().WhatSceneAreWeIn()).staticPickups; }
 
-	static StaticPickup Spawn(Kind kind, CollectableItem item = null, SceneInfo si = null)
+	// A pickup as the region's log holds it, spawned as the scene loader spawns it.
+	static StaticPickup Spawn(Kind kind, string item = null, int hook = -1)
 	{
-		var p = new RegionLog.StaticPickupData { pickupType = kind, item = item, pos = new Vector3(3, 0, 4), rot = new Vector3(0, 30, 0), useHook = si != null, hook = 1 };
+		var p = new RegionLog.StaticPickupData { pickupType = kind, item = item == null ? null : Item(item), pos = new Vector3(3, 0, 4), rot = new Vector3(0, 30, 0), useHook = hook >= 0, hook = hook };
 		Saved().Add(p);
-		StaticPickup.Spawn(p, si);
+		StaticPickup.Spawn(p, SceneInfo.Get(SceneTag.mamoonia));
 		return p.spawned;
 	}
 
@@ -29,25 +30,20 @@ public class StaticPickupTests : G3Test
 	[Fact]
 	public void Spawn_PlacesIt_PreciousSparkles()
 	{
-		(lib.sparklePrefab, audio.sparkleSound) = (new GameObject("sparkles", typeof(Light)), new GameObject("sound"));
-		var si = New<SceneInfo>();
-		si.growthHooks = new[] { null, new SceneInfo.GrowthHook { position = new Vector3(8, 0, 9), newType = SceneDataLibrary.GrowthPreset.mamooniaCactus } };
-		CollectableItem gem = Item("gem", ItemTag.preciousOrRare), odd = Item("odd", ItemTag.preciousOrRare);
-		odd.referenceUUID = "37591f8f8ce3ee0478be7184ce2ffc26";
-		StaticPickup plain = Spawn(Kind.justItem, Item("berry")), cactus = Spawn(Kind.justItem, gem, si), dim = Spawn(Kind.justItem, odd);
-		Assert.Equal((new Vector3(3, 0, 4), new Vector3(8, 0, 9), 21321f), (plain.transform.position, cactus.transform.position, Mathf.Round(cactus.transform.eulerAngles.y * 100)));
-		Assert.Same(gem.mesh, cactus.GetComponentInChildren<MeshFilter>().sharedMesh);
-		Assert.Equal((null, true, false), (plain.GetComponentInChildren<Light>(), cactus.GetComponentInChildren<Light>().enabled, dim.GetComponentInChildren<Light>().enabled));
+		StaticPickup plain = Spawn(Kind.justItem, "berry"), hooked = Spawn(Kind.justItem, "gem", 0), cactus = Spawn(Kind.justItem, "gem", 1);
+		Assert.Equal((new Vector3(3, 0, 4), new Vector3(12, 0, 5), new Vector3(8, 0, 9)), (plain.transform.position, hooked.transform.position, cactus.transform.position));
+		Assert.Equal((30f, 21321f), (Mathf.Round(plain.transform.eulerAngles.y), Mathf.Round(cactus.transform.eulerAngles.y * 100)));
+		Assert.Same(Item("gem").mesh, cactus.GetComponentInChildren<MeshFilter>().sharedMesh);
+		Assert.Equal((null, true), (plain.GetComponentInChildren<Light>(), cactus.GetComponentInChildren<Light>().enabled));
 	}
 
 	[Fact]
 	public void Forage_PocketsIt_RegionForgets()
 	{
-		var berry = Item("berry");
 		InventoryManager.I().currentPlayerEnergy = 10;
-		StaticPickup s = Spawn(Kind.justItem, berry);
+		StaticPickup s = Spawn(Kind.justItem, "berry");
 		Use(s);
-		Assert.Equal((1, 9f, 1), (Held(berry), InventoryManager.I().currentPlayerEnergy, Stats.Statistics.I().GetCountOfAction(Stats.ActionType.forageableCollected_specific)));
+		Assert.Equal((1, 9f, 1), (Held(Item("berry")), InventoryManager.I().currentPlayerEnergy, Stats.Statistics.I().GetCountOfAction(Stats.ActionType.forageableCollected_specific)));
 		Assert.True(s == null && Saved().Count == 0);
 	}
 
@@ -56,43 +52,36 @@ public class StaticPickupTests : G3Test
 	[InlineData(Kind.nurnyRock, "nurny")]
 	public void BranchOrRock_BreaksOnThirdTap_IntoFive(Kind kind, string reward)
 	{
-		Item("planklet");
-		items.rocks = new CollectableItem[] { items.nurny = Item<NurnyItem>("nurny") };
-		items.fallenTreeBranches = new[] { Blank<Mesh>("branch") };
-		lib.graphicsLibrary.groundPuff_forRock = new GameObject("puff");
 		StaticPickup s = Spawn(kind);
 		Use(s, 2);
 		Assert.True(s != null);
 		Use(s);
 		Assert.True(s == null && Saved().Count == 0);
 		Assert.Equal(Enumerable.Repeat(reward, 5), Object.FindObjectsOfType<PickupSpawner.Pickup>().Select(p => p.item.name));
-		Assert.Equal(3, Object.FindObjectsOfType<Transform>().Count(t => t.name == "puff(Clone)"));
+		Assert.Equal(3, Object.FindObjectsOfType<Transform>().Count(t => t.name == "GroundPuff(Clone)"));
 	}
 
 	[Fact]
 	public void Trash_OnlyOnceCleanupIsSeen()
 	{
-		var trash = Item("TrashItem");
-		items.trashMeshes = new[] { Blank<Mesh>("can") };
 		StaticPickup s = Spawn(Kind.trash);
 		Use(s);
 		Assert.True(s != null);
 		TownProjectState.Get(TownProjects.TownProjectTag.legacy_cleanupTrash).status = TownProjects.TownProjectStatus.activeSeen;
 		Use(s);
-		Assert.Equal((1, 1), (Held(trash), Stats.Statistics.I().GetCountOfAction(Stats.ActionType.cleanedUpTrash)));
+		Assert.Equal((1, 1), (Held(Item("TrashItem")), Stats.Statistics.I().GetCountOfAction(Stats.ActionType.cleanedUpTrash)));
 	}
 
 	[Fact]
 	public void FirstButtonOnly_FullPocketsSay_EndSelf()
 	{
-		var says = Bubble();
-		StaticPickup s = Spawn(Kind.justItem, Item("berry"));
+		StaticPickup s = Spawn(Kind.justItem, "berry");
 		Use(s, 1, 1);
 		Assert.False(InventoryManager.PlayerInv().HasStuffInside());
 
 		foreach (InventoryCell c in InventoryManager.PlayerInv().itms) c.SetItemAndQuantity(Item("stone"), 1);
 		Use(s);
-		Assert.Equal(TextLibrary.Get().inventoryFull.ToString(), says());
+		Assert.Equal(TextLibrary.Get().inventoryFull.ToString(), Said());
 		s.EndSelf();
 		Frames(1);
 		Assert.True(s == null && Saved().Count == 1);

@@ -6,9 +6,7 @@ public class StickerItemTests : G3Test
 	[Fact]
 	public void DrawnSmallerWithItsTexture()
 	{
-		lib.graphicsLibrary.biggerSwatch = Blank<Material>("swatch");
-		var sticker = New<StickerItem>();
-		(sticker.mesh, sticker.replacementTexture) = (Blank<Mesh>("sticker"), Blank<Texture2D>("art"));
+		var sticker = Resources.Load<StickerItem>("Items/sticker");
 		var ui = new GameObject("ui").AddComponent<RenderUIMesh>();
 
 		sticker.RenderUIMesh(ui);

@@ -3,12 +3,11 @@ using Xunit;
 public class TextLibraryTests : G3Test
 {
 	[Fact]
-	public void Get_BuildsOnce_GlobBuildsStatics()
+	public void Get_BuildsOnce_StartUpBuildsTheStatics()
 	{
 		TextObject full = TextLibrary.Get().inventoryFull;
 		Assert.Same(full, TextLibrary.Get().inventoryFull);
 		Assert.Equal("My pockets are already filled to the tippiest of tops!", full.ToString());
-		TextLibrary.LocalizeStrings_Glob();
 		Assert.Equal("You can't do that right now! DRY", TextLibrary.youCantDoThatRightNow + " " + TileStuff.TileData.dryLabel);
 	}
 }

@@ -10,13 +10,8 @@ public class TileDataTests : G3Test
 
 	public TileDataTests()
 	{
-		var farm = New<SceneInfo>();
-		(farm.scene, farm.farmable) = (SceneTag.playerFarm, true);
-		lib.sceneData.scenes = new[] { farm };
 		GameManager.I().currentScene = SceneTag.playerFarm;
 		tile = TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 3), true);
-		TileData.LocalizeStrings();
-		items.footprints = new[] { new ItemLibrary.ItemFootprintData { tiles = new Vector2(0.5f, 0.5f) } };
 	}
 
 	PlayerInteraction Act(int btn, bool complete = true)
@@ -30,13 +25,12 @@ public class TileDataTests : G3Test
 	[Fact]
 	public void PullingWeeds_ClearsThem()
 	{
-		lib.graphicsLibrary.deWeedFX = new GameObject("fx");
 		tile.BecomeWeedy();
 		PlayerInteraction i = Act(0);
 		Assert.False(tile.IsWeedy());
 		Assert.Equal(("harvesting", 1f, 0.6f), (i.animationTag, i.energyCost, i.delay));
 		Assert.Equal(1, Stats.Statistics.I().GetCountOfAction(Stats.ActionType.tileWeeded));
-		Assert.NotNull(GameObject.Find("fx(Clone)"));
+		Assert.NotNull(GameObject.Find("DeWeedFX(Clone)"));
 	}
 
 	[Fact]
@@ -45,13 +39,12 @@ public class TileDataTests : G3Test
 		hand.SetItemAndQuantity(Item("hoe"), 1);
 		Act(0);
 		Assert.Equal(TileStatus.farm, tile.status);
-		var seed = Item<SeedItem>("seed");
-		hand.SetItemAndQuantity(seed, 2);
+		hand.SetItemAndQuantity(Item("seed"), 2);
 		Act(0);
-		Assert.Same(seed, tile.FarmData().seed);
+		Assert.Same(Item("seed"), tile.FarmData().seed);
 
 		tile.status = TileStatus.empty;
-		hand.SetItemAndQuantity(Item<PlaceableItem>("lamp", ItemTag.lamp), 2);
+		hand.SetItemAndQuantity(Item("lamp"), 2);
 		Assert.Equal(("RotateObject", TileStatus.empty), (Act(1).completeAction.Method.Name, tile.status));
 		Act(0);
 		Assert.Equal((TileStatus.furniture, 1), (tile.status, hand.amt));
@@ -62,13 +55,12 @@ public class TileDataTests : G3Test
 	[Fact]
 	public void OobletJob_BlocksTheTile()
 	{
-		var says = Bubble();
 		var ooblet = new OobletStats();
 		ooblet.job = tile.oobletJobOnThisTile = new PlayerOoblet.OobletJob { jobType = OobletJobType.weed, belongsTo = ooblet };
 		tile.BecomeWeedy();
 		Assert.Null(Act(1).completeAction);
 		Act(0);
-		Assert.Equal((true, "An ooblet is doing something here!"), (tile.IsWeedy(), says()));
+		Assert.Equal((true, "An ooblet is doing something here!"), (tile.IsWeedy(), Said()));
 		tile.CancelOobletJob();
 		Assert.Null(tile.oobletJobOnThisTile ?? ooblet.job);
 	}
@@ -100,7 +92,7 @@ public class TileDataTests : G3Test
 	[Fact]
 	public void SubTiles_HoldPiecesPerLayer()
 	{
-		PlaceableItem stool = Item<PlaceableItem>("stool");
+		var stool = (PlaceableItem)Item("stool");
 		Vector3 a = tile.position + new Vector3(-0.25f, 0, 0.25f), b = tile.position + new Vector3(0.25f, 0, 0.25f);
 		var first = TileManager.I().TryToSpawnItemAt(SceneTag.playerFarm, a, stool, 0);
 		var second = TileManager.I().TryToSpawnItemAt(SceneTag.playerFarm, b, stool, 0);

@@ -6,8 +6,8 @@ public class TinstleTaskLauncherTests : G3Test
 	[Fact]
 	public void FirstButton_OpensTaskList()
 	{
-		TasksView();
 		Player player = PlayerAt(Vector3.zero);
+		// The task board, as the town hall's scene holds it.
 		var board = new GameObject("board", typeof(TinstleTaskLauncher), typeof(Interactable)).GetComponent<Interactable>();
 		board.transform.position = new Vector3(10, 0, 0);
 
@@ -16,7 +16,7 @@ public class TinstleTaskLauncherTests : G3Test
 		Assert.True(UI_TinstleTasks_New.instance == null);
 		player.SetInteractionTarget(board, null, 0);
 		Frames(2);
-		Assert.True(UI_TinstleTasks_New.instance != null);
+		Assert.Equal(new[] { "Clean up the trash", "Build a scanner" }, System.Array.ConvertAll(UI_TinstleTasks_New.instance.lbh.uiList.items, i => i.transform.Find("btn/bg/taskName_container/text").GetComponent<TMPro.TMP_Text>().text));
 		Near(Vector3.zero, player.transform.position);
 	}
 }
