@@ -5,6 +5,14 @@ using UnityEngine;
 // Group 3's tests: the program as host/ starts it, on the project's own views and data (src/Resources).
 public abstract class G3Test : GameTest
 {
+	protected G3Test()
+	{
+		// Other groups' tests still leave libraries of their own in these caches; forgotten, the game loads its own.
+		foreach (var (type, field) in new[] { (typeof(ItemLibrary), "loaded"), (typeof(FullItemLibrary), "loaded"), (typeof(AudioLibrary), "instance"), (typeof(SystemToggle), "instance"), (typeof(TextLibrary), "instance") })
+			type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		UIManager.I();
+	}
+
 	protected static CollectableItem Item(string name) { return FullItemLibrary.Get().GetItem(name); }
 	protected static int Held(CollectableItem item) { return InventoryManager.PlayerInv().NumberOfThisItem(item); }
 	protected static Player PlayerAt(Vector3 at) { return new GameObject("Player") { transform = { position = at } }.AddComponent<Player>(); }
