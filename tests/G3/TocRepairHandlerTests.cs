@@ -3,8 +3,6 @@ using Xunit;
 
 public class TocRepairHandlerTests : G3Test
 {
-	public TocRepairHandlerTests() { DialogView(); }
-
 	void Write(string file, int index = -1, int day = 0)
 	{
 		string path = Path.Combine(dataDir, "SaveData", file);

@@ -53,7 +53,6 @@ public class UI_ClubhouseChooser2Tests : G3Test
 	[Fact]
 	public void Join_WhenConfirmed_SetsTheClub()
 	{
-		DialogView();
 		Click("UIManager/UI/UI_ClubhouseChooser2/join");
 		Assert.Equal("Join Frunbuns?", UI_ConfirmationDialog.instance.text.text);
 		Assert.False(chooser.closing);

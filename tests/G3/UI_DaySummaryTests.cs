@@ -14,7 +14,7 @@ public class UI_DaySummaryTests : G3Test
 	void Open()
 	{
 		QuestManager.I().wildlandsC = new WildlandsChallenge { endsOnDay = 99999 };
-		Stats.Statistics.I().LogAction(Act.moneyEarned, 120);
+		Stats.Statistics.I().LogAction(Act.moneyEarned, 3500);
 		foreach (var (name, n) in new[] { ("berry", 3), ("carrot", 4) })
 			Stats.Statistics.I().Log(Act.harvestCrop_specific, n, Item(name), 0);
 		summary = UIManager.I().GetPanel<UI_DaySummary>();
@@ -30,11 +30,11 @@ public class UI_DaySummaryTests : G3Test
 	{
 		Open();
 		var rows = summary.list.uiList.items.Select(i => i.transform).ToArray();
-		Assert.Equal("Gummies earned: <color=#332B4B>120</color> + 12 xp", T(rows[0], "stat/label/text") + " " + T(rows[0], "stat/xp"));
+		Assert.Equal("Gummies earned: <color=#332B4B>3500</color> + 350 xp", T(rows[0], "stat/label/text") + " " + T(rows[0], "stat/xp"));
 		Assert.Equal("Crops harvested: <color=#332B4B>7</color> + 18 xp", T(rows[3], "stat/label/text") + " " + T(rows[3], "stat/xp"));
 		Assert.Equal(new[] { "berry x3", "carrot x4" }, rows[3].GetComponentInChildren<ListBehaviourHandler>().uiList.items.Select(d => d.GetComponentInChildren<Image>().sprite.name + " " + T(d.transform, "num")));
 		Assert.Equal((summary.colors[0], HelperMonkey.HexToColor(0x4643AE)), (rows[0].Find("stat").GetComponent<Image>().color, rows[1].Find("stat").GetComponent<Image>().color));
-		Assert.Equal((2, 0f, "2", true), (InventoryManager.I().PlayerLevel, InventoryManager.I().playerXP, summary.levelText.text, summary.doneTooltip.activeSelf));
+		Assert.Equal((2, 18f, "2", true), (InventoryManager.I().PlayerLevel, InventoryManager.I().playerXP, summary.levelText.text, summary.doneTooltip.activeSelf));
 	}
 
 	[Fact]

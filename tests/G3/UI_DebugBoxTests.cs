@@ -1,7 +1,6 @@
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class UI_DebugBoxTests : G3Test
@@ -14,12 +13,7 @@ public class UI_DebugBoxTests : G3Test
 
 	static GameObject[] Items() { return UI_DebugBox.instance.lbh.uiList.items; }
 	static string[] Rows() { return Items().Select(i => i.GetComponentInChildren<TMP_Text>().text).ToArray(); }
-	static void Choose(string row)
-	{
-		GameObject btn = Items()[System.Array.IndexOf(Rows(), row)].transform.Find("btn").gameObject;
-		ExecuteEvents.Execute(btn, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-		Frames(1);
-	}
+	static void Choose(string row) { Click(Items()[System.Array.IndexOf(Rows(), row)].transform.Find("btn").gameObject, 1); }
 
 	[Fact]
 	public void Open_ListsCommands_GummiesLevelsItems_Unknown()
