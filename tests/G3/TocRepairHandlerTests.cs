@@ -30,4 +30,13 @@ public class TocRepairHandlerTests : G3Test
 		Assert.Contains("\"P3\"", File.ReadAllText(Path.Combine(dataDir, "SaveData/toc.json")));
 		Assert.Equal("GameLoader", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
+
+	[Fact]
+	public void No_ReopensTheLoadScreen()
+	{
+		var load = UIManager.I().GetPanel<UI_MultisaveLoadGame>();
+		TocRepairHandler.AskRepair();
+		UI_ConfirmationDialog.instance.No();
+		Assert.True(load == null && UI_MultisaveLoadGame.instance != null);
+	}
 }
