@@ -47,7 +47,7 @@ namespace UnityEngine
         /// [RuntimeInitializeOnLoadMethod] (host/ and tests call this; no game file does).</summary>
         public static void StartPlayer()
         {
-            // A player that starts has loaded no asset yet: one still held from a run before (a library's static cache) is gone.
+            // A player that starts has made no asset yet: one still held from a run before (a library's static cache) is gone.
             foreach (Object asset in s_AssetsBefore) asset.m_Destroyed = true;
             s_AssetsBefore.Clear();
             try { System.Reflection.Assembly.Load("Game"); }
@@ -71,6 +71,7 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components) c.m_Destroyed = true;
             }
             GameObjects.Clear();
+            AssetLoader.Forget();
             s_AssetsBefore.AddRange(Assets);
             Assets.Clear();
             Behaviours.Clear();

@@ -20,7 +20,14 @@ public class OobletScannerTests : G2Test
 	{
 		TownProjectState.Get(TownProjectTag.scanner).Status = TownProjectStatus.available;
 		Use(scanner, 0);
-		Equal("Build Rugnolia a scanner", UI_TinstleTaskInitiate.instance.tpheader.text);
+		Equal("Build a scanner", UI_TinstleTaskInitiate.instance.tpheader.text);
+		Click("UIManager/UI/UI_TinstleTaskInitiate/buttons/yes", 1);
+		Equal("You can't do this task yet!", ErrorShown());
+		Press("Cancel");
+		Frames(10);
+		IM.PlayerLevel = 2;
+		TownProjectState.Get(TownProjectTag.legacy_cleanupTrash).Status = TownProjectStatus.done;
+		Use(scanner, 0);
 		Click("UIManager/UI/UI_TinstleTaskInitiate/buttons/yes");
 		Use(scanner, 0);
 		Equal("I'm not around right now, come back later - Rugnolia", InfoShown());

@@ -15,7 +15,7 @@ public class OobletsItemTests : G2Test
 		}
 		Same(GraphicsLibrary.Get().biggerSwatch, Shown("Caroot").sharedMaterial);
 		Equal(Vector3.one * 3f, view.GetRendereredMesh().transform.localScale);
-		Same(Item("Lamp").replacementMaterial, Shown("lamp").sharedMaterial);
+		Same(Item("Chest").replacementMaterial, Shown("Chest").sharedMaterial);
 		Same(Item("GotsaponToken").replacementTexture, Shown("GotsaponToken").sharedMaterial.mainTexture);
 	}
 }

@@ -2,19 +2,12 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class PhotoBoothTests : G2OldTest
+public class PhotoBoothTests : G2Test
 {
 	[Fact]
 	public void APaidSessionPosesKeepsAndCharges()
 	{
-		View<UI_PhotoPlanner>().lbh = List(null, "btn/chosen", "text");
-		var show = View<UI_ShowPhoto>();
-		show.photo = show.gameObject.AddComponent<UnityEngine.UI.RawImage>();
-		show.keepButton = show.downloadButton = show.gameObject;
 		new GameObject("light").AddComponent<LightingSystem>();
-		lib.xrayMat = Blank<Material>("xray");
-		Kid<Animator>(player.transform, "allPieces");
-		Kid<FaceAnimator>(player.transform, "allPieces");
 		var booth = Build<PhotoBooth>(b =>
 		{
 			b.numberOfShots = 2;
@@ -33,19 +26,19 @@ public class PhotoBoothTests : G2OldTest
 		IM.money = 30;
 		Use(booth, 0);
 		Equal("Pay <color=#FFC02B>10</color> gummies for 4 photos?", Asked());
-		var bob = Ooblet("Bob");
-		Follower(bob).OC().animator = bob.oobletInWorld.AddComponent<Animator>();
+		Follower(Ooblet("Bob"));
 		Yes();
-		UI_PhotoPlanner.instance.Done();
-		Frames(40);
+		Equal("Bob", UI_PhotoPlanner.instance.lbh.uiList.items[0].GetComponentInChildren<TMPro.TMP_Text>().text);
+		Click("UIManager/UI/UI_PhotoPlanner/done");
+		Frames(30);
 		Equal(GameManager.GameState.cutscene, State());
 		Equal(Vector3.right, GameObject.Find("allPieces(Clone)").transform.position);
 		Equal(Vector3.left, GameObject.Find("bee_Bob(Clone)").transform.position);
-		UI_ShowPhoto.instance.Keep();
+		Click("UIManager/UI/UI_ShowPhoto/keep");
 		Equal(108, IM.photoLibrary[0].Thumb().width);
 		Frames(20);
 		Equal(30, IM.money);
-		UI_ShowPhoto.instance.Keep();
+		Click("UIManager/UI/UI_ShowPhoto/keep");
 		Frames(30);
 		Equal(2, IM.photoLibrary.Count);
 		Equal(20, IM.money);

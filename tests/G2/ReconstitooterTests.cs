@@ -29,7 +29,7 @@ public class ReconstitooterTests : G2Test
 		Press("Select");
 		Equal(0, Inv().NumberOfThisItem(can));
 		Frames(10);
-		Equal(2, IM.money + Inv().NumberOfThisItem(Item("Nurny")) + Inv().NumberOfThisItem(Item("GotsaponToken")));
+		Equal(2, IM.money + Inv().NumberOfThisItem(Item("nurny")) + Inv().NumberOfThisItem(Item("GotsaponToken")));
 		Press("Select");
 		Equal("You don't have any more Mystery Cans to reconstitoot!", InfoShown());
 		UI_InfoDialog.instance.End();
