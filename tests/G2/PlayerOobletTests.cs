@@ -1,17 +1,17 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class PlayerOobletTests : G2OldTest
+public class PlayerOobletTests : G2Test
 {
 	[Fact]
 	public void SavedOnce_SpawnsFollowingOrAtHome()
 	{
-		var po = new PlayerOoblet(Ooblet("Pip"));
+		var po = OobletManager.I().MakePlayerOoblet_Existing(Ooblet("Pip"));
 		var saver = OobSave.NewSaveManager.I();
-		Set(saver, "data", new OobSave.NewSaveManager.AllSaveableData());
-		Equal(1, saver.GetSaved(po));
-		Equal(1, saver.GetSaved(po));
-		Same(po.stats, saver.SD().listOfPlayerOoblet[1].stats);
+		saver.SaveGame();
+		int at = saver.GetSaved(po);
+		Equal(at, saver.GetSaved(po));
+		Same(po.stats, saver.SD().listOfPlayerOoblet[at].stats);
 		Same(po.InstanceAsFollowBaby(player.transform), po.FollowBaby());
 		po.InstanceAsHomeBuddy(player.transform);
 		True(po.AtHome() && po.OC().GetComponent<HomeBuddy>());
@@ -20,10 +20,9 @@ public class PlayerOobletTests : G2OldTest
 	[Fact]
 	public void Tick_TakesOffWhatItCannotWear()
 	{
-		var wand = Item<OobletAccessory>("wand");
-		var pip = new PlayerOoblet(Ooblet("Pip"));
+		var wand = Item<OobletAccessory>("StarWand");
+		var pip = new PlayerOoblet(Ooblet("Pip", OobletSpecies.chickadingding));
 		pip.stats.accessories.Add(wand);
-		Species().noHands = true;
 		HomeBuddy.homeBuddiesInScene = 2;
 		pip.Tick(1);
 		Empty(pip.stats.accessories);

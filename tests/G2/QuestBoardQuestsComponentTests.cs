@@ -1,48 +1,40 @@
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class QuestBoardQuestsComponentTests : G2OldTest
+public class QuestBoardQuestsComponentTests : G2Test
 {
 	[Fact]
 	public void OrdersAreShown_Accepted_Delivered_Dropped()
 	{
 		Scheme(DeveloperSettings.ControlScheme.keyboardAndMouse);
-		lib.questLibrary = New<QuestLibrary>();
-		lib.questLibrary.plennysAcceptQuestStartNum = lib.questLibrary.plennysAcceptQuestPerTier = 1;
-		lib.questLibrary.questTierColours = new[] { new QuestLibrary.ColourPair() };
-		var turnip = Item("turnip");
-		var order = new QuestBoardQuest { wanted_itm = new[] { turnip }, wanted_amt = new[] { 2 }, payment = 50 };
-		var taken = new QuestBoardQuest { wanted_itm = new[] { turnip }, wanted_amt = new[] { 1 }, accepted = true };
+		var caroot = Item("Caroot");
+		var order = new QuestBoardQuest { wanted_itm = new[] { caroot }, wanted_amt = new[] { 2 }, payment = 50 };
+		var taken = new QuestBoardQuest { wanted_itm = new[] { caroot }, wanted_amt = new[] { 1 } };
 		WorldManager.I().questBoardQuests.AddRange(new[] { order, taken });
-		var board = new GameObject("board").AddComponent<QuestBoardQuestsComponent>();
-		board.questsLbh = List(board.transform, "stateBox/active", "stateBox/ready");
-		Transform row = board.questsLbh.uiList.sourceItem.transform;
-		foreach (string t in new[] { "itmName", "value", "from" }) Kid<TMP_Text>(row, t);
-		foreach (string i in new[] { "btn", "btn/payment_bg", "btn/itm_bg", "btn/itm_bg/itmIcon" }) Kid<Image>(row, i);
-		Kid<ToolTippableUI>(row, "btn");
-		board.maxNumberText = Kid<TMP_Text>(board.transform, "max");
+		for (int i = 0; i < 3; i++) WorldManager.I().questBoardQuests.Add(new QuestBoardQuest { wanted_itm = new[] { caroot }, wanted_amt = new[] { 1 }, accepted = true });
+		UIManager.I().GetPanel<UI_QuestBoardQuests>().Init();
+		var board = UI_QuestBoardQuests.instance.questBoardComponent;
 		GameObject Row() => board.questsLbh.uiList.items[0];
-		board.Init();
-		Contains("<color=#FFC02B>1</color>", board.maxNumberText.text);
-		Equal("2 turnip", Row().GetComponentInChildren<TMP_Text>().text);
+		Contains("<color=#FFC02B>3</color>", board.maxNumberText.text);
+		Equal("2 Caroot", Row().transform.Find("itmName").GetComponent<TMP_Text>().text);
 		Click(Row());
-		Equal("You've already accepted 1 of these!", InfoShown());
+		Equal("You've already accepted 3 of these!", InfoShown());
+		UI_InfoDialog.instance.End();
 		WorldManager.I().questBoardTier = 1;
 		Click(Row());
 		Yes();
 		True(order.accepted && Row().transform.Find("stateBox/active").gameObject.activeSelf);
-		Inv().Add(turnip, 2);
+		Inv().Add(caroot, 2);
 		Click(Row());
 		Equal("Deliver goods and receive payment?", Asked());
 		Yes();
 		Equal(50, IM.money);
-		Equal(new[] { taken }, WorldManager.I().questBoardQuests);
+		Equal(4, WorldManager.I().questBoardQuests.Count);
 		Click(Row(), true);
 		Equal("Cancel order?", Asked());
 		Yes();
-		Empty(WorldManager.I().questBoardQuests);
+		Equal(3, WorldManager.I().questBoardQuests.Count);
 	}
 }
