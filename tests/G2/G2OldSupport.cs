@@ -6,99 +6,56 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Xunit;
 
-// Group 2's world: the services on libraries made here, a player, a camera, and views of common panels.
+// The old set-up, kept only for the test that waits on another issue's view (the journal's ooblets page, which holds
+// the accessories list): libraries and views made here.
 public abstract class G2OldTest : EngineTest, IDisposable
 {
 	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 	protected readonly DataLibrary lib = New<DataLibrary>();
 	protected readonly FullItemLibrary items = New<FullItemLibrary>();
-	protected readonly AudioLibrary sounds = New<AudioLibrary>();
-	protected readonly Player player;
 
 	protected G2OldTest()
 	{
 		QuestLibrary.servicesAndGameRunning = true;
-		NewInventoryRenderer.gummyCell = null;
 		lib.devSettings = New<DeveloperSettings>();
 		lib.numberlibrary = New<NumberLibrary>();
 		lib.graphicsLibrary = New<GraphicsLibrary>();
-		lib.cameraLibrary = New<CameraLibrary>();
-		lib.cameraLibrary.defaultSetting = New<CameraSetting>();
-		lib.playerAnimationLibrary = New<PlayerAnimationLibrary>();
-		lib.playerAnimationLibrary.playerIdles = Enumerable.Range(0, 30).Select(i => "idle" + i).ToArray();
-		lib.npcLibrary = New<NPCLibrary>();
-		lib.worldLibrary = New<WorldLibrary>();
-		lib.unlockLibrary = New<UnlockLibrary>();
 		lib.oobletLibrary = New<OobletLibrary>();
 		Set(DataManager.I(), "dataLibrary", lib);
-		SoldeNix.ServiceLocator.RegisterService(new ServiceManager());
 		items.items = new CollectableItem[0];
+		var sounds = New<AudioLibrary>();
 		sounds.ambiences = new AudioLibrary.AmbientAudioProperties[0];
-		sounds.errorSound = Sound("error");
-		var figurines = New<FigurineLibrary>();
-		figurines.figurines = new FigurineItem[0];
-		Libraries(items, sounds, New<ItemLibrary>(), figurines);
+		Libraries(items, sounds);
 		TextLibrary.LocalizeStrings_Glob();
-		Transform p = new GameObject("Player").transform;
-		Kid<PlayerAnimator>(p, "allPieces");
-		Kid(Kid<ToolJoint>(p, "hand").transform, "tool");
-		player = p.gameObject.AddComponent<Player>();
-		new GameObject("cam").AddComponent<CameraLerp>();
 		var tip = View<UI_ErrorTip>();
 		tip.textContainer = Kid<ContainedText>(tip.transform, "text");
 		tip.textContainer.textComponent = Kid<TMP_Text>(tip.transform, "text");
 		tip.textContainer.container = (RectTransform)tip.textContainer.transform;
 		Kid<NewCancel.NewNewTest>(tip.transform, "text");
-		var info = View<UI_InfoDialog>();
-		info.scrollingText = Kid<NewScrollingText>(info.transform, "box/text");
-		Kid<TMP_Text>(info.transform, "box/text");
-		Kid<WobbleDriver>(info.transform, "box");
-		var yes = View<UI_ConfirmationDialog>();
-		yes.text = Kid<TMP_Text>(yes.transform, "box/text");
-		yes.box = (RectTransform)yes.text.transform.parent;
-		var alert = View<UI_BetterLittleAlert>();
-		alert.isModal = false;
-		alert.message = Kid<TMP_Text>(alert.transform, "text");
 	}
 
-	static void Libraries(object items, object sounds, object itemLib, object figurines)
+	static void Libraries(object items, object sounds)
 	{
 		Set(typeof(FullItemLibrary), "loaded", items);
 		Set(typeof(AudioLibrary), "instance", sounds);
-		Set(typeof(ItemLibrary), "loaded", itemLib);
-		Set(typeof(FigurineLibrary), "loaded", figurines);
 	}
 
 	public new void Dispose()
 	{
 		QuestLibrary.servicesAndGameRunning = false;
-		NewInventoryRenderer.gummyCell = null;
-		Libraries(null, null, null, null);
+		Libraries(null, null);
 		base.Dispose();
 	}
 
-	protected static void Set(object target, string field, object value)
+	static void Set(object target, string field, object value)
 	{
 		Type t = target as Type ?? target.GetType();
 		while (t.GetField(field, All) == null) t = t.BaseType;
 		t.GetField(field, All).SetValue(target is Type ? null : target, value);
 	}
 
-	protected static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, All).Invoke(target, args);
-
-	protected static T Build<T>(Action<T> setup) where T : Component
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T c = go.AddComponent<T>();
-		setup(c);
-		go.SetActive(true);
-		return c;
-	}
-
-	protected static T New<T>(string name = null) where T : ScriptableObject
+	static T New<T>(string name = null) where T : ScriptableObject
 	{
 		T asset = ScriptableObject.CreateInstance<T>();
 		asset.name = name ?? typeof(T).Name;
@@ -117,29 +74,8 @@ public abstract class G2OldTest : EngineTest, IDisposable
 		return item;
 	}
 
-	protected static AudioSequence Sound(string clip)
-	{
-		AudioSequence s = New<AudioSequence>(clip);
-		s.chain = new[] { Blank<AudioClip>(clip) };
-		return s;
-	}
-
-	protected static List<string> Played() => AudioManager.I().GetComponentsInChildren<AudioSource>().Select(a => a.clip.name).ToList();
-	protected static GameManager.GameState State() => GameManager.I().currentState;
-	protected static Transform CamOn() => CameraLerp.instance.cameraTarget;
 	protected static InventoryContainer Inv() => InventoryManager.PlayerInv();
-	protected static InventoryManager IM => InventoryManager.I();
 	protected static string ErrorShown() => UI_ErrorTip.instance?.textContainer.text;
-	protected static string Asked() => UI_ConfirmationDialog.instance.text.text;
-	protected static void Yes() => UI_ConfirmationDialog.instance.Yes();
-	protected static void Scheme(DeveloperSettings.ControlScheme s) => MetaManager.I().UserPrefs().controlMode = (int)s;
-	protected static void Gone(UnityEngine.Object o) => Assert.True(o == null || o is UI_Panel p && p.closing, o + " is there");
-
-	protected static string InfoShown()
-	{
-		UI_InfoDialog.instance.scrollingText.End();
-		return UI_InfoDialog.instance.scrollingText.GetComponent<TMP_Text>().text;
-	}
 
 	protected static Transform Kid(Transform parent, string path)
 	{
@@ -162,25 +98,13 @@ public abstract class G2OldTest : EngineTest, IDisposable
 		return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
 	}
 
-	protected static T View<T>() where T : UI_Panel
+	static T View<T>() where T : UI_Panel
 	{
 		Transform holder = new GameObject("views").transform;
 		holder.gameObject.SetActive(false);
 		T panel = Kid<T>(holder, typeof(T).Name);
 		((Dictionary<Type, GameObject>)typeof(UIManager).GetField("views", All).GetValue(UIManager.I()))[typeof(T)] = panel.gameObject;
 		return panel;
-	}
-
-	protected void TaskView(TownProjects.TownProjectTag tag)
-	{
-		lib.worldLibrary.townProjects = new[] { New<TownProjects.TownProject>() };
-		lib.worldLibrary.townProjects[0].tag = tag;
-		var task = View<UI_TinstleTaskInitiate>();
-		task.camSetting = New<CameraSetting>();
-		task.camOffsets = task.camOffsets2 = new float[12];
-		task.tpheader = task.toDoContainer = task.requirementContianer = Kid<ContainedText>(task.transform, "text");
-		Kid<TMP_Text>(task.transform, "text");
-		task.fitter = Kid<MyContentSizeFitter>(task.transform, "text");
 	}
 
 	protected static ListBehaviourHandler List(Transform parent, params string[] itemPaths)
@@ -196,45 +120,9 @@ public abstract class G2OldTest : EngineTest, IDisposable
 		return lbh;
 	}
 
-	protected static OobletListRenderer OobletRows(Transform parent, UI_Panel panel)
+	protected static void Click(GameObject item)
 	{
-		var r = Kid<OobletListRenderer>(parent, "ooblets");
-		r.panelIBelongTo = panel ?? r.gameObject.AddComponent<UI_Panel>();
-		r.list = List(r.transform, "btn/mobletHook");
-		r.prefab = r.list.uiList.sourceItem;
-		foreach (string t in new[] { "oobletName/GameObject/name", "oobletLevel/GameObject/n", "status/n" })
-			Kid<TMP_Text>(r.prefab.transform, "btn/" + t);
-		Kid<UI_LinearMeter>(r.prefab.transform, "btn/xp");
-		Kid<ToolTipper>(r.prefab.transform, "btn");
-		r.scroller = Kid<SimpleScroller2>(r.transform, "mask");
-		((RectTransform)r.scroller.transform).sizeDelta = new Vector2(100, 300);
-		return r;
-	}
-
-	protected static void Click(GameObject item, bool right = false)
-	{
-		var click = new PointerEventData(EventSystem.current);
-		click.button = right ? PointerEventData.InputButton.Right : click.button;
-		ExecuteEvents.Execute(item.transform.Find("btn").gameObject, click, ExecuteEvents.pointerClickHandler);
-	}
-
-	protected static void Press(string action)
-	{
-		Rewired.Player p = Rewired.ReInput.players.GetPlayer(0);
-		p.SetButton(action, true);
-		EngineLoop.Step(0.1f);
-		p.SetButton(action, false);
-		EngineLoop.Step(0.1f);
-	}
-
-	protected static PlayerInteraction Use(MonoBehaviour interactor, int btn, InventoryCell held = null)
-	{
-		Interactable target = interactor.GetComponent<Interactable>() ?? interactor.gameObject.AddComponent<Interactable>();
-		target.interactor = interactor;
-		var i = new PlayerInteraction(target, held ?? new InventoryCell(), btn);
-		i.DetermineAction();
-		i.Complete();
-		return i;
+		ExecuteEvents.Execute(item.transform.Find("btn").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
 	}
 
 	protected OobletSpeciesData Species(OobletSpecies species = OobletSpecies.bee)
@@ -252,12 +140,5 @@ public abstract class G2OldTest : EngineTest, IDisposable
 	{
 		Species(species);
 		return new OobletStats { species = species, NickName = nick };
-	}
-
-	protected static PlayerOoblet Follower(OobletStats stats)
-	{
-		PlayerOoblet po = OobletManager.I().MakePlayerOoblet_Existing(stats);
-		po.InstanceAsFollowBaby(Player.instance.transform);
-		return po;
 	}
 }

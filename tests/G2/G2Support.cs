@@ -65,7 +65,7 @@ public abstract class G2Test : GameTest
 			Transform next = parent?.Find(part);
 			if (next == null)
 			{
-				next = new GameObject(part).transform;
+				next = new GameObject(part, typeof(RectTransform)).transform;
 				next.SetParent(parent, false);
 			}
 			parent = next;

@@ -5,32 +5,23 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class NewInventoryRendererTests : G2OldTest
+public class NewInventoryRendererTests : G2Test
 {
 	[Fact]
-	public void Refresh_LaysOutTheCellsAndMoney()
+	public void TheInventoryPageLaysOutTheCells()
 	{
-		lib.numberlibrary.hotbarSize = 7;
-		Inv().Resize(15);
-		Inv().Add(Item("turnip"), 2);
-		Item("GummiesItem");
+		Inv().Add(Item("Caroot"), 2);
 		IM.money = 250;
-		var r = new GameObject("inv").AddComponent<NewInventoryRenderer>();
-		r.lbh = List(r.transform, "btn/amt_bg");
-		Kid<Image>(r.lbh.uiList.sourceItem.transform, "btn/icon");
-		Kid<TMP_Text>(r.lbh.uiList.sourceItem.transform, "btn/amt_bg/amt");
-		r.grid = r.lbh.gameObject.AddComponent<CustomGridLayoutGroup>();
-		r.grid.gridMode = CustomGridLayoutGroup.GridMode.customList;
-		r.hotbarbg = r.invbg = (RectTransform)Kid(r.transform, "bg");
-		UI_DepositTest.heldCell = Inv().itms[0];
-		r.Init();
-		r.Refresh(true);
-		UI_DepositTest.heldCell = null;
-		Equal(new Vector2(525, 225), r.invbg.sizeDelta);
+		UIManager.I().GetPanel<UI_Inventory>().Init();
+		NewInventoryRenderer r = UI_Inventory.instance.invRend;
 		GameObject[] c = r.lbh.uiList.items;
-		Equal(new[] { new Vector2(0, -100), new Vector2(0, -250), new Vector2(550, 22) },
-			new[] { 5, 7, 15 }.Select(i => ((RectTransform)c[i].transform).anchoredPosition));
-		Equal(new[] { "2", "250" }, new[] { 0, 15 }.Select(i => c[i].GetComponentInChildren<TMP_Text>(true).text));
-		Equal(0.25f, c[0].GetComponentInChildren<Image>().color.a);
+		Equal(Inv().itms.Count, c.Length);
+		Equal(new[] { new Vector2(400, 0), new Vector2(0, -100) }, new[] { 4, 5 }.Select(i => ((RectTransform)c[i].transform).anchoredPosition));
+		Equal("2", c[0].GetComponentInChildren<TMP_Text>(true).text);
+		Same(Item("Caroot").Sprite, c[0].transform.Find("btn/icon").GetComponent<Image>().sprite);
+		Equal("250 Gummies", UI_Inventory.instance.moneyText.text);
+		Click(c[0]);
+		Same(Inv().itms[0], UI_DepositTest.heldCell);
+		Equal(0.25f, r.lbh.uiList.items[0].transform.Find("btn/icon").GetComponent<Image>().color.a);
 	}
 }

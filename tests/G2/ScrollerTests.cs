@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class ScrollerTests : G2OldTest
+public class ScrollerTests : G2Test
 {
 	[Fact]
 	public void AControllerScrollsCellsToTheSelection_ArrowsShowMore()

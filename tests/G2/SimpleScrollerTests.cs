@@ -2,13 +2,12 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class SimpleScrollerTests : G2OldTest
+public class SimpleScrollerTests : G2Test
 {
 	[Fact]
 	public void TheWheelScrollsContentUnderTheMask_FittingContentStaysUp()
 	{
 		Scheme(DeveloperSettings.ControlScheme.keyboardAndMouse);
-		lib.numberlibrary.scrollspeed = 1000;
 		var mask = Kid<SimpleScroller>(null, "mask");
 		((RectTransform)mask.transform).sizeDelta = new Vector2(100, 400);
 		RectTransform content = mask.scrollRect = (RectTransform)Kid(mask.transform, "content");
