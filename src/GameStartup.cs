@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's start-up, run by the player before the first scene: registers the platform's services that the game
-/// looks up through ServiceLocator, marks them up, and has DataManager open the game's data.
+/// looks up through ServiceLocator, marks them up, has DataManager open the game's data, and builds the
+/// game's localised strings.
 /// </summary>
 public static class GameStartup
 {
@@ -21,5 +22,6 @@ public static class GameStartup
 		{
 			Debug.LogError("GameStartup: no DataLibrary in Resources");
 		}
+		TextLibrary.LocalizeStrings_Glob();
 	}
 }

@@ -125,6 +125,7 @@ public class PlaceItemHelper : ManagerSingleton<PlaceItemHelper>
 		{
 			gm.TransitionState(GameManager.GameState.furniturePlacement);
 		}
+		ManagerSingleton<UIManager>.I().GetPanel<UI_FurniturePlacementMode>();
 		if (unSnappedCursor == null)
 		{
 			unSnappedCursor = new GameObject("DecorCursor").transform;

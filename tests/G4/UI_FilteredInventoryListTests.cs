@@ -1,59 +1,53 @@
 using Xunit;
 using F = UI_FilteredInventoryList;
 
-public class UI_FilteredInventoryListTests : G4Test
+public class UI_FilteredInventoryListTests : G4Game
 {
-	readonly CollectableItem apple, pear;
+	readonly CollectableItem berries = Item("WildBerries"), mushroom = Item("WildMushroom");
 	InventoryCell chosen;
 	int amount;
 
 	public UI_FilteredInventoryListTests()
 	{
-		apple = Thing("apple");
-		pear = Thing("pear");
-		Libraries();
-		PickerView();
-		Give(apple, 3);
-		Give(pear, 2);
+		Give(berries, 3);
+		Give(mushroom, 2);
 	}
 
 	F Launch()
 	{
 		F panel = Get<F>();
 		panel.action += (c, n) => { chosen = c; amount = n; };
-		panel.disableFilter += i => i == pear;
-		panel.Init(i => i != gummies, "Pick", "add");
+		panel.disableFilter += i => i == mushroom;
+		panel.Init(i => i != null, "Pick", "add");
 		return panel;
 	}
 
 	[Fact]
 	public void PicksItemThenAmount_SkippingGreyed()
 	{
-		Assert.False(F.LaunchIfFilterHasResults(i => i == gummies, "Pick", "add") || F.instance);
+		Assert.False(F.LaunchIfFilterHasResults(i => i == Item("GummiesItem"), "Pick", "add") || F.instance);
 		F panel = Launch();
-		Submit(panel.renderedItems, 1);
+		Pick(panel.renderedItems, 1);
 		Assert.Equal((2, F.State.chooseItem), (panel.renderedItems.uiList.items.Length, panel.state));
-		Submit(panel.renderedItems, 0);
-		Assert.Equal(("1 / 3", true), (panel.quantityText.text, panel.minusButton.IsDisabled()));
-		panel.PlusBtn(); panel.PlusBtn(); panel.PlusBtn();
+		Pick(panel.renderedItems, 0);
+		Assert.Equal(("1 / 3", true, "Wild Berries"), (panel.quantityText.text, panel.minusButton.IsDisabled(), panel.chosenItemText.text));
+		for (int i = 0; i < 3; i++) Click("UIManager/UI/UI_FilteredInventoryList/quantityGrp/plus");
 		Assert.Equal(("3 / 3", true), (panel.quantityText.text, panel.plusButton.IsDisabled()));
-		panel.MinusBtn();
-		panel.Commit();
-		Assert.Equal((apple, 2, true), (chosen.template, amount, panel.closing));
+		Click("UIManager/UI/UI_FilteredInventoryList/quantityGrp/minus");
+		Click("UIManager/UI/UI_FilteredInventoryList/quantityGrp/commit");
+		Assert.Equal((berries, 2, true), (chosen.template, amount, panel == null || panel.closing));
 	}
 
 	[Fact]
 	public void Cancel_StepsBackThenCloses_AfterLockout()
 	{
 		F panel = Launch();
-		Frames(3);
-		Submit(panel.renderedItems, 0);
+		Pick(panel.renderedItems, 0);
 		Press("Cancel");
-		Assert.Equal(F.State.chooseQuantity, panel.state);
-		Frames(5);
-		Press("Cancel");
-		Frames(5);
 		Assert.Equal(F.State.chooseItem, panel.state);
+		Press("Cancel");
+		Assert.False(panel.closing);
+		Frames(5);
 		Press("Cancel");
 		Assert.True(panel.closing);
 	}

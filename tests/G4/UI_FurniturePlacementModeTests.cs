@@ -1,15 +1,16 @@
 using Xunit;
 
-public class UI_FurniturePlacementModeTests : G4Test
+public class UI_FurniturePlacementModeTests : G4Game
 {
 	[Fact]
-	public void CloseLatest_ClosesTheOpenOne()
+	public void DecoratingShowsIt_EndingClosesIt()
 	{
-		UI_FurniturePlacementMode.CloseLatest();
-		var first = Open<UI_FurniturePlacementMode>();
-		UI_FurniturePlacementMode.CloseLatest();
-		var second = Get<UI_FurniturePlacementMode>();
-		UI_FurniturePlacementMode.CloseLatest();
-		Assert.Equal((true, true, false), (first.closing, second.closing, first == second));
+		Playing();
+		(Game.currentScene, WorldItemManager.I().playerHouse.repaired) = (SceneTag.playerHouse, true);
+		Press("Percision");
+		Assert.True(Opened<UI_FurniturePlacementMode>());
+		Frames(2);
+		Press("Cancel");
+		Assert.False(Opened<UI_FurniturePlacementMode>());
 	}
 }

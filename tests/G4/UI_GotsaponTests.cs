@@ -1,40 +1,43 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_GotsaponTests : G4Test
+public class UI_GotsaponTests : G4Game
 {
+	static void Use(IInteractable thing)
+	{
+		var use = new PlayerInteraction(null, null, 0);
+		thing.DetermineAction(use);
+		use.completeAction(use);
+	}
+
 	[Fact]
 	public void ShowsPrizes_HadOnesGreyed_FiveTokensBuyOne_CancelLetsGo()
 	{
-		var token = Thing("token");
-		token.referenceUUID = "fdb240eac1fd3bf408d26c109d700fab";
-		token.dispName_p = "tokens";
-		Libraries(token);
-		Lib<TextLibrary>().gotsapon_noToken = new TextObject("", "No {0}!");
-		TextLibrary.Get().gotsapon_notEnoughToken = new TextObject("", "Few {0}!");
-		View<UI_Gotsapon>(p => p.cells = new[] { "a", "b" }.Select(n => { Add<TMPro.TextMeshProUGUI>(p, n + "/t"); Add<RenderUIMesh>(p, n + "/icon"); return Add<Image>(p, n).gameObject; }).ToArray());
-		new GameObject("cam").AddComponent<CameraLerp>();
+		Playing();
+		CollectableItem token = Item("GotsaponToken"), hat = Item("FloppyHat"), balloon = Item("RedBalloon");
 		var machine = new GameObject("machine").AddComponent<Gotsapon>();
-		machine.possibleItems.items = new[] { Thing("hat"), Thing("cup") };
-		Stats.Statistics.I().LogCollectionOfItem((CollectableItem)machine.possibleItems.items[1]);
+		machine.possibleItems.items = new[] { hat, balloon };
+		Stats.Statistics.I().LogCollectionOfItem(balloon);
 		Use(machine);
 		var panel = UI_Gotsapon.instance;
-		Transform hat = panel.cells[0].transform, cup = panel.cells[1].transform;
+		Transform a = panel.cells[0].transform, b = panel.cells[1].transform;
 		Frames(2);
-		Assert.Equal((0f, true), (hat.localScale.x, cup.localScale.x > 0));
+		Assert.Equal((0f, true), (a.localScale.x, b.localScale.x > 0));
 		Frames(12);
-		Assert.Equal((1f, "*\nhat\n*", "cup", "0 tokens", true), (hat.localScale.x, Text(hat), Text(cup), panel.playerMoney.text, panel.getButton.IsDisabled()));
-		Assert.Equal((false, true, panel.noGetShader), (hat.GetComponent<Image>().sprite == panel.noGetTexture, cup.GetComponent<Image>().sprite == panel.noGetTexture, cup.GetComponentInChildren<MeshRenderer>().sharedMaterial.shader));
-		panel.Get();
-		Assert.Equal("No tokens!", InfoText());
+		Assert.Equal((1f, "*\nFloppy Hat\n*", "Red Balloon", "0 Gotsapon Tokens", true), (a.localScale.x, Text(a), Text(b), panel.playerMoney.text, panel.getButton.IsDisabled()));
+		Assert.Equal((false, true, panel.noGetShader), (a.GetComponent<Image>().sprite == panel.noGetTexture, b.GetComponent<Image>().sprite == panel.noGetTexture, b.GetComponentInChildren<MeshRenderer>().sharedMaterial.shader));
+		Click("UIManager/UI/UI_Gotsapon/pay/get");
+		Assert.Equal("You don't have any Gotsapon Tokens!", InfoText());
+		UI_InfoDialog.instance.End();
 		Give(token, 4);
-		panel.Get();
-		Assert.Equal(("Few tokens!", 4), (InfoText(), Has(token)));
+		Frames(10);
+		Click("UIManager/UI/UI_Gotsapon/pay/get");
+		Assert.Equal(("You need 5 Gotsapon Tokens to play!", 4), (InfoText(), Has(token)));
+		UI_InfoDialog.instance.End();
 		Give(token, 1);
-		panel.Get();
-		Frames(8);
+		Frames(10);
+		Click("UIManager/UI/UI_Gotsapon/pay/get");
 		Assert.Equal((0, true, true), (Has(token), panel == null, Game.InNormalState()));
 		Use(machine);
 		Press("Cancel");
