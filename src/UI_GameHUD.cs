@@ -47,6 +47,7 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
         {
             ManagerSingleton<UIManager>.I().GetPanel<UI_EnergyHUD>();
         }
+        ManagerSingleton<UIManager>.I().GetPanel<UI_HotBar>();
 
         if (ManagerSingleton<QuestManager>.I().GetFancyHUDQuest())
         {
@@ -260,6 +261,7 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
     public override void OnPanelIsClosing()
     {
         UI_EnergyHUD.CloseInstance();
+        UI_HotBar.CloseLatest();
         
         foreach (RenderUIMesh renderer in GetComponentsInChildren<RenderUIMesh>())
         {

@@ -1,22 +1,20 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_InformationTextTests : G4Test
+public class UI_InformationTextTests : G4Game
 {
 	[Fact]
 	public void ShowsItsLayout_AndIgnoresInputForARealSecond()
 	{
-		Libraries();
-		View<UI_InformationText>(p => { foreach (var g in new[] { p.simpleGrp = Obj(p, "s"), p.meshGrp = Obj(p, "m") }) g.SetActive(false); });
 		Time.timeScale = 0f;
 		var info = Get<UI_InformationText>();
-		info.Go_Mesh("Hat", "A fine hat", Blank<Mesh>("hatMesh"));
+		info.Go_Mesh("Hat", "A fine hat", Item("FloppyHat").mesh);
 		Assert.Equal((true, false, "Hat", "A fine hat", true), (info.meshGrp.activeSelf, info.simpleGrp.activeSelf, info.mesh_title[0].text, info.mesh_message.text, info.msh.IsRendered()));
 		Press("Select");
-		info.Done();
-		Frames(9);
+		Frames(5);
 		Assert.False(UI_InformationText.ClosingOrClosed());
-		Press("Select");
+		Frames(4);
+		Click("UIManager/UI/UI_InformationText/done");
 		Assert.True(UI_InformationText.ClosingOrClosed());
 	}
 }

@@ -2,15 +2,15 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_LookAtThisTests : G5Test
+public class UI_LookAtThisTests : G5Game
 {
 	[Fact]
 	public void Circle_FollowsRecoloursCloses()
 	{
-		View<UI_LookAtThis>("circle/ring:I,SinScaleAnimate canvasAlpha:I");
-		var look = Open<UI_LookAtThis>();
-		var anchor = (RectTransform)Node(null, "anchor").transform;
-		anchor.position = new Vector3(3f, 4f, 7f);
+		var look = Get<UI_LookAtThis>();
+		Frames(10);
+		var anchor = (RectTransform)new GameObject("anchor", typeof(RectTransform)).transform;
+		anchor.position = new Vector3(3f, 4f, look.circle.position.z);
 		look.MatchThis(anchor);
 		Frames(1);
 		Assert.Equal((3f, 4f, 0f), (look.circle.position.x, look.circle.position.y, look.circle.anchoredPosition3D.z));

@@ -1,19 +1,19 @@
+using UnityEngine;
 using Xunit;
 
-public class UI_MovesViewerTests : G5Test
+public class UI_MovesViewerTests : G5Game
 {
 	[Fact]
 	public void Cards_NameUnlockedMoves_CancelCloses()
 	{
-		var boogie = Make<BattleMove_New>();
-		boogie.visualName = "Boogie";
 		var oob = Oob("Bub");
-		oob.moveSet.moves = new[] { new OobletStats.MoveSlot { moveObj = boogie, hasBeenUnlocked = true }, new OobletStats.MoveSlot { moveObj = boogie } };
-		View<UI_MovesViewer>("", r => r.GetComponent<UI_MovesViewer>().cardRenderers = List(r, "cards", "card:RenderUIMesh nameOfCard_unlocked:C nameOfCard_locked:C"));
-		var viewer = Open<UI_MovesViewer>(v => v.Init(oob));
+		oob.moveSet.moves = new[] { new OobletStats.MoveSlot { moveObj = Resources.Load<BattleMove_New>("Moves/Buzz"), hasBeenUnlocked = true }, new OobletStats.MoveSlot { moveObj = Resources.Load<BattleMove_New>("Moves/Twirl") } };
+		var viewer = Get<UI_MovesViewer>();
+		viewer.Init(oob);
+		Frames(3);
 		var cards = viewer.cardRenderers.uiList.items;
 		Assert.Equal(("Bub's dance moves", 2, viewer.oobletHook), (viewer.header.text, cards.Length, oob.UIOoblet().transform.parent));
-		Assert.Equal(("Boogie", "?", false), (Txt(cards[0], "nameOfCard_unlocked"), Txt(cards[1], "nameOfCard_locked"), On(cards[1], "nameOfCard_unlocked")));
+		Assert.Equal(("Buzz", "?", false), (cards[0].GetComponentInChildren<ContainedText>().text, cards[1].transform.Find("nameOfCard_locked").GetComponent<ContainedText>().text, On(cards[1], "nameOfCard_unlocked")));
 		var card = viewer.GetComponentInChildren<RenderUIMesh>();
 		Press("Cancel");
 		Assert.True((viewer == null || viewer.closing) && !card.IsRendered());

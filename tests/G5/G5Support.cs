@@ -1,0 +1,31 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>Group 5's tests: the program as host/ starts it, past the licence check, on the project's own views and
+/// data; a test sets only the state a job starts from (pockets, creatures, a scene object).</summary>
+public abstract class G5Game : GameTest
+{
+	protected G5Game()
+	{
+		BehindTheCheck();
+	}
+
+	protected static CollectableItem Item(string name) => FullItemLibrary.Get().GetItem(name);
+	protected static T Get<T>() where T : UI_Panel => UIManager.I().GetPanel<T>();
+	protected static GameObject Row(ListBehaviourHandler list, int i) => list.uiList.items[i];
+	protected static string Txt(Component root, string path) => root.transform.Find(path).GetComponent<TMP_Text>().text;
+	protected static string Txt(GameObject root, string path) => Txt(root.transform, path);
+	protected static bool On(GameObject root, string path) => root.transform.Find(path).gameObject.activeSelf;
+	protected static OobletStats Oob(string nick, OobletSpecies s = OobletSpecies.bee) => new OobletStats { NickName = nick, species = s };
+
+	/// <summary>A click on a list row's button, the left or the right mouse button.</summary>
+	protected static void Click(ListBehaviourHandler list, int i, bool right = false)
+	{
+		GameObject btn = Row(list, i).GetComponentInChildren<UnityEngine.UI.Button>().gameObject;
+		var e = new PointerEventData(EventSystem.current) { button = right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left };
+		ExecuteEvents.Execute(btn, e, ExecuteEvents.pointerClickHandler);
+	}
+
+	protected static string ErrorTip() => UI_ErrorTip.instance == null ? null : UI_ErrorTip.instance.textContainer.text;
+}
