@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>Group 4's tests: the program as host/ starts it, past the licence check, on the project's own views and
 /// data; a test sets only the state a job starts from (pockets, money, a scene object).</summary>
@@ -46,6 +47,13 @@ public abstract class G4Game : GameTest
 		if (!d || d.closing) return null;
 		d.scrollingText.End();
 		return d.scrollingText.GetComponent<TMP_Text>().text;
+	}
+
+	/// <summary>A pointer click on the active object at that path, and one frame.</summary>
+	protected static void Tap(string path)
+	{
+		ExecuteEvents.Execute(GameObject.Find(path), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+		Frames(1);
 	}
 
 	protected static string TipText()

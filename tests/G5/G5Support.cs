@@ -27,5 +27,12 @@ public abstract class G5Game : GameTest
 		ExecuteEvents.Execute(btn, e, ExecuteEvents.pointerClickHandler);
 	}
 
+	/// <summary>A pointer click on the active object at that path, and one frame.</summary>
+	protected static void Tap(string path)
+	{
+		ExecuteEvents.Execute(GameObject.Find(path), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+		Frames(1);
+	}
+
 	protected static string ErrorTip() => UI_ErrorTip.instance == null ? null : UI_ErrorTip.instance.textContainer.text;
 }

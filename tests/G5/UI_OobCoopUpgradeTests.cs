@@ -1,23 +1,24 @@
 using Xunit;
 
-public class UI_OobCoopUpgradeTests : G5Test
+public class UI_OobCoopUpgradeTests : G5Game
 {
 	[Fact]
-	public void ShowsCost_ConfirmPays()
+	public void ShowsBothCoopsAndCost_ConfirmPays()
 	{
-		var wood = Item<CollectableItem>("wood");
+		var planks = Item("planklet");
 		var pockets = InventoryManager.PlayerInv();
-		pockets.Add(wood, 1, false);
-		Coop(1, wood);
+		pockets.Add(planks, 1, false);
 		int upgraded = 0;
-		var panel = Open<UI_OobCoopUpgrade>(u => { u.Init(1); u.action += () => upgraded++; });
-		Assert.Equal("upgrade oobcoop to <color=#50fff5>level 3</color>?", panel.header.text);
-		var row = Row(panel.cost, 0).transform;
-		Assert.Equal("1/2", Txt(row, "amt_bg/amt"));
-		panel.Confirm();
-		Assert.Equal(("You don't have the necessary ingredients!", 0, 1, false), (ErrorTip(), upgraded, pockets.NumberOfThisItem(wood), panel.closing));
-		pockets.Add(wood, 2, false);
-		panel.Confirm();
-		Assert.Equal((1, 1, true), (upgraded, pockets.NumberOfThisItem(wood), panel.closing));
+		var panel = Get<UI_OobCoopUpgrade>();
+		panel.Init(1);
+		panel.action += () => upgraded++;
+		Frames(3);
+		Assert.Equal(("upgrade oobcoop to <color=#50fff5>level 3</color>?", "Room for two ooblets.", "3"), (panel.header.text, Txt(panel.oobcoop1, "desc"), Txt(panel.oobcoop2, "circle/lvl")));
+		Assert.Equal("1/6", Txt(Row(panel.cost, 0), "amt_bg/amt"));
+		Tap("UIManager/UI/UI_OobCoopUpgrade/confirm");
+		Assert.Equal(("You don't have the necessary ingredients!", 0, 1, false), (ErrorTip(), upgraded, pockets.NumberOfThisItem(planks), panel.closing));
+		pockets.Add(planks, 6, false);
+		Click("UIManager/UI/UI_OobCoopUpgrade/confirm");
+		Assert.Equal((1, 1, true), (upgraded, pockets.NumberOfThisItem(planks), panel == null || panel.closing));
 	}
 }
