@@ -3,12 +3,13 @@ using F = UI_FilteredInventoryList;
 
 public class UI_FilteredInventoryListTests : G4Game
 {
-	readonly CollectableItem berries = Item("WildBerries"), mushroom = Item("WildMushroom");
+	readonly CollectableItem berries, mushroom;
 	InventoryCell chosen;
 	int amount;
 
 	public UI_FilteredInventoryListTests()
 	{
+		(berries, mushroom) = (Item("WildBerries"), Item("WildMushroom"));
 		Give(berries, 3);
 		Give(mushroom, 2);
 	}

@@ -49,6 +49,9 @@ public abstract class G5Test : EngineTest, IDisposable
 	public new void Dispose()
 	{
 		((Dictionary<Type, object>)typeof(ServiceLocator).GetField("services", Any).GetValue(null)).Remove(typeof(IProfanityService));
+		(UI_DepositTest.heldCell, QuestLibrary.servicesAndGameRunning) = (null, true);
+		foreach (Type t in new[] { typeof(ItemLibrary), typeof(FullItemLibrary), typeof(SystemToggle), typeof(AudioLibrary), typeof(TextLibrary) })
+			t.GetFields(Any).First(f => f.IsStatic && f.FieldType == t).SetValue(null, null);
 		base.Dispose();
 	}
 
