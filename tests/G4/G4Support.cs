@@ -32,6 +32,16 @@ public abstract class G4Game : GameTest
 	/// <summary>A click on a list row's button, as a player's click reaches it.</summary>
 	protected static void Pick(ListBehaviourHandler list, int i) { Click(Row(list, i).Find("btn").gameObject); }
 
+	/// <summary>The player uses a scene object with the first context button.</summary>
+	protected static void Use(IInteractable thing)
+	{
+		var use = new PlayerInteraction(null, null, 0);
+		thing.DetermineAction(use);
+		use.completeAction(use);
+	}
+
+	protected static void Select(ListBehaviourHandler list, int i) { EventSystem.current.SetSelectedGameObject(Row(list, i).Find("btn").gameObject); }
+
 	/// <summary>The player's axis at value for one frame.</summary>
 	protected static void Tilt(string axis, float value)
 	{

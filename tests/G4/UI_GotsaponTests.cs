@@ -4,13 +4,6 @@ using Xunit;
 
 public class UI_GotsaponTests : G4Game
 {
-	static void Use(IInteractable thing)
-	{
-		var use = new PlayerInteraction(null, null, 0);
-		thing.DetermineAction(use);
-		use.completeAction(use);
-	}
-
 	[Fact]
 	public void ShowsPrizes_HadOnesGreyed_FiveTokensBuyOne_CancelLetsGo()
 	{
