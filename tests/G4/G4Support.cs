@@ -20,6 +20,11 @@ public abstract class G4Game : GameTest
 		Frames(16);
 	}
 
+	/// <summary>The player, made from its prefab as the scene loader places it.</summary>
+	protected static Player PlayerPlaced() => Object.Instantiate(DataLibrary.Get().playerPrefab2).GetComponent<Player>();
+
+	protected static bool PlayerShown => Player.instance.GetComponentInChildren<MeshRenderer>().enabled;
+
 	protected static InventoryManager Inv => InventoryManager.I();
 	protected static GameManager Game => GameManager.I();
 	protected static CollectableItem Item(string name) => FullItemLibrary.Get().GetItem(name);

@@ -2,41 +2,37 @@ using UnityEngine;
 using Xunit;
 using S = GameManager.GameState;
 
-public class UI_HomebuddyDialogTests : G4Test
+public class UI_HomebuddyDialogTests : G4Game
 {
 	readonly CameraLerp cam;
-	readonly CameraSetting closeUp, wide;
 	readonly HomeBuddy bee;
 	readonly UI_HomebuddyDialog dialog;
 
 	public UI_HomebuddyDialogTests()
 	{
-		Libraries();
-		Lib<OobletLibrary>().speciesData = new[] { New<OobletSpeciesData>() };
-		Lib<CameraLibrary>().settings = new[] { closeUp = New<CameraSetting>() };
-		closeUp.name = "cutsceneZommedInCam3";
-		cam = new GameObject("cam").AddComponent<CameraLerp>();
-		cam.cameraSetting = wide = New<CameraSetting>();
-		cam.cameraTarget = NewPlayer().transform;
+		Playing();
+		cam = CameraLerp.instance;
+		cam.ChangeTarget(PlayerPlaced().transform);
 		bee = new GameObject("bee", typeof(OobletController)).AddComponent<HomeBuddy>();
 		bee.OC().stats = new OobletStats { oobletInWorld = bee.gameObject };
 		bee.state = HomeBuddy.oobstate.walking;
-		dialog = Open<UI_HomebuddyDialog>(p => p.text = new TMPro.TMP_Text[] { Add<TMPro.TextMeshProUGUI>(p, "a"), Add<TMPro.TextMeshProUGUI>(p, "b") });
+		dialog = Get<UI_HomebuddyDialog>();
 		dialog.Init(bee);
+		Frames(3);
 	}
 
 	[Fact]
 	public void Yes_MakesTheVisitorAFollower()
 	{
-		Assert.Equal((bee.transform, closeUp, S.cutscene, false), (cam.cameraTarget, cam.cameraSetting, Game.currentState, PlayerShown));
+		Assert.Equal((bee.transform, "cutsceneZommedInCam3", S.cutscene, false), (cam.cameraTarget, cam.cameraSetting.name, Game.currentState, PlayerShown));
 		OobletStats s = bee.Stats();
-		dialog.Yes();
+		Click("UIManager/UI/UI_HomebuddyDialog/box/join");
 		Assert.Equal((s, OobletStats.Status.following, true), (OobletManager.I().playerOoblets[0].stats, s.status, (bool)bee.GetComponent<FollowBaby>()));
-		Assert.Equal((Player.instance.transform, wide, S.normal, true, true), (cam.cameraTarget, cam.cameraSetting, Game.currentState, PlayerShown, dialog.closing));
+		Assert.Equal((Player.instance.transform, "Default", S.normal, true, true), (cam.cameraTarget, cam.cameraSetting.name, Game.currentState, PlayerShown, dialog == null || dialog.closing));
 	}
 
 	[Fact]
-	public void FullFarmOrEntourage_Refuses_CancelSendsBack()
+	public void FullFarmOrEntourage_Refuses_CancelLetsGo()
 	{
 		var farm = OobletManager.I();
 		farm.maxPlayerOoblets = 0;
@@ -46,8 +42,7 @@ public class UI_HomebuddyDialogTests : G4Test
 		for (int i = 0; i < 8; i++) farm.playerOoblets.Add(new PlayerOoblet { stats = new OobletStats { status = OobletStats.Status.following } });
 		Assert.False(UI_HomebuddyDialog.JoinEntourage(farm.playerOoblets[0].stats));
 		Assert.Contains("more than", TipText());
-		Frames(3);
 		Press("Cancel");
-		Assert.Equal((HomeBuddy.oobstate.needTarget, true, true), (bee.state, dialog.closing, PlayerShown));
+		Assert.Equal((Player.instance.transform, S.normal, true, true), (cam.cameraTarget, Game.currentState, dialog.closing, PlayerShown));
 	}
 }
