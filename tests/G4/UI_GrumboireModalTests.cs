@@ -48,4 +48,24 @@ public class UI_GrumboireModalTests : G4Game
 		Press("Grumboire");
 		Assert.True(UI_GrumboireBadges.instance && !M.ClosingOrClosed());
 	}
+
+	[Fact]
+	public void Pages_FriendsMet_BadgesEarned_SpeciesSeen()
+	{
+		(NPCStatus.Get(NPCName.polt).met, NPCStatus.Get(NPCName.polt).friendshipPoints) = (true, 100);
+		Stats.Statistics.I().LogAction(Stats.ActionType.plantedSeed_specific, 4);
+		Badges.BadgeManager.I().gotBadges.Add(Badges.BadgeTag.gummyEarner);
+		Stats.LoggedOoblet.LogSeen(new OobletStats { species = OobletSpecies.bee });
+		Click(Book + "tabs/friends");
+		var friend = Row(UI_AlmanacFriends.instance.friendsList, 0);
+		Assert.Equal((1, "Polt", "level 1", false), (UI_AlmanacFriends.instance.friendsList.uiList.items.Length, Text(friend.Find("name")), Text(friend.Find("level")), UI_AlmanacFriends.instance.noFriends.activeSelf));
+		Click(Book + "tabs/badges");
+		Transform earned = Row(UI_GrumboireBadges.instance.badgeList, 0), notYet = Row(UI_GrumboireBadges.instance.badgeList, 1);
+		Assert.Equal((Color.white, "4/10", UI_GrumboireBadges.instance.notEarnedColor), (earned.Find("graphic").GetComponent<UnityEngine.UI.Image>().color, Text(notYet.Find("progress")), notYet.Find("graphic").GetComponent<UnityEngine.UI.Image>().color));
+		Click(Book + "tabs/almanac");
+		var almanac = UI_GrumboireAlmanac.instance;
+		Assert.Equal(("?", "Bee", 0), (Row(almanac.oobletList.list, 0).GetComponentInChildren<ContainedText>().text, Row(almanac.oobletList.list, 1).GetComponentInChildren<ContainedText>().text, almanac.infoList.uiList.items.Length));
+		Select(almanac.oobletList.list, 1);
+		Assert.Equal("species: Bee", Row(almanac.infoList, 0).GetComponentInChildren<ContainedText>().text);
+	}
 }

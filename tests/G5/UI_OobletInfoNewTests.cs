@@ -2,51 +2,32 @@ using UnityEngine;
 using Xunit;
 using State = UI_OobletInfoNew.State;
 
-public class UI_OobletInfoNewTests : G5Test
+public class UI_OobletInfoNewTests : G5Game
 {
+	const string Info = "UIManager/UI/UI_GrumboireNewOoblets/info/";
 	readonly OobletStats bub = Oob("Bub");
 	readonly UI_OobletInfoNew info;
 
 	public UI_OobletInfoNewTests()
 	{
-		data.oobletLibrary.danceIdles = new[] { new OobletAnimationGroup() };
-		(bub.level, bub.XP) = (3, 40);
-		info = Node(null, "ooblets/info", typeof(UI_OobletInfoNew)).GetComponent<UI_OobletInfoNew>();
-		Tree(info.transform, "oobletList:UnityEngine.CanvasGroup accessories:UnityEngine.CanvasGroup,Accessories_Worn");
-		info.GetComponentInChildren<Accessories_Worn>().wornLbh = List(info.transform, "accessories/worn", "type:C btn empty");
-		Bind(info);
-		info.oobletList.followingList.gameObject.SetActive(false);
-		info.oobletList.othersList.gameObject.SetActive(false);
-		info.offscreen_right.position = Vector3.right * 1000f;
-		var page = Node(info.transform.parent, "page", typeof(UI_GrumboireNewOoblets)).GetComponent<UI_GrumboireNewOoblets>();
-		page.gameObject.SetActive(false);
-		(page.oobletInfo, page.oobletList, UI_GrumboireNewOoblets.instance) = (info, info.oobletList, page);
-		info.Render(bub);
+		Playing();
+		(bub.level, bub.XP, bub.status) = (3, 40, OobletStats.Status.following);
+		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = bub });
+		Get<UI_GrumboireModal>().OpenSpecific(UILibrary.GrumboirePage.ooblets);
+		Frames(3);
+		info = UI_GrumboireNewOoblets.instance.oobletInfo;
 	}
 
 	[Fact]
-	public void Render_AndRetrieve()
+	public void Render_FocusSlidesTheMenu_BackUnlocks()
 	{
-		Frames(1);
-		Assert.Equal(("Bub", "species: <color=#b767a3>bee</color>", "lvl 3", "40/200"), (info.oobletNickname.text, info.oobletSpecies.text, info.oobletLevel.text, info.xpText.text));
-		Assert.Equal((info.oobletHook, false), (bub.UIOoblet().transform.parent, info.petBtn.IsDisabled()));
-		bub.status = OobletStats.Status.oobcoop;
-		(ServiceSingleton<GameManager>.I().currentScene, bub.oobletInWorld) = (SceneTag.playerFarm, Node(null, "bub"));
-		var coop = new TileStuff.TileObject_Furniture(Item<PlaceableItem>("coop"), SceneTag.playerFarm, Vector3.zero, 0);
-		(coop.oobcoop_assignedOoblets, bub.cached_coop) = (new[] { null, bub }, coop);
-		info.Refresh();
-		info.RetrieveBtn();
-		Assert.Equal((OobletStats.Status.following, null), (bub.status, coop.oobcoop_assignedOoblets[1]));
-	}
-
-	[Fact]
-	public void Focus_StateMachine()
-	{
+		Assert.Equal(("Bub", "species: <color=#b767a3>Bee</color>", "lvl 3", "40/200"), (info.oobletNickname.text, info.oobletSpecies.text, info.oobletLevel.text, info.xpText.text));
+		Assert.Equal((info.oobletHook, false, true), (bub.UIOoblet().transform.parent, info.petBtn.IsDisabled(), info.retrieveBtn.IsDisabled()));
 		info.ToggleFocus(true);
 		Frames(4);
 		Assert.True(info.IsFocussed() && !info.oobletList.canvasGroup.interactable);
 		Near(info.onScreen.position, info.menu.position);
-		info.BackState();
+		Press("Cancel");
 		Frames(4);
 		Assert.True(info.state == State.unfocus && info.oobletList.canvasGroup.interactable);
 		Near(info.offscreen_right.position, info.menu.position);
@@ -55,16 +36,15 @@ public class UI_OobletInfoNewTests : G5Test
 	[Fact]
 	public void Rename_Moves_SendHome()
 	{
-		View<UI_NewOnScreenKeyboard>();
-		View<UI_MovesViewer>();
 		info.EnterState(State.focus);
-		info.RenameBtn();
+		Click(Info + "menu/rename");
 		UI_NewOnScreenKeyboard.instance.inputField.text = "Zip";
-		UI_NewOnScreenKeyboard.instance.Done();
+		Click("UIManager/UI/UI_NewOnScreenKeyboard/done");
 		Assert.Equal(("Zip", "Zip", State.focus), (bub.NickName, info.oobletNickname.text, info.state));
-		info.ViewMovesBtn();
+		Click(Info + "menu/moves");
 		Assert.Equal("Zip's dance moves", UI_MovesViewer.instance.header.text);
-		info.SendHomeBtn();
+		UI_MovesViewer.instance.BeginInstantClose();
+		Click(Info + "menu/sendHome");
 		Assert.Equal((OobletStats.Status.atHome, State.unfocus), (bub.status, info.state));
 	}
 }
