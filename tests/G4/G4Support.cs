@@ -9,6 +9,7 @@ public abstract class G4Game : GameTest
 	protected G4Game()
 	{
 		BehindTheCheck();
+		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
 	/// <summary>In play, as a loaded scene has it: its main camera, the UI and the input, past their first moments.</summary>

@@ -9,6 +9,7 @@ public abstract class G5Game : GameTest
 	protected G5Game()
 	{
 		BehindTheCheck();
+		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
 	/// <summary>In play, as a loaded scene has it: its main camera, the UI and the input, past their first moments.</summary>
