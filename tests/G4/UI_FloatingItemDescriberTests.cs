@@ -3,27 +3,17 @@ using UnityEngine.UI;
 using Xunit;
 using F = UI_FloatingItemDescriber;
 
-public class UI_FloatingItemDescriberTests : G4Test
+public class UI_FloatingItemDescriberTests : G4Game
 {
 	[Fact]
 	public void DescribesItem_FollowsItsControl_UntilClosed()
 	{
-		Libraries();
-		UI_SimpleItemDescriber.LocalizeStrings();
-		var pear = Thing("pear");
-		Give(pear, 4);
-		View<F>(p =>
-		{
-			Wire(p.describer = Add<UI_SimpleItemDescriber>(p, "box/describer"));
-			var s = p.gameObject.AddComponent<StayOnScreenElement>();
-			s.moveableRectTr = s.sizeRectTr = Add<Image>(p, "box").rectTransform;
-			Add<Image>(p, "box/bg");
-			Obj(p, "line/bar");
-		});
+		var berries = Item("WildBerries");
+		Give(berries, 4);
 		var target = new GameObject("button", typeof(RectTransform)).transform;
-		F f = Get<F>().Position(target).Mode_Inventory().DescribeThis(pear);
+		F f = Get<F>().Position(target).Mode_Inventory().DescribeThis(berries);
 		Image back = f.describer.transform.parent.GetComponent<Image>();
-		Assert.Equal(("pear", "You have: 4", true), (f.describer.header.text, f.describer.detail.text, back.enabled));
+		Assert.Equal(("Wild Berries", "You have: 4", true), (f.describer.header.text, f.describer.detail.text, back.enabled));
 		Frames(3);
 		target.position = new Vector3(100, 50, 0);
 		Frames(1);

@@ -1,12 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_GenericModalTests : G4Test
+public class UI_GenericModalTests : G4Game
 {
 	[Fact]
 	public void Colours_AndParticlesOutliveIt()
 	{
-		var modal = Open<UI_GenericModal>(p => p.randomizedColors = new[] { Color.red, Color.blue });
+		var modal = UIManager.I().GetPanel<UI_GenericModal>(null, 3);
 		modal.SetColor(Color.green);
 		Assert.Equal(Color.green, modal.modalImage.color);
 		modal.RandomizeColor();

@@ -1,7 +1,6 @@
-using UnityEngine;
 using Xunit;
 
-public class UI_OobletSummaryTests : G5Test
+public class UI_OobletSummaryTests : G5Game
 {
 	static HerdLog Herd(OobletSpecies s, int rarity = 0, bool timid = false)
 	{
@@ -13,20 +12,19 @@ public class UI_OobletSummaryTests : G5Test
 	[Fact]
 	public void OneEntryPerKindAndBiome_Done()
 	{
-		data.oobletLibrary.oobletTemplates = new[] { Oob("", OobletSpecies.bee), Oob("", OobletSpecies.chickadingding) };
-		data.oobletLibrary.sceneBiomes = new[] { new OobletLibrary.SceneBiome { scene = SceneTag.mamoonia, biome = Biome.mamoonia } };
 		RegionLog.Get(SceneTag.newBadgetown_whitebox).herdLogs = new[] { Herd(OobletSpecies.bee), Herd(OobletSpecies.bee), Herd(OobletSpecies.chickadingding), Herd(OobletSpecies.bee, 2), Herd(OobletSpecies.bee, 1, true) };
 		(RegionLog.Get(SceneTag.mamoonia).herdLogs, QuestManager.I().mamoonia_state) = (new[] { Herd(OobletSpecies.bee) }, EventChain_Mamoonia.EventState.notStarted + 1);
 		Stats.LoggedOoblet.LogSeen(Oob("", OobletSpecies.bee));
-		View<UI_GenericModal>();
-		Open<UI_GenericModal>();
-		View<UI_OobletSummary>("", r => (r.GetComponent<UI_OobletSummary>().lbh, r.GetComponent<UI_OobletSummary>().gleamyTextColor) = (List(r, "list", "gleamy hk oobletName:C oobletRegion:C"), Color.red));
-		var panel = Open<UI_OobletSummary>(s => s.Init());
+		UIManager.I().GetPanel<UI_GenericModal>(null, 2);
+		var panel = Get<UI_OobletSummary>();
+		panel.Init();
+		Frames(3);
 		var rows = panel.lbh.uiList.items;
-		Assert.Equal((4, "bee", "?", "<color=#FF0000>bee</color>", "mamoonia", true), (rows.Length, Txt(rows[0], "oobletName"), Txt(rows[1], "oobletName"), Txt(rows[2], "oobletName"), Txt(rows[3], "oobletRegion"), On(rows[2], "gleamy")));
+		Assert.Equal((4, "Bee", "?", "Mamoonia", true), (rows.Length, rows[0].transform.Find("oobletName").GetComponent<ContainedText>().text, rows[1].transform.Find("oobletName").GetComponent<ContainedText>().text, rows[3].transform.Find("oobletRegion").GetComponent<ContainedText>().text, On(rows[2], "gleamy")));
+		Assert.Contains("Bee</color>", rows[2].transform.Find("oobletName").GetComponent<ContainedText>().text);
 		int carriedOn = 0;
 		UI_DaySummary.action += () => carriedOn++;
-		panel.DoneBtn();
-		Assert.True(panel.closing && UI_GenericModal.instance.closing && carriedOn == 1);
+		Click("UIManager/UI/UI_OobletSummary/done");
+		Assert.True((panel == null || panel.closing) && UI_GenericModal.instance == null && carriedOn == 1);
 	}
 }
