@@ -12,12 +12,14 @@ public abstract class G4Game : GameTest
 		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
-	/// <summary>In play, as a loaded scene has it: its main camera, the UI and the input, past their first moments.</summary>
+	/// <summary>In play, as a loaded scene has it: its main camera, the UI, the input and the player's inventory, past their
+	/// first moments.</summary>
 	protected static void Playing()
 	{
 		new GameObject("Main Camera", typeof(Camera), typeof(CameraLerp)) { tag = "MainCamera" };
 		UIManager.I();
 		InputController.I();
+		InventoryManager.I();
 		Frames(16);
 	}
 

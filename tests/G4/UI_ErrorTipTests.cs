@@ -2,18 +2,18 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class UI_ErrorTipTests : G4Test
+public class UI_ErrorTipTests : G4Game
 {
 	[Fact]
 	public void ShowsOnSelectionOrCentred_ClosesInRealTime()
 	{
-		Libraries();
 		Time.timeScale = 0f;
 		var button = new GameObject("button", typeof(RectTransform));
 		button.transform.position = new Vector3(30, 40, 5);
+		Get<UI_ErrorTip>();
 		EventSystem.current.SetSelectedGameObject(button);
-		UI_ErrorTip tip = Get<UI_ErrorTip>();
-		tip.Init("Wrong item!");
+		UI_ErrorTip tip = UI_ErrorTip.instance;
+		tip.Init(UI_ErrorTip.wrongItem.ToString());
 		var box = (RectTransform)tip.textContainer.transform;
 		Assert.Equal(("Wrong item!", 30, -1200f, false), (tip.textContainer.text, (int)box.position.x, box.anchoredPosition3D.z, tip.textContainer.vertical));
 		Frames(7);

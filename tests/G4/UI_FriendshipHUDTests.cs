@@ -1,20 +1,12 @@
-using UnityEngine;
 using Xunit;
 
-public class UI_FriendshipHUDTests : G4Test
+public class UI_FriendshipHUDTests : G4Game
 {
 	static (double, double) Meters(UI_FriendshipHUD h) => (System.Math.Round(h.fastMeter.transform.localScale.x, 2), System.Math.Round(h.slowMeter.transform.localScale.x, 2));
 
 	[Fact]
 	public void Init_FillsToGain_RollsOver_ClosesAfterTalk()
 	{
-		Libraries();
-		var melda = New<StaticNPCData>();
-		melda.npc = NPCName.melda;
-		melda.visualName = "Melda";
-		Lib<NPCLibrary>().npcs = new[] { melda };
-		UI_FriendshipHUD.LocalizeStrings();
-		View<UI_FriendshipHUD>(p => { Wire(Add<ContainedText>(p, "tooltip")); Add<NewCancel.NewNewTest>(p, "wobble"); });
 		Game.currentState = GameManager.GameState.dialogue;
 		var hud = Get<UI_FriendshipHUD>();
 		hud.Init(20, 80, 40, NPCName.melda);

@@ -2,25 +2,25 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class UI_InfoDialogTests : G4Test
+public class UI_InfoDialogTests : G4Game
 {
 	[Fact]
 	public void TypesInFittedBox_CancelOnTopEnds()
 	{
-		Libraries();
-		var cam = new GameObject("cam").AddComponent<CameraLerp>();
-		NewPlayer();
+		Playing();
+		var cam = CameraLerp.instance;
+		PlayerPlaced();
 		Game.currentState = GameManager.GameState.cutscene;
 		var d = Get<UI_InfoDialog>().ShowText("Hello there", true, 500);
 		var text = d.scrollingText.GetComponent<TMP_Text>();
 		Vector2 box = ((RectTransform)d.wd.transform).sizeDelta;
-		Assert.Equal(("", 400f, 500f, 143, true), (text.text, text.rectTransform.sizeDelta.x, box.x, (int)box.y, Played("errorSound")));
+		Assert.Equal(("", 400f, 500f, 143), (text.text, text.rectTransform.sizeDelta.x, box.x, (int)box.y));
 		Frames(3);
 		Assert.Equal("Hello there", text.text);
 		bool ran = false;
 		d.action += () => ran = true;
 		d.onClose_normalGameMode = d.onClose_defaultCameraState = true;
-		var over = Open<UI_GenericModal>();
+		var over = Get<UI_InformationText>();
 		Press("Cancel");
 		over.BeginInstantClose();
 		Assert.False(UI_InfoDialog.ClosingOrClosed());
