@@ -162,8 +162,8 @@ public class GameManager : ServiceSingleton<GameManager>
 
 	/// <summary>
 	/// Loads the scene of sceneTransition: fades the screen out, loads it, puts the player at its entrance (or where
-	/// the save left them) with the game's HUD (closed again on a scene that is not a game's), tells MetaManager which
-	/// scene has loaded, and fades back in.
+	/// the save left them) with the game's HUD (opened anew for each game scene), tells MetaManager which scene has
+	/// loaded, and fades back in.
 	/// </summary>
 	public void BeginLoadScene()
 	{
@@ -184,6 +184,7 @@ public class GameManager : ServiceSingleton<GameManager>
 			yield return new WaitUntil(FadeInFadeOut.TotallyBlack);
 		}
 
+		UI_GameHUD.CloseLatest();
 		AsyncOperation op = SceneManager.LoadSceneAsync(st.SceneName());
 		while (!op.isDone)
 			yield return null;
@@ -199,7 +200,6 @@ public class GameManager : ServiceSingleton<GameManager>
 		else
 		{
 			gameRunning = false;
-			UI_GameHUD.CloseLatest();
 		}
 		if (ManagerSingleton<InputController>.HasInstance)
 			ManagerSingleton<InputController>.instance.SceneLoaded();

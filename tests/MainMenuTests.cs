@@ -82,6 +82,10 @@ public class MainMenuTests : GameTest
         ExecuteEvents.Execute(load.saves.items[0].transform.Find("btn").gameObject, pointer, ExecuteEvents.pointerClickHandler);
         Frames(2, 0.05f);
         Assert.Contains("(Bo)", Opened<UI_ConfirmationDialog>().text.text);
+        Press("Cancel");
+        Assert.Null(Opened<UI_ConfirmationDialog>());
+        ExecuteEvents.Execute(load.saves.items[0].transform.Find("btn").gameObject, pointer, ExecuteEvents.pointerClickHandler);
+        Frames(2, 0.05f);
 
         Click("UIManager/UI/UI_ConfirmationDialog/box/yuh");
         Assert.True(Directory.Exists(folder));

@@ -141,7 +141,7 @@ public class InputControllerTests : G1Test
 		Assert.True(Cursor.visible);
 	}
 
-	[Fact(Skip = "waits for the lead's UI_ConfirmationDialog view")]
+	[Fact]
 	public void APadUsedThreeSeconds_SwitchesAndAsks_StopAskingReverts()
 	{
 		World();
@@ -150,7 +150,7 @@ public class InputControllerTests : G1Test
 		Assert.Null(Opened<UI_ConfirmationDialog>());
 		Frames(10);
 		Assert.True(Opened<UI_ConfirmationDialog>().text.text == UI_Settings.gamepadAlert.ToString() && MetaManager.I().ControlScheme() == CS.controller);
-		Opened<UI_ConfirmationDialog>().AltNo();
+		Click("UIManager/UI/UI_ConfirmationDialog/box/dontAsk");
 		Assert.Equal(CS.keyboardAndMouse, MetaManager.I().ControlScheme());
 		Frames(60);
 		Assert.Null(Opened<UI_ConfirmationDialog>());
