@@ -37,11 +37,6 @@ public abstract class G1Test : GameTest, System.IDisposable
 		}
 	}
 
-	// Kept for the lead's MetaManagerTests until it moves onto GameTest: the data and views are the project's own now.
-	protected static DataLibrary Data() => DataLibrary.Get();
-	protected static void CommonViews() => UIManager.I();
-	protected static T Open<T>() where T : UI_Panel => Opened<T>();
-
 	protected static GameObject Child(GameObject parent, string name)
 	{
 		var go = new GameObject(name, typeof(RectTransform));
