@@ -1,15 +1,8 @@
 using System.IO;
-using TMPro;
 using Xunit;
 
 public class TocRepairHandlerTests : G3Test
 {
-	public TocRepairHandlerTests()
-	{
-		Set(typeof(OobletsTOCHolder), "instance", null);
-		DialogView();
-	}
-
 	void Write(string file, int index = -1, int day = 0)
 	{
 		string path = Path.Combine(dataDir, "SaveData", file);
@@ -21,7 +14,6 @@ public class TocRepairHandlerTests : G3Test
 	[Fact]
 	public void Yes_RebuildsTheIndex_AndRestarts()
 	{
-		View<UI_Saving>(v => C<TMP_Text>("text", v.transform));
 		Write("gameA/0.sav", 11, 7);
 		Write("gameA/1.sav", 3, 2);
 		Write("gameA/notes.txt", 30, 9);
@@ -42,7 +34,6 @@ public class TocRepairHandlerTests : G3Test
 	[Fact]
 	public void No_ReopensTheLoadScreen()
 	{
-		View<UI_MultisaveLoadGame>(v => v.savesLbh = List(v.transform));
 		var load = UIManager.I().GetPanel<UI_MultisaveLoadGame>();
 		TocRepairHandler.AskRepair();
 		UI_ConfirmationDialog.instance.No();

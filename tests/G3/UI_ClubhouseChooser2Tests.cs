@@ -9,26 +9,7 @@ public class UI_ClubhouseChooser2Tests : G3Test
 
 	public UI_ClubhouseChooser2Tests()
 	{
-		Backdrop();
-		View<UI_DialogueBubble_WithinModal>(v => (v.isModal, v.text) = (false, Text("text", v.transform)));
-		View<UI_ClubhouseChooser2>(v =>
-		{
-			v.onScreen = Go("on", v.transform).transform;
-			(v.offScreen_left = Go("left", v.transform).transform).localPosition = Vector3.left * 2000;
-			(v.offScreen_right = Go("right", v.transform).transform).localPosition = Vector3.right * 2000;
-			v.clubhouseDeets = List(v.transform, page =>
-			{
-				Go("npcHook", page);
-				Go("oobletHook", page);
-				C<TMP_Text>("top/clubhouseName/colour", page);
-				C<TMP_Text>("top/oobletName", page);
-				Text("desc", page);
-			});
-		});
-		TextLibrary t = lib.textLibrary;
-		(t.mossproutsDetails, t.frunbunsDetails, t.peaksnubsDetails, t.mimpinsDetails) = (new[] { "Moss", "", "" }, new[] { "Frunbuns", "", "" }, new[] { "Peaks", "", "cool" }, new[] { "Mim", "", "" });
-		lib.oobletLibrary.oobletTemplates = new[] { new OobletStats(), new OobletStats { species = OobletSpecies.bee } };
-		lib.oobletLibrary.clubStarterOoblets = new[] { OobletSpecies.bee, OobletSpecies.bee, OobletSpecies.chickadingding, OobletSpecies.bee, OobletSpecies.chickadingding };
+		// The story's club choice: what opens it is not in the project, so it opens as UIManager opens any panel.
 		chooser = UIManager.I().GetPanel<UI_ClubhouseChooser2>();
 		Frames(10);
 	}
@@ -49,20 +30,22 @@ public class UI_ClubhouseChooser2Tests : G3Test
 		Assert.Same(UINPC.Gat(NPCName.melda).mouth, UI_DialogueBubble_WithinModal.instance.customHk);
 
 		Transform peaks = Page(Club.peaksnubs);
-		Assert.Equal(("Peaks", "cool"), (peaks.Find("top/clubhouseName/colour").GetComponent<TMP_Text>().text, peaks.Find("desc").GetComponent<TMP_Text>().text));
+		Assert.Equal(("Peaksnubs", "The coolest club in Badgetown, or so they say."), (peaks.Find("top/clubhouseName/shadow").GetComponent<TMP_Text>().text, peaks.Find("desc/text").GetComponent<TMP_Text>().text));
+		Assert.StartsWith("<color=#FF4C4C>P</color><color=#FFCC33>e</color>", peaks.Find("top/clubhouseName/colour").GetComponent<TMP_Text>().text);
 		Assert.Same(peaks.Find("npcHook"), UINPC.Gat(NPCName.bazil).transform.parent);
-		Assert.Equal("UIOoblet_bee", peaks.Find("oobletHook").GetChild(0).name);
+		Assert.Equal("UIOoblet_chickadingding", peaks.Find("oobletHook").GetChild(0).name);
 	}
 
 	[Fact]
-	public void Tabs_PageThroughClubs_Wrapping()
+	public void TabsAndArrows_PageThroughClubs_Wrapping()
 	{
 		Rewired.ReInput.players.GetPlayer(0).SetAxis("NavigateTab", 1);
 		Shown(Club.peaksnubs, "Peaksnubs don't do pitches.");
-		chooser.ClubhouseUp();
-		chooser.ClubhouseUp();
+		Rewired.ReInput.players.GetPlayer(0).SetAxis("NavigateTab", 0);
+		Click("UIManager/UI/UI_ClubhouseChooser2/next");
+		Click("UIManager/UI/UI_ClubhouseChooser2/next");
 		Shown(Club.mossprouts, "If you like adventure");
-		chooser.ClubhouseDown();
+		Click("UIManager/UI/UI_ClubhouseChooser2/previous");
 		Shown(Club.mimpins, " I don't really know");
 		Near(chooser.offScreen_right.position, Page(Club.mossprouts).position);
 	}
@@ -70,8 +53,7 @@ public class UI_ClubhouseChooser2Tests : G3Test
 	[Fact]
 	public void Join_WhenConfirmed_SetsTheClub()
 	{
-		DialogView();
-		chooser.Chosen();
+		Click("UIManager/UI/UI_ClubhouseChooser2/join");
 		Assert.Equal("Join Frunbuns?", UI_ConfirmationDialog.instance.text.text);
 		Assert.False(chooser.closing);
 

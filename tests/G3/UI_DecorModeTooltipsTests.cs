@@ -5,19 +5,7 @@ using Mode = PlaceItemHelper.EditMode;
 
 public class UI_DecorModeTooltipsTests : G3Test
 {
-	readonly UI_DecorModeTooltips hints;
-
-	public UI_DecorModeTooltipsTests()
-	{
-		View<UI_DecorModeTooltips>(v =>
-		{
-			v.gameObject.AddComponent<Canvas>();
-			v.tooltipsRoot = C<RectTransform>("hints", v.transform);
-			(v.deleteTooltip, v.editTooltip) = (Go("hints/delete", v.transform), Go("hints/edit", v.transform));
-			(v.rotateTooltip, v.placeTooltip) = (Go("hints/rotate", v.transform), Go("hints/place", v.transform));
-		});
-		hints = UIManager.I().GetPanel<UI_DecorModeTooltips>();
-	}
+	UI_DecorModeTooltips hints;
 
 	void Shown(string names, Vector3 at)
 	{
@@ -27,14 +15,18 @@ public class UI_DecorModeTooltipsTests : G3Test
 	}
 
 	[Fact]
-	public void Hints_FitModeAndTarget()
+	public void Decorating_HintsFitModeAndTarget()
 	{
+		(GameManager.I().currentScene, GameManager.I().currentState) = (SceneTag.playerHouse, GameManager.GameState.normal);
+		WorldItemManager.I().playerHouse.repaired = true;
+		PlaceItemHelper.TryEdit();
+		hints = UI_DecorModeTooltips.instance;
 		var helper = PlaceItemHelper.I();
 		(helper.selectionCandidate = new GameObject("chair").transform).position = new Vector3(2, 0, 3);
 		Shown("delete,edit", new Vector3(2, 0, 3));
 
 		helper.mode = Mode.place;
-		(helper.unSnappedCursor = new GameObject("cursor").transform).position = new Vector3(1.2f, 0, 0.9f);
+		helper.unSnappedCursor.position = new Vector3(1.2f, 0, 0.9f);
 		Shown("rotate,place", helper.SnappedPosition(new Vector3(1.2f, 0, 0.9f)));
 
 		(helper.mode, helper.selectionCandidate) = (Mode.select, null);
@@ -44,6 +36,8 @@ public class UI_DecorModeTooltipsTests : G3Test
 	[Fact]
 	public void Decorate_EntersSelectMode_CloseCloses()
 	{
+		// As the furniture editor opens it.
+		hints = UIManager.I().GetPanel<UI_DecorModeTooltips>(null);
 		Press("Decorate");
 		Assert.Equal(GameManager.GameState.furniturePlacement, GameManager.I().currentState);
 		UI_DecorModeTooltips.Close();
