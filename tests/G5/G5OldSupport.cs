@@ -9,7 +9,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// Group 5's set-up: services, libraries and views for UIManager.GetPanel. Tree: paths with components after a colon
+// The old set-up, kept only for the tests not yet moved onto the project's views (inventory, container, furniture
+// editor and coop, which wait for the views of issues 12, 13 and 14; the lead's keyboard test); it goes when they move.
+// Services, libraries and views for UIManager.GetPanel. Tree: paths with components after a colon
 // (T TMP_Text, I Image, C ContainedText, B a row's button, else a type). Bind fills empty references by name.
 public abstract class G5Test : EngineTest, IDisposable
 {

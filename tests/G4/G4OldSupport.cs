@@ -6,8 +6,9 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Group 4's set-up: View builds a panel's view in code (there is no view file yet) where UIManager
-/// looks; Lib puts a blank library where its Get() finds it.</summary>
+/// <summary>The old set-up, kept only for the test not yet moved onto the project's views (UI_DepositTestTests, which
+/// waits for issue 13's UI_DepositTest view): View builds a panel's view in code; Lib puts a blank library where its
+/// Get() finds it. It goes when that test moves.</summary>
 public abstract class G4Test : EngineTest, IDisposable
 {
 	const BindingFlags Any = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
