@@ -138,7 +138,7 @@ public class UI_GrumboireModal : UI_Panel, IRecordInstance
     /// </summary>
     public void ClickedOnPage(int p) {
         GrumboirePage gp = (GrumboirePage)p;
-        if (currentPage != null) {
+        if (currentPage as UI_Panel) {
             if (currentPage.PageOfGrumboire() == gp) {
                 return;
             }

@@ -16,7 +16,7 @@ public abstract class G2Test : GameTest
 	{
 		NewInventoryRenderer.gummyCell = null;
 		player = Object.Instantiate(DataLibrary.Get().playerPrefab2).GetComponent<Player>();
-		new GameObject("cam").AddComponent<CameraLerp>();
+		new GameObject("Main Camera", typeof(Camera), typeof(CameraLerp)) { tag = "MainCamera" };
 	}
 
 	public new void Dispose()

@@ -2,29 +2,39 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class OobletInfo_AccessoriesInInventoryTests : G2OldTest
+public class OobletInfo_AccessoriesInInventoryTests : G2Test
 {
 	[Fact]
 	public void AClickPutsOnOrTakesOff_AWandNeedsHands()
 	{
-		var wand = Item<OobletAccessory>("wand");
+		BehindTheCheck();
+		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
+		UIManager.I();
+		InputController.I();
+		Frames(16);
+		var wand = Item<OobletAccessory>("StarWand");
 		Inv().Add(wand);
-		Inv().Add(Item("turnip"));
+		Inv().Add(Item("Caroot"));
 		var pip = Ooblet("Pip");
-		var panel = new GameObject("acc").AddComponent<OobletInfo_AccessoriesInInventory>();
-		panel.lbh = List(panel.transform);
-		Kid<UnityEngine.UI.Image>(panel.lbh.uiList.sourceItem.transform, "btn/sprite");
-		panel.Init(pip);
-		Click(panel.lbh.uiList.items[0]);
+		pip.status = OobletStats.Status.following;
+		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = pip });
+		Press("Grumboire");
+		Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+		var info = UI_GrumboireNewOoblets.instance.oobletInfo;
+		Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0]);
+		Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/accessories");
+		var list = info.accessoriesInInventory.lbh;
+		Single(list.uiList.items);
+		Click(list.uiList.items[0]);
 		Equal(new[] { wand }, pip.accessories);
-		Empty(panel.lbh.uiList.items);
+		Empty(list.uiList.items);
 		Inv().Add(wand);
-		panel.Refresh();
-		Click(panel.lbh.uiList.items[0]);
+		info.accessoriesInInventory.Refresh();
+		Click(list.uiList.items[0]);
 		Empty(pip.accessories);
 		Equal(2, Inv().NumberOfThisItem(wand));
-		Species().noHands = true;
-		Click(panel.lbh.uiList.items[0]);
+		pip.species = OobletSpecies.chickadingding;
+		Click(list.uiList.items[0]);
 		Equal("they've got no hands!", ErrorShown());
 		Empty(pip.accessories);
 	}

@@ -30,5 +30,6 @@ public class PotionHelperTests : G2Test
 		Frames(60);
 		Equal(1.25f, bob.oobletInWorld.transform.localScale.x, 3);
 		True(bob.GetOobOfType<FollowBaby>().doFollow);
+		NotNull(Opened<UI_GrumboireModal>());
 	}
 }
