@@ -17,6 +17,7 @@ public static class GameStartup
 		ServiceLocator.RegisterService(new SceneService());
 		ServiceLocator.IsInitialized = ServiceLocator.ServiceInitializationStatus.Completed;
 		QuestLibrary.servicesAndGameRunning = true;
+		TextLibrary.LocalizeStrings_Glob();
 		if (ServiceSingleton<DataManager>.I().DataLibrary == null)
 		{
 			Debug.LogError("GameStartup: no DataLibrary in Resources");

@@ -4,17 +4,15 @@ using static Xunit.Assert;
 public class UI_OobnetGroceriesTests : G6Test
 {
 	[Fact]
-	public void ListsFixedItemsFound_PickOpensBuy()
+	public void ListsTheFixedItems_PickOpensBuy()
 	{
-		var milk = Item("4bcee9371a4634362aef44217206d29f");
-		var jam = Item("201786afce2cb1049b7afa060310af8f");
-		items.items = new[] { Item("other"), jam, milk };
-		ShopView<UI_OobnetGroceries>();
-		var shop = Open<UI_OobnetGroceries>();
-		shop.Init();
-		Equal("oobazon.oob/grocery", shop.address);
-		Equal(new[] { milk, jam }, shop.currentItemsArray);
+		Browser();
+		Visit("groceries");
+		var shop = UI_OobnetGroceries.instance;
+		Equal("oobazon.oob/grocery", UI_OobnetOverlay.instance.addressBar.text);
+		Equal(new[] { "Flour", "Milk", "Butter", "Eggs", "Sugar", "Honey" }, shop.currentItemsArray.ConvertAll(i => i.dispName));
+		Equal("Milk", Str(Row(shop.list, 1), "name"));
 		Pick(shop.list, 1);
-		Equal(jam.name, UI_Oobnet_Purchase.instance.purchasePanel.nameText.text);
+		Equal("Milk", UI_Oobnet_Purchase.instance.purchasePanel.nameText.text);
 	}
 }

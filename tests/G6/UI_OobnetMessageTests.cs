@@ -1,21 +1,27 @@
-using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using static Xunit.Assert;
 
 public class UI_OobnetMessageTests : G6Test
 {
 	[Fact]
-	public void ButtonWorksOnlyInView()
+	public void ThePetitionsButton_WorksOnlyInView_SignReadLogOff()
 	{
-		var page = new GameObject("page").AddComponent<UI_OobnetMessage>();
-		Build(page, page, "scroller=mask interactableButton=mask/b");
-		var button = (RectTransform)page.interactableButton.transform;
-		button.sizeDelta = new Vector2(10, 10);
-		button.anchoredPosition = new Vector2(0, 80);
-		Frames(1);
-		True(page.interactableButton.interactable);
-		button.anchoredPosition = new Vector2(0, -80);
-		Frames(1);
-		False(page.interactableButton.interactable);
+		var browser = Open<UI_OobnetModal>();
+		browser.Init(true);
+		Frames(8);
+		var page = UI_OobnetPetition.instance;
+		var button = page.interactableButton;
+		Equal("Sign the petition", Str(button));
+		False(button.interactable);
+		EventSystem.current.SetSelectedGameObject(button.gameObject);
+		Frames(60);
+		True(button.interactable);
+		Tap(button.gameObject);
+		True(EventChain_Oobnet.GetES() == EventChain_Oobnet.EventState.sawOobnet && page.ohcReplyView.activeSelf && !page.campaignView.activeSelf);
+		Tap(button.gameObject);
+		True(page.secretMessageView.activeSelf);
+		Tap(button.gameObject);
+		True(browser.closing && page.closing);
 	}
 }

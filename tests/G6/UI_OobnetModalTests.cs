@@ -7,12 +7,9 @@ public class UI_OobnetModalTests : G6Test
 
 	void OpenBrowser(EventChain_Oobnet.EventState state)
 	{
-		BrowserViews();
 		EventChain_Oobnet.SetES(state);
-		browser = Open<UI_OobnetModal>();
+		browser = Browser();
 		browser.action += normal => closes += normal;
-		browser.Init();
-		Frames(7);
 	}
 
 	[Xunit.Fact]
@@ -21,9 +18,9 @@ public class UI_OobnetModalTests : G6Test
 		OpenBrowser(EventChain_Oobnet.EventState.turnOn);
 		True(UI_OobnetOverlay.instance.addressBar.text == "ooble.oob" && !UI_OobnetOverlay.instance.loadingScreen.activeSelf);
 		browser.OpenWebpage(UILibrary.OobnetWebpage.groceries);
-		Frames(7);
+		Frames(8);
 		Press("Cancel");
-		Frames(7);
+		Frames(8);
 		True(browser.currentPage == UI_OobnetHome.instance && !IsOpen<UI_OobnetGroceries>());
 		browser.currentPage.canClose = false;
 		Press("Cancel");

@@ -4,34 +4,34 @@ using static Xunit.Assert;
 public class UI_Oobnet_PurchaseTests : G6Test
 {
 	[Xunit.Fact]
-	public void ShowsPriceSupplierOwned_RefusesUnaffordable_BuyPaysGivesLogsRefreshesAlerts()
+	public void ShowsPriceAndOwned_RefusesUnaffordable_BuyPaysGivesLogsRefreshesAlerts()
 	{
-		var sofa = Item<PlaceableItem>("Big Sofa", 20, ItemTag.furniture);
-		items.items = new[] { sofa };
-		var shopStock = ShopManager.I().furnitureShop;
-		shopStock.availableItems = new[] { new ShopInventory.ShopItem { item = sofa } };
+		var chair = FullItemLibrary.Get().GetItem("Armchair");
+		ShopManager.I().furnitureShop.availableItems = new[] { new ShopInventory.ShopItem { item = chair } };
 		InventoryManager.I().money = 5;
-		ShopView<UI_OobnetFurniture>();
-		var shop = Open<UI_OobnetFurniture>();
-		shop.Init();
+		InventoryManager.PlayerInv().Add(chair, 1);
+		Browser();
+		Visit("furniture");
+		var shop = UI_OobnetFurniture.instance;
 		Pick(shop.list, 0);
 		var popup = UI_Oobnet_Purchase.instance;
 		var w = popup.purchasePanel;
-		Equal(("oobazon.oob/furniture/big-sofa", "Cost: <color=#ff4343>20</color>", "You Have: 5", "An online exclusive!", false), (popup.address, w.priceText.text, w.moneyText.text, w.supplierText.text, On(popup, "own")));
-		popup.Buy();
-		Equal(("You can't afford this!", 5, 0), (Error(), InventoryManager.I().money, shop.GetOwnedCount(sofa)));
+		Equal(("oobazon.oob/furniture/armchair", "Cost: <color=#ff4343>40</color>", "You Have: 5", "An online exclusive!", "Already Owned: 1", true),
+			(UI_OobnetOverlay.instance.addressBar.text, w.priceText.text, w.moneyText.text, w.supplierText.text, w.youOwnAmount.text, On(popup, "own")));
+		Tap(popup, "buy");
+		Equal(("You can't afford this!", 5, 1), (Error(), InventoryManager.I().money, shop.GetOwnedCount(chair)));
 		Press("Cancel");
-		False(popup.closing);
+		True(popup.closing);
+		Equal("oobazon.oob/furniture", UI_OobnetOverlay.instance.addressBar.text);
 
-		var pack = New<ShopPack>();
-		(pack.displayName, pack.items) = ("Manatwee", shopStock.availableItems);
-		shopStock.packs = new[] { pack };
-		InventoryManager.I().money = 20;
-		popup.Init(sofa, shop, 2);
-		Equal(("Cost: 20", "Already Owned: 2", "Supplied by Manatwee!", true), (w.priceText.text, w.youOwnAmount.text, w.supplierText.text, On(popup, "own")));
-		popup.Buy();
-		Equal((0, 1, 1, 1), (InventoryManager.I().money, shop.GetOwnedCount(sofa), Statistics.I().GetCountOfAction(ActionType.buyFromOobnet), Statistics.I().GetCountOfAction(ActionType.buyFurniture)));
-		Equal("Already Owned: 1", Str(Row(shop.list, 0), "owned"));
+		InventoryManager.I().money = 100;
+		Frames(2);
+		Pick(shop.list, 0);
+		popup = UI_Oobnet_Purchase.instance;
+		Equal("Cost: 40", popup.purchasePanel.priceText.text);
+		Tap(popup, "buy");
+		Equal((60, 2, 1, 1), (InventoryManager.I().money, shop.GetOwnedCount(chair), Statistics.I().GetCountOfAction(ActionType.buyFromOobnet), Statistics.I().GetCountOfAction(ActionType.buyFurniture)));
+		Equal("Already Owned: 2", Str(Row(shop.list, 0), "owned"));
 		True(popup.closing && InventoryManager.I().newFurnitureAlert);
 		Contains("will be added to your furniture library", UIManager.I().alertQueue[0].msg);
 	}

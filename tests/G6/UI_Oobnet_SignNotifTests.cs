@@ -6,7 +6,6 @@ public class UI_Oobnet_SignNotifTests : G6Test
 	[Fact]
 	public void ClosesAfterItsTime_EvenPaused()
 	{
-		View<UI_Oobnet_SignNotif>();
 		var notice = Open<UI_Oobnet_SignNotif>();
 		UnityEngine.Time.timeScale = 0f;
 		notice.Init(1f);

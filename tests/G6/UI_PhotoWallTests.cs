@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using static Xunit.Assert;
 
-public class UI_PhotoWallTests : G6Test
+public class UI_PhotoWallTests : G6Legacy
 {
 	[Xunit.Fact]
 	public void HangsTwelve_SubmitShowsOrPlaces_RightClickMenu()

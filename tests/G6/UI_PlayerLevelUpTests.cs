@@ -3,7 +3,7 @@ using TownProjects;
 using static TownProjects.TownProjectTag;
 using static Xunit.Assert;
 
-public class UI_PlayerLevelUpTests : G6Test
+public class UI_PlayerLevelUpTests : G6Legacy
 {
 	TownProject Task(TownProjectTag tag, int level, params TownProjectTag[] needs)
 	{

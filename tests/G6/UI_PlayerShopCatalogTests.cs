@@ -1,7 +1,7 @@
 using Badges;
 using static Xunit.Assert;
 
-public class UI_PlayerShopCatalogTests : G6Test
+public class UI_PlayerShopCatalogTests : G6Legacy
 {
 	static ShopUpgradeStore.ShopUpgrade_Entry Upgrade(string id, string after, int cost) =>
 		new ShopUpgradeStore.ShopUpgrade_Entry { id = id, lockedBy_id = after, pointCost = cost, reward = new Reward { customUnlock_title = id + "!" } };

@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_QuestHUDTests : G6Test
+public class UI_QuestHUDTests : G6Legacy
 {
 	[Fact]
 	public void ListsStepsMarkingNext_ClosesWithGameHud()

@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_QuestPanelTests : G6Test
+public class UI_QuestPanelTests : G6Legacy
 {
 	[Fact]
 	public void OpensWithQuestOrChallenge_ListsQuests_CancelCloses()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_SecurityServerTests : G6Test
+public class UI_SecurityServerTests : G6Legacy
 {
 	UI_SecurityServer server;
 
