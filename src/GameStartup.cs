@@ -18,7 +18,6 @@ public static class GameStartup
 		ServiceLocator.RegisterService(new SceneService());
 		ServiceLocator.IsInitialized = ServiceLocator.ServiceInitializationStatus.Completed;
 		QuestLibrary.servicesAndGameRunning = true;
-		TextLibrary.LocalizeStrings_Glob();
 		if (ServiceSingleton<DataManager>.I().DataLibrary == null)
 		{
 			Debug.LogError("GameStartup: no DataLibrary in Resources");

@@ -2,7 +2,7 @@ using Minigames;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_PortforwardHighScoreBoardTests : G6Legacy
+public class UI_PortforwardHighScoreBoardTests : G6Test
 {
 	[Fact]
 	public void TopScores_PlayersTinted_NullForNone_CancelCloses()
@@ -10,7 +10,6 @@ public class UI_PortforwardHighScoreBoardTests : G6Legacy
 		var scores = ArcadeMinigamesManager.I();
 		scores.AddHighScore("arcadeLegsyRunnerA", "Bob", 400, false);
 		scores.AddHighScore("arcadeWeave", "Me", 50, true);
-		View<UI_PortforwardHighScoreBoard>("entry_legit entry_letloose entry_weave entry_herder entry_burrow entry_glider");
 		var board = Open<UI_PortforwardHighScoreBoard>();
 		Equal("Bob - 400", board.entry_legit.text);
 		Equal("<color=#fff0c3>Me - 50</color>", board.entry_weave.text);

@@ -2,27 +2,23 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_QuestOnlyHUDTests : G6Legacy
+public class UI_QuestOnlyHUDTests : G6Test
 {
 	[Fact]
 	public void SlidesInNewestQuest_CloseSlidesOut()
 	{
-		foreach (string name in new[] { "Old", "New" })
-		{
-			var data = New<QuestData>();
-			data.questName = name;
-			QuestManager.I().quests.Add(new QuestStatus(data));
-		}
-		View<UI_QuestOnlyHUD>("-modal hudQuests=b/q hudQuests.lbh=b/q{questName:T} hudQuests_offScreen=off hudQuests_onScreen=on",
-			p => p.hudQuests_offScreen.localPosition = new Vector3(500, 0, 0));
+		foreach (string quest in new[] { "Quests/MendTheBridge", "Quests/MailForTheMayor" })
+			QuestManager.I().quests.Add(new QuestStatus(Resources.Load<QuestData>(quest)));
 		var hud = Open<UI_QuestOnlyHUD>();
 		var block = hud.hudQuests.transform.parent;
 		Frames(1);
 		Equal(hud.hudQuests_offScreen.position, block.position);
-		hud.QuestShow(true, true);
+		Equal(2, hud.hudQuests.lbh.uiList.items.Length);
+		hud.QuestShow(true, false);
 		Frames(6);
 		Equal(hud.hudQuests_onScreen.position, block.position);
-		Equal("New", Str(Row(hud.hudQuests.lbh, 0)));
+		Equal(("Mail for the Mayor", "Pick up the letter"), (Str(Row(hud.hudQuests.lbh, 0), "questName"), Str(Row(hud.hudQuests.lbh, 0), "questStep")));
+		Single(hud.hudQuests.lbh.uiList.items);
 		hud.Close();
 		Frames(1);
 		False(hud.closing);

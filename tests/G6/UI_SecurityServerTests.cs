@@ -1,22 +1,16 @@
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_SecurityServerTests : G6Legacy
+public class UI_SecurityServerTests : G6Test
 {
 	UI_SecurityServer server;
 
-	void OpenServer(int serverOoblets)
+	void OpenServer(int following)
 	{
-		data.eventLibrary.bungleHq_serverBattle = new OobletStats[serverOoblets];
-		new GameObject().AddComponent<EventChain_BungleHQ>();
+		for (int i = 0; i < following; i++)
+			OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = new OobletStats { status = OobletStats.Status.following } });
+		new GameObject("chain").AddComponent<EventChain_BungleHQ>();
 		new GameObject("previewSpawn");
-		View<UI_BattlePlanner>();
-		View<UI_SecurityServer>("introText=i i/t:T", p =>
-		{
-			var seq = p.introText.AddComponent<TerminalSequence>();
-			(seq.entries, seq.otherEntries, seq.secondsPerCharacter, seq.pauseAfterEntry) = (new[] { new TextObject("", "hi") }, new[] { new TextObject("", "more") }, 0, 0);
-			p.introText.SetActive(false);
-		});
 		(server = Open<UI_SecurityServer>()).Init(UI_SecurityServer.DisplayTypes.intro, 0.2f);
 	}
 
@@ -25,19 +19,19 @@ public class UI_SecurityServerTests : G6Legacy
 	[Xunit.Fact]
 	public void Intro_MoreServerOoblets_ExtraTextThenExit()
 	{
-		OpenServer(1);
-		Frames(16);
-		Equal("hi\nmore\n", Str(server.introText.transform));
+		OpenServer(0);
+		Frames(100);
+		Equal("> CONNECTING...\n> INTRUDER FOUND\n> TOO MANY OOBLETS. LOGGING OFF\n", Str(server, "intro"));
 		True(Exited() && !IsOpen<UI_BattlePlanner>());
 	}
 
 	[Xunit.Fact]
 	public void Intro_OtherwiseOpensTheBattle_CancelExits()
 	{
-		OpenServer(0);
-		Frames(16);
+		OpenServer(1);
+		Frames(100);
 		True(IsOpen<UI_BattlePlanner>() && !Exited());
-		UI_BattlePlanner.instance.CancelBtn();
+		Tap(UI_BattlePlanner.instance, "cancel");
 		Frames(2);
 		True(Exited());
 	}
