@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_SettingsTests : G7Test
+public class UI_SettingsTests : G7Legacy
 {
 	MetaManager.UserPreferences prefs;
 

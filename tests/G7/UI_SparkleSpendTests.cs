@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_SparkleSpendTests : G7Test
+public class UI_SparkleSpendTests : G7Legacy
 {
 	readonly MusicTag before = New<MusicTag>("town");
 

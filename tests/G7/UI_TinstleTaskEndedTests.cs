@@ -1,5 +1,4 @@
 using TownProjects;
-using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
@@ -8,24 +7,16 @@ public class UI_TinstleTaskEndedTests : G7Test
 	[Fact]
 	public void CelebratesTheTask_CancelEndsIt()
 	{
-		var before = MusicManager.I().currentMusic = New<MusicTag>("town");
-		var tinstle = New<StaticNPCData>();
-		tinstle.npc = NPCName.tinstle;
-		data.npcLibrary.npcs = new[] { tinstle };
-		Task(TownProjectTag.scanner, TownProjectStatus.done);
-		TaskList();
-		View<UI_GenericModal>();
-		var view = View<UI_TinstleTaskEnded>();
-		Card(view.tinstleTaskRenderer);
-		view.music = New<MusicTag>("party");
+		var before = MusicManager.I().currentMusic;
+		TownProjectState.Get(TownProjectTag.mamooniaTower).BeDone();
 		var panel = Open<UI_TinstleTaskEnded>();
-		panel.Init(TownProjectTag.scanner);
+		panel.Init(TownProjectTag.mamooniaTower);
 		Same(panel.npcHook, UINPC.Gat(NPCName.tinstle).transform.parent);
-		Equal("do scanner|complete", Shows(panel.tinstleTaskRenderer));
-		Equal("party", MusicManager.I().currentMusic.name);
-		Frames(3);
-		Press("Cancel");
-		True(panel.closing && UI_GenericModal.instance.closing && UINPC.Gat(NPCName.tinstle) == null);
+		Equal(("Build the Oobnet tower in Mamoonia", "complete"), (Str(panel.tinstleTaskRenderer, "btn/bg/taskName_container"), Str(panel.tinstleTaskRenderer, "btn/bg/tag")));
+		Equal("CelebrationMusic", MusicManager.I().currentMusic.name);
+		True(IsOpen<UI_GenericModal>());
+		True(CancelCloses(panel));
+		True(UI_GenericModal.instance.closing && UINPC.Gat(NPCName.tinstle) == null);
 		Same(before, MusicManager.I().currentMusic);
 	}
 }

@@ -4,7 +4,7 @@ using Xunit;
 using static Xunit.Assert;
 using static TownProjects.TownProjectTag;
 
-public class UI_TinstleTasks_NewTests : G7Test
+public class UI_TinstleTasks_NewTests : G7Legacy
 {
 	UI_TinstleTasks_New Tasks(bool sort)
 	{

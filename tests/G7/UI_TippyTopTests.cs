@@ -7,14 +7,14 @@ public class UI_TippyTopTests : G7Test
 	[Fact]
 	public void TheFrost_FollowsTheColdness()
 	{
-		var view = View<UI_TippyTop>();
-		view.alphaFade = AnimationCurve.Linear(0, 0, 1, 0.5f);
 		var frost = Open<UI_TippyTop>().imgScreenFrost;
+		var shared = UIManager.I().GetPanelPrefabByType(typeof(UI_TippyTop)).GetComponent<UI_TippyTop>().imgScreenFrost.material;
 		var chain = new GameObject("chain").AddComponent<EventChain_TippyTop>();
 		chain.coldPerSecond = 0;
-		chain.coldness = 0.6f;
+		chain.coldness = 0.5f;
 		Frames(1);
-		Equal(0.3f, frost.color.a, 3);
-		Equal(0.6f, frost.material.GetFloat("_Erosion"));
+		Equal(0.4f, frost.color.a, 3);
+		Equal(0.5f, frost.material.GetFloat("_Erosion"));
+		NotSame(shared, frost.material);
 	}
 }

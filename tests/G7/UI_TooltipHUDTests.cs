@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_TooltipHUDTests : G7Test
+public class UI_TooltipHUDTests : G7Legacy
 {
 	class Sign : MonoBehaviour, IInteractable
 	{

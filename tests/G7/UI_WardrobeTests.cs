@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_WardrobeTests : G7Test
+public class UI_WardrobeTests : G7Legacy
 {
 	readonly WearableItem shirt = Wear("shirt", WearableType.top), outfit = Wear("outfit", WearableType.top, true),
 		pants = Wear("pants", WearableType.bottoms), boots = Wear("boots", WearableType.boots);

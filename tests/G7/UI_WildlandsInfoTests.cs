@@ -6,13 +6,10 @@ public class UI_WildlandsInfoTests : G7Test
 	[Fact]
 	public void Init_NamesTheZone_CancelCloses()
 	{
-		View<UI_WildlandsInfo>().descText = "At [n].";
 		var info = Open<UI_WildlandsInfo>();
 		Call(info, "Init", "fishing");
 		Call(info, "Init", "volcano");
-		Equal("Droneydrip Pond|At 6.", info.header.text + "|" + info.desc.text);
-		Frames(3);
-		Press("Cancel");
-		True(info.closing);
+		Equal(("Droneydrip Pond", "A new area of the Wildlands opened at level 6! Go and see what lives there."), (info.header.text, info.desc.text));
+		True(CancelCloses(info));
 	}
 }

@@ -5,7 +5,7 @@ using Xunit;
 using static Xunit.Assert;
 using static WildlandsChallenge.WildlandsChallengeType;
 
-public class UI_WildlandsTests : G7Test
+public class UI_WildlandsTests : G7Legacy
 {
 	readonly Reward lamp = new Reward { rewardType = Reward.RewardType.item, item = Item<CollectableItem>("lamp") };
 	QuestManager quests;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_WornItemsTests : G7Test
+public class UI_WornItemsTests : G7Legacy
 {
 	[Fact]
 	public void ShowsWornItems_AClickTakesOneOff()

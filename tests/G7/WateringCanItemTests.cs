@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class WateringCanItemTests : G7Test
+public class WateringCanItemTests : G7Legacy
 {
 	static WateringCanItem Can(string name)
 	{

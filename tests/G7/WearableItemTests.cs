@@ -2,7 +2,7 @@ using Xunit;
 using static Xunit.Assert;
 using static WearableItem.ClothingCategory;
 
-public class WearableItemTests : G7Test
+public class WearableItemTests : G7Legacy
 {
 	[Fact]
 	public void Categories()

@@ -5,7 +5,7 @@ using Xunit;
 using static Xunit.Assert;
 using static WildlandsChallenge.WildlandsChallengeType;
 
-public class WildsQuestManagerTests : G7Test
+public class WildsQuestManagerTests : G7Legacy
 {
 	WildlandsPlant_Interactor[] open, fishing;
 
