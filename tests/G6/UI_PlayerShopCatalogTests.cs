@@ -22,7 +22,7 @@ public class UI_PlayerShopCatalogTests : G6Test
 		Equal("You need to unlock '<color=#FFC02B>Event Days</color>' first!", Error());
 		Pick(catalog.rewardlbh, 0);
 		Equal("Spend 2 upgrade points on <color=#FFC02B>Event Days</color>?", UI_ConfirmationDialog.instance.text.text);
-		Tap(UI_ConfirmationDialog.instance, "box/yeah");
+		Tap(UI_ConfirmationDialog.instance, "box/yuh");
 		Equal(0, PlayerShopManager.I().upgradePoints);
 		True(BadgeManager.I().recievedShopUpgrades.Contains("shopEventDay") && IsOpen<UI_InfoDialog>() && On(Line(0), "btn/purchased"));
 		Pick(catalog.rewardlbh, 1);
