@@ -1,32 +1,21 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class WateringCanItemTests : G7Legacy
+public class WateringCanItemTests : G7Test
 {
-	static WateringCanItem Can(string name)
-	{
-		var can = Item<WateringCanItem>(name);
-		can.description = name + " waters";
-		can.holdableItemProperties = new HoldableItemProperties();
-		can.tags = new[] { ItemTag.wateringCan };
-		return can;
-	}
-
 	[Fact]
 	public void TheCan_FollowsItsLevel()
 	{
-		var up = ItemLibrary.Get().wateringCan_level2 = Can("can2");
-		ItemLibrary.Get().wateringCan_level1 = Can("can1");
-		var can = Can("can");
+		var can = (WateringCanItem)FullItemLibrary.Get().GetItem("WateringCan");
+		var up = ItemLibrary.Get().wateringCan_level2;
 		InventoryManager.I().wateringCanLevel = 2;
 		Same(up.sprite, can.Sprite);
 		Same(up.holdableItemProperties, can.Holdable);
-		Equal("can2|can2 waters|300", can.DisplayName() + "|" + can.GetDescription() + "|" + can.Capacity);
+		Equal(("Grand Watering Can", "Waters a patch of crops and holds three times as much.", 300), (can.DisplayName(), can.GetDescription(), can.Capacity));
 		InventoryManager.I().wateringCanLevel = 1;
-		can.tags = null;
-		Same(can.sprite, can.Sprite);
-		Equal("can1|200", can.DisplayName() + "|" + can.Capacity);
+		Equal(("Sturdy Watering Can", 200), (can.DisplayName(), can.Capacity));
 		InventoryManager.I().wateringCanLevel = 7;
-		Equal("can|100", can.DisplayName() + "|" + can.Capacity);
+		Equal(("Watering Can", 100), (can.DisplayName(), can.Capacity));
+		Same(can.sprite, can.Sprite);
 	}
 }

@@ -2,15 +2,12 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class WildlandsControllerTests : G7Legacy
+public class WildlandsControllerTests : G7Test
 {
 	WildlandsController Wilds(int storedLevel)
 	{
-		var lib = Lib<WildlandsSystemLibrary>();
-		lib.fishingAreaUnlockLevel = 6;
-		lib.nurnyAreaUnlockLevel = 10;
 		WorldManager.I().wildlandsLevel = storedLevel;
-		var wc = Make<WildlandsController>(c =>
+		var wc = SceneObject<WildlandsController>(c =>
 		{
 			c.spicy = Area(c, out c.spicyArea, 0);
 			c.fishing = Area(c, out c.fishingArea, 100);
@@ -22,8 +19,8 @@ public class WildlandsControllerTests : G7Legacy
 
 	static WildlandsController.WildlandsArea Area(Component root, out Transform bounds, float x)
 	{
-		bounds = Add<Transform>(root, "area" + x);
-		var circle = Add<Transform>(bounds, "radius");
+		bounds = Child(root, "area" + x);
+		var circle = Child(bounds, "radius");
 		circle.position = new Vector3(x, 0, 0);
 		circle.localScale = Vector3.one * 20f;
 		return new WildlandsController.WildlandsArea { obstacles = new[] { circle.gameObject }, trafficCone = bounds.gameObject };
@@ -40,9 +37,6 @@ public class WildlandsControllerTests : G7Legacy
 	[Fact]
 	public void APlayerInAClosedArea_IsSentOut()
 	{
-		data.sceneData.scenes = new[] { New<SceneInfo>() };
-		data.sceneData.scenes[0].scene = SceneTag.badgetownWilds;
-		data.sceneData.scenes[0].entrances = new[] { new SceneInfo.EntranceHook { to = SceneTag.newBadgetown_whitebox, position = new Vector3(-50, 0, 3) } };
 		var player = new GameObject("player").AddComponent<Player>();
 		Wilds(4);
 		Frames(6);

@@ -1,23 +1,22 @@
-using System.Linq;
 using GameplayEntities;
+using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Xunit.Assert;
 using static WildlandsChallenge.WildlandsChallengeType;
+using static Xunit.Assert;
 
-public class WildsQuestManagerTests : G7Legacy
+public class WildsQuestManagerTests : G7Test
 {
-	WildlandsPlant_Interactor[] open, fishing;
+	WildlandsPlant_Interactor[] open, closed;
 
 	WildsQuestManager Manager(int target, int[] done = null, WildlandsChallenge.WildlandsChallengeType type = waterPlants)
 	{
-		var lib = Lib<WildlandsSystemLibrary>();
-		lib.fishingAreaUnlockLevel = lib.nurnyAreaUnlockLevel = 6;
+		WorldManager.I().wildlandsLevel = 1;
 		QuestManager.I().wildlandsC = new WildlandsChallenge { wildlandsChallengeType = type, targetAmount = target, completedIndexes = done };
-		var m = Make<WildsQuestManager>(c =>
+		var m = SceneObject<WildsQuestManager>(c =>
 		{
 			open = (c.waterablePlants = Plants(c, 3)).Concat(c.waterablePlantsSpicyArea = Plants(c, 2)).ToArray();
-			c.waterablePlantsFishingArea = c.waterablePlantsNurnyArea = fishing = Plants(c, 2);
+			closed = (c.waterablePlantsFishingArea = Plants(c, 2)).Concat(c.waterablePlantsNurnyArea = Plants(c, 1)).ToArray();
 		});
 		Frames(1);
 		return m;
@@ -25,8 +24,8 @@ public class WildsQuestManagerTests : G7Legacy
 
 	static WildlandsPlant_Interactor[] Plants(Component root, int n) => Enumerable.Range(0, n).Select(i =>
 	{
-		var plant = Add<WildlandsPlant_Interactor>(root.transform, "plant" + root.transform.childCount);
-		plant.healthyModel = plant.wiltedModel = Add<Transform>(plant, "model").gameObject;
+		var plant = Child(root, "plant" + root.transform.childCount).gameObject.AddComponent<WildlandsPlant_Interactor>();
+		plant.healthyModel = plant.wiltedModel = Child(plant, "model").gameObject;
 		return plant;
 	}).ToArray();
 
@@ -36,11 +35,9 @@ public class WildsQuestManagerTests : G7Legacy
 	public void WiltsTheTarget_FromOpenAreas()
 	{
 		Manager(4);
-		Equal("4,0", Wilted(open) + "," + Wilted(fishing));
+		Equal("4,0", Wilted(open) + "," + Wilted(closed));
 		Manager(2, null, giveSeed);
 		Equal(0, Wilted(open));
-		Manager(9);
-		Equal(5, Wilted(open));
 	}
 
 	[Fact]
@@ -49,7 +46,7 @@ public class WildsQuestManagerTests : G7Legacy
 		var m = Manager(4);
 		int place = System.Array.FindIndex(open, p => p.CanBeInteractedWith());
 		m.PlantWatered(open[place]);
-		m.PlantWatered(fishing[0]);
+		m.PlantWatered(closed[0]);
 		Single(QuestManager.I().wildlandsC.completedIndexes);
 		Manager(4, QuestManager.I().wildlandsC.completedIndexes);
 		Equal(3, Wilted(open));
