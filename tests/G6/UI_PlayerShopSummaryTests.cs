@@ -1,41 +1,31 @@
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_PlayerShopSummaryTests : G6Legacy
+public class UI_PlayerShopSummaryTests : G6Test
 {
-	UI_PlayerShopSummary summary;
 	PlayerShopManager shop => PlayerShopManager.I();
-
-	void OpenSummary(params int[] xps)
-	{
-		var lib = data.playerShopLibrary;
-		(lib.shopXpCaps, lib.saleStats) = (new[] { 10, 20 }, new[] { new PlayerShopLibrary.SaleStat(), new PlayerShopLibrary.SaleStat() });
-		items.items = new[] { Item("277719480df38c446bbece5b75254f1f") };
-		new GameObject().AddComponent<CameraLerp>();
-		shop.playerShopXP = 5;
-		foreach (int xp in xps) shop.AddPurchaseEntry(Item("bean"), 1, PlayerShopManager.ShopPurchaseType.Good, xp == 4, false, xp * 2, xp);
-		View<UI_JunkGet_Simple>("rewardName=n rewardMesh=m");
-		View<UI_PlayerShopSummary>("xpText_total=x/t levelText upgradePointsText meter noItemsObj sumXp sumGummies scroller=m list=m/l{"
-			+ string.Join(" stat_details/", "", "bonus/stat:I", "bonus/stat/t:T", "bonus/txt", "sprite:I", "nameTxt:T", "gummy_area/gummies:T", "xpTxt:T") + "}", p => p.wait = 0.1f);
-		GameManager.I().currentState = GameManager.GameState.cutscene;
-		(summary = Open<UI_PlayerShopSummary>()).Init();
-	}
 
 	[Xunit.Fact]
 	public void RevealsSalesAddingXp_DoneGivesPoints()
 	{
-		OpenSummary(4, 5);
+		new GameObject("camera").AddComponent<CameraLerp>();
+		shop.playerShopXP = 5;
+		shop.AddPurchaseEntry(FullItemLibrary.Get().GetItem("Honey"), 1, PlayerShopManager.ShopPurchaseType.Good, true, false, 8, 4);
+		shop.AddPurchaseEntry(FullItemLibrary.Get().GetItem("Milk"), 1, PlayerShopManager.ShopPurchaseType.Good, false, false, 10, 5);
+		GameManager.I().currentState = GameManager.GameState.cutscene;
+		var summary = Open<UI_PlayerShopSummary>();
+		summary.Init();
 		var first = Row(summary.list, 0);
-		Equal("+ 4 xp", Str(first, "stat_details/xpTxt"));
+		Equal(("Honey", "+ 4 xp", "Good sale"), (Str(first, "stat_details/nameTxt"), Str(first, "stat_details/xpTxt"), Str(first, "stat_details/bonus/stat")));
 		Frames(6);
 		Equal((1, 0, "5", Vector3.zero), (shop.playerShopLevel, shop.playerShopXP, summary.sumXp.text, first.localScale));
-		summary.DoneBtn();
+		Tap(summary, "done");
 		False(summary.closing);
-		Frames(4);
+		Frames(6);
 		Equal((1, 4, 1, "9", "18", Vector3.one), (shop.playerShopLevel, shop.playerShopXP, shop.upgradePoints, summary.sumXp.text, summary.sumGummies.text, first.localScale));
-		summary.DoneBtn();
+		Tap(summary, "done");
 		True(summary.closing && !IsOpen<UI_GenericModal>() && shop.purchaseHistory.Count == 0);
-		Equal((1, GameManager.GameState.cutscene), (InventoryManager.PlayerInv().NumberOfThisItem(items.items[0]), GameManager.I().currentState));
+		Equal((1, GameManager.GameState.cutscene), (InventoryManager.PlayerInv().NumberOfThisItem(FullItemLibrary.Get().GetItem("UpgradeToken")), GameManager.I().currentState));
 		UI_JunkGet_Simple.instance.BeginClose();
 		Equal(GameManager.GameState.normal, GameManager.I().currentState);
 	}
