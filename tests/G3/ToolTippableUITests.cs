@@ -1,5 +1,4 @@
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -7,12 +6,6 @@ using Xunit;
 
 public class ToolTippableUITests : G3Test
 {
-	public ToolTippableUITests()
-	{
-		View<UI_Tooltip>(v => (v.box, v.message, v.buttonTexts) = (C<RectTransform>("box", v.transform), C<TMP_Text>("msg", v.transform), new[] { "a", "x", "y", "b" }.Select(n => C<TMP_Text>(n + "/t", v.transform)).ToArray()));
-		View<UI_Tooltip_New>(v => (v.box, v.message) = (C<RectTransform>("box", v.transform), Text("msg", v.transform)));
-	}
-
 	static ToolTippableUI Selected(int panelType)
 	{
 		var c = new GameObject("btn", typeof(Button)).AddComponent<ToolTippableUI>();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -10,20 +9,16 @@ public class UI_ContextMenuTests : G3Test
 {
 	string ran;
 
+	// As the inventory and the photo wall open it.
 	UI_ContextMenu Menu(bool[] enabled = null)
 	{
-		View<UI_ContextMenu>(v =>
-		{
-			v.lbh = List(v.transform, item => { Go("btn", item, typeof(Image), typeof(AltButtonJuice2)); C<TMP_Text>("btn/text", item); });
-			v.titleText = Text("title", v.transform);
-			(v.positiveButton, v.negativeButton) = (Blank<Sprite>("yes"), Blank<Sprite>("no"));
-		});
 		var m = UIManager.I().GetPanel<UI_ContextMenu>();
 		m.Init(new List<Action> { () => ran = "swap", () => ran = "remove" }, new[] { "Swap", "Remove" }, enabled);
+		Frames(1);
 		return m;
 	}
 
-	static void Choose(UI_ContextMenu m, int row) { m.lbh.Submit(m.lbh.uiList.items[row]); }
+	static void Choose(UI_ContextMenu m, int row) { Click(m.lbh.uiList.items[row].transform.Find("btn").gameObject); }
 
 	[Fact]
 	public void AChoiceRunsItsAction_AndCloses()
@@ -32,10 +27,10 @@ public class UI_ContextMenuTests : G3Test
 		m.SetTitle("Photo");
 
 		Assert.Equal("Photo", m.titleText.text);
-		Assert.Equal(new[] { "Swap yes", "Remove yes", "cancel no" }, m.lbh.uiList.items.Select(i => i.GetComponentInChildren<TMP_Text>().text + " " + i.GetComponentInChildren<Image>().sprite.name));
+		Assert.Equal(new[] { "Swap buttonPositive", "Remove buttonPositive", "cancel buttonNegative" }, m.lbh.uiList.items.Select(i => i.GetComponentInChildren<TMP_Text>().text + " " + i.GetComponentInChildren<Image>().sprite.name));
 		Choose(m, 1);
 		Assert.Equal("remove", ran);
-		Assert.True(m.closing);
+		Assert.True(m == null);
 	}
 
 	[Fact]
@@ -45,14 +40,13 @@ public class UI_ContextMenuTests : G3Test
 		Choose(m, 0);
 		Assert.False(m.closing);
 		Choose(m, 2);
-		Assert.True(m.closing);
+		Assert.True(m == null);
 		Assert.Null(ran);
-		Frames(1);
 
 		m = Menu();
 		Press("Cancel");
 		Assert.True(m.closing);
-		Frames(1);
+		Frames(10);
 		m = Menu();
 		UI_ContextMenu.CloseIfInstanced();
 		Assert.True(m.closing);

@@ -19,13 +19,14 @@ public class UI_TownMapTests : G7Test
 		var wild = new OobletStats { species = OobletSpecies.bee, oobletInWorld = new GameObject("wild") };
 		wild.oobletInWorld.transform.position = new Vector3(20, 0, 50);
 		RegionLog.Get(SceneTag.newBadgetown_whitebox).herdLogs = new[] { new HerdLog { ooblets = new[] { wild } } };
-		TownProjectState.Get(TownProjectTag.mamooniaTower).Status = TownProjectStatus.available;
+		TownProjectState.Get(TownProjectTag.houseFixUp0).Status = TownProjectStatus.available;
+		TownProjectState.Get(TownProjectTag.scanner).Status = TownProjectStatus.done;
 		var map = Open<UI_TownMap>();
 		map.Init();
 		Frames(3);
 		Equal("Melda(250.0, -100.0),Polt(0.0, 0.0)", Marks(map.npcsList));
 		Equal("Bee(100.0, -200.0)", Marks(map.oobletsList));
-		True(map.availableTownProjects.Contains(TownProjectTag.mamooniaTower) && !map.availableTownProjects.Contains(TownProjectTag.pantsabearRelic));
+		True(map.availableTownProjects.Contains(TownProjectTag.houseFixUp0) && !map.availableTownProjects.Contains(TownProjectTag.scanner));
 		StartsWith("Tinstle Task!(0.0, 0.0)", Marks(map.tinstleTasksList));
 		melda.transform.position = new Vector3(0, 0, 100);
 		Frames(1);
