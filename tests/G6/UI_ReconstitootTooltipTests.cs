@@ -1,16 +1,14 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_ReconstitootTooltipTests : G6Legacy
+public class UI_ReconstitootTooltipTests : G6Test
 {
 	[Fact]
 	public void CountsTrash_BoopRecounts()
 	{
-		var trash = Item("TrashItem");
-		items.items = new[] { trash };
+		var trash = FullItemLibrary.Get().GetItem("TrashItem");
 		InventoryManager.PlayerInv().Add(trash, 3);
 		UI_ReconstitootTooltip.Boop();
-		View<UI_ReconstitootTooltip>("text canIndicator");
 		var tip = Open<UI_ReconstitootTooltip>();
 		Equal("3", tip.text.text);
 		InventoryManager.PlayerInv().Add(trash, 2);

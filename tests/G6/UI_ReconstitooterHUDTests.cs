@@ -2,12 +2,11 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_ReconstitooterHUDTests : G6Legacy
+public class UI_ReconstitooterHUDTests : G6Test
 {
 	[Fact]
 	public void ShowsSlurryAndProgress_UntilMachineCloses()
 	{
-		View<UI_ReconstitooterHUD>("-modal slurryNum meter indicator");
 		var machine = new GameObject("machine").AddComponent<NewReconstitooter>();
 		machine.top = machine.transform;
 		var data = RegionData.ReconstitooterData.Get("");
@@ -15,7 +14,7 @@ public class UI_ReconstitooterHUDTests : G6Legacy
 		Frames(2);
 		var hud = UI_ReconstitooterHUD.instance;
 		Equal("4", hud.slurryNum.text);
-		data.AddItem(Item("bean"), 8);
+		data.AddItem(FullItemLibrary.Get().GetItem("Honey"), 8);
 		data.currentItem_progress = 2;
 		Frames(5);
 		Equal(0.25f, hud.meter.transform.localScale.x, 3);

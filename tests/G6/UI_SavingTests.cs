@@ -1,11 +1,10 @@
 using static Xunit.Assert;
 
-public class UI_SavingTests : G6Legacy
+public class UI_SavingTests : G6Test
 {
 	[Xunit.Fact]
 	public void GoDelete_RunsWork_SaysDone_Closes()
 	{
-		View<UI_Saving>("t:T");
 		var saving = Open<UI_Saving>();
 		int runs = 0;
 		saving.Go_Delete();

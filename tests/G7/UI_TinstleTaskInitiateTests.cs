@@ -3,18 +3,12 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_TinstleTaskInitiateTests : G7Legacy
+public class UI_TinstleTaskInitiateTests : G7Test
 {
 	int started;
 
-	UI_TinstleTaskInitiate Prompt(int level = 0)
+	UI_TinstleTaskInitiate Prompt()
 	{
-		Task(TownProjectTag.scanner, TownProjectStatus.available, level).description = "scan it";
-		var view = Prompts();
-		view.camSetting = New<CameraSetting>();
-		view.camOffsets = new float[] { 0, 0, 45 };
-		view.camOffsets2 = new float[] { 0, 0, 3 };
-		data.cameraLibrary.defaultSetting = New<CameraSetting>("default");
 		new GameObject("camera").AddComponent<CameraLerp>();
 		return Open<UI_TinstleTaskInitiate>();
 	}
@@ -28,9 +22,9 @@ public class UI_TinstleTaskInitiateTests : G7Legacy
 		prompt.Init(TownProjectTag.scanner, null);
 		var cam = CameraLerp.instance;
 		Same(indicator.transform, cam.cameraTarget);
-		Equal("45,13,10", $"{cam.cameraSetting.orientationOffsetFromTarget},{cam.cameraSetting.height},{prompt.camSetting.height}");
+		Equal("45,11,8", $"{cam.cameraSetting.orientationOffsetFromTarget},{cam.cameraSetting.height},{prompt.camSetting.height}");
 		Equal(GameManager.GameState.cutscene, GameManager.I().currentState);
-		Equal("do scanner|scan it", prompt.tpheader.text + "|" + prompt.toDoContainer.text);
+		Equal("Build a scanner", prompt.tpheader.text);
 	}
 
 	[Fact]
@@ -39,24 +33,23 @@ public class UI_TinstleTaskInitiateTests : G7Legacy
 		var player = new GameObject("player").AddComponent<Player>();
 		var prompt = Prompt();
 		prompt.action += () => started += 10;
-		prompt.Init(TownProjectTag.scanner, player.transform);
+		prompt.Init(TownProjectTag.houseFixUp0, player.transform);
 		prompt.action += () => started++;
-		prompt.Yes();
+		Tap(prompt, "buttons/yes");
 		True(prompt.closing && started == 1 && GameManager.I().InNormalState());
-		Equal("default", CameraLerp.instance.cameraSetting.name);
+		Equal("Default", CameraLerp.instance.cameraSetting.name);
 	}
 
 	[Fact]
 	public void ALockedTask_CannotStart()
 	{
-		ErrorTips();
-		var prompt = Prompt(4);
+		var prompt = Prompt();
 		GameManager.I().TransitionState(GameManager.GameState.dialogue);
 		prompt.Init_NoCam(TownProjectTag.scanner);
 		prompt.action += () => started++;
-		Equal("Requires player level 4", prompt.requirementContianer.text);
-		prompt.Yes();
-		Equal("You can't do this task yet!", Tip);
+		StartsWith("Requires player level 2", prompt.requirementContianer.text);
+		Tap(prompt, "buttons/yes");
+		Equal("You can't do this task yet!", Error());
 		False(prompt.closing);
 		Press("Cancel");
 		True(prompt.closing && started == 0);

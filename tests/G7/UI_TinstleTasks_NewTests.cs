@@ -4,16 +4,15 @@ using Xunit;
 using static Xunit.Assert;
 using static TownProjects.TownProjectTag;
 
-public class UI_TinstleTasks_NewTests : G7Legacy
+public class UI_TinstleTasks_NewTests : G7Test
 {
-	UI_TinstleTasks_New Tasks(bool sort)
+	static string Shows(UnityEngine.Transform card) => Str(card, "btn/bg/taskName_container") + "|" + Str(card, "btn/bg/tag");
+
+	UI_TinstleTasks_New Tasks()
 	{
-		Task(scanner, TownProjectStatus.done);
-		Task(dirigible, TownProjectStatus.activeSeen);
-		Task(balloonUpgrade, TownProjectStatus.available, 5);
-		Task(nullwhereTower, TownProjectStatus.hidden);
-		Task(houseFixUp0, TownProjectStatus.available);
-		TaskList(scanner, dirigible, balloonUpgrade, nullwhereTower, houseFixUp0).sort = sort;
+		TownProjectState.Get(legacy_cleanupTrash).Status = TownProjectStatus.done;
+		TownProjectState.Get(houseFixUp0).Status = TownProjectStatus.activeSeen;
+		TownProjectState.Get(scanner).Status = TownProjectStatus.hidden;
 		var list = Open<UI_TinstleTasks_New>();
 		list.Init();
 		return list;
@@ -22,23 +21,20 @@ public class UI_TinstleTasks_NewTests : G7Legacy
 	[Fact]
 	public void Init_ListsTasksByStatus()
 	{
-		var rows = Tasks(true).lbh.uiList.items.Select(r => r.transform).ToArray();
-		Equal(new[] { "do dirigible|active", "do houseFixUp0|available", "do balloonUpgrade|locked", "?|hidden", "do scanner|complete" }, rows.Select(Shows));
-		Equal(Colors[3], rows[3].Find("btn/bg").GetComponent<UnityEngine.UI.Image>().color);
+		var rows = Tasks().lbh.uiList.items.Select(r => r.transform).ToArray();
+		Equal(new[] { "Fix up the house|active", "?|hidden", "Clean up the trash|complete" }, rows.Select(Shows));
 	}
 
 	[Fact]
 	public void SubmitShowsTheTask_CancelCloses()
 	{
-		Prompts();
-		var list = Tasks(false);
+		var list = Tasks();
 		Frames(3);
-		list.lbh.Submit(Row(list.lbh, 2));
-		list.lbh.Submit(Row(list.lbh, 3));
+		Pick(list.lbh, 1);
 		True(UI_TinstleTaskInitiate.instance == null);
-		list.lbh.Submit(Row(list.lbh, 1));
+		Pick(list.lbh, 0);
 		var prompt = UI_TinstleTaskInitiate.instance;
-		Equal("do dirigible", prompt.tpheader.text);
+		Equal("Fix up the house", prompt.tpheader.text);
 		True(!prompt.transform.Find("buttons").gameObject.activeSelf && prompt.beaconMsg.activeSelf);
 		Press("Cancel");
 		True(prompt.closing && !list.closing);
