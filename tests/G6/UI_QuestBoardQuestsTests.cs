@@ -1,22 +1,21 @@
 using static Xunit.Assert;
 
-public class UI_QuestBoardQuestsTests : G6Legacy
+public class UI_QuestBoardQuestsTests : G6Test
 {
 	[Xunit.Fact]
 	public void ListsOrders_MenuActionCancels_CancelCloses()
 	{
-		(data.questLibrary = New<QuestLibrary>()).questTierColours = new[] { new QuestLibrary.ColourPair() };
-		WorldManager.I().questBoardQuests.Add(new QuestBoardQuest { wanted_itm = new[] { Item("bean") }, wanted_amt = new[] { 2 } });
-		View<UI_QuestBoardQuests>("questBoardComponent=q questBoardComponent.maxNumberText=m questBoardComponent.questsLbh=q/l"
-			+ "{stateBox/active stateBox/ready itmName:T value:T from:T btn:I,B btn/payment_bg:I btn/itm_bg/itmIcon:I btn/itm_bg:I tip:G}");
+		WorldManager.I().questBoardQuests.Add(new QuestBoardQuest { wanted_itm = new[] { FullItemLibrary.Get().GetItem("Eggs") }, wanted_amt = new[] { 2 }, accepted = true });
 		var panel = Open<UI_QuestBoardQuests>();
 		panel.Init();
 		var list = panel.questBoardComponent.questsLbh;
+		Equal("2 Eggs", Str(Row(list, 0), "itmName"));
+		True(On(Row(list, 0), "stateBox/active"));
 		UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(Row(list, 0).Find("btn").gameObject);
 		Frames(3);
 		Press("MenuAction");
 		Equal("Cancel order?", UI_ConfirmationDialog.instance.text.text);
-		UI_ConfirmationDialog.instance.Yes();
+		Tap(UI_ConfirmationDialog.instance, "box/yuh");
 		Empty(list.uiList.items);
 		True(CancelCloses(panel));
 	}
