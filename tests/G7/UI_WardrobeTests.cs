@@ -1,37 +1,23 @@
 using System.Linq;
-using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_WardrobeTests : G7Legacy
+public class UI_WardrobeTests : G7Test
 {
-	readonly WearableItem shirt = Wear("shirt", WearableType.top), outfit = Wear("outfit", WearableType.top, true),
-		pants = Wear("pants", WearableType.bottoms), boots = Wear("boots", WearableType.boots);
+	static WearableItem Wear(string name) => (WearableItem)FullItemLibrary.Get().GetItem(name);
 
-	UI_Wardrobe Wardrobe(int tab, params WearableItem[] worn)
+	UI_Wardrobe Wardrobe(int tab, params string[] worn)
 	{
-		InventoryManager.I().clothingInventory.AddRange(new[] { shirt, outfit, pants });
-		InventoryManager.I().wornItems.AddRange(worn);
+		InventoryManager.I().clothingInventory.AddRange(new[] { Wear("PajamaTop"), Wear("Overalls"), Wear("PajamaBottoms") });
+		InventoryManager.I().wornItems.AddRange(worn.Select(Wear));
 		UI_Wardrobe.lastTab = tab;
 		MetaManager.I().UserPrefs().controlMode = 0;
-		Describers();
-		View<UI_GenericModal>();
-		var v = View<UI_Wardrobe>();
-		v.wardrobeLbh = List(v, "wardrobe", row => { Row(row); Add<AltButtonJuice2>(row, "btn"); Add<RectTransform>(row, "check"); });
-		v.wornItemsLbh = List(v, "worn", Row);
-		v.tabs = Add<UI_Tabs>(v, "tabs");
-		v.tabs.lbh = List(v, "tabs", row => Add<TMPro.TextMeshProUGUI>(row, "name"));
 		var wardrobe = Open<UI_Wardrobe>();
 		wardrobe.Init();
 		Frames(3);
 		return wardrobe;
-	}
-
-	static void Row(Transform row)
-	{
-		Add<ToolTippableUI>(row, "btn");
-		Add<Image>(row, "btn/icon");
 	}
 
 	static string Shown(ListBehaviourHandler list) => string.Join(",", list.uiList.items.Select(r =>
@@ -40,25 +26,26 @@ public class UI_WardrobeTests : G7Legacy
 	[Fact]
 	public void Init_ShowsTheLastTab_TabsFilter()
 	{
-		var w = Wardrobe(2, boots, pants);
-		Equal("pants*|pants|boots,pants", Shown(w.wardrobeLbh) + "|" + UI_FloatingItemDescriber.instance.describer.header.text + "|" + Shown(w.wornItemsLbh));
-		w.tabs.SelectTab(3);
-		Equal("outfit", Shown(w.wardrobeLbh));
-		w.tabs.SelectTab(0);
-		Equal("shirt,outfit,pants*,boots*", Shown(w.wardrobeLbh));
+		var w = Wardrobe(2, "RainBoots", "PajamaBottoms");
+		Equal("pajamaBottoms*|rainBoots,pajamaBottoms", Shown(w.wardrobeLbh) + "|" + Shown(w.wornItemsLbh));
+		EventSystem.current.SetSelectedGameObject(Row(w.wardrobeLbh, 0).Find("btn").gameObject);
+		Equal("Pajama Bottoms", UI_FloatingItemDescriber.instance.describer.header.text);
+		Pick(w.tabs.lbh, 3);
+		Equal("overalls", Shown(w.wardrobeLbh));
+		Pick(w.tabs.lbh, 0);
+		Equal("pajamaTop,overalls,pajamaBottoms*,rainBoots*", Shown(w.wardrobeLbh));
 		Equal(0, UI_Wardrobe.lastTab);
 	}
 
 	[Fact]
 	public void SubmitWearsAndUnwears()
 	{
-		var w = Wardrobe(1, pants);
-		w.tabs.SelectTab(3);
-		w.wardrobeLbh.Submit(Row(w.wardrobeLbh, 0));
-		Equal(new[] { outfit }, InventoryManager.I().wornItems);
-		Equal("outfit*", Shown(w.wardrobeLbh));
+		var w = Wardrobe(3, "PajamaBottoms");
+		Pick(w.wardrobeLbh, 0);
+		Equal(new[] { Wear("Overalls") }, InventoryManager.I().wornItems);
+		Equal("overalls*", Shown(w.wardrobeLbh));
 		NotNull(w.playerHook.Find("wearEffect(Clone)"));
-		w.wardrobeLbh.Submit(Row(w.wardrobeLbh, 0));
+		Pick(w.wardrobeLbh, 0);
 		Empty(InventoryManager.I().wornItems);
 		Equal(130f, w.wornItemRoot.sizeDelta.y);
 		Equal(1, Stats.Statistics.I().GetCountOfAction(Stats.ActionType.changeClothing));
@@ -67,8 +54,8 @@ public class UI_WardrobeTests : G7Legacy
 	[Fact]
 	public void DrawsThePlayer_CancelCloses()
 	{
-		var w = Wardrobe(0, pants);
-		w.wornItemsLbh.Submit(Row(w.wornItemsLbh, 0));
+		var w = Wardrobe(0, "PajamaBottoms");
+		Pick(w.wornItemsLbh, 0);
 		Empty(InventoryManager.I().wornItems);
 		True(w.playerHook.GetChild(0).gameObject.activeSelf);
 		Press("Cancel");
