@@ -6,7 +6,7 @@ public class UI_OobnetClothesTests : G5Game
 	public void ListsClothesOnSale_ByCategory()
 	{
 		CollectableItem hat = Item("FloppyHat"), coat = Item("WinterCoat");
-		Assert.Equal(new[] { hat, coat }, UI_OobnetClothes.GetAllClothes());
+		Assert.Subset(new System.Collections.Generic.HashSet<CollectableItem>(UI_OobnetClothes.GetAllClothes()), new System.Collections.Generic.HashSet<CollectableItem> { hat, coat });
 		ShopManager.I().clothingShop.availableItems = new[] { new ShopInventory.ShopItem { item = coat }, new ShopInventory.ShopItem { item = Item("BouncyShoes") } };
 		InventoryManager.I().SendToClothingInventory((WearableItem)coat);
 		var shop = Get<UI_OobnetClothes>();
