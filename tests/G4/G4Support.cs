@@ -9,6 +9,7 @@ public abstract class G4Game : GameTest
 	protected G4Game()
 	{
 		BehindTheCheck();
+		UI_DepositTest.heldCell = null;
 		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 

@@ -3,89 +3,83 @@ using Xunit;
 using D = UI_DepositTest;
 using Need = ItemLibrary.ItemAndAmount;
 
-public class UI_DepositTestTests : G4Test
+public class UI_DepositTestTests : G4Game
 {
-	readonly CollectableItem apple, pear;
+	const string Panel = "UIManager/UI/UI_DepositTest/";
+	readonly CollectableItem berries, mushroom, gummies;
 
-	public UI_DepositTestTests()
-	{
-		apple = Thing("apple");
-		pear = Thing("pear");
-		Libraries(apple, pear);
-	}
+	public UI_DepositTestTests() { (berries, mushroom, gummies) = (Item("WildBerries"), Item("WildMushroom"), Item("GummiesItem")); }
 
-	static Need N(CollectableItem item, int amount) => new Need { itm = item, amount = amount };
 	static void Click(params InventoryCell[] cells) { foreach (var c in cells) D.ClickedOnCell(c); }
 	static void Stack(params InventoryCell[] cells) { foreach (var c in cells) D.CickedOnCell_Stack(c); }
 
 	[Fact]
 	public void HeldItem_MovesSplitsMerges_CancelPutsBack()
 	{
-		var a = new InventoryCell(apple, 5); var b = new InventoryCell(); var p = new InventoryCell(pear, 2);
+		var a = new InventoryCell(berries, 5); var b = new InventoryCell(); var p = new InventoryCell(mushroom, 2);
 		Click(a, b, b, p);
-		Assert.Equal((0, apple, 5, pear, true), (b.amt, p.template, p.amt, D.heldCell.template, D.IsHeld(false)));
+		Assert.Equal((0, berries, 5, mushroom, true), (b.amt, p.template, p.amt, D.heldCell.template, D.IsHeld(false)));
 		D.CancelItemMove();
 		Stack(p, a, a);
-		Assert.Equal((2, 2, 1, 2), (Has(pear), a.amt, D.heldCell.amt, p.amt));
-		var slot = new InventoryCell(apple, 5);
-		slot.Limit(N(apple, 6));
+		Assert.Equal((2, 2, 1, 2), (Has(mushroom), a.amt, D.heldCell.amt, p.amt));
+		var slot = new InventoryCell(berries, 5);
+		slot.Limit(new Need(berries, 6));
 		Click(p, p, slot);
 		Assert.Equal((6, p, 2), (slot.amt, D.heldCell, p.amt));
 		D.CancelItemMove();
-		Click(new InventoryCell(pear, 2));
+		Click(new InventoryCell(mushroom, 2));
 		Stack(slot);
 		Assert.Equal(("Wrong item!", 6, 2), (TipText(), slot.amt, D.heldCell.amt));
 	}
 
-	D Panel(params Need[] needs)
+	/// <summary>The player uses a quest's donation box, placed as its scene holds it.</summary>
+	D Deposit(string box, params Need[] needs)
 	{
-		var box = new GameObject("box").AddComponent<DepositTest>();
-		box.isNotTownProjectDeposit = true;
-		box.depositRequirements.items = needs;
-		D panel = Open<D>(p =>
-		{
-			Wire(p.inventoryRenderer = Add<NewInventoryRenderer>(p, "inv"));
-			p.inventoryRenderer.lbh = List(p, "inv/cells");
-			p.deposit_lbh = List(p, "deposit");
-			Add<CustomGridLayoutGroup>(p, "deposit");
-			Add<MyContentSizeFitter>(p, "deposit");
-		});
-		panel.Init(box);
+		Playing();
+		var go = new GameObject(box);
+		go.SetActive(false);
+		var deposit = go.AddComponent<DepositTest>();
+		(deposit.isNotTownProjectDeposit, deposit.depositName, deposit.depositRequirements.items) = (true, box, needs);
+		deposit.associatedQuest = Resources.Load<QuestData>("Quests/MendTheBridge");
+		go.SetActive(true);
+		Use(deposit);
 		Frames(3);
-		return panel;
+		return D.instance;
 	}
 
 	[Fact]
-	public void FillsSlots_GivesBack_ReadyCompletesQuest()
+	public void FillsSlots_PaysFromThePurse_GivesBack_ReadyCompletesQuest()
 	{
-		Give(apple, 5);
+		Give(berries, 5);
 		Inv.money = 10;
-		D panel = Panel(N(apple, 3), N(gummies, 2));
+		D panel = Deposit("bridge box", new Need(berries, 3), new Need(gummies, 2));
 		var inv = panel.inventoryRenderer.lbh;
-		var slot = Cell(panel.deposit_lbh, 0).GetComponentInChildren<TMPro.TMP_Text>();
-		Submit(inv, 0);
-		Assert.Equal((2, "3/3", true), (Has(apple), slot.text, panel.submitBtn.IsDisabled()));
-		Submit(inv, inv.uiList.items.Length - 1);
-		Assert.Equal((8, false), (Inv.money, panel.submitBtn.IsDisabled()));
-		Submit(panel.deposit_lbh, 0);
-		Assert.Equal((5, "3"), (Has(apple), slot.text));
-		Submit(inv, 0);
+		Assert.Equal(("bridge box", InventoryManager.PlayerInv().itms.Count + 1), (panel.depositName.text, inv.uiList.items.Length));
+		Pick(inv, 0);
+		Assert.Equal((2, "3/3", true), (Has(berries), Text(Row(panel.deposit_lbh, 0)), panel.submitBtn.IsDisabled()));
+		Pick(inv, inv.uiList.items.Length - 1);
+		Assert.Equal((8, "2/2", false), (Inv.money, Text(Row(panel.deposit_lbh, 1)), panel.submitBtn.IsDisabled()));
+		Select(panel.deposit_lbh, 0);
+		Assert.True(UI_FloatingItemDescriber.instance);
+		Pick(panel.deposit_lbh, 0);
+		Assert.Equal((5, "3", true), (Has(berries), Text(Row(panel.deposit_lbh, 0)), panel.submitBtn.IsDisabled()));
+		Pick(inv, 0);
 		DepositTest box = Object.FindObjectOfType<DepositTest>();
-		box.associatedQuest = New<QuestData>();
-		panel.ReadyButton();
+		Click(Panel + "ready");
 		UI_ConfirmationDialog.instance.Yes();
 		Frames(3);
-		Assert.Equal((true, true, true), (QuestManager.I().completedQuests.Contains(box.associatedQuest), panel == null, box == null));
+		Assert.Equal((true, true, true), (QuestManager.I().completedQuests.Contains(box.associatedQuest), panel == null || panel.closing, box == null));
 	}
 
 	[Fact]
 	public void Cancel_PutsTheHeldStackBack_ThenCloses()
 	{
-		D panel = Panel(N(apple, 3));
-		var a = new InventoryCell(apple, 4);
-		D.ClickedOnCell_PickupHalf(a);
+		Give(berries, 4);
+		D panel = Deposit("pond box", new Need(berries, 3));
+		var cell = InventoryManager.PlayerInv().itms[0];
+		D.ClickedOnCell_PickupHalf(cell);
 		Press("Cancel");
-		Assert.Equal((4, false), (a.amt, panel.closing));
+		Assert.Equal((4, false), (cell.amt, panel.closing));
 		Frames(1);
 		Press("Cancel");
 		Assert.True(panel.closing);

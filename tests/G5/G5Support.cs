@@ -9,6 +9,7 @@ public abstract class G5Game : GameTest
 	protected G5Game()
 	{
 		BehindTheCheck();
+		UI_DepositTest.heldCell = null;
 		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
