@@ -40,6 +40,23 @@ public abstract class G5Game : GameTest
 		ExecuteEvents.Execute(btn, e, ExecuteEvents.pointerClickHandler);
 	}
 
+	/// <summary>A piece of furniture in place, as its scene builds it from the save.</summary>
+	protected static TileStuff.TileObject_Furniture Placed(string item, SceneTag scene)
+	{
+		var tile = new TileStuff.TileObject_Furniture((PlaceableItem)Item(item), scene, Vector3.zero, 0);
+		tile.Render();
+		return tile;
+	}
+
+	/// <summary>The player uses a scene object with the first context button.</summary>
+	protected static void Use(IInteractable thing)
+	{
+		var use = new PlayerInteraction(null, null, 0);
+		thing.DetermineAction(use);
+		use.completeAction(use);
+		Frames(3);
+	}
+
 	/// <summary>A pointer click on the active object at that path, and one frame.</summary>
 	protected static void Tap(string path) { Click(GameObject.Find(path), 1); }
 
