@@ -218,9 +218,12 @@ public class HelperMonkey : ManagerSingleton<HelperMonkey>
 
 	#region text
 
+	/// <summary>
+	/// The game's days count from 0 (as the save list reads them), so day 0 shows as "Day 1".
+	/// </summary>
 	public static string DayToString(int day)
 	{
-		return "Day " + day;
+		return "Day " + (day + 1);
 	}
 
 	public static string DiscardRichText(string s)

@@ -18,7 +18,7 @@ public class StartingScenario : ScriptableObject
 	public string description;
 	public SceneTag defaultScene = SceneTag.playerFarm;
 	public GameInitType gameInitType;
-	public int startingDay = 1;
+	public int startingDay;
 	public int startingTick = GameManager.morningTick;
 	public GameManager.DayTag startingWeather;
 

@@ -63,10 +63,10 @@ public class MainMenuTests : GameTest
         PlayedAndSaved("Bo");
         var load = Load();
 
-        Assert.Equal(("Bo", "Day 2"), (Row(load, 0, "name"), Row(load, 0, "day")));
+        Assert.Equal(("Bo", "Day 1"), (Row(load, 0, "name"), Row(load, 0, "day")));
         Click(load.saves.items[0].transform.Find("btn").gameObject);
         Frames(40, 0.05f);
-        Assert.Equal(("Bo", 1, SceneTag.playerFarm), (InventoryManager.I().PlayerName, GameManager.I().day, GameManager.I().currentScene));
+        Assert.Equal(("Bo", 0, SceneTag.playerFarm), (InventoryManager.I().PlayerName, GameManager.I().day, GameManager.I().currentScene));
         Near(new Vector3(3f, 0f, 4f), Player.instance.transform.position);
         Assert.NotNull(Opened<UI_GameHUD>());
         Assert.Null(Opened<UI_MultisaveLoadGame>());

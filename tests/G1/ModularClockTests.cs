@@ -33,7 +33,7 @@ public class ModularClockTests : G1Test
 		GM.todayTag = GameManager.DayTag.gleamy;
 		Frames(1);
 		Assert.Equal(270f, clock.clockHand.localEulerAngles.z, 2);
-		Assert.True(clock.day.text == "Day 3" && clock.weather.sprite.name == "sunnyDay");
+		Assert.True(clock.day.text == "Day 4" && clock.weather.sprite.name == "sunnyDay");
 		GM.gameRunning = false;
 		GM.timeOfDayInTicks = 1080;
 		clock.timeOffset = 0.1f;
