@@ -35,7 +35,7 @@ public class UI_InventoryTests : G5Game
 	public void Init_ShowsPurseLevelAndTokens()
 	{
 		(inv.money, inv.playerXP) = (1, 42.4f);
-		inv.clubhouseTokenInventory.Add(Item("ClubhouseToken"), 3, false);
+		inv.clubhouseTokenInventory.Add(Item("ClubhouseToken3"), 3, false);
 		var page = Page();
 		Assert.Equal(("1 Gummy", "0 Wishies", "42/100 xp"), (page.moneyText.text, page.zowiesText.text, page.xpText_total.text));
 		var token = Assert.Single(page.clubhouseTokens_list.uiList.items);
