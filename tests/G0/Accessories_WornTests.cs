@@ -1,0 +1,33 @@
+using UnityEngine;
+using Xunit;
+
+public class Accessories_WornTests : G0Test
+{
+	[Fact]
+	public void TheJournalShowsWhatItWears_AClickTakesItOff_UnlessPocketsAreFull()
+	{
+		BehindTheCheck();
+		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
+		new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+		UIManager.I();
+		InputController.I();
+		Frames(16);
+		var wand = Item<OobletAccessory>("StarWand");
+		var pip = new OobletStats { species = OobletSpecies.bee, NickName = "Pip", status = OobletStats.Status.following };
+		pip.accessories = new System.Collections.Generic.List<OobletAccessory> { wand };
+		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = pip });
+		foreach (InventoryCell cell in InventoryManager.PlayerInv().itms) cell.SetItemAndQuantity(Item<CollectableItem>("Caroot"), 1);
+		Press("Grumboire");
+		Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+		Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0]);
+		Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/accessories");
+		Transform wandRow = UI_GrumboireNewOoblets.instance.oobletInfo.accessories.wornLbh.uiList.items[(int)OobletAccessory.AccessoryType.wand].transform;
+		var tip = wandRow.Find("btn").GetComponent<ToolTippableUI>();
+		Assert.Equal(("wand", wand.Sprite, wand.DisplayName(false), "remove"), (wandRow.Find("type").GetComponent<ContainedText>().text, wandRow.Find("btn/img").GetComponent<UnityEngine.UI.Image>().sprite, tip.tooltipMessage, tip.aButton));
+		Click(wandRow.Find("btn").gameObject, 1);
+		Assert.Equal(("Your pockets are full!", wand), (UI_ErrorTip.instance.textContainer.text, pip.accessories[0]));
+		InventoryManager.PlayerInv().itms[0].FullyDeplete();
+		Click(wandRow.Find("btn").gameObject);
+		Assert.Equal((0, 1, false, true), (pip.accessories.Count, InventoryManager.PlayerInv().NumberOfThisItem(wand), wandRow.Find("btn").gameObject.activeSelf, wandRow.Find("empty").gameObject.activeSelf));
+	}
+}
