@@ -1,53 +1,35 @@
-using System.Collections.Generic;
-using System.Reflection;
+using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
 public class HoldButtonTests : G0Test
 {
-	readonly List<string> said = new List<string>();
-	GameObject held;
-
-	HoldButton Button()
-	{
-		InputController.I();
-		(held, _) = (new GameObject("held"), new GameObject("es", typeof(EventSystem)));
-		var b = new GameObject("hold").AddComponent<HoldButton>();
-		(b.requiredHoldTime, b.fractionTimeUntilFill, b.filledImage) = (1f, 0.5f, Add<SlicedFilledImage>(b, "fill"));
-		// As its inspector wires it: the hold acts only on persistent listeners.
-		typeof(UnityEngine.Events.UnityEventBase).GetMethod("AddPersistentListener", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-			.Invoke(b.onHeldClick, new object[] { held, "SetActive", false });
-		b.onClick.AddListener(() => said.Add("click"));
-		b.onButtonPressed.AddListener(() => said.Add("down"));
-		b.onButtonReleased.AddListener(() => said.Add("up"));
-		return b;
-	}
-
 	[Fact]
-	public void HoldFiresOnce_TapClicks()
+	public void HoldingTheDialogsYes_FillsThenConfirmsTheDelete_ALetGoStartsOver()
 	{
-		var (b, pad) = (Button(), Rewired.ReInput.players.GetPlayer(0));
-		b.Select();
-		Time.timeScale = 0f;
+		InPlay("Bo");
+		Frames(65, 1f);
+		EngineLoop.Reset();
+		EngineLoop.StartPlayer();
+		ToTheMenu(false);
+		string folder = Directory.GetDirectories(Path.Combine(dataDir, "SaveData"))[0];
+		Click(Menu + "load", 40);
+		var right = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right };
+		ExecuteEvents.Execute(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, right, ExecuteEvents.pointerClickHandler);
+		Frames(2, 0.05f);
+		var yes = GameObject.Find("UIManager/UI/UI_ConfirmationDialog/box/yuh").GetComponent<HoldButton>();
+		EventSystem.current.SetSelectedGameObject(yes.gameObject);
+		Rewired.Player pad = Rewired.ReInput.players.GetPlayer(0);
 		pad.SetButton("Select", true);
-		Frames(7);
-		Assert.Equal((0.4f, true), (Mathf.Round(b.filledImage.fillAmount * 1000) / 1000, held.activeSelf));
-		Frames(5);
-		Assert.Equal((0f, false), (b.filledImage.fillAmount, held.activeSelf));
-		foreach (bool down in new[] { false, true, false })
-		{
-			pad.SetButton("Select", down);
-			Frames(1);
-		}
-		Assert.Equal(new[] { "down", "up", "down", "click", "up" }, said);
-		held.SetActive(true);
-		var press = new PointerEventData(EventSystem.current);
-		ExecuteEvents.Execute(b.gameObject, press, ExecuteEvents.pointerDownHandler);
-		Frames(12);
-		ExecuteEvents.Execute(b.gameObject, press, ExecuteEvents.pointerUpHandler);
-		Click(b);
-		Click(b);
-		Assert.Equal((false, "click", 8), (held.activeSelf, said[7], said.Count));
+		Frames(12, 0.05f);
+		Assert.Equal(0.6f, yes.filledImage.fillAmount, 3);
+		pad.SetButton("Select", false);
+		Frames(1, 0.05f);
+		pad.SetButton("Select", true);
+		Frames(12, 0.05f);
+		Assert.Equal((0.6f, false, true), ((float)System.Math.Round(yes.filledImage.fillAmount, 3), UI_ConfirmationDialog.ClosedOrClosing(), Directory.Exists(folder)));
+		Frames(40, 0.05f);
+		Assert.False(Directory.Exists(folder));
 	}
 }
