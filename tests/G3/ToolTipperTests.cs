@@ -6,32 +6,36 @@ using Scheme = DeveloperSettings.ControlScheme;
 
 public class ToolTipperTests : G3Test
 {
-	[Fact]
-	public void PromptsShowWhileSelected()
+	/// <summary>The program started again on the saved game, the load list opened under that scheme (on a pad that was used), its row selected.</summary>
+	string[] Prompts(Scheme scheme)
 	{
-		var tt = new GameObject("cell").AddComponent<ToolTipper>();
-		(tt.btn1, tt.btn2, tt.click0) = ("info", "split", "move");
-		EventSystem.current.SetSelectedGameObject(tt.gameObject);
+		EngineLoop.Reset();
+		EngineLoop.StartPlayer();
+		ToTheMenu(false);
+		if (scheme == Scheme.controller)
+		{
+			Rewired.Joystick pad = Rewired.ReInput.controllers.AddJoystick("Pad");
+			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", true, pad);
+			Frames(1);
+			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", false, pad);
+		}
+		MetaManager.I().SetControlSchemeTo(scheme);
+		Click(Menu + "load", 40);
+		EventSystem.current.SetSelectedGameObject(UI_MultisaveLoadGame.instance.saves.items[0].transform.Find("btn").gameObject);
 		Frames(2);
-		Assert.Equal(new[] { "", "info", "split", "", "move", "", "" }, UI_Tooltipper.instance.promptTexts.Select(t => t.transform.parent.gameObject.activeSelf ? t.text : ""));
+		string[] shown = UI_Tooltipper.instance.promptTexts.Select(t => t.transform.parent.gameObject.activeSelf ? t.text : "").ToArray();
 		EventSystem.current.SetSelectedGameObject(null);
 		Frames(2);
 		Assert.True(UI_Tooltipper.instance == null);
+		return shown;
 	}
 
-	// As the container's cells call it (internal).
-	static void Set(ToolTipper tt, string method, string label) { typeof(ToolTipper).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tt, new object[] { label }); }
-
 	[Fact]
-	public void Label_OnMouseSlotOnlyForKeyboardAndMouse()
+	public void ASaveInTheLoadList_PromptsLoadAndDelete_OnTheMouseOrThePadButtons()
 	{
-		var tt = new GameObject("cell").AddComponent<ToolTipper>();
-		MetaManager.I().SetControlSchemeTo(Scheme.keyboardAndMouse);
-		Set(tt, "SetBtn0OrMouseClick0", "load");
-		Assert.Equal(("", "load"), (tt.btn0, tt.click0));
-		MetaManager.I().SetControlSchemeTo(Scheme.controller);
-		Set(tt, "SetBtn0OrMouseClick0", "load");
-		Set(tt, "SetBtn1OrMouseClick1", "delete");
-		Assert.Equal(("load", "", "delete", ""), (tt.btn0, tt.click0, tt.btn1, tt.click1));
+		InPlay("Bo");
+		Frames(65, 1f);
+		Assert.Equal(new[] { "", "", "", "", "load", "delete", "" }, Prompts(Scheme.keyboardAndMouse));
+		Assert.Equal(new[] { "load", "delete", "", "", "", "", "" }, Prompts(Scheme.controller));
 	}
 }
