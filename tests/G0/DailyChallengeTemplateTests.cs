@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 using Crop = WorldItemManager.CropTag;
 
@@ -11,8 +12,14 @@ public class DailyChallengeTemplateTests : G0Test
 		tea.Unlock();
 		(WorldItemManager.I().playerHouse.repaired, WorldItemManager.I().playerHouse.buildingSize) = (true, 2);
 		QuestManager.I().BeginDailyChallenges();
-		var d = Assert.Single(QuestManager.I().dailyChallenges);
-		Assert.Equal(("Cook Sweet Tea", tea.outItem.itm.sprite), (d.template.Description(d), d.template.Icon(d.quest.SubQuests()[0])));
+		var today = QuestManager.I().dailyChallenges;
+		Assert.Equal(new[] { "Cook Sweet Tea", "Earn a badge" }, today.ConvertAll(d => d.template.Description(d)).OrderBy(t => t));
+		var cook = today.Find(d => d.template.action == Stats.ActionType.craftItem_specific);
+		Assert.Equal(tea.outItem.itm.sprite, cook.template.Icon(cook.quest.SubQuests()[0]));
+		// With every badge got, none is left to earn.
+		Badges.BadgeManager.I().gotBadges.AddRange(System.Array.ConvertAll(Badges.BadgeLibrary.Get().badges, b => b.tag));
+		QuestManager.I().BeginDailyChallenges();
+		Assert.Equal(Stats.ActionType.craftItem_specific, Assert.Single(QuestManager.I().dailyChallenges).template.action);
 	}
 
 	[Fact]

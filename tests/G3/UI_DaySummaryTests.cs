@@ -34,7 +34,10 @@ public class UI_DaySummaryTests : G3Test
 		Assert.Equal("Crops harvested: <color=#332B4B>7</color> + 18 xp", T(rows[3], "stat/label/text") + " " + T(rows[3], "stat/xp"));
 		Assert.Equal(new[] { "berry x3", "carrot x4" }, rows[3].GetComponentInChildren<ListBehaviourHandler>().uiList.items.Select(d => d.GetComponentInChildren<Image>().sprite.name + " " + T(d.transform, "num")));
 		Assert.Equal((summary.colors[0], HelperMonkey.HexToColor(0x4643AE)), (rows[0].Find("stat").GetComponent<Image>().color, rows[1].Find("stat").GetComponent<Image>().color));
-		Assert.Equal((2, 18f, "2", true), (InventoryManager.I().PlayerLevel, InventoryManager.I().playerXP, summary.levelText.text, summary.doneTooltip.activeSelf));
+		// The gummies earned the gummy earner badge: its row shows the badge, without a number.
+		Assert.Equal("Badges earned: <color=#332B4B>1</color> + 10 xp", T(rows[8], "stat/label/text") + " " + T(rows[8], "stat/xp"));
+		Assert.Equal("badge_gummyEarner ", string.Join(",", rows[8].GetComponentInChildren<ListBehaviourHandler>().uiList.items.Select(d => d.GetComponentInChildren<Image>().sprite.name + " " + T(d.transform, "num"))));
+		Assert.Equal((2, 28f, "2", true), (InventoryManager.I().PlayerLevel, InventoryManager.I().playerXP, summary.levelText.text, summary.doneTooltip.activeSelf));
 	}
 
 	[Fact]
@@ -51,7 +54,7 @@ public class UI_DaySummaryTests : G3Test
 		Click("UIManager/UI/UI_DaySummary/done");
 
 		Assert.Empty(Stats.Statistics.I().loggedActionsSinceSleep);
-		Assert.Equal((1, 1, 1), (GameManager.I().overnightSleepCounter, QuestManager.I().tippytopBecomeActiveAfterSleepCount, QuestManager.I().dailyChallenges.Count));
+		Assert.Equal((1, 1, 2), (GameManager.I().overnightSleepCounter, QuestManager.I().tippytopBecomeActiveAfterSleepCount, QuestManager.I().dailyChallenges.Count));
 		Assert.Equal((TownProjectStatus.doneTimer, 1), (house.status, house.daysInStatus));
 		Assert.True(summary == null);
 		Assert.Equal(("There are new tinstle tasks:", "Build a scanner"), (UI_PlayerLevelUp.instance.msg.text, T(UI_PlayerLevelUp.instance.lbh.uiList.items.Single().transform, "btn/bg/taskName_container/text")));

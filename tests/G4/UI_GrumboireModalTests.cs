@@ -50,15 +50,20 @@ public class UI_GrumboireModalTests : G4Game
 	}
 
 	[Fact]
-	public void Pages_FriendsMet_NoBadgesYet_SpeciesSeen()
+	public void Pages_FriendsMet_BadgesEarnedOrOnTheirWay_SpeciesSeen()
 	{
 		(NPCStatus.Get(NPCName.polt).met, NPCStatus.Get(NPCName.polt).friendshipPoints) = (true, 100);
 		Stats.LoggedOoblet.LogSeen(new OobletStats { species = OobletSpecies.bee });
 		Click(Book + "tabs/friends");
 		var friend = Row(UI_AlmanacFriends.instance.friendsList, 0);
 		Assert.Equal((1, "Polt", "level 1", false), (UI_AlmanacFriends.instance.friendsList.uiList.items.Length, Text(friend.Find("name")), Text(friend.Find("level")), UI_AlmanacFriends.instance.noFriends.activeSelf));
+		Stats.Statistics.I().LogAction(Stats.ActionType.moneyEarned, 1200);
+		Stats.Statistics.I().Log(Stats.ActionType.harvestCrop_specific, 7, Item("WildBerries"), 0);
 		Click(Book + "tabs/badges");
-		Assert.Empty(UI_GrumboireBadges.instance.badgeList.uiList.items);
+		var badges = UI_GrumboireBadges.instance;
+		Assert.Equal(new[] { "Gummy Earner 1000/1000 badge_gummyEarner", "Planter 0/10 badge_planter", "Harvester 7/25 badge_harvester" },
+			System.Array.ConvertAll(badges.badgeList.uiList.items, b => Text(b.transform.Find("name")) + " " + Text(b.transform.Find("progress")) + " " + b.transform.Find("graphic").GetComponent<UnityEngine.UI.Image>().sprite.name));
+		Assert.Equal((Color.white, badges.notEarnedColor), (Row(badges.badgeList, 0).Find("graphic").GetComponent<UnityEngine.UI.Image>().color, Row(badges.badgeList, 2).Find("graphic").GetComponent<UnityEngine.UI.Image>().color));
 		Click(Book + "tabs/almanac");
 		var almanac = UI_GrumboireAlmanac.instance;
 		Assert.Equal(("Bee", "?", 3), (Row(almanac.oobletList.list, 0).GetComponentInChildren<ContainedText>().text, Row(almanac.oobletList.list, 1).GetComponentInChildren<ContainedText>().text, almanac.infoList.uiList.items.Length));
