@@ -14,6 +14,7 @@ public abstract class GameTest : EngineTest, System.IDisposable
     public new void Dispose()
     {
         MetaManager.allowPlay = MetaManager.BuildValidateState.unknown;
+        LocalizedLibrary.runtimeTurnedOnLoc = false;
         base.Dispose();
     }
 

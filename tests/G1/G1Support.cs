@@ -11,14 +11,12 @@ public abstract class G1Test : GameTest, System.IDisposable
 
 	protected G1Test()
 	{
-		ForeignLibraries.LetGo();
 		Interactable.interactablesQuadTree.Clear();
 		Interactable.dynamicInteractables.Clear();
 	}
 
 	public new void Dispose()
 	{
-		LocalizedLibrary.runtimeTurnedOnLoc = false;
 		LocalizedLibrary.lang = LocalizedGroup.Language.de;
 		base.Dispose();
 	}

@@ -5,9 +5,6 @@ public abstract class G3Test : GameTest
 {
 	protected G3Test()
 	{
-		// Other groups' tests still leave libraries of their own in these caches; forgotten, the game loads its own.
-		foreach (var (type, field) in new[] { (typeof(ItemLibrary), "loaded"), (typeof(FullItemLibrary), "loaded"), (typeof(AudioLibrary), "instance"), (typeof(SystemToggle), "instance"), (typeof(TextLibrary), "instance") })
-			type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		UIManager.I();
 	}
 

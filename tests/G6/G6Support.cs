@@ -16,17 +16,6 @@ public abstract class G6Test : GameTest, IDisposable
 	protected G6Test()
 	{
 		Console.SetOut(log);
-		LetGoOfOthers();
-	}
-
-	/// <summary>Until every group's tests read the project's own libraries, some leave one of theirs in a library's
-	/// cache: it is let go, so that the library's Get() loads the project's own.</summary>
-	static void LetGoOfOthers()
-	{
-		foreach (Type t in new[] { typeof(FullItemLibrary), typeof(ItemLibrary), typeof(UILibrary), typeof(FigurineLibrary), typeof(ShopUpgradeStore),
-			typeof(WishiesStore), typeof(WildlandsSystemLibrary), typeof(SystemToggle), typeof(AudioLibrary), typeof(TextLibrary), typeof(LocalizedLibrary) })
-			foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-				if (f.FieldType == t) f.SetValue(null, null);
 	}
 
 	void IDisposable.Dispose()
