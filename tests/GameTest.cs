@@ -63,6 +63,17 @@ public abstract class GameTest : EngineTest, System.IDisposable
         NewGame(name);
     }
 
+    /// <summary>In play, as a loaded scene has it: its main camera, the UI, the input and the player's inventory, past their
+    /// first moments.</summary>
+    protected static void Playing()
+    {
+        new GameObject("Main Camera", typeof(Camera), typeof(CameraLerp)) { tag = "MainCamera" };
+        UIManager.I();
+        InputController.I();
+        InventoryManager.I();
+        Frames(16);
+    }
+
     /// <summary>A pointer click (down, up, click) on the active object at that path, then a moment for it to take effect.</summary>
     protected static void Click(string path, int frames = 20)
     {

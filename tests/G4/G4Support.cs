@@ -13,17 +13,6 @@ public abstract class G4Game : GameTest
 		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
-	/// <summary>In play, as a loaded scene has it: its main camera, the UI, the input and the player's inventory, past their
-	/// first moments.</summary>
-	protected static void Playing()
-	{
-		new GameObject("Main Camera", typeof(Camera), typeof(CameraLerp)) { tag = "MainCamera" };
-		UIManager.I();
-		InputController.I();
-		InventoryManager.I();
-		Frames(16);
-	}
-
 	/// <summary>The player, made from its prefab as the scene loader places it.</summary>
 	protected static Player PlayerPlaced() => Object.Instantiate(DataLibrary.Get().playerPrefab2).GetComponent<Player>();
 

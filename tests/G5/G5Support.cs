@@ -13,17 +13,6 @@ public abstract class G5Game : GameTest
 		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
-	/// <summary>In play, as a loaded scene has it: its main camera, the UI, the input and the player's inventory, past their
-	/// first moments.</summary>
-	protected static void Playing()
-	{
-		new GameObject("Main Camera", typeof(Camera), typeof(CameraLerp)) { tag = "MainCamera" };
-		UIManager.I();
-		InputController.I();
-		InventoryManager.I();
-		Frames(16);
-	}
-
 	protected static CollectableItem Item(string name) => FullItemLibrary.Get().GetItem(name);
 	protected static T Get<T>() where T : UI_Panel => UIManager.I().GetPanel<T>();
 	protected static GameObject Row(ListBehaviourHandler list, int i) => list.uiList.items[i];
