@@ -26,8 +26,12 @@ public class PurchaseableItem : MonoBehaviour, IInteractable
 		ManagerSingleton<UIManager>.I().GetPanel<UI_Purchase_New2>().Init(this);
 	}
 
+	/// <summary>
+	/// The HUD's header: the currency as its mode, the item's name, and its price in that currency.
+	/// </summary>
 	public string[] FetchHeaders()
 	{
-		return new string[] { sellItem.item.DisplayName() };
+		PurchaseHook.Currency currency = hook != null ? hook.currency : PurchaseHook.Currency.gummies;
+		return new string[] { currency.ToString(), sellItem.item.DisplayName(), sellItem.item.BuyPrice(sellItem.onSale, currency).ToString() };
 	}
 }

@@ -47,4 +47,18 @@ public class UI_TooltipHUDTests : G7Test
 		UI_TooltipHUD.FarmingModeText();
 		Equal("exit farming mode", Str(hud.farmingModeTooltip.transform));
 	}
+
+	[Fact]
+	public void AnItemOnAShelf_HeadsThePromptWithItsNameAndPrice()
+	{
+		new GameObject("camera", typeof(Camera)).tag = "MainCamera";
+		var shelf = new GameObject("shelf").AddComponent<PurchaseHook>();
+		var hat = new GameObject("hat").AddComponent<PurchaseableItem>();
+		(hat.hook, hat.sellItem) = (shelf, new ShopInventory.ShopItem { item = FullItemLibrary.Get().GetItem("FloppyHat") });
+		InputController.I().lookingAt = hat.gameObject.AddComponent<Interactable>();
+		var hud = Open<UI_TooltipHUD>();
+		Frames(2);
+		True(hud.header.activeSelf && hud.header_detailsGummies.activeSelf && !hud.header_detailsGeneric.activeSelf);
+		Equal(("Floppy Hat", hat.sellItem.item.BuyPrice().ToString()), (hud.headerText.text, hud.header_detailsGummies.GetComponent<ContainedText>().text));
+	}
 }
