@@ -12,7 +12,7 @@ public class UI_MailMessageTests : G5Game
 	}
 
 	[Fact]
-	public void Letter_TypedThenSigned_ThenCloses()
+	public void Letter_TypedThenSigned_ThenClosesGivingItsGift()
 	{
 		var letter = Get<UI_MailMessage>();
 		letter.Init(mail);
@@ -21,8 +21,11 @@ public class UI_MailMessageTests : G5Game
 		Tap("UIManager/UI/UI_MailMessage/done");
 		Assert.Equal(("Hi Pip, or Pip! Welcome to town.", false), (Txt(page, "msg"), letter.closing));
 		Frames(2);
+		int money = InventoryManager.I().money;
 		Tap("UIManager/UI/UI_MailMessage/done");
 		Assert.True(Txt(page, "msg/end") == "- Polt xx" && letter.closing);
+		Assert.NotNull(UIManager.I().GetOpenPanel<UI_JunkGet_Simple>());
+		Assert.Equal(money + 25, InventoryManager.I().money);
 	}
 
 	[Fact]
