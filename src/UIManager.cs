@@ -41,6 +41,8 @@ public class UIManager : ManagerSingleton<UIManager>
 	{
 		GameObject cam = new GameObject("UICam", typeof(Camera));
 		cam.transform.SetParent(transform, false);
+		// A camera-space canvas lies in front of its camera (at its plane distance).
+		cam.transform.localPosition = new Vector3(0f, 0f, -100f);
 		uiCamera = cam.GetComponent<Camera>();
 		uiCamera.orthographic = true;
 
@@ -49,6 +51,10 @@ public class UIManager : ManagerSingleton<UIManager>
 		canvas.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
 		canvas.GetComponent<Canvas>().worldCamera = uiCamera;
 		uiRoot = canvas.transform;
+		// The panels' root holds the canvas settings too: a panel's part may look for its canvas at transform.root.
+		Canvas rootCanvas = gameObject.AddComponent<Canvas>();
+		rootCanvas.renderMode = RenderMode.ScreenSpaceCamera;
+		rootCanvas.worldCamera = uiCamera;
 
 		// New panels wait here, inactive, until their instance is recorded.
 		staging = new GameObject("Staging").transform;

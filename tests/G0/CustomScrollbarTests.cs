@@ -8,31 +8,30 @@ public class CustomScrollbarTests : G0Test
 	RectTransform content;
 	Image bar, bg;
 
-	CustomScrollbar Bar(bool draggable = false)
+	// The printer's figurine list and its scrollbar, as the printer opens them; the list as tall as its layout makes it.
+	CustomScrollbar Bar(float listHeight)
 	{
-		var canvas = new GameObject("canvas", typeof(RectTransform), typeof(Canvas));
-		canvas.SetActive(false);
-		var sb = Add<CustomScrollbar>(canvas.transform, "scrollbar");
-		(sb.bg, sb.bar, sb.mouseDraggable) = ((bg = Add<Image>(sb, "bg")).rectTransform, (bar = Add<Image>(sb, "bg/bar")).rectTransform, draggable);
-		(sb.bg.sizeDelta, sb.bar.sizeDelta, sb.barDragColor) = (new Vector2(20, 400), new Vector2(20, 100), Color.red);
-		var mask = sb.simpleScroller2 = Add<SimpleScroller2>(canvas.transform, "mask");
-		mask.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
-		(content = mask.scrollRect = Add<RectTransform>(mask, "content")).sizeDelta = new Vector2(100, 400);
-		canvas.SetActive(true);
+		new GameObject("printer").AddComponent<ThreeDeePrinter>();
+		var printer = UIManager.I().GetPanel<UI_Printer>();
+		printer.Init();
+		CustomScrollbar sb = printer.scrollbar;
+		(bar, bg) = (sb.bar.GetComponent<Image>(), sb.bg.GetComponent<Image>());
+		(content = sb.simpleScroller2.scrollRect).sizeDelta = new Vector2(600, listHeight);
+		Frames(1);
 		return sb;
 	}
 
 	[Fact]
 	public void BarShowsVisibleShareWhereScrolled()
 	{
-		var sb = Bar();
-		content.anchoredPosition = new Vector2(0, 150);
+		var sb = Bar(2000);
+		content.anchoredPosition = new Vector2(0, 500);
 		Frames(1);
-		Assert.Equal((100f, -150f), (sb.bar.sizeDelta.y, sb.bar.anchoredPosition.y));
-		content.anchoredPosition = new Vector2(0, 350);
+		Assert.Equal((125f, -125f), (sb.bar.sizeDelta.y, sb.bar.anchoredPosition.y));
+		content.anchoredPosition = new Vector2(0, 1900);
 		Frames(1);
-		Assert.Equal((50f, -350f), (sb.bar.sizeDelta.y, sb.bar.anchoredPosition.y));
-		content.sizeDelta = new Vector2(100, 80);
+		Assert.Equal((25f, -475f), (sb.bar.sizeDelta.y, sb.bar.anchoredPosition.y));
+		content.sizeDelta = new Vector2(600, 300);
 		Frames(1);
 		Assert.False(bar.enabled || bg.enabled);
 	}
@@ -40,13 +39,15 @@ public class CustomScrollbarTests : G0Test
 	[Fact]
 	public void MouseDragScrolls()
 	{
-		MetaManager.I().UserPrefs().controlMode = 1;
-		var sb = Bar(true);
+		var sb = Bar(2000);
 		Color start = bar.color;
-		sb.OnPointerDown(new PointerEventData(null) { position = new Vector2(0, 20) });
-		Assert.Equal(Color.red, bar.color);
-		sb.OnDrag(new PointerEventData(null) { position = new Vector2(0, -130) });
+		// Presses 10 below the bar's top and drags it 100 further down the track (bg 500, bar 125: 375 of travel).
+		System.Func<float, Vector2> below = d => UIManager.I().UICam().WorldToScreenPoint(sb.bar.TransformPoint(new Vector3(0, -d, 0)));
+		sb.OnPointerDown(new PointerEventData(null) { position = below(10) });
+		Assert.Equal(sb.barDragColor, bar.color);
+		sb.OnDrag(new PointerEventData(null) { position = below(110) });
 		sb.OnPointerUp(null);
-		Assert.Equal((150f, start), (content.anchoredPosition.y, bar.color));
+		Assert.Equal(start, bar.color);
+		Assert.Equal(400f, content.anchoredPosition.y, 2);
 	}
 }

@@ -16,7 +16,8 @@ public class UI_LookAtThisTests : G5Game
 		Assert.Equal((3f, 4f, 0f), (look.circle.position.x, look.circle.position.y, look.circle.anchoredPosition3D.z));
 		(look.match, Screen.width, Screen.height, look.matchPosition) = (null, 1280, 720, new Vector3(1920f, 1080f));
 		Frames(1);
-		Near(UIManager.I().UICam().transform.position + new Vector3(5f * 16f / 9f, 5f, look.circle.position.z), look.circle.position);
+		Vector3 cam = UIManager.I().UICam().transform.position;
+		Near(new Vector3(cam.x + 5f * 16f / 9f, cam.y + 5f, look.circle.position.z), look.circle.position);
 		look.OverrideSizeAndColour(Color.red, 2f);
 		Assert.All(look.GetComponentsInChildren<Image>(), i => Assert.Equal(Color.red, i.color));
 		Assert.Equal((2f, 0.4f), (look.GetComponentInChildren<SinScaleAnimate>().offset, look.canvasAlpha.alpha));
