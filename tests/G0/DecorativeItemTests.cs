@@ -14,8 +14,10 @@ public class DecorativeItemTests : G0Test
 		floor.SpecialMeshRender(mr.gameObject);
 		Assert.Equal((GraphicsLibrary.Get().biggerSwatch, new Vector2(0.6f, 0.1f)), (mr.materials[0], mr.materials[1].mainTextureOffset));
 		Assert.Equal((true, true, true, false), (paint.IsGivenCategory(Cat.Paint), floor.IsGivenCategory(Cat.Flooring), walls.IsGivenCategory(Cat.Wallpaper), paint.IsWallpaper()));
-		var ui = new GameObject("ui", typeof(RectTransform)).AddComponent<RenderUIMesh>();
-		walls.RenderUIMesh(ui);
+		// Given as a reward, the wallpaper shows its pattern on the reward panel.
+		var junk = UIManager.I().GetPanel<UI_JunkGet_Simple>();
+		junk.Go(new[] { new Reward { rewardType = Reward.RewardType.item, item = walls, quantity = 1 } });
+		RenderUIMesh ui = junk.rewardMesh;
 		Material m = ui.GetRendereredMesh().GetComponent<MeshRenderer>().materials[1];
 		Assert.Equal((new Vector2(0.15f, 0.3f), Color.red), (m.mainTextureOffset, m.color));
 	}
