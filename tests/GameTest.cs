@@ -11,10 +11,13 @@ public abstract class GameTest : EngineTest, System.IDisposable
         EngineLoop.StartPlayer();
     }
 
+    /// <summary>The game's statics go back to what a new start of the program has.</summary>
     public new void Dispose()
     {
         MetaManager.allowPlay = MetaManager.BuildValidateState.unknown;
         LocalizedLibrary.runtimeTurnedOnLoc = false;
+        UI_DepositTest.heldCell = null;
+        UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
         base.Dispose();
     }
 

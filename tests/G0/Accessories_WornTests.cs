@@ -7,7 +7,6 @@ public class Accessories_WornTests : G0Test
 	public void TheJournalShowsWhatItWears_AClickTakesItOff_UnlessPocketsAreFull()
 	{
 		BehindTheCheck();
-		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 		new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
 		UIManager.I();
 		InputController.I();

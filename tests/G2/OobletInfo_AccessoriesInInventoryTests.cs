@@ -8,7 +8,6 @@ public class OobletInfo_AccessoriesInInventoryTests : G2Test
 	public void AClickPutsOnOrTakesOff_AWandNeedsHands()
 	{
 		BehindTheCheck();
-		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 		UIManager.I();
 		InputController.I();
 		Frames(16);

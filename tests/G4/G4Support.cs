@@ -9,8 +9,6 @@ public abstract class G4Game : GameTest
 	protected G4Game()
 	{
 		BehindTheCheck();
-		UI_DepositTest.heldCell = null;
-		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
 	/// <summary>The player, made from its prefab as the scene loader places it.</summary>

@@ -9,8 +9,6 @@ public abstract class G5Game : GameTest
 	protected G5Game()
 	{
 		BehindTheCheck();
-		UI_DepositTest.heldCell = null;
-		UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
 	}
 
 	protected static CollectableItem Item(string name) => FullItemLibrary.Get().GetItem(name);
