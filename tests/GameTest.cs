@@ -6,18 +6,19 @@ using Xunit;
 /// data (src/Resources). Panels come from their own views through UIManager; libraries through their own Get().</summary>
 public abstract class GameTest : EngineTest, System.IDisposable
 {
+    /// <summary>The game's statics that a test may have changed go back to what a new start of the program has (the
+    /// clock is at frame 0 here, as then), and the player starts.</summary>
     protected GameTest()
     {
-        EngineLoop.StartPlayer();
-    }
-
-    /// <summary>The game's statics go back to what a new start of the program has.</summary>
-    public new void Dispose()
-    {
-        MetaManager.allowPlay = MetaManager.BuildValidateState.unknown;
         LocalizedLibrary.runtimeTurnedOnLoc = false;
         UI_DepositTest.heldCell = null;
         UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
+        EngineLoop.StartPlayer();
+    }
+
+    public new void Dispose()
+    {
+        MetaManager.allowPlay = MetaManager.BuildValidateState.unknown;
         base.Dispose();
     }
 
