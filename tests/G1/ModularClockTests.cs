@@ -1,24 +1,14 @@
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ModularClockTests : G1Test
 {
-	// The HUD's clock as its scene holds it, inactive until the game runs.
+	// The clock as a scene holds it: the project's prefab, placed once the game runs.
 	static ModularClock Clock()
 	{
-		var go = new GameObject("clock");
-		go.SetActive(false);
-		var clock = go.AddComponent<ModularClock>();
-		(clock.day, clock.clockHand, clock.weather) = (Child(go, "day").AddComponent<TextMeshProUGUI>(), Child(go, "hand").transform, Child(go, "weather").AddComponent<Image>());
-		(clock.sleepSoonAlert, clock.sleepyAlert) = (Child(go, "sleepSoon"), Child(go, "sleepy"));
-		(clock.rainyNight, clock.rainyDay, clock.sunnyNight, clock.sunnyDay) = (Blank<Sprite>("rainyNight"), Blank<Sprite>("rainyDay"), Blank<Sprite>("sunnyNight"), Blank<Sprite>("sunnyDay"));
-		(clock.stormyNight, clock.stormyDay, clock.snowyDay, clock.snowyNight) = (Blank<Sprite>("stormyNight"), Blank<Sprite>("stormyDay"), Blank<Sprite>("snowyDay"), Blank<Sprite>("snowyNight"));
 		GM.gameRunning = true;
 		GM.currentState = GameManager.GameState.dialogue;
-		go.SetActive(true);
-		return clock;
+		return Object.Instantiate(Resources.Load<GameObject>("Prefabs/ModularClock")).GetComponent<ModularClock>();
 	}
 
 	[Fact]
