@@ -55,7 +55,7 @@ public class BootTests : GameTest
         System.Action onQuit = () => quit = true;
         Application.quitting += onQuit;
         ToTheMenu();
-        Click(Menu + "quit");
+        Click(MainMenuButtons + "quit");
         Application.quitting -= onQuit;
         Assert.True(quit);
     }

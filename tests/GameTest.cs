@@ -38,7 +38,7 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Frames(90, 0.05f);
     }
 
-    protected const string Menu = "UIManager/UI/UI_NewMainMenu/buttons/";
+    protected const string MainMenuButtons = "UIManager/UI/UI_NewMainMenu/buttons/";
 
     /// <summary>Booted to the main menu: the EULA agreed to on a fresh data folder, the news panel's Play.</summary>
     protected static void ToTheMenu(bool fresh = true)
@@ -51,7 +51,7 @@ public abstract class GameTest : EngineTest, System.IDisposable
     /// <summary>New Game from the menu, the name typed into the keyboard's field, Done.</summary>
     protected static void NewGame(string name)
     {
-        Click(Menu + "newGame");
+        Click(MainMenuButtons + "newGame");
         Frames(40, 0.05f);
         Assert.NotNull(Opened<UI_SaveFileCreator2>());
         UI_NewOnScreenKeyboard.instance.inputField.text = name;
@@ -103,6 +103,12 @@ public abstract class GameTest : EngineTest, System.IDisposable
         EngineLoop.Step(0.05f);
         player.SetButton(action, false);
         EngineLoop.Step(0.05f);
+    }
+
+    /// <summary>One of the project's items, by its asset name.</summary>
+    protected static CollectableItem Item(string name)
+    {
+        return FullItemLibrary.Get().GetItem(name);
     }
 
     protected static T Opened<T>() where T : UI_Panel

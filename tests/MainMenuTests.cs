@@ -10,7 +10,7 @@ public class MainMenuTests : GameTest
 {
     static UI_MultisaveLoadGame Load()
     {
-        Click(Menu + "load");
+        Click(MainMenuButtons + "load");
         Frames(40, 0.05f);
         return Opened<UI_MultisaveLoadGame>();
     }
@@ -51,7 +51,7 @@ public class MainMenuTests : GameTest
     public void WithoutTheCheck_NewGameStopsAtTheMenu()
     {
         ToTheMenu();
-        Click(Menu + "newGame");
+        Click(MainMenuButtons + "newGame");
         Frames(40, 0.05f);
         Assert.Null(Opened<UI_SaveFileCreator2>());
         Assert.False(Player.HasInstance);
@@ -142,7 +142,7 @@ public class MainMenuTests : GameTest
         Frames(1, 0.05f);
         input.SetButton("QuestToggle", false, pad);
         MetaManager.I().SetControlSchemeTo(DeveloperSettings.ControlScheme.controller);
-        Click(Menu + "newGame");
+        Click(MainMenuButtons + "newGame");
         Frames(40, 0.05f);
         var keyboard = Opened<UI_NewOnScreenKeyboard>();
         Assert.False(keyboard.keyboardGrp.activeSelf);
@@ -161,7 +161,7 @@ public class MainMenuTests : GameTest
     {
         BehindTheCheck();
         ToTheMenu();
-        Click(Menu + "newGame");
+        Click(MainMenuButtons + "newGame");
         Frames(40, 0.05f);
         var keyboard = Opened<UI_NewOnScreenKeyboard>();
         keyboard.inputField.text = "a";
@@ -181,7 +181,7 @@ public class MainMenuTests : GameTest
     {
         BehindTheCheck();
         ToTheMenu();
-        Click(Menu + "newGame");
+        Click(MainMenuButtons + "newGame");
         Frames(40, 0.05f);
         Press("Cancel");
         Frames(5, 0.05f);

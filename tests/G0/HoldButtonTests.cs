@@ -14,7 +14,7 @@ public class HoldButtonTests : G0Test
 		EngineLoop.StartPlayer();
 		ToTheMenu(false);
 		string folder = Directory.GetDirectories(Path.Combine(dataDir, "SaveData"))[0];
-		Click(Menu + "load", 40);
+		Click(MainMenuButtons + "load", 40);
 		var right = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right };
 		ExecuteEvents.Execute(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, right, ExecuteEvents.pointerClickHandler);
 		Frames(2, 0.05f);

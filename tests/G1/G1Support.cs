@@ -43,11 +43,7 @@ public abstract class G1Test : GameTest, System.IDisposable
 	}
 
 	/// <summary>A pointer click on the object, and one frame: for what shows only a moment (an error tip).</summary>
-	protected static void Tap(GameObject target)
-	{
-		UnityEngine.EventSystems.ExecuteEvents.Execute(target, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
-		EngineLoop.Step(0.05f);
-	}
+	protected static void Tap(GameObject target) => Click(target, 1);
 
 	protected static string TextAt(Component root, string path) => root.transform.Find(path).GetComponent<TMP_Text>().text;
 

@@ -37,7 +37,6 @@ public abstract class G2Test : GameTest
 		return c;
 	}
 
-	protected static CollectableItem Item(string name) => FullItemLibrary.Get().GetItem(name);
 	protected static T Item<T>(string name) where T : CollectableItem => (T)Item(name);
 
 	protected static List<string> Played() => AudioManager.I().GetComponentsInChildren<AudioSource>().Select(a => a.clip.name).ToList();

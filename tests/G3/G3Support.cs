@@ -8,7 +8,6 @@ public abstract class G3Test : GameTest
 		UIManager.I();
 	}
 
-	protected static CollectableItem Item(string name) { return FullItemLibrary.Get().GetItem(name); }
 	protected static int Held(CollectableItem item) { return InventoryManager.PlayerInv().NumberOfThisItem(item); }
 	// The player's prefab, put in the scene as GameManager places it.
 	protected static Player PlayerAt(Vector3 at)

@@ -20,7 +20,7 @@ public class ToolTipperTests : G3Test
 			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", false, pad);
 		}
 		MetaManager.I().SetControlSchemeTo(scheme);
-		Click(Menu + "load", 40);
+		Click(MainMenuButtons + "load", 40);
 		EventSystem.current.SetSelectedGameObject(UI_MultisaveLoadGame.instance.saves.items[0].transform.Find("btn").gameObject);
 		Frames(2);
 		string[] shown = UI_Tooltipper.instance.promptTexts.Select(t => t.transform.parent.gameObject.activeSelf ? t.text : "").ToArray();

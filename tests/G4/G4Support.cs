@@ -18,7 +18,6 @@ public abstract class G4Game : GameTest
 
 	protected static InventoryManager Inv => InventoryManager.I();
 	protected static GameManager Game => GameManager.I();
-	protected static CollectableItem Item(string name) => FullItemLibrary.Get().GetItem(name);
 	protected static int Has(CollectableItem item) => InventoryManager.PlayerInv().NumberOfThisItem(item);
 	protected static void Give(CollectableItem item, int n) { InventoryManager.PlayerInv().Add(item, n, false); }
 	protected static T Get<T>() where T : UI_Panel => UIManager.I().GetPanel<T>();

@@ -11,7 +11,6 @@ public abstract class G5Game : GameTest
 		BehindTheCheck();
 	}
 
-	protected static CollectableItem Item(string name) => FullItemLibrary.Get().GetItem(name);
 	protected static T Get<T>() where T : UI_Panel => UIManager.I().GetPanel<T>();
 	protected static GameObject Row(ListBehaviourHandler list, int i) => list.uiList.items[i];
 	protected static string Txt(Component root, string path) => root.transform.Find(path).GetComponent<TMP_Text>().text;

@@ -35,11 +35,7 @@ public abstract class G6Test : GameTest, IDisposable
 	protected static void Pick(ListBehaviourHandler lbh, int i) => Tap(Row(lbh, i).GetComponentInChildren<Button>().gameObject);
 
 	/// <summary>A click, and the frame it is seen in.</summary>
-	protected static void Tap(GameObject target)
-	{
-		ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-		EngineLoop.Step(0.05f);
-	}
+	protected static void Tap(GameObject target) => Click(target, 1);
 
 	protected static void Tap(Component root, string path) => Tap(root.transform.Find(path).gameObject);
 
