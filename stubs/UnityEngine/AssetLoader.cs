@@ -101,12 +101,10 @@ namespace UnityEngine
             return Load(dot > slash ? key.Substring(0, dot) : key, type);
         }
 
-        /// <summary>EngineLoop.Reset: what was read from the files goes with the run, so that a static still holding it
-        /// (a library's own cache) finds it destroyed and reads the file again, as a fresh start of the player would.</summary>
+        /// <summary>EngineLoop.Reset: what was read from the files goes with the run, so that the next load reads the file
+        /// again, as a fresh start of the player would.</summary>
         internal static void Forget()
         {
-            foreach (Object obj in s_Files.Values)
-                if (!ReferenceEquals(obj, null)) obj.m_Destroyed = true;
             s_Files.Clear();
         }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         static readonly List<(Object obj, float at)> s_Destroys = new List<(Object, float)>();
-        static readonly List<Object> s_AssetsBefore = new List<Object>();
         static float s_FixedTime;
         const float FixedDeltaTime = 0.02f;
 
@@ -47,9 +46,6 @@ namespace UnityEngine
         /// [RuntimeInitializeOnLoadMethod] (host/ and tests call this; no game file does).</summary>
         public static void StartPlayer()
         {
-            // A player that starts has made no asset yet: one still held from a run before (a library's static cache) is gone.
-            foreach (Object asset in s_AssetsBefore) asset.m_Destroyed = true;
-            s_AssetsBefore.Clear();
             try { System.Reflection.Assembly.Load("Game"); }
             catch (System.IO.IOException) { }
             var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
@@ -71,8 +67,9 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components) c.m_Destroyed = true;
             }
             GameObjects.Clear();
+            // Nothing made or read in the run outlives it: a static cache still holding an asset finds it destroyed.
+            foreach (Object asset in Assets) asset.m_Destroyed = true;
             AssetLoader.Forget();
-            s_AssetsBefore.AddRange(Assets);
             Assets.Clear();
             Behaviours.Clear();
             Coroutines.Clear();
