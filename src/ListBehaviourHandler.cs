@@ -150,7 +150,18 @@ public class ListBehaviourHandler : MonoBehaviour
 			return;
 		}
 		index = Mathf.Clamp(index, 0, uiList.items.Length - 1);
-		ManagerSingleton<UIManager>.I().SelectAButton(uiList.items[index].transform);
+		// The row itself, else the nearest row that has something to select (a row may hide its button).
+		for (int d = 0; d < uiList.items.Length; d++)
+		{
+			foreach (int i in new[] { index + d, index - d })
+			{
+				if (i >= 0 && i < uiList.items.Length && uiList.items[i].GetComponentInChildren<Selectable>() != null)
+				{
+					ManagerSingleton<UIManager>.I().SelectAButton(uiList.items[i].transform);
+					return;
+				}
+			}
+		}
 	}
 
 	int SelectedIndex()

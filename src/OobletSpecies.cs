@@ -4,5 +4,6 @@
 public enum OobletSpecies
 {
 	chickadingding,
-	bee
+	bee,
+	mossbun
 }

@@ -51,6 +51,8 @@ public class UIManager : ManagerSingleton<UIManager>
 		canvas.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
 		canvas.GetComponent<Canvas>().worldCamera = uiCamera;
 		uiRoot = canvas.transform;
+		// The engine sizes a camera-space canvas to its camera's view: a hundredth of a world unit a canvas unit.
+		uiRoot.localScale = Vector3.one * 0.01f;
 		// The panels' root holds the canvas settings too: a panel's part may look for its canvas at transform.root.
 		Canvas rootCanvas = gameObject.AddComponent<Canvas>();
 		rootCanvas.renderMode = RenderMode.ScreenSpaceCamera;

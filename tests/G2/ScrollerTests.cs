@@ -1,30 +1,57 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
 public class ScrollerTests : G2Test
 {
-	[Fact]
-	public void AControllerScrollsCellsToTheSelection_ArrowsShowMore()
+	// The journal's accessory slots of an ooblet wearing a wand and shoes, a row a cell below the other as the list's
+	// layout places them (the box shows one row); a click takes the wand off.
+	Scroller WandTakenOff(bool onAPad)
 	{
-		Transform canvas = Kid<Canvas>(null, "canvas").transform;
-		canvas.localScale = Vector3.one * 0.01f;
-		var s = Kid<Scroller>(canvas, "scroller");
-		s.cellSize = 100;
-		s.scrollRect = (RectTransform)Kid(s.transform, "content");
-		(s.minPosition = Kid(s.transform, "min")).localPosition = Vector3.down * 250;
-		(s.maxPosition = Kid(s.transform, "max")).localPosition = Vector3.up * 50;
-		s.theresMoreUpArrow = Kid<Image>(s.transform, "up");
-		s.theresMoreDownArrow = Kid<Image>(s.transform, "down");
-		for (int i = 0; i < 5; i++) Kid<Button>(s.scrollRect, "row" + i).transform.localPosition = Vector3.down * 100 * i;
-		Scheme(DeveloperSettings.ControlScheme.controller);
-		Frames(1);
-		False(s.theresMoreUpArrow.enabled);
-		True(s.theresMoreDownArrow.enabled);
-		UIManager.I().SelectAButton(s.scrollRect.Find("row3"));
+		BehindTheCheck();
+		UIManager.I();
+		InputController.I();
+		Frames(16);
+		if (onAPad)
+		{
+			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", true, Rewired.ReInput.controllers.AddJoystick("Pad"));
+			Frames(1);
+			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", false);
+			MetaManager.I().SetControlSchemeTo(DeveloperSettings.ControlScheme.controller);
+		}
+		var pip = new OobletStats { species = OobletSpecies.mossbun, NickName = "Pip", status = OobletStats.Status.following };
+		pip.accessories = new System.Collections.Generic.List<OobletAccessory> { Item<OobletAccessory>("StarWand"), Item<OobletAccessory>("BouncyShoes") };
+		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = pip });
+		Press("Grumboire");
+		Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+		Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0]);
+		Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/accessories");
+		Accessories_Worn worn = UI_GrumboireNewOoblets.instance.oobletInfo.accessories;
+		GameObject[] rows = worn.wornLbh.uiList.items;
+		for (int i = 0; i < rows.Length; i++) rows[i].transform.localPosition = Vector3.down * 100 * i;
+		Click(rows[0]);
+		Frames(10);
+		return worn.GetComponent<Scroller>();
+	}
+
+	[Fact]
+	public void OnAPad_TheSelectionFallingToTheNextRowScrollsItIn()
+	{
+		Scroller s = WandTakenOff(true);
+		Equal(100f, s.scrollRect.anchoredPosition.y, 3);
+	}
+
+	[Fact]
+	public void TheWheelScrollsWithinTheRows_ArrowsShowMore()
+	{
+		Scroller s = WandTakenOff(false);
+		Equal((false, true), (s.theresMoreUpArrow.enabled, s.theresMoreDownArrow.enabled));
+		Rewired.ReInput.players.GetPlayer(0).SetAxis("Scroll", -1);
 		Frames(5);
 		Equal(100f, s.scrollRect.anchoredPosition.y, 3);
-		True(s.theresMoreUpArrow.enabled);
+		Equal((false, false), (s.theresMoreUpArrow.enabled, s.theresMoreDownArrow.enabled));
+		Rewired.ReInput.players.GetPlayer(0).SetAxis("Scroll", 1);
+		Frames(5);
+		Equal(0f, s.scrollRect.anchoredPosition.y, 3);
 	}
 }
