@@ -95,6 +95,17 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Frames(frames, 0.05f);
     }
 
+    /// <summary>A pad plugged in and a button on it pressed, and the controls switched to the controller.</summary>
+    protected static void PickUpAPad()
+    {
+        Rewired.Player input = Rewired.ReInput.players.GetPlayer(0);
+        Rewired.Joystick pad = Rewired.ReInput.controllers.AddJoystick("Pad");
+        input.SetButton("QuestToggle", true, pad);
+        Frames(1, 0.05f);
+        input.SetButton("QuestToggle", false, pad);
+        MetaManager.I().SetControlSchemeTo(DeveloperSettings.ControlScheme.controller);
+    }
+
     /// <summary>A Rewired action held for one frame.</summary>
     protected static void Press(string action)
     {

@@ -136,12 +136,7 @@ public class MainMenuTests : GameTest
     {
         BehindTheCheck();
         ToTheMenu();
-        Rewired.Player input = Rewired.ReInput.players.GetPlayer(0);
-        Rewired.Joystick pad = Rewired.ReInput.controllers.AddJoystick("Pad");
-        input.SetButton("QuestToggle", true, pad);
-        Frames(1, 0.05f);
-        input.SetButton("QuestToggle", false, pad);
-        MetaManager.I().SetControlSchemeTo(DeveloperSettings.ControlScheme.controller);
+        PickUpAPad();
         Click(MainMenuButtons + "newGame");
         Frames(40, 0.05f);
         var keyboard = Opened<UI_NewOnScreenKeyboard>();

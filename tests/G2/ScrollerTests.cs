@@ -12,13 +12,7 @@ public class ScrollerTests : G2Test
 		UIManager.I();
 		InputController.I();
 		Frames(16);
-		if (onAPad)
-		{
-			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", true, Rewired.ReInput.controllers.AddJoystick("Pad"));
-			Frames(1);
-			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", false);
-			MetaManager.I().SetControlSchemeTo(DeveloperSettings.ControlScheme.controller);
-		}
+		if (onAPad) PickUpAPad();
 		var pip = new OobletStats { species = OobletSpecies.mossbun, NickName = "Pip", status = OobletStats.Status.following };
 		pip.accessories = new System.Collections.Generic.List<OobletAccessory> { Item<OobletAccessory>("StarWand"), Item<OobletAccessory>("BouncyShoes") };
 		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = pip });

@@ -12,14 +12,8 @@ public class ToolTipperTests : G3Test
 		EngineLoop.Reset();
 		EngineLoop.StartPlayer();
 		ToTheMenu(false);
-		if (scheme == Scheme.controller)
-		{
-			Rewired.Joystick pad = Rewired.ReInput.controllers.AddJoystick("Pad");
-			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", true, pad);
-			Frames(1);
-			Rewired.ReInput.players.GetPlayer(0).SetButton("QuestToggle", false, pad);
-		}
-		MetaManager.I().SetControlSchemeTo(scheme);
+		if (scheme == Scheme.controller) PickUpAPad();
+		else MetaManager.I().SetControlSchemeTo(scheme);
 		Click(MainMenuButtons + "load", 40);
 		EventSystem.current.SetSelectedGameObject(UI_MultisaveLoadGame.instance.saves.items[0].transform.Find("btn").gameObject);
 		Frames(2);
