@@ -12,15 +12,10 @@ public class Accessories_WornTests : G0Test
 		InputController.I();
 		Frames(16);
 		var wand = Item<OobletAccessory>("StarWand");
-		var pip = new OobletStats { species = OobletSpecies.bee, NickName = "Pip", status = OobletStats.Status.following };
+		var pip = new OobletStats { species = OobletSpecies.bee, NickName = "Pip" };
 		pip.accessories = new System.Collections.Generic.List<OobletAccessory> { wand };
-		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = pip });
 		foreach (InventoryCell cell in InventoryManager.PlayerInv().itms) cell.SetItemAndQuantity(Item<CollectableItem>("Caroot"), 1);
-		Press("Grumboire");
-		Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
-		Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0]);
-		Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/accessories");
-		Transform wandRow = UI_GrumboireNewOoblets.instance.oobletInfo.accessories.wornLbh.uiList.items[(int)OobletAccessory.AccessoryType.wand].transform;
+		Transform wandRow = ToItsAccessories(pip).wornLbh.uiList.items[(int)OobletAccessory.AccessoryType.wand].transform;
 		var tip = wandRow.Find("btn").GetComponent<ToolTippableUI>();
 		Assert.Equal(("wand", wand.Sprite, wand.DisplayName(false), "remove"), (wandRow.Find("type").GetComponent<ContainedText>().text, wandRow.Find("btn/img").GetComponent<UnityEngine.UI.Image>().sprite, tip.tooltipMessage, tip.aButton));
 		Click(wandRow.Find("btn").gameObject, 1);

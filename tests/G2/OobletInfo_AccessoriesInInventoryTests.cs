@@ -15,13 +15,7 @@ public class OobletInfo_AccessoriesInInventoryTests : G2Test
 		Inv().Add(wand);
 		Inv().Add(Item("Caroot"));
 		var pip = Ooblet("Pip");
-		pip.status = OobletStats.Status.following;
-		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = pip });
-		Press("Grumboire");
-		Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
-		var info = UI_GrumboireNewOoblets.instance.oobletInfo;
-		Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0]);
-		Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/accessories");
+		var info = ToItsAccessories(pip).oobletInfo;
 		var list = info.accessoriesInInventory.lbh;
 		Single(list.uiList.items);
 		Click(list.uiList.items[0]);

@@ -13,14 +13,9 @@ public class ScrollerTests : G2Test
 		InputController.I();
 		Frames(16);
 		if (onAPad) PickUpAPad();
-		var pip = new OobletStats { species = OobletSpecies.mossbun, NickName = "Pip", status = OobletStats.Status.following };
+		var pip = new OobletStats { species = OobletSpecies.mossbun, NickName = "Pip" };
 		pip.accessories = new System.Collections.Generic.List<OobletAccessory> { Item<OobletAccessory>("StarWand"), Item<OobletAccessory>("BouncyShoes") };
-		OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = pip });
-		Press("Grumboire");
-		Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
-		Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0]);
-		Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/accessories");
-		Accessories_Worn worn = UI_GrumboireNewOoblets.instance.oobletInfo.accessories;
+		Accessories_Worn worn = ToItsAccessories(pip);
 		GameObject[] rows = worn.wornLbh.uiList.items;
 		for (int i = 0; i < rows.Length; i++) rows[i].transform.localPosition = Vector3.down * 100 * i;
 		Click(rows[0]);
