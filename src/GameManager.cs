@@ -162,7 +162,7 @@ public class GameManager : ServiceSingleton<GameManager>
 
 	/// <summary>
 	/// Loads the scene of sceneTransition: fades the screen out, loads it, puts the player at its entrance (or where
-	/// the save left them) with the game's HUD (opened anew for each game scene), tells MetaManager which scene has
+	/// the save left them) with the game's HUD and the context prompts (opened anew for each game scene), tells MetaManager which scene has
 	/// loaded, and fades back in.
 	/// </summary>
 	public void BeginLoadScene()
@@ -185,6 +185,7 @@ public class GameManager : ServiceSingleton<GameManager>
 		}
 
 		UI_GameHUD.CloseLatest();
+		UI_TooltipHUD.CloseLatest();
 		AsyncOperation op = SceneManager.LoadSceneAsync(st.SceneName());
 		while (!op.isDone)
 			yield return null;
@@ -196,6 +197,7 @@ public class GameManager : ServiceSingleton<GameManager>
 			PlacePlayer(st, from);
 			gameRunning = true;
 			ManagerSingleton<UIManager>.I().GetPanel<UI_GameHUD>();
+			ManagerSingleton<UIManager>.I().GetPanel<UI_TooltipHUD>();
 		}
 		else
 		{

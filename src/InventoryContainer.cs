@@ -169,6 +169,11 @@ public class InventoryContainer
 		if (isPlayerInventory && InventoryManager.HasInstance)
 		{
 			InventoryManager.instance.RefreshHeldItem(InventoryManager.instance.SelectedHotbarItem());
+			// A hotbar cell that an item comes into bounces.
+			if (itms.IndexOf(cell) < NumberLibrary.PlayerCharacterProperties.HotbarSize())
+			{
+				UI_HotBar.BounceCellIfInstanced(itms.IndexOf(cell));
+			}
 		}
 		return true;
 	}

@@ -166,10 +166,12 @@ public class InventoryManager : ManagerSingleton<InventoryManager>
 
 	/// <summary>
 	/// Puts the held cell's item in the player's hand; the one held before is let go (a balloon
-	/// floats off) or removed.
+	/// floats off) or removed. Every change of the pockets or of the selection comes here, so the
+	/// hotbar is redrawn here.
 	/// </summary>
 	public void RefreshHeldItem(InventoryCell held)
 	{
+		UI_HotBar.RefreshIfInstanced();
 		CollectableItem template = held == null || held.IsEmpty() ? null : held.template;
 		if (template == heldItemTemplate && (heldItemObject != null || template == null))
 		{

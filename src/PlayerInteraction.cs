@@ -109,6 +109,8 @@ public class PlayerInteraction
 			ManagerSingleton<InventoryManager>.I().SetEnergyByDelta(-energyCost);
 		if (completeAction != null)
 			completeAction(this);
+		// What the target offers may have changed: the prompts are worked out again.
+		UI_TooltipHUD.interactableChangedRecently = true;
 	}
 
 	public void Cancel()

@@ -70,8 +70,14 @@ public class QuestManager : ManagerSingleton<QuestManager>
 		QuestStatus qs = GetQuestByData(data);
 		if (qs) return qs;
 		qs = new QuestStatus(data);
+		bool firstShown = !UI_QuestPanel.Applicable();
 		quests.Add(qs);
 		UI_QuestHUD.TryRefreshQUestHUD();
+		// The HUD's quest section comes in with the first thing it can show; after that it only redraws.
+		if (firstShown && UI_GameHUD.instance != null)
+			UI_GameHUD.instance.QuestShown_Toggled();
+		else
+			UI_GameHUD.TryToRefreshQuestHUD();
 		return qs;
 	}
 
@@ -90,6 +96,7 @@ public class QuestManager : ManagerSingleton<QuestManager>
 			ManagerSingleton<UIManager>.I().GetPanel<UI_JunkGet_Simple>().Go(data.rewards);
 		BroadcastString("questComplete_" + data.name);
 		UI_QuestHUD.TryRefreshQUestHUD();
+		UI_GameHUD.TryToRefreshQuestHUD();
 	}
 
 	/// <summary>

@@ -31,7 +31,8 @@ public class StartingScenario : ScriptableObject
 	}
 
 	/// <summary>
-	/// Sets the clock and weather of the new game's first day.
+	/// Sets the clock and weather of the new game's first day, and begins that day: the player rested, the day-one
+	/// recipes known, today's challenges.
 	/// </summary>
 	public void Initialize()
 	{
@@ -41,5 +42,8 @@ public class StartingScenario : ScriptableObject
 		gm.timeOfDayInTicks = startingTick;
 		gm.ticksAsFloat = startingTick;
 		gm.todayTag = startingWeather;
+		ManagerSingleton<InventoryManager>.I().currentPlayerEnergy = NumberLibrary.PlayerEnergySize(false);
+		CraftingRecipe.DayOneAutoUnlock();
+		ManagerSingleton<QuestManager>.I().BeginDailyChallenges();
 	}
 }

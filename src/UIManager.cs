@@ -402,13 +402,13 @@ public class UIManager : ManagerSingleton<UIManager>
 
 	/// <summary>
 	/// Queues an alert for UI_QueuedAlert, which shows the queue whenever no modal is open. color indexes the
-	/// alert panel's colours; with durationAsMultiplierOfMessageLength the duration is seconds per 20 characters.
+	/// alert panel's colours; with durationAsMultiplierOfMessageLength the duration is seconds per character.
 	/// </summary>
 	public UI_QueuedAlert.Alert AlertWhenAppropriate(string msg, float duration, bool durationAsMultiplierOfMessageLength, int color)
 	{
 		if (durationAsMultiplierOfMessageLength)
 		{
-			duration *= msg.Length / 20f;
+			duration *= msg.Length;
 		}
 		GameObject view = GetPanelPrefabByType(typeof(UI_QueuedAlert));
 		UI_QueuedAlert alertView = view != null ? view.GetComponent<UI_QueuedAlert>() : null;

@@ -67,7 +67,7 @@ public class UI_ConfirmationDialog : UI_Panel, IRecordInstance
 
 	public void HoldYes()
 	{
-		holdAction.Invoke();
+		(holdAction ?? action).Invoke();
 		BeginClose();
 	}
 

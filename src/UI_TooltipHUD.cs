@@ -357,6 +357,7 @@ public class UI_TooltipHUD : UI_Panel, IRecordInstance
 			return;
 		}
 
+		interactableChangedRecently = false;
 		lastLookedAtInteractable = InputController.I().lookingAt;
 		lastSelectedHotbarItem = CurSelectedItem();
 		

@@ -179,7 +179,7 @@ public class InputControllerTests : G1Test
 	{
 		World();
 		string Icon(string action, bool mouse = false) => IC.GetIconForAction(action, AxisRange.Positive, mouse).name;
-		Assert.Equal(new[] { "key_E", "mouse_left", "key_blank", "glyph_error" }, new[] { Icon("Context1"), Icon("Select", true), Icon("Context2"), Icon("No") });
+		Assert.Equal(new[] { "key_E", "mouse_left", "key_blank", "glyph_error" }, new[] { Icon("Context1"), Icon("Select", true), Icon("Grumboire"), Icon("No") });
 		UI_DebugBox debug = UIManager.I().GetPanel<UI_DebugBox>();
 		debug.Init();
 		Click(System.Array.Find(debug.lbh.uiList.items, i => i.GetComponentInChildren<TMPro.TMP_Text>().text == "force nin buttons").GetComponentInChildren<UnityEngine.UI.Button>().gameObject);
