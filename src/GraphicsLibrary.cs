@@ -52,11 +52,11 @@ public class GraphicsLibrary : ScriptableObject
 	}
 
 	/// <summary>
-	/// Colours the parts between [hl] and [/hl], or the whole text if it has no such marks.
+	/// Colours the parts between [hl] and [/hl], or the whole text if it has no such marks (an empty text stays empty).
 	/// </summary>
 	public static string Highlight(string s)
 	{
-		if (!s.Contains("[hl]"))
+		if (s != "" && !s.Contains("[hl]"))
 		{
 			return "<color=" + highlightHex + ">" + s + "</color>";
 		}
