@@ -92,19 +92,22 @@ public class ListBehaviourHandler : MonoBehaviour
 		{
 			element.Init(this);
 		}
-		// Selection events go to the control itself, which may lie below the item's root.
-		Selectable control = item.GetComponentInChildren<Selectable>(true);
-		GameObject target = control != null ? control.gameObject : item;
-		AltButtonJuice2.AddUIEvent(data => Call(selectDelegate, item), EventTriggerType.Select, target);
-		AltButtonJuice2.AddUIEvent(data => Call(deselectDelegate, item), EventTriggerType.Deselect, target);
-		AltButtonJuice2.AddUIEvent(data =>
+		// Selection events go to the controls themselves, which may lie below the item's root; a row may hold several
+		// (one shown at a time, or one a choice).
+		Selectable[] controls = item.GetComponentsInChildren<Selectable>(true);
+		foreach (GameObject target in controls.Length > 0 ? System.Array.ConvertAll(controls, c => c.gameObject) : new[] { item })
 		{
-			PointerEventData pointer = data as PointerEventData;
-			if (pointer != null && pointer.button == PointerEventData.InputButton.Right)
+			AltButtonJuice2.AddUIEvent(data => Call(selectDelegate, item), EventTriggerType.Select, target);
+			AltButtonJuice2.AddUIEvent(data => Call(deselectDelegate, item), EventTriggerType.Deselect, target);
+			AltButtonJuice2.AddUIEvent(data =>
 			{
-				Call(rightClickDelegate, item);
-			}
-		}, EventTriggerType.PointerClick, target);
+				PointerEventData pointer = data as PointerEventData;
+				if (pointer != null && pointer.button == PointerEventData.InputButton.Right)
+				{
+					Call(rightClickDelegate, item);
+				}
+			}, EventTriggerType.PointerClick, target);
+		}
 	}
 
 	void Call(ItemDelegate action, GameObject item)
