@@ -10,7 +10,7 @@ public class UI_GotsaponTests : G4Game
 		Playing();
 		CollectableItem token = Item("GotsaponToken"), hat = Item("FloppyHat"), balloon = Item("RedBalloon");
 		var machine = new GameObject("machine").AddComponent<Gotsapon>();
-		machine.possibleItems.items = new[] { hat, balloon };
+		machine.possibleItems.items = new[] { hat, balloon, Item("WinterCoat"), Item("StarWand") };
 		Stats.Statistics.I().LogCollectionOfItem(balloon);
 		Use(machine);
 		var panel = UI_Gotsapon.instance;
@@ -19,6 +19,7 @@ public class UI_GotsaponTests : G4Game
 		Assert.Equal((0f, true), (a.localScale.x, b.localScale.x > 0));
 		Frames(12);
 		Assert.Equal((1f, "*\nFloppy Hat\n*", "Red Balloon", "0 Gotsapon Tokens", true), (a.localScale.x, Text(a), Text(b), panel.playerMoney.text, panel.getButton.IsDisabled()));
+		Assert.Equal("Star Wand", Text(panel.cells[3].transform));
 		Assert.Equal((false, true, panel.noGetShader), (a.GetComponent<Image>().sprite == panel.noGetTexture, b.GetComponent<Image>().sprite == panel.noGetTexture, b.GetComponentInChildren<MeshRenderer>().sharedMaterial.shader));
 		Click("UIManager/UI/UI_Gotsapon/pay/get");
 		Assert.Equal("You don't have any Gotsapon Tokens!", InfoText());
