@@ -4,7 +4,7 @@ using Prime31.ZestKit;
 
 /// <summary>
 /// Runs a named coroutine from the template as a cutscene, putting the game into the cutscene state
-/// until the routine calls RoutineEnded.
+/// until the routine has ended (RoutineEnded).
 /// </summary>
 public class CinematicEvent : MonoBehaviour
 {
@@ -68,6 +68,7 @@ public class CinematicEvent : MonoBehaviour
         // IEnumerator methods below.
         yield return StartCoroutine(t.routineName);
         playing = false;
+        RoutineEnded();
     }
 
 

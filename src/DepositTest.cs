@@ -100,6 +100,9 @@ public class DepositTest : MonoBehaviour, IInteractable
 	void Start()
 	{
 		RefreshStack();
+		// A town task to be done here shows its marker over the box.
+		if (!isNotTownProjectDeposit && tp.Status == TownProjects.TownProjectStatus.available)
+			Instantiate(Resources.Load<GameObject>("Prefabs/TownProjectIndicator")).GetComponent<TownProjectIndicator>().Init(transform, townProject, 2f);
 	}
 
 	public bool CanBeInteractedWith()

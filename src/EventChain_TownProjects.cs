@@ -34,6 +34,9 @@ public class EventChain_TownProjects : WorldEventChain
 	{
 		ManagerSingleton<WorldItemManager>.I().playerHouse.repaired = true;
 		SetES(EventState.houseFixedUp);
+		// The town's own tower is the next step: its task begins and its lever may send.
+		TownProjectState.Get(TownProjects.TownProjectTag.badgetownOobnetTower).Begin();
+		SetBool(0, true);
 	}
 
 	/// <summary>

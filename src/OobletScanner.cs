@@ -123,6 +123,16 @@ public class OobletScanner : MonoBehaviour, IInteractable
         NPCMovementManager.HookUsingJustInteractionHook(dialogueHook.GetComponent<InteractionHook>(), NPCName.rugnolia);
         DialogueHandler.HijackTalkyOrder(StaticNPCData.Get(NPCName.rugnolia).workDialogue);
         DialogueHandler.I().BeginCutsceneDialogue(NPCName.rugnolia);
+        while (DialogueHandler.I().InDialogue) yield return null;
+
+        // Her work talk done, she scans the first follower not researched yet and pays for it.
+        if (WorldManager.ResearchOoblet.GetNonResearchedOoblet() == null) yield break;
+        WhatOobletAreWeAboutToResearch();
+        ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.cutscene);
+        yield return Scan_Routine();
+        CameraLerp.InstantDefault();
+        ServiceSingleton<GameManager>.I().GoToNormalState();
+        ManagerSingleton<UIManager>.I().GetPanel<UI_JunkGet_Simple>().Go(figurineReward == null ? new Reward[] { reward } : new Reward[] { reward, figurineReward }, NPCName.rugnolia);
     }
 
     /// <summary>

@@ -20,6 +20,29 @@ public class QuestBoardQuest
 		return plennysPlus ? wm.plentysPlusQuests : wm.questBoardQuests;
 	}
 
+	/// <summary>
+	/// The board holds as many orders as can be accepted: the missing ones are made, each for a few of a dish (a
+	/// recipe's output) that a townsperson wants, paid at the order's tier.
+	/// </summary>
+	public static void FillBoard(bool plennysPlus)
+	{
+		System.Collections.Generic.List<QuestBoardQuest> board = Board(plennysPlus);
+		CraftingRecipe[] recipes = ItemLibrary.Get().allRecipes;
+		System.Collections.Generic.List<NPCName> from = NPCLibrary.Get().GetBefriendableNPCs(false);
+		float[] tiers = plennysPlus ? QuestLibrary.Get().plennysPlusTierPrecentages : QuestLibrary.Get().plennysTierPrecentages;
+		int max = new QuestBoardQuest().MaxQuestAmt(plennysPlus);
+		while (board.Count < max)
+		{
+			QuestBoardQuest q = new QuestBoardQuest();
+			q.orderTier = UnityEngine.Random.Range(0, tiers.Length);
+			q.wanted_itm = new CollectableItem[] { recipes[UnityEngine.Random.Range(0, recipes.Length)].outItem.itm };
+			q.wanted_amt = new int[] { UnityEngine.Random.Range(1, 4) };
+			q.payment = Mathf.RoundToInt(q.wanted_itm[0].GotsaplopPrice(q.orderTier, plennysPlus) * q.wanted_amt[0]);
+			q.orderFrom = StaticNPCData.Get(from[UnityEngine.Random.Range(0, from.Count)]).npcName_obj;
+			board.Add(q);
+		}
+	}
+
 	public bool CanBeFulfilled()
 	{
 		for (int i = 0; i < wanted_itm.Length; i++)

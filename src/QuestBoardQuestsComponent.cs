@@ -18,6 +18,7 @@ public class QuestBoardQuestsComponent : MonoBehaviour
     #region INIT
     public void Init()
     {
+        QuestBoardQuest.FillBoard(isPlennysPlus);
         if (!isPlennysPlus)
         {
             quests = ManagerSingleton<WorldManager>.I().questBoardQuests;

@@ -84,6 +84,13 @@ public class TownProjectState
 		if (status == TownProjectStatus.done) return;
 		Status = TownProjectStatus.done;
 		ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.tinstleTaskCompleted, 1);
+		ManagerSingleton<UIManager>.I().GetPanel<UI_TinstleTaskEnded>().Init(id);
+		// The tasks that follow this one (it is among their unlock requirements) can be taken on now.
+		foreach (TownProject next in DataLibrary.Get().worldLibrary.townProjects)
+		{
+			if (Array.IndexOf(next.unlockRequirements, id) >= 0 && Get(next.tag, true).status == TownProjectStatus.not_yet_available)
+				Get(next.tag, true).Status = TownProjectStatus.available;
+		}
 	}
 
 	public bool CanBeActivated()

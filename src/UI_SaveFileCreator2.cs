@@ -36,6 +36,7 @@ public class UI_SaveFileCreator2 : UI_Panel, IRecordInstance
 	{
 		ManagerSingleton<InventoryManager>.I().PlayerName = playerName;
 		MetaManager.I().CreateNewSaveFile();
+		ServiceSingleton<GameManager>.I().CreateEventChains();
 		MetaManager.I().EnterState(MetaManager.MetaManagerState.game);
 		BeginClose();
 		UI_NewMainMenu.LaunchViaScenario(newGameScenario);

@@ -43,6 +43,14 @@ public class WorldEventChain : MonoBehaviour
 		return index >= 0 && index < bools.Count && bools[index];
 	}
 
+	public static void SetBool(int index, bool value)
+	{
+		List<bool> bools = ManagerSingleton<QuestManager>.I().eventBools;
+		while (bools.Count <= index)
+			bools.Add(false);
+		bools[index] = value;
+	}
+
 	public static void ItemPurchased(CollectableItem item)
 	{
 		List<WorldEventChain> chains = ManagerSingleton<WorldManager>.I().currentEventChains;

@@ -124,6 +124,11 @@ namespace TileStuff
 					i.completeAction += OpenOobcoop;
 					return;
 				}
+				if (item.IsTaggedAs(ItemTag.processor))
+				{
+					i.completeAction += OpenProcessor;
+					return;
+				}
 				if (item.IsTaggedAs(ItemTag.lamp))
 				{
 					i.completeAction += ToggleLamp;
@@ -175,6 +180,11 @@ namespace TileStuff
 			interior.coop = this;
 			interior.Refresh();
 			ManagerSingleton<UIManager>.I().GetPanel<UI_OobCoopUI>().Init(this);
+		}
+
+		void OpenProcessor(PlayerInteraction i)
+		{
+			ManagerSingleton<UIManager>.I().GetPanel<UI_Processor>().Init(item.recipeGroup);
 		}
 
 		void ToggleLamp(PlayerInteraction i)

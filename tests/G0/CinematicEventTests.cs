@@ -54,7 +54,6 @@ public class CinematicEventTests : G0Test
 		Assert.Equal((player.transform, CameraLibrary.Get().defaultSetting), (cam.cameraTarget, cam.cameraSetting));
 		Frames(11);
 		Assert.Equal(0f, gate.localEulerAngles.y, 1);
-		ev.RoutineEnded();
 		Frames(1);
 		Assert.Equal((GameManager.GameState.normal, true), (State, ev == null));
 	}

@@ -25,6 +25,7 @@ public class NewReconstitooterTests : G2Test
 		var task = TownProjectState.Get(TownProjectTag.reconstitooterNew);
 		False(Use(machine, 0).HasAction());
 		task.Status = TownProjectStatus.available;
+		TownProjectState.Get(TownProjectTag.houseFixUp0).Status = TownProjectStatus.done;
 		Use(machine, 0);
 		Equal("Build the reconstitooter", UI_TinstleTaskInitiate.instance.tpheader.text);
 		Click("UIManager/UI/UI_TinstleTaskInitiate/buttons/yes");

@@ -26,7 +26,7 @@ public class OobletScannerTests : G2Test
 		Press("Cancel");
 		Frames(10);
 		IM.PlayerLevel = 2;
-		TownProjectState.Get(TownProjectTag.legacy_cleanupTrash).Status = TownProjectStatus.done;
+		TownProjectState.Get(TownProjectTag.houseFixUp0).Status = TownProjectStatus.done;
 		Use(scanner, 0);
 		Click("UIManager/UI/UI_TinstleTaskInitiate/buttons/yes");
 		Use(scanner, 0);

@@ -11,8 +11,9 @@ public class ReconstitooterTests : G2Test
 		var can = Item("TrashItem");
 		var machine = new GameObject("machine").AddComponent<Reconstitooter>();
 		machine.playerHook = machine.pickupHook = machine.transform;
-		False(Use(machine, 0).HasAction());
 		var task = TownProjectState.Get(TownProjectTag.legacy_cleanupTrash);
+		task.Status = TownProjectStatus.not_yet_available;
+		False(Use(machine, 0).HasAction());
 		task.Status = TownProjectStatus.active;
 		Use(machine, 0);
 		Equal(TownProjectStatus.activeSeen, task.Status);

@@ -43,9 +43,9 @@ public class UI_DaySummaryTests : G3Test
 	[Fact]
 	public void Done_RollsToNextDay_ShowsLevelUps_ThenTheOoblets()
 	{
-		TownProjectState house = TownProjectState.Get(TownProjectTag.houseFixUp0);
-		(house.Status, house.daysInStatus) = (TownProjectStatus.constructionStarted, 1);
-		TownProjectState.Get(TownProjectTag.legacy_cleanupTrash).Status = TownProjectStatus.done;
+		TownProjectState build = TownProjectState.Get(TownProjectTag.reconstitooterNew);
+		(build.Status, build.daysInStatus) = (TownProjectStatus.constructionStarted, 1);
+		TownProjectState.Get(TownProjectTag.houseFixUp0).Status = TownProjectStatus.done;
 		TownProjectState.Get(TownProjectTag.scanner).Status = TownProjectStatus.available;
 		QuestManager.I().pantsabearHill_state = EventChain_PantsabearHill.EventState.done;
 		new GameObject("chain").AddComponent<EventChain_Dirigible>();
@@ -55,7 +55,7 @@ public class UI_DaySummaryTests : G3Test
 
 		Assert.Empty(Stats.Statistics.I().loggedActionsSinceSleep);
 		Assert.Equal((1, 1, 2), (GameManager.I().overnightSleepCounter, QuestManager.I().tippytopBecomeActiveAfterSleepCount, QuestManager.I().dailyChallenges.Count));
-		Assert.Equal((TownProjectStatus.doneTimer, 1), (house.status, house.daysInStatus));
+		Assert.Equal((TownProjectStatus.doneTimer, 1), (build.status, build.daysInStatus));
 		Assert.True(summary == null);
 		Assert.Equal(("There are new tinstle tasks:", "Build a scanner"), (UI_PlayerLevelUp.instance.msg.text, T(UI_PlayerLevelUp.instance.lbh.uiList.items.Single().transform, "btn/bg/taskName_container/text")));
 

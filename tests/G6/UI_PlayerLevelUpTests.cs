@@ -7,7 +7,7 @@ public class UI_PlayerLevelUpTests : G6Test
 	[Xunit.Fact]
 	public void ListsTasksUnlocked_DoneOpensSummary()
 	{
-		TownProjectState.Get(TownProjectTag.legacy_cleanupTrash).BeDone();
+		TownProjectState.Get(TownProjectTag.houseFixUp0).BeDone();
 		InventoryManager.I().PlayerLevel = 2;
 		var fanfare = Open<UI_PlayerLevelUp>();
 		bool closed = false;

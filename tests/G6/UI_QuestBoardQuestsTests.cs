@@ -16,7 +16,7 @@ public class UI_QuestBoardQuestsTests : G6Test
 		Press("MenuAction");
 		Equal("Cancel order?", UI_ConfirmationDialog.instance.text.text);
 		Tap(UI_ConfirmationDialog.instance, "box/yuh");
-		Empty(list.uiList.items);
+		Equal(2, list.uiList.items.Length);
 		True(CancelCloses(panel));
 	}
 }

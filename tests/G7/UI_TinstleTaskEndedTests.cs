@@ -9,8 +9,7 @@ public class UI_TinstleTaskEndedTests : G7Test
 	{
 		var before = MusicManager.I().currentMusic;
 		TownProjectState.Get(TownProjectTag.mamooniaTower).BeDone();
-		var panel = Open<UI_TinstleTaskEnded>();
-		panel.Init(TownProjectTag.mamooniaTower);
+		var panel = UI_TinstleTaskEnded.instance;
 		Same(panel.npcHook, UINPC.Gat(NPCName.tinstle).transform.parent);
 		Equal(("Build the Oobnet tower in Mamoonia", "complete"), (Str(panel.tinstleTaskRenderer, "btn/bg/taskName_container"), Str(panel.tinstleTaskRenderer, "btn/bg/tag")));
 		Equal("CelebrationMusic", MusicManager.I().currentMusic.name);
