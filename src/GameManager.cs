@@ -198,6 +198,8 @@ public class GameManager : ServiceSingleton<GameManager>
 			gameRunning = true;
 			ManagerSingleton<UIManager>.I().GetPanel<UI_GameHUD>();
 			ManagerSingleton<UIManager>.I().GetPanel<UI_TooltipHUD>();
+			if (UI_QuestOnlyHUD.instance != null)
+				UI_QuestOnlyHUD.instance.Close();
 		}
 		else
 		{

@@ -78,7 +78,20 @@ public class QuestManager : ManagerSingleton<QuestManager>
 			UI_GameHUD.instance.QuestShown_Toggled();
 		else
 			UI_GameHUD.TryToRefreshQuestHUD();
+		// With the game's HUD away (between scenes, a scene that is no game's), the new quest slides in on its own.
+		if (UI_GameHUD.instance == null || UI_GameHUD.instance.closing)
+			StartCoroutine(ShowOnQuestOnlyHUD(ManagerSingleton<UIManager>.I().GetPanel<UI_QuestOnlyHUD>()));
 		return qs;
+	}
+
+	/// <summary>
+	/// The quest-only HUD places its block off-screen as it starts, so it slides in from the frame after.
+	/// </summary>
+	System.Collections.IEnumerator ShowOnQuestOnlyHUD(UI_QuestOnlyHUD hud)
+	{
+		yield return null;
+		if (hud != null)
+			hud.QuestShow(true, true);
 	}
 
 	public void CompleteQuest(QuestData data)

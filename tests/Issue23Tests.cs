@@ -194,4 +194,21 @@ public class Issue23Tests : GameTest
         Equal((money + order.payment, 0, 2), (InventoryManager.I().money, Pockets.NumberOfThisItem(order.wanted_itm[0]), orders.Count));
         True(order.payment > 0);
     }
+
+    [Fact]
+    public void AQuestBegunBetweenScenes_SlidesInOnTheQuestOnlyHud_TillTheGamesHudIsBack()
+    {
+        Play();
+        GameManager.I().sceneTransition = new SceneTransition(SceneTag.playerHouse, 0.2f, 0.2f);
+        GameManager.I().BeginLoadScene();
+        Frames(5, 0.05f);
+        True(UI_GameHUD.instance == null || UI_GameHUD.instance.closing);
+        QuestManager.I().BeginQuest(Resources.Load<QuestData>("Quests/MendTheBridge"));
+        Frames(2, 0.01f);
+        var only = Opened<UI_QuestOnlyHUD>();
+        Equal("Mend the Bridge", Text(only.hudQuests.lbh.uiList.items[^1].transform, "questName"));
+        Frames(30, 0.05f);
+        NotNull(UI_GameHUD.instance);
+        Null(Opened<UI_QuestOnlyHUD>());
+    }
 }
