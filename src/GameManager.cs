@@ -72,10 +72,29 @@ public class GameManager : ServiceSingleton<GameManager>
 		DataLibrary lib = DataLibrary.Get();
 		float secondsPerTick = (lib != null && lib.timeBetweenTicks > 0f) ? lib.timeBetweenTicks : 1f;
 		float perTick = (lib != null) ? lib.tickAmount : 1f;
+		int lastTick = timeOfDayInTicks;
 		ticksAsFloat += Time.deltaTime / secondsPerTick * perTick;
 		if (ticksAsFloat >= ticksPerDay)
 			ticksAsFloat -= ticksPerDay;
 		timeOfDayInTicks = (int)ticksAsFloat;
+		if (timeOfDayInTicks != lastTick)
+			Tick(lastTick);
+	}
+
+	/// <summary>
+	/// Each tick of the clock the player's ooblets work and the reconstitooters process; a player still up when the
+	/// late night runs into morning falls asleep.
+	/// </summary>
+	void Tick(int lastTick)
+	{
+		List<PlayerOoblet> ooblets = ManagerSingleton<OobletManager>.I().playerOoblets;
+		for (int i = 0; i < ooblets.Count; i++)
+			ooblets[i].Tick(timeOfDayInTicks);
+		List<RegionData.ReconstitooterData> reconstitooters = ManagerSingleton<WorldManager>.I().reconstitooters;
+		for (int i = 0; i < reconstitooters.Count; i++)
+			reconstitooters[i].Process(1);
+		if (lastTick < morningTick && timeOfDayInTicks >= morningTick)
+			SleeperBed.GoToSleep();
 	}
 
 	public bool IsNight()
@@ -190,6 +209,8 @@ public class GameManager : ServiceSingleton<GameManager>
 			yield return null;
 
 		currentScene = st.scene;
+		foreach (RegionLog.StaticPickupData p in RegionLog.Get(st.scene).staticPickups)
+			StaticPickup.Spawn(p, SceneInfo.Get(st.scene));
 		bool gameScene = st.scene != SceneTag.reuseableNonGameScenes && st.scene != SceneTag.notApplicable && st.scene != SceneTag.emptyscene;
 		if (gameScene)
 		{

@@ -72,18 +72,60 @@ public class RegionLog
 		RegionLog log = new RegionLog();
 		log.scene = scene;
 		logs.Add(log);
+		if (SceneInfo.IsFarmableScene(scene))
+			log.FallenDebris();
 		return log;
 	}
 
 	/// <summary>
-	/// Every region's herds go; new ones come on the next visit, gleamy if colourful.
+	/// A new farm has a fallen branch or a nurny rock lying on each of its growth hooks.
+	/// </summary>
+	void FallenDebris()
+	{
+		SceneInfo si = SceneInfo.Get(scene);
+		for (int i = 0; si.growthHooks != null && i < si.growthHooks.Length; i++)
+		{
+			StaticPickupData p = new StaticPickupData();
+			p.pickupType = UnityEngine.Random.Range(0, 2) == 0 ? StaticPickupData.PickupType.fallenBranch : StaticPickupData.PickupType.nurnyRock;
+			p.useHook = true;
+			p.hook = i;
+			staticPickups.Add(p);
+		}
+	}
+
+	public const int herdSize = 3;
+	public const int unusualHerdChance = 10;
+
+	/// <summary>
+	/// Every region's herds go, and the regions where ooblets roam (OobletLibrary.sceneBiomes) get today's: a herd of
+	/// each species of their biome, all gleamy if colourful, else now and then an unusual one.
 	/// </summary>
 	public static void ResetHerds_STATIC(bool colourful)
 	{
+		OobletLibrary lib = OobletLibrary.Get();
+		for (int i = 0; i < lib.sceneBiomes.Length; i++)
+			Get(lib.sceneBiomes[i].scene);
 		List<RegionLog> logs = ManagerSingleton<WorldManager>.I().regionLogs;
 		for (int i = 0; i < logs.Count; i++)
 		{
-			logs[i].herdLogs = new HerdLog[0];
+			List<HerdLog> herds = new List<HerdLog>();
+			for (int j = 0; j < lib.speciesData.Length; j++)
+			{
+				OobletStats template = lib.GetOobletType(lib.speciesData[j].species);
+				if (template == null || !Array.Exists(lib.sceneBiomes, b => b.scene == logs[i].scene && b.biome == lib.speciesData[j].biome))
+					continue;
+				OobletSpeciesData.SpeciesVariation.Rarity rarity = colourful ? OobletSpeciesData.SpeciesVariation.Rarity.gleamy
+					: HelperMonkey.PercentBasedChance(unusualHerdChance, 100) ? OobletSpeciesData.SpeciesVariation.Rarity.unusual : OobletSpeciesData.SpeciesVariation.Rarity.common;
+				HerdLog herd = new HerdLog();
+				herd.ooblets = new OobletStats[herdSize];
+				for (int k = 0; k < herdSize; k++)
+				{
+					herd.ooblets[k] = template.Clone();
+					herd.ooblets[k].rarity = rarity;
+				}
+				herds.Add(herd);
+			}
+			logs[i].herdLogs = herds.ToArray();
 			logs[i].colourfulHerds = colourful;
 		}
 	}

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's bed, and the hours of sleep: bedtime comes at 22:00, and after midnight the player is up late.
+/// The player's bed, and the hours of sleep: bedtime comes at 22:00, and after midnight the player is up late. Going
+/// to bed (or staying up until morning) ends the day: its summary opens, and when it is done the next day begins.
 /// </summary>
-public class SleeperBed : MonoBehaviour
+public class SleeperBed : MonoBehaviour, IInteractable
 {
 	public const int sleepSoonTick = 22 * 60;
 
@@ -46,5 +47,45 @@ public class SleeperBed : MonoBehaviour
 			return true;
 		int t = ServiceSingleton<GameManager>.instance.timeOfDayInTicks;
 		return t >= GameManager.morningTick && t < sleepSoonTick;
+	}
+
+	public bool CanBeInteractedWith()
+	{
+		return true;
+	}
+
+	public string[] FetchHeaders()
+	{
+		return new string[] { "simple", (NoSleepWindow() ? notSleepyYet : goToSleep).ToString() };
+	}
+
+	public void DetermineAction(PlayerInteraction i)
+	{
+		if (i.btnPress == 0 && !NoSleepWindow())
+			i.completeAction += GoToSleep;
+	}
+
+	/// <summary>
+	/// The day ends: the world holds still while the day's summary and the panels after it are up; the last of them
+	/// begins the next day.
+	/// </summary>
+	public static void GoToSleep(PlayerInteraction i = null)
+	{
+		ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.cutscene_noFrame);
+		ManagerSingleton<UIManager>.I().GetPanel<UI_DaySummary>();
+		UI_DaySummary.action += WakeUp;
+	}
+
+	/// <summary>
+	/// The next day's morning, the player rested.
+	/// </summary>
+	static void WakeUp()
+	{
+		GameManager gm = ServiceSingleton<GameManager>.I();
+		gm.day++;
+		gm.timeOfDayInTicks = GameManager.morningTick;
+		gm.ticksAsFloat = GameManager.morningTick;
+		ManagerSingleton<InventoryManager>.I().currentPlayerEnergy = NumberLibrary.PlayerEnergySize(false);
+		gm.GoToNormalState();
 	}
 }
