@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A manager that the game holds once: I() finds it in the scene or makes it, and it lives across scene loads.
+/// A manager that the game holds once: I() finds it in the scene or makes it (from its prefab, Resources/Managers/<class>,
+/// where it has one), and it lives across scene loads.
 /// </summary>
 public class ManagerSingleton<T> : MonoBehaviour where T : ManagerSingleton<T>
 {
@@ -14,7 +15,11 @@ public class ManagerSingleton<T> : MonoBehaviour where T : ManagerSingleton<T>
 		if (instance == null)
 		{
 			T found = FindObjectOfType<T>();
-			if (found == null) found = new GameObject(typeof(T).Name).AddComponent<T>();
+			if (found == null)
+			{
+				GameObject prefab = Resources.Load<GameObject>("Managers/" + typeof(T).Name);
+				found = prefab != null ? Instantiate(prefab).GetComponent<T>() : new GameObject(typeof(T).Name).AddComponent<T>();
+			}
 			found.SingletonBehaviour();
 		}
 		return instance;

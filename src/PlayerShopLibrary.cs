@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The numbers and labels of the player's shop: restocking energy, the xp of each level and the
-/// labels of the sale bonuses.
+/// The numbers and labels of the player's shop: restocking energy, how often a customer buys and the xp of a sale,
+/// the xp of each level and the labels of the sale bonuses.
 /// </summary>
 public class PlayerShopLibrary : ScriptableObject
 {
@@ -20,6 +20,8 @@ public class PlayerShopLibrary : ScriptableObject
 	}
 
 	public float restockEnergy;
+	public float secondsPerSale = 10f;
+	public int xpPerSale = 1;
 
 	/// <summary>
 	/// The xp to the next level, by level.

@@ -50,7 +50,7 @@ public class ShopManager : ManagerSingleton<ShopManager>
 	}
 
 	/// <summary>
-	/// Puts the goods for sale on the shelf spot; nothing when sold out.
+	/// Puts the goods for sale on the shelf spot, for the player to interact with; nothing when sold out.
 	/// </summary>
 	public PurchaseableItem CreateSellable(ShopInventory.ShopItem sellItem, PurchaseHook hook)
 	{
@@ -64,6 +64,7 @@ public class ShopManager : ManagerSingleton<ShopManager>
 		PurchaseableItem p = shown.AddComponent<PurchaseableItem>();
 		p.hook = hook;
 		p.sellItem = sellItem;
+		shown.AddComponent<Interactable>();
 		return p;
 	}
 }

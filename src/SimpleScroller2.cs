@@ -42,6 +42,14 @@ public class SimpleScroller2 : MonoBehaviour
 	}
 
 	/// <summary>
+	/// -1 when r lies within the mask grown by padding above and below, 0 when it sticks out above, 1 when below.
+	/// </summary>
+	public int IsOutsideBounds(RectTransform r, float padding)
+	{
+		return IsOutsideBounds(r, padding, padding);
+	}
+
+	/// <summary>
 	/// -1 when r lies within the mask (grown by upperPadding above and lowerPadding below), 0 when it sticks out above,
 	/// 1 when below.
 	/// </summary>

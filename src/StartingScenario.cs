@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// How a new game begins: the scene it starts in, how it starts (the full intro or straight into play), and the
-/// day, hour and weather of its first day.
+/// How a new game begins: the scene it starts in, how it starts (the full intro or straight into play), the
+/// day, hour and weather of its first day, and the player's hair.
 /// </summary>
 public class StartingScenario : ScriptableObject
 {
@@ -21,6 +21,7 @@ public class StartingScenario : ScriptableObject
 	public int startingDay;
 	public int startingTick = GameManager.morningTick;
 	public GameManager.DayTag startingWeather;
+	public HairMeshItem startingHair;
 
 	/// <summary>
 	/// The scenario of the game being started or played.
@@ -31,7 +32,7 @@ public class StartingScenario : ScriptableObject
 	}
 
 	/// <summary>
-	/// Sets the clock and weather of the new game's first day.
+	/// Sets the clock and weather of the new game's first day, and the player's hair.
 	/// </summary>
 	public void Initialize()
 	{
@@ -41,5 +42,6 @@ public class StartingScenario : ScriptableObject
 		gm.timeOfDayInTicks = startingTick;
 		gm.ticksAsFloat = startingTick;
 		gm.todayTag = startingWeather;
+		ManagerSingleton<InventoryManager>.I().hair = startingHair;
 	}
 }

@@ -144,7 +144,8 @@ public class UI_Panel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts closing: the focus leaves the panel at once, and the panel is destroyed once its tween has played out.
+	/// Starts closing: the focus leaves the panel at once, its controls take no more input, and the panel is destroyed
+	/// once its tween has played out.
 	/// </summary>
 	public void BeginClose()
 	{
@@ -195,6 +196,7 @@ public class UI_Panel : MonoBehaviour
 			StopCoroutine(tweenRoutine);
 			tweenRoutine = null;
 		}
+		BlockInteractions();
 		OnPanelIsClosing();
 		return true;
 	}
