@@ -33,6 +33,7 @@ public class Issue22Tests : GameTest
 
     static string Error() => UIManager.I().GetOpenPanel<UI_ErrorTip>()?.textContainer.text;
 
+    /// <summary>A salon chair's list, the chair used in a new game.</summary>
     static ListBehaviourHandler Chair(HairLauncher.Launches launches)
     {
         InPlay();
@@ -64,15 +65,21 @@ public class Issue22Tests : GameTest
         Assert.Equal(("", "buy", "buy"), (Label(list, 0), Label(list, 1), Label(list, 2)));
     }
 
-    [Fact]
-    public void TheWebShop_ShowsItsFurnitureAndClothes()
+    /// <summary>The web at a terminal with its signal, the Oobnet's story at that step.</summary>
+    static void AtTheTerminal(EventChain_Oobnet.EventState state)
     {
         InPlay();
         Playing();
-        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.sawOobnet;
+        QuestManager.I().oobnet_state = state;
         var signal = new GameObject("signal").AddComponent<OobnetSignal>();
         Ahead<Oobnet_Interactor>("terminal").oobnetSignal = signal;
         Use();
+    }
+
+    [Fact]
+    public void TheWebShop_ShowsItsFurnitureAndClothes()
+    {
+        AtTheTerminal(EventChain_Oobnet.EventState.sawOobnet);
         Click("UIManager/UI/UI_OobnetHome/buttons/furniture");
         Assert.Equal(3, UI_OobnetFurniture.instance.list.uiList.items.Length);
         Press("Cancel");
@@ -84,12 +91,7 @@ public class Issue22Tests : GameTest
     [Fact]
     public void TheWebShopsFirstVisit_ThePetitionSigned_LetsThePlayerLeave()
     {
-        InPlay();
-        Playing();
-        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.seeOobnetFirstTime;
-        var signal = new GameObject("signal").AddComponent<OobnetSignal>();
-        Ahead<Oobnet_Interactor>("terminal").oobnetSignal = signal;
-        Use();
+        AtTheTerminal(EventChain_Oobnet.EventState.seeOobnetFirstTime);
         Press("Cancel");
         Assert.Equal("Check out the petition before exiting!", Error());
         Click("UIManager/UI/UI_OobnetHome/buttons/petition");
