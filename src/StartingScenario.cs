@@ -33,7 +33,7 @@ public class StartingScenario : ScriptableObject
 
 	/// <summary>
 	/// Sets the clock and weather of the new game's first day and the player's hair, and begins that day: the player
-	/// rested, the day-one recipes known, today's challenges.
+	/// rested, the day-one recipes known, today's challenges and herds.
 	/// </summary>
 	public void Initialize()
 	{
@@ -47,5 +47,6 @@ public class StartingScenario : ScriptableObject
 		ManagerSingleton<InventoryManager>.I().currentPlayerEnergy = NumberLibrary.PlayerEnergySize(false);
 		CraftingRecipe.DayOneAutoUnlock();
 		ManagerSingleton<QuestManager>.I().BeginDailyChallenges();
+		RegionLog.ResetHerds_STATIC(startingWeather == GameManager.DayTag.gleamy);
 	}
 }

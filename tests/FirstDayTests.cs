@@ -39,6 +39,7 @@ public class FirstDayTests : GameTest
         Assert.Equal("show", Text(hud.hudQuests_tt));
         Assert.Contains(InventoryManager.I().unlockedRecipes, r => r.outItem.itm == Item("CarootSoup"));
         Assert.Equal(QuestLibrary.Get().dailyChallengesPerDay, hud.dailies.lbh.uiList.items.Length);
+        Assert.NotEmpty(RegionLog.Get(SceneTag.newBadgetown_whitebox).herdLogs);
         Assert.Equal("100/100", Opened<UI_EnergyHUD>().energyMeterrr.energyText.text);
         Assert.NotNull(EventChain_TownProjects.instance);
     }
