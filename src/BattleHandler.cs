@@ -55,11 +55,14 @@ public class BattleHandler : ManagerSingleton<BattleHandler>
 		playerWon = false;
 		ManagerSingleton<OobletManager>.I().playerCancelledBattle = false;
 		List<PlayerOoblet> mine = ManagerSingleton<OobletManager>.I().playerOoblets;
+		List<OobletController> dancers = new List<OobletController>();
 		for (int i = 0; i < mine.Count; i++)
 		{
 			OobletStats s = mine[i] == null ? null : mine[i].stats;
 			if (s == null || s.status != OobletStats.Status.following || s.moveSet == null || s.moveSet.moves == null)
 				continue;
+			if (s.OC() != null)
+				dancers.Add(s.OC());
 			for (int m = 0; m < s.moveSet.moves.Length; m++)
 			{
 				OobletStats.MoveSlot slot = s.moveSet.moves[m];
@@ -69,6 +72,10 @@ public class BattleHandler : ManagerSingleton<BattleHandler>
 		}
 		beatsLeft = beatsPerTurn;
 		battleState_new = BattleState.playerChooseMove;
+		// The arena's lights follow the dancing ooblets.
+		DiscoLightSystem arena = DiscoLightSystem.BattleArena();
+		if (arena != null)
+			arena.FocusOnThese(dancers.ToArray());
 	}
 
 	public void ChosenCardChanged()
@@ -106,11 +113,16 @@ public class BattleHandler : ManagerSingleton<BattleHandler>
 	{
 		playerWon = won;
 		battleState_new = BattleState.battleOver;
+		DiscoLightSystem arena = DiscoLightSystem.BattleArena();
+		if (arena != null)
+			arena.FocusOnNothing();
 		if (won)
 		{
 			ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.winBattle);
 			BattleRewarder.GiveRewards(plan, hand);
 		}
+		if (plan != null && plan.battleType == BattlePlan.BattleType.ochServer && UI_SecurityServer.instance != null)
+			UI_SecurityServer.instance.Init(won ? UI_SecurityServer.DisplayTypes.win : UI_SecurityServer.DisplayTypes.lose, 1f);
 		battleState_new = BattleState.notInBattle;
 	}
 }

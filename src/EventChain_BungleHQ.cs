@@ -32,10 +32,12 @@ public class EventChain_BungleHQ : WorldEventChain
 	}
 
 	/// <summary>
-	/// The server battle's panel is closed: the server is dealt with.
+	/// The server's screen is done: it closes, and the server is dealt with.
 	/// </summary>
 	public void ServerUIDone()
 	{
+		if (UI_SecurityServer.instance != null && !UI_SecurityServer.instance.closing)
+			UI_SecurityServer.instance.BeginClose();
 		SetES(EventState.serverDone);
 	}
 

@@ -162,8 +162,8 @@ public class GameManager : ServiceSingleton<GameManager>
 
 	/// <summary>
 	/// Loads the scene of sceneTransition: fades the screen out, loads it, puts the player at its entrance (or where
-	/// the save left them) with the game's HUD (opened anew for each game scene), tells MetaManager which scene has
-	/// loaded, and fades back in.
+	/// the save left them) with the game's HUD (opened anew for each game scene), tells MetaManager and the wildlands
+	/// (whose sign stands in town) which scene has loaded, and fades back in.
 	/// </summary>
 	public void BeginLoadScene()
 	{
@@ -208,6 +208,7 @@ public class GameManager : ServiceSingleton<GameManager>
 		if (gameScene && st.enterNormalMode)
 			TransitionState(GameState.normal);
 		MetaManager.I().SceneLoaded(st.SceneName(), st.scene);
+		WildlandsController.SceneWasLoaded(st.scene);
 
 		if (st.fadeIn > 0f)
 			yield return FadeInFadeOut.I().BeginFadeToNotBlack(st.fadeIn, 0f, FadeInFadeOut.fademode.circle);

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's hand in a battle: one card per move, fanned out. Hovering a card selects it; clicking it
+/// The player's hand in a battle: one card per move, fanned out by the hand's CardSplayer. Hovering a card selects it; clicking it
 /// dances the move.
 /// </summary>
 public class UI_BattleShowHand : UI_Panel, IRecordInstance
@@ -35,6 +35,7 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 			card.Init(hand[i], handRoot);
 			cards.Add(card);
 		}
+		handRoot.GetComponent<CardSplayer>().Refresh();
 	}
 
 	public void ThisCardWasSelected(BattleCardInHand card)
@@ -52,6 +53,7 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 		if (!ManagerSingleton<BattleHandler>.I().PerformMove(card.move))
 			return;
 		card.SetState(BattleCardInHand.CardState.hidden);
+		handRoot.GetComponent<CardSplayer>().Refresh();
 		for (int i = 0; i < cards.Count; i++)
 		{
 			if (cards[i] != null && cards[i] != card)

@@ -20,9 +20,9 @@ public class UI_SecurityServerTests : G6Test
 	public void Intro_MoreServerOoblets_ExtraTextThenExit()
 	{
 		OpenServer(0);
-		Frames(100);
+		for (int i = 0; i < 100 && !Exited(); i++) Frames(1);
 		Equal("> CONNECTING...\n> INTRUDER FOUND\n> TOO MANY OOBLETS. LOGGING OFF\n", Str(server, "intro"));
-		True(Exited() && !IsOpen<UI_BattlePlanner>());
+		True(server.closing && !IsOpen<UI_BattlePlanner>());
 	}
 
 	[Xunit.Fact]

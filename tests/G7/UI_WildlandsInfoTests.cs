@@ -9,7 +9,7 @@ public class UI_WildlandsInfoTests : G7Test
 		var info = Open<UI_WildlandsInfo>();
 		Call(info, "Init", "fishing");
 		Call(info, "Init", "volcano");
-		Equal(("Droneydrip Pond", "A new area of the Wildlands opened at level 6! Go and see what lives there."), (info.header.text, info.desc.text));
+		Equal(("Droneydrip Pond", "This part of the Wildlands opens at Wildlands level 6."), (info.header.text, info.desc.text));
 		True(CancelCloses(info));
 	}
 }

@@ -1,0 +1,124 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Panels and routines that the game now opens by their own openers: world objects the player uses, a scene's
+/// load, an event chain's step, a view's button.</summary>
+public class Issue24Tests : GameTest
+{
+    static Transform Me => Player.instance.transform;
+
+    /// <summary>A world object as its scene holds it, right ahead of the player.</summary>
+    static T Ahead<T>(string name, float distance = 1.5f) where T : Component
+    {
+        var go = new GameObject(name, typeof(T), typeof(Interactable));
+        go.transform.position = Me.position + Me.forward * distance;
+        Frames(2, 0.05f);
+        return go.GetComponent<T>();
+    }
+
+    static void GoTo(SceneTag scene)
+    {
+        GameManager.I().sceneTransition = new SceneTransition(scene, 0.2f, 0.2f);
+        GameManager.I().BeginLoadScene();
+        Frames(30, 0.05f);
+    }
+
+    static void Use(int frames = 10)
+    {
+        Press("Context1");
+        Frames(frames, 0.05f);
+    }
+
+    static DiscoLightSystem Arena()
+    {
+        var go = new GameObject("arena");
+        go.SetActive(false);
+        var d = go.AddComponent<DiscoLightSystem>();
+        var src = new GameObject("light", typeof(Light));
+        src.transform.SetParent(go.transform, false);
+        var cone = new GameObject("cone", typeof(MeshRenderer));
+        cone.transform.SetParent(src.transform, false);
+        cone.GetComponent<MeshRenderer>().sharedMaterial = Blank<Material>("cone");
+        (d.srcLight, d.discoDown, d.radius, d.colors, d.angleR) = (src, go.transform, 8f, new[] { Color.red }, new NumberLibrary.MinMax(0, 1));
+        d.states = new[] { new DiscoLightSystem.State { movementLerpSpeed = 5, fadeLerpSpeed = 5 }, new DiscoLightSystem.State { movementLerpSpeed = 5, fadeLerpSpeed = 5 } };
+        go.SetActive(true);
+        return d;
+    }
+
+    [Fact]
+    public void TheSecurityServer_LeadsIntoADanceBattle_TheHandFanned_TheLightsOnTheDancers()
+    {
+        InPlay();
+        Playing();
+        GameManager.I().CreateEventChains();
+        OobletStats bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        new GameObject("previewSpawn").transform.position = Me.position + Vector3.forward * 6f;
+        DiscoLightSystem arena = Arena();
+        Ahead<SecurityServerTerminal>("server");
+        Use(60);
+        Assert.NotNull(Opened<UI_BattlePlanner>());
+
+        Click("UIManager/UI/UI_BattlePlanner/confirm");
+        Assert.Equal(BattleHandler.BattleState.playerChooseMove, BattleHandler.I().battleState_new);
+        var cards = Opened<UI_BattleShowHand>().cards.Select(c => (RectTransform)c.transform).ToArray();
+        Assert.Equal((-80f, 80f), (cards[0].anchoredPosition.x, cards[1].anchoredPosition.x));
+        Assert.Equal((6f, 354f), (Mathf.Round(cards[0].localEulerAngles.z), Mathf.Round(cards[1].localEulerAngles.z)));
+        Assert.Same(bee.OC().transform, arena.discoLights.Single(l => l.focusedOn != null).focusedOn);
+    }
+
+    [Fact]
+    public void TheWildlandsDepositSpot_OpensTheWildlandsPanel_OnItsChallenge()
+    {
+        InPlay();
+        GoTo(SceneTag.badgetownWilds);
+        Playing();
+        WildlandsChallenge challenge = WildlandsChallenge.Get(true);
+        Ahead<OobletDepositInteractor>("deposit");
+        Use();
+        var wilds = Opened<UI_Wildlands>();
+        Assert.Equal((challenge.Header(), "Level 1", "0/100"), (wilds.challengeHeader.text, wilds.curLevel.text, wilds.points.text));
+        Assert.True(challenge.seen);
+    }
+
+    [Fact]
+    public void TheConeBeforeAClosedArea_TellsWhenItOpens()
+    {
+        InPlay();
+        GoTo(SceneTag.badgetownWilds);
+        Playing();
+        Ahead<TrafficCone>("cone").area = "mine";
+        Use();
+        var info = Opened<UI_WildlandsInfo>();
+        Assert.Equal(("Nurnycrop Crag", "This part of the Wildlands opens at Wildlands level 10."), (info.header.text, info.desc.text));
+    }
+
+    [Fact]
+    public void InTown_TheWildlandsSignStands_AndReads()
+    {
+        InPlay();
+        GoTo(SceneTag.newBadgetown_whitebox);
+        Playing();
+        ReadableSign sign = Object.FindObjectOfType<ReadableSign>();
+        Player.instance.Teleport(sign.transform.position + Vector3.back * 1.5f, Quaternion.identity);
+        Frames(2, 0.05f);
+        Use(40);
+        Assert.Equal("This way to the Wildlands!", UI_InfoDialog.instance.scrollingText.GetComponent<TMPro.TMP_Text>().text);
+        GoTo(SceneTag.playerFarm);
+        Assert.Null(Object.FindObjectOfType<ReadableSign>());
+    }
+
+    [Fact]
+    public void TheTownMapBoard_OpensTheMap_WithTheTownsfolkOnIt()
+    {
+        InPlay();
+        GoTo(SceneTag.newBadgetown_whitebox);
+        Playing();
+        new GameObject("badgetown_topLeft").transform.position = new Vector3(-50, 0, -50);
+        new GameObject("badgetown_bottomRight").transform.position = new Vector3(50, 0, 50);
+        Ahead<TownMapBoard>("map board");
+        Use();
+        var polt = (RectTransform)Opened<UI_TownMap>().npcsList.uiList.items.Last().transform;
+        Assert.Equal(("Polt", new Vector2(250, -200)), (polt.GetComponentInChildren<TMPro.TMP_Text>().text, polt.anchoredPosition));
+    }
+}
