@@ -32,6 +32,21 @@ public class EventChain_Cola_A : WorldEventChain
 	}
 
 	/// <summary>
+	/// On the first visit to Badgetown, where the clubs are, the player chooses one: the chooser opens in play until
+	/// a club is chosen.
+	/// </summary>
+	void Update()
+	{
+		if (GetES() > EventState.choosingClubhouse || UI_ClubhouseChooser2.instance != null)
+			return;
+		GameManager gm = ServiceSingleton<GameManager>.I();
+		if (gm.loadingScene || !gm.InNormalState() || gm.WhatSceneAreWeIn() != SceneTag.newBadgetown_whitebox)
+			return;
+		SetES(EventState.choosingClubhouse);
+		ManagerSingleton<UIManager>.I().GetPanel<UI_ClubhouseChooser2>();
+	}
+
+	/// <summary>
 	/// The player has chosen a clubhouse to join.
 	/// </summary>
 	public void ChoseClubhouse(Clubhouse ch)

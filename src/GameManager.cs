@@ -207,12 +207,31 @@ public class GameManager : ServiceSingleton<GameManager>
 			LightingSystem.instance.FetchAppropriateLightingSettings();
 		if (gameScene && st.enterNormalMode)
 			TransitionState(GameState.normal);
+		if (gameScene && st.customEntrance == "null")
+			BeginIntro();
 		MetaManager.I().SceneLoaded(st.SceneName(), st.scene);
 		WildlandsController.SceneWasLoaded(st.scene);
 
 		if (st.fadeIn > 0f)
 			yield return FadeInFadeOut.I().BeginFadeToNotBlack(st.fadeIn, 0f, FadeInFadeOut.fademode.circle);
 		loadingScene = false;
+	}
+
+	/// <summary>
+	/// A new game's full intro, whose load has no entrance (UI_NewMainMenu.LaunchViaScenario): the scene's boat
+	/// brings the player in; when the ride ends the screen goes black, the player gets off, and play begins.
+	/// </summary>
+	void BeginIntro()
+	{
+		NewBoatCutscene boat = FindObjectOfType<NewBoatCutscene>();
+		if (boat == null)
+			return;
+		boat.endAction += () => FadeInFadeOut.I().FadeToBlack(1f, 0f, FadeInFadeOut.fademode.circle, () =>
+		{
+			GoToNormalState();
+			StartCoroutine(FadeInFadeOut.I().BeginFadeToNotBlack(1f, 0.5f, FadeInFadeOut.fademode.circle));
+		});
+		boat.BeginCutscene();
 	}
 
 	void PlacePlayer(SceneTransition st, SceneTag from)

@@ -5,5 +5,6 @@ public enum OobletSpecies
 {
 	chickadingding,
 	bee,
-	mossbun
+	mossbun,
+	clickmoth
 }

@@ -121,4 +121,60 @@ public class Issue24Tests : GameTest
         var polt = (RectTransform)Opened<UI_TownMap>().npcsList.uiList.items.Last().transform;
         Assert.Equal(("Polt", new Vector2(250, -200)), (polt.GetComponentInChildren<TMPro.TMP_Text>().text, polt.anchoredPosition));
     }
+
+    /// <summary>The intro's boat, as the first scene of a new game holds it.</summary>
+    static NewBoatCutscene SceneBoat()
+    {
+        new GameObject("light", typeof(LightingSystem));
+        new GameObject("boatcutsceneDisableMe");
+        var ride = new GameObject("ride").AddComponent<NewBoatCutscene>();
+        ride.boat = new GameObject("boat").transform;
+        new GameObject("engine", typeof(AudioSource)).transform.SetParent(ride.boat, false);
+        ride.playerHook = new GameObject("seat").transform;
+        ride.playerHook.SetParent(ride.boat, false);
+        ride.captainHook = new GameObject("helm", typeof(InteractionHook)).transform;
+        ride.captainHook.SetParent(ride.boat, false);
+        ride.jumptohere = new GameObject("island").transform;
+        ride.disableTheseAtEnd = new GameObject[0];
+        return ride;
+    }
+
+    [Fact]
+    public void ANewGame_ArrivesOnTheBoatOfItsFirstScene_ThenPlayBegins()
+    {
+        BehindTheCheck();
+        ToTheMenu();
+        NewBoatCutscene boat = null;
+        System.Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> scene = (s, m) => { if (s.name == "playerFarm") boat = SceneBoat(); };
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += scene;
+        try { NewGame("Bo"); }
+        finally { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= scene; }
+        Assert.Equal(("Not far now!", GameManager.GameState.cutscene), (UI_BoatCutscene.instance.caption.text, GameManager.I().currentState));
+        Assert.Same(boat.playerHook, Me.parent);
+
+        Frames(30, 1f);
+        Assert.True(boat == null && Me.parent == null);
+        Assert.Equal((GameManager.GameState.normal, 0f), (GameManager.I().currentState, FadeInFadeOut.I().value));
+    }
+
+    [Fact]
+    public void OnTheFirstVisitToTown_TheClubsArePitched_AndOneIsJoined()
+    {
+        InPlay();
+        GameManager.I().CreateEventChains();
+        GoTo(SceneTag.newBadgetown_whitebox);
+        var chooser = Opened<UI_ClubhouseChooser2>();
+        Assert.Equal(EventChain_Cola_A.EventState.choosingClubhouse, EventChain_Cola_A.GetES());
+        var starters = chooser.clubhouseDeets.uiList.items.Skip(1).Select(page => page.transform.Find("oobletHook").GetChild(0).name);
+        Assert.Equal(new[] { "UIOoblet_mossbun", "UIOoblet_bee", "UIOoblet_chickadingding", "UIOoblet_clickmoth" }, starters);
+
+        Click("UIManager/UI/UI_ClubhouseChooser2/previous");
+        Click("UIManager/UI/UI_ClubhouseChooser2/join");
+        UI_ConfirmationDialog.instance.Yes();
+        Frames(20, 0.05f);
+        Assert.Equal((Clubhouse.mossprouts, EventChain_Cola_A.EventState.choseClubhouse), (WorldManager.I().playerClubhouse, EventChain_Cola_A.GetES()));
+        GoTo(SceneTag.playerFarm);
+        GoTo(SceneTag.newBadgetown_whitebox);
+        Assert.Null(Opened<UI_ClubhouseChooser2>());
+    }
 }
