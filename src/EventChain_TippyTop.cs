@@ -50,10 +50,18 @@ public class EventChain_TippyTop : WorldEventChain
 		return instance != null ? instance.coldness : 0f;
 	}
 
+	/// <summary>
+	/// On Tippy Top its frost shows over the screen, as cold as it is.
+	/// </summary>
 	void Update()
 	{
-		bool warm = GetES() >= EventState.towerOn || ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() != SceneTag.tippytop;
+		bool onTippyTop = ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.tippytop;
+		bool warm = GetES() >= EventState.towerOn || !onTippyTop;
 		coldness = Mathf.MoveTowards(coldness, warm ? 0f : 1f, coldPerSecond * Time.deltaTime);
+		if (onTippyTop && UI_TippyTop.instance == null)
+			ManagerSingleton<UIManager>.I().GetPanel<UI_TippyTop>();
+		else if (!onTippyTop && UI_TippyTop.instance != null && !UI_TippyTop.instance.closing)
+			UI_TippyTop.instance.BeginClose();
 	}
 
 	public void LeverPulled()

@@ -92,6 +92,7 @@ public class UI_OobnetPetition : UI_OobnetMessage, IRecordInstance
                 {
                     EventChain_Oobnet.SetES(EventChain_Oobnet.EventState.sawOobnet);
                 }
+                ManagerSingleton<UIManager>.I().GetPanel<UI_Oobnet_SignNotif>().Init(2f);
                 ShowView(View.ohcReply);
                 break;
             case View.ohcReply:

@@ -9,10 +9,11 @@ public class Issue24Tests : GameTest
     static Transform Me => Player.instance.transform;
 
     /// <summary>A world object as its scene holds it, right ahead of the player.</summary>
-    static T Ahead<T>(string name, float distance = 1.5f) where T : Component
+    static T Ahead<T>(string name, System.Action<T> set = null) where T : Component
     {
         var go = new GameObject(name, typeof(T), typeof(Interactable));
-        go.transform.position = Me.position + Me.forward * distance;
+        go.transform.position = Me.position + Me.forward * 1.5f;
+        set?.Invoke(go.GetComponent<T>());
         Frames(2, 0.05f);
         return go.GetComponent<T>();
     }
@@ -87,7 +88,7 @@ public class Issue24Tests : GameTest
         InPlay();
         GoTo(SceneTag.badgetownWilds);
         Playing();
-        Ahead<TrafficCone>("cone").area = "mine";
+        Ahead<TrafficCone>("cone", c => c.area = "mine");
         Use();
         var info = Opened<UI_WildlandsInfo>();
         Assert.Equal(("Nurnycrop Crag", "This part of the Wildlands opens at Wildlands level 10."), (info.header.text, info.desc.text));
@@ -176,5 +177,65 @@ public class Issue24Tests : GameTest
         GoTo(SceneTag.playerFarm);
         GoTo(SceneTag.newBadgetown_whitebox);
         Assert.Null(Opened<UI_ClubhouseChooser2>());
+    }
+
+    [Fact]
+    public void TheArcadeCabinet_PlaysItsMinigame_ForATicket()
+    {
+        InPlay();
+        GoTo(SceneTag.portForward);
+        Playing();
+        InventoryManager.PlayerInv().Add(ItemLibrary.Get().arcadeTicket, 1, false);
+        Ahead<ArcadeCabinet>("cabinet", c => c.minigame = Resources.Load<GameObject>("Prefabs/ArcadeBittleBurrow"));
+        Use();
+        Assert.NotNull(Opened<Minigames.ArcadeBittleBurrow.UI_ArcadeBittleBurrow_Cabinet>());
+        Click("UIManager/UI/UI_ArcadeBittleBurrow_StartScreen/start");
+        var game = Minigames.ArcadeBittleBurrow.ArcadeBittleBurrowManager.instance;
+        Assert.True(game.IsPlaying && InventoryManager.PlayerInv().NumberOfThisItem(ItemLibrary.Get().arcadeTicket) == 0);
+        Assert.NotNull(Opened<Minigames.ArcadeBittleBurrow.UI_ArcadeBittleBurrow_Game>());
+    }
+
+    [Fact]
+    public void TheArcadesHighScoreBoard_ShowsEachGamesBest()
+    {
+        InPlay();
+        GoTo(SceneTag.portForward);
+        Playing();
+        Minigames.ArcadeMinigamesManager.I().AddHighScore("arcadeBittleBurrow", "Bo", 42, true);
+        Ahead<ArcadeHighScoreBoard>("high scores");
+        Use();
+        var board = Opened<UI_PortforwardHighScoreBoard>();
+        Assert.Equal(("<color=#fff0c3>Bo - 42</color>", "null - null"), (board.entry_burrow.text, board.entry_glider.text));
+    }
+
+    [Fact]
+    public void SigningThePetition_PutsUpANotice_ThatGoesByItself()
+    {
+        InPlay();
+        Playing();
+        EventChain_Oobnet.SetES(EventChain_Oobnet.EventState.oobnetEvents);
+        Ahead<Oobnet_Interactor>("oobnet terminal", t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
+        Use();
+        Click("UIManager/UI/UI_OobnetHome/buttons/petition");
+        var sign = UI_OobnetPetition.instance.interactableButton;
+        UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(sign.gameObject);
+        Frames(60, 0.05f);
+        Click(sign.gameObject, 1);
+        var notice = Opened<UI_Oobnet_SignNotif>();
+        Assert.False(notice.closing);
+        Frames(45, 0.05f);
+        Assert.True(notice == null || notice.closing);
+    }
+
+    [Fact]
+    public void OnTippyTop_TheFrostCreepsOverTheScreen_UntilThePlayerLeaves()
+    {
+        InPlay();
+        GameManager.I().CreateEventChains();
+        GoTo(SceneTag.tippytop);
+        var frost = Opened<UI_TippyTop>().imgScreenFrost;
+        Assert.True(frost.color.a > 0f);
+        GoTo(SceneTag.playerFarm);
+        Assert.Null(Opened<UI_TippyTop>());
     }
 }
