@@ -4,9 +4,10 @@ using UnityEngine.AI;
 
 /// <summary>
 /// An ooblet's body in the world: walks where it is sent, plays its reactions, and wears the behaviour
-/// (follow baby, home buddy, deposited) that its status gives it. Made by OobletSpeciesData.SpawnOoblet.
+/// (follow baby, home buddy, deposited) that its status gives it. Made by OobletSpeciesData.SpawnOoblet. An ooblet
+/// at home or left in the wildlands can be asked to follow the player again.
 /// </summary>
-public class OobletController : Ooblet
+public class OobletController : Ooblet, IInteractable
 {
 	public float walkSpeed = 2.5f;
 	public float runSpeed = 5f;
@@ -163,6 +164,30 @@ public class OobletController : Ooblet
 		if (stats != null && stats.oobletInWorld == gameObject)
 			stats.oobletInWorld = null;
 		Destroy(gameObject);
+	}
+
+	public bool CanBeInteractedWith()
+	{
+		return GetComponent<HomeBuddy>() != null || GetComponent<DepositedOoblet>() != null;
+	}
+
+	public void DetermineAction(PlayerInteraction i)
+	{
+		if (i.btnPress == 0)
+			i.completeAction += AskToFollow;
+	}
+
+	void AskToFollow(PlayerInteraction i)
+	{
+		OobletBehaviour buddy = GetComponent<HomeBuddy>();
+		if (buddy == null)
+			buddy = GetComponent<DepositedOoblet>();
+		ManagerSingleton<UIManager>.I().GetPanel<UI_HomebuddyDialog>().Init(buddy);
+	}
+
+	public string[] FetchHeaders()
+	{
+		return new string[] { };
 	}
 
 	public FollowBaby BecomeFollowBaby()

@@ -238,4 +238,23 @@ public class Issue24Tests : GameTest
         GoTo(SceneTag.playerFarm);
         Assert.Null(Opened<UI_TippyTop>());
     }
+
+    [Fact]
+    public void AnOobletAtHome_AskedToFollow_JoinsThePlayer()
+    {
+        InPlay();
+        Playing();
+        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        OobletManager.I().OobletGoToHomeLocation(mossbun);
+        var home = new GameObject("home").transform;
+        home.position = Me.position + Me.forward * 1.5f;
+        OobletManager.I().GetPlayerOobletByStats(mossbun).InstanceAsHomeBuddy(home);
+        Frames(2, 0.05f);
+        Use(0);
+        for (int i = 0; i < 100 && Opened<UI_HomebuddyDialog>() == null; i++) Frames(1, 0.05f); // the player walks up to it
+        Assert.Equal(("mossbun", GameManager.GameState.cutscene), (Opened<UI_HomebuddyDialog>().text[0].text, GameManager.I().currentState));
+        Click("UIManager/UI/UI_HomebuddyDialog/box/join");
+        Assert.Equal((OobletStats.Status.following, GameManager.GameState.normal), (mossbun.status, GameManager.I().currentState));
+        Assert.NotNull(mossbun.OC().GetComponent<FollowBaby>());
+    }
 }
