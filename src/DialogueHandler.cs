@@ -67,6 +67,10 @@ public class DialogueHandler : ManagerSingleton<DialogueHandler>
 		for (int i = 0; i < group.nodes.Count; i++)
 			group.nodes[i].groupIBelongTo = group;
 		ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.dialogue);
+		// A befriendable NPC's friendship shows for as long as they talk.
+		StaticNPCData data = npc == NPCName.nobody || npc == NPCName.playersOwnThoughts ? null : StaticNPCData.Get(npc);
+		if (data != null && data.befriendable)
+			UI_FriendshipHUD.TalkingToDailyNPC(npc, NPCStatus.Get(npc).friendshipPoints);
 		Show();
 	}
 

@@ -14,6 +14,10 @@ public class WorldManager : ManagerSingleton<WorldManager>
 	public List<RegionData.ReconstitooterData> reconstitooters = new List<RegionData.ReconstitooterData>();
 	public List<NPCStatus> npcStatuses = new List<NPCStatus>();
 	public List<NPCName> hankerNPCs = new List<NPCName>();
+	/// <summary>
+	/// The letters in the player's mailbox, oldest first.
+	/// </summary>
+	public List<SentMail> mailbox = new List<SentMail>();
 
 	public List<ResearchOoblet> rugnoliasResearch = new List<ResearchOoblet>();
 

@@ -257,4 +257,32 @@ public class Issue24Tests : GameTest
         Assert.Equal((OobletStats.Status.following, GameManager.GameState.normal), (mossbun.status, GameManager.I().currentState));
         Assert.NotNull(mossbun.OC().GetComponent<FollowBaby>());
     }
+
+    [Fact]
+    public void TheMailbox_ReadsTheOldestLetter_ThatLeavesTheBox()
+    {
+        InPlay();
+        Playing();
+        var welcome = new SentMail { fromWhom = NPCName.polt, mailTemplate = Resources.Load<SendableMailData>("Mail/WelcomeLetter") };
+        WorldManager.I().mailbox.AddRange(new[] { welcome, new SentMail { template = SentMail.MailMessageTemplate.hanker, customMessage = "Today:" } });
+        Ahead<Mailbox>("mailbox");
+        Use();
+        var page = Opened<UI_MailMessage>().defaultMail;
+        Assert.Equal(("From: Polt", 1), (page.Find("fromwhom").GetComponent<TMPro.TMP_Text>().text, WorldManager.I().mailbox.Count));
+    }
+
+    [Fact]
+    public void WhileABefriendableNPCTalks_TheirFriendshipShows()
+    {
+        InPlay();
+        Playing();
+        NPCStatus.Get(NPCName.melda).friendshipPoints = 40;
+        NewCutsceneSystem.StaticGO(Resources.Load<CutsceneTemplate>("Tests/MeldaSaysHello"));
+        Frames(4, 0.05f);
+        var hud = Opened<UI_FriendshipHUD>();
+        Assert.Equal(("Melda", 0.5f), (hud.npcName[0].text, hud.fastMeter.transform.localScale.x));
+        Press("Select");
+        Frames(10, 0.05f);
+        Assert.True(hud == null || hud.closing);
+    }
 }
