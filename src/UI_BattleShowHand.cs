@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's hand in a battle: one card per move, fanned out by the hand's CardSplayer. Hovering a card selects it; clicking it
-/// dances the move.
+/// The player's hand in a battle: one card per move, fanned out by the hand's CardSplayer. Hovering a card selects
+/// it; clicking it dances the move.
 /// </summary>
 public class UI_BattleShowHand : UI_Panel, IRecordInstance
 {

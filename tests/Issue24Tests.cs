@@ -25,6 +25,15 @@ public class Issue24Tests : GameTest
         Frames(30, 0.05f);
     }
 
+    /// <summary>In Badgetown, in play, the player's club chosen on an earlier visit.</summary>
+    static void InTown()
+    {
+        InPlay();
+        EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
+        GoTo(SceneTag.newBadgetown_whitebox);
+        Playing();
+    }
+
     static void Use(int frames = 10)
     {
         Press("Context1");
@@ -66,6 +75,11 @@ public class Issue24Tests : GameTest
         Assert.Equal((-80f, 80f), (cards[0].anchoredPosition.x, cards[1].anchoredPosition.x));
         Assert.Equal((6f, 354f), (Mathf.Round(cards[0].localEulerAngles.z), Mathf.Round(cards[1].localEulerAngles.z)));
         Assert.Same(bee.OC().transform, arena.discoLights.Single(l => l.focusedOn != null).focusedOn);
+
+        BattleHandler.I().pointsToWin = 3;
+        Click(Opened<UI_BattleShowHand>().cards[0].root.Find("cardButton").gameObject, 40);
+        Assert.Equal((EventChain_BungleHQ.EventState.serverDone, "> SERVER DOWN\n"), (EventChain_BungleHQ.GetES(), UI_SecurityServer.instance.winText.GetComponentInChildren<TMPro.TMP_Text>().text));
+        Assert.True(UI_SecurityServer.instance.closing && arena.discoLights.All(l => l.focusedOn == null));
     }
 
     [Fact]
@@ -97,9 +111,7 @@ public class Issue24Tests : GameTest
     [Fact]
     public void InTown_TheWildlandsSignStands_AndReads()
     {
-        InPlay();
-        GoTo(SceneTag.newBadgetown_whitebox);
-        Playing();
+        InTown();
         ReadableSign sign = Object.FindObjectOfType<ReadableSign>();
         Player.instance.Teleport(sign.transform.position + Vector3.back * 1.5f, Quaternion.identity);
         Frames(2, 0.05f);
@@ -112,9 +124,7 @@ public class Issue24Tests : GameTest
     [Fact]
     public void TheTownMapBoard_OpensTheMap_WithTheTownsfolkOnIt()
     {
-        InPlay();
-        GoTo(SceneTag.newBadgetown_whitebox);
-        Playing();
+        InTown();
         new GameObject("badgetown_topLeft").transform.position = new Vector3(-50, 0, -50);
         new GameObject("badgetown_bottomRight").transform.position = new Vector3(50, 0, 50);
         Ahead<TownMapBoard>("map board");
