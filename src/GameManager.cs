@@ -181,8 +181,8 @@ public class GameManager : ServiceSingleton<GameManager>
 
 	/// <summary>
 	/// Loads the scene of sceneTransition: fades the screen out, loads it, puts the player at its entrance (or where
-	/// the save left them) with the game's HUD and the context prompts (opened anew for each game scene), tells MetaManager which scene has
-	/// loaded, and fades back in.
+	/// the save left them) with the game's HUD and the context prompts (opened anew for each game scene), tells MetaManager
+	/// and the wildlands (whose sign stands in town) which scene has loaded, and fades back in.
 	/// </summary>
 	public void BeginLoadScene()
 	{
@@ -232,11 +232,31 @@ public class GameManager : ServiceSingleton<GameManager>
 			LightingSystem.instance.FetchAppropriateLightingSettings();
 		if (gameScene && st.enterNormalMode)
 			TransitionState(GameState.normal);
+		if (gameScene && st.customEntrance == "null")
+			BeginIntro();
 		MetaManager.I().SceneLoaded(st.SceneName(), st.scene);
+		WildlandsController.SceneWasLoaded(st.scene);
 
 		if (st.fadeIn > 0f)
 			yield return FadeInFadeOut.I().BeginFadeToNotBlack(st.fadeIn, 0f, FadeInFadeOut.fademode.circle);
 		loadingScene = false;
+	}
+
+	/// <summary>
+	/// A new game's full intro, whose load has no entrance (UI_NewMainMenu.LaunchViaScenario): the scene's boat
+	/// brings the player in; when the ride ends the screen goes black, the player gets off, and play begins.
+	/// </summary>
+	void BeginIntro()
+	{
+		NewBoatCutscene boat = FindObjectOfType<NewBoatCutscene>();
+		if (boat == null)
+			return;
+		boat.endAction += () => FadeInFadeOut.I().FadeToBlack(1f, 0f, FadeInFadeOut.fademode.circle, () =>
+		{
+			GoToNormalState();
+			StartCoroutine(FadeInFadeOut.I().BeginFadeToNotBlack(1f, 0.5f, FadeInFadeOut.fademode.circle));
+		});
+		boat.BeginCutscene();
 	}
 
 	void PlacePlayer(SceneTransition st, SceneTag from)
