@@ -30,6 +30,7 @@ public class Issue21Tests : GameTest
     /// <summary>In that scene, as it holds them: its camera and, just ahead of the player, the thing.</summary>
     static T Ahead<T>(SceneTag scene) where T : MonoBehaviour
     {
+        EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
         GoTo(scene);
         Playing();
         var thing = new GameObject(typeof(T).Name);
@@ -135,10 +136,10 @@ public class Issue21Tests : GameTest
         Bed();
         ToBed();
         var herds = RegionLog.Get(SceneTag.newBadgetown_whitebox).herdLogs;
-        Assert.Equal(new[] { OobletSpecies.chickadingding, OobletSpecies.bee, OobletSpecies.mossbun }, herds.Select(h => h.ooblets[0].species));
+        Assert.Equal(new[] { OobletSpecies.chickadingding, OobletSpecies.bee, OobletSpecies.mossbun, OobletSpecies.clickmoth }, herds.Select(h => h.ooblets[0].species));
         Assert.All(herds, h => Assert.Equal(RegionLog.herdSize, h.ooblets.Count(o => o.rarity == h.ooblets[0].rarity)));
         var rows = UI_OobletSummary.instance.lbh.uiList.items;
-        Assert.Equal(3, rows.Length);
+        Assert.Equal(4, rows.Length);
         Assert.Equal("Badgetown", rows[0].transform.Find("oobletRegion").GetComponent<ContainedText>().text);
         Assert.Empty(RegionLog.Get(SceneTag.playerFarm).herdLogs);
         Click("UIManager/UI/UI_OobletSummary/done");
@@ -150,7 +151,7 @@ public class Issue21Tests : GameTest
         InPlay();
         RegionLog.ResetHerds_STATIC(true);
         var today = WorldManager.I().GetTodaysOoblets();
-        Assert.Equal(3 * RegionLog.herdSize, today.Count);
+        Assert.Equal(4 * RegionLog.herdSize, today.Count);
         Assert.All(today, o => Assert.Equal(OobletSpeciesData.SpeciesVariation.Rarity.gleamy, o.rarity));
         Assert.True(RegionLog.Get(SceneTag.newBadgetown_whitebox).colourfulHerds);
     }

@@ -252,6 +252,7 @@ public class Issue24Tests : GameTest
     [Fact]
     public void AnOobletAtHome_AskedToFollow_JoinsThePlayer()
     {
+        Random.InitState(4); // where the home buddy wanders
         InPlay();
         Playing();
         OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
