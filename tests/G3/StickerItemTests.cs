@@ -4,10 +4,11 @@ using Xunit;
 public class StickerItemTests : G3Test
 {
 	[Fact]
-	public void GivenAsAReward_DrawnSmallerWithItsTexture()
+	public void GivenAsTheWildlandsLevelSixReward_DrawnSmallerWithItsTexture()
 	{
-		var sticker = Resources.Load<StickerItem>("Items/sticker");
-		UIManager.I().GetPanel<UI_JunkGet_Simple>().Go(new[] { new Reward { rewardType = Reward.RewardType.item, item = sticker, quantity = 1 } });
+		Reward reward = WildlandsSystemLibrary.Get().rewards[6];
+		var sticker = Assert.IsType<StickerItem>(reward.item);
+		UIManager.I().GetPanel<UI_JunkGet_Simple>().Go(new[] { reward });
 		RenderUIMesh ui = UI_JunkGet_Simple.instance.rewardMesh;
 
 		Assert.Equal(1.2f, ui.sizeMultiplier, 3);
