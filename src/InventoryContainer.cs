@@ -170,9 +170,10 @@ public class InventoryContainer
 		{
 			InventoryManager.instance.RefreshHeldItem(InventoryManager.instance.SelectedHotbarItem());
 			// A hotbar cell that an item comes into bounces.
-			if (itms.IndexOf(cell) < NumberLibrary.PlayerCharacterProperties.HotbarSize())
+			int index = itms.IndexOf(cell);
+			if (index < NumberLibrary.PlayerCharacterProperties.HotbarSize())
 			{
-				UI_HotBar.BounceCellIfInstanced(itms.IndexOf(cell));
+				UI_HotBar.BounceCellIfInstanced(index);
 			}
 		}
 		return true;
