@@ -181,8 +181,8 @@ public class GameManager : ServiceSingleton<GameManager>
 
 	/// <summary>
 	/// Loads the scene of sceneTransition: fades the screen out, loads it, puts the player at its entrance (or where
-	/// the save left them) with the game's HUD and the context prompts (opened anew for each game scene), tells MetaManager
-	/// and the wildlands (whose sign stands in town) which scene has loaded, and fades back in.
+	/// the save left them) with their ooblets, the game's HUD and the context prompts (opened anew for each game
+	/// scene), tells MetaManager and the wildlands (whose sign stands in town) which scene has loaded, and fades back in.
 	/// </summary>
 	public void BeginLoadScene()
 	{
@@ -216,6 +216,7 @@ public class GameManager : ServiceSingleton<GameManager>
 		if (gameScene)
 		{
 			PlacePlayer(st, from);
+			ManagerSingleton<OobletManager>.I().InstancePlayerOoblets(st.scene);
 			gameRunning = true;
 			ManagerSingleton<UIManager>.I().GetPanel<UI_GameHUD>();
 			ManagerSingleton<UIManager>.I().GetPanel<UI_TooltipHUD>();

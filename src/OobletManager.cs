@@ -136,6 +136,24 @@ public class OobletManager : ManagerSingleton<OobletManager>
 	}
 
 	/// <summary>
+	/// A scene has loaded: the ooblets following the player arrive with them, and on the farm those at home are about.
+	/// </summary>
+	public void InstancePlayerOoblets(SceneTag scene)
+	{
+		if (!Player.HasInstance)
+			return;
+		foreach (PlayerOoblet po in playerOoblets)
+		{
+			if (po.stats.oobletInWorld != null)
+				continue;
+			if (po.stats.status == OobletStats.Status.following)
+				po.InstanceAsFollowBaby(Player.instance.transform);
+			else if (po.stats.status == OobletStats.Status.atHome && scene == SceneTag.playerFarm)
+				po.InstanceAsHomeBuddy(Player.instance.transform);
+		}
+	}
+
+	/// <summary>
 	/// Someone's ooblet joins the player for a while (a found ooblet on its way back to its owner).
 	/// </summary>
 	public void InstanceGuestOobletAtPlayer(OobletStats stats, string owner)

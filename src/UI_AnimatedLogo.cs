@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's logo over a scene (the main menu, the boat's arrival).
+/// The game's logo over a scene (the main menu, the boat's arrival), until play begins there.
 /// </summary>
 public class UI_AnimatedLogo : UI_Panel
 {
@@ -14,5 +14,14 @@ public class UI_AnimatedLogo : UI_Panel
 	{
 		logo.anchoredPosition = offset;
 		logo.localScale = Vector3.one * scale;
+	}
+
+	void Update()
+	{
+		GameManager game = ServiceSingleton<GameManager>.instance;
+		if (!closing && game != null && game.gameRunning && game.InNormalState())
+		{
+			BeginClose();
+		}
 	}
 }

@@ -42,6 +42,7 @@ public class FirstDayTests : GameTest
         Assert.NotEmpty(RegionLog.Get(SceneTag.newBadgetown_whitebox).herdLogs);
         Assert.Equal("100/100", Opened<UI_EnergyHUD>().energyMeterrr.energyText.text);
         Assert.NotNull(EventChain_TownProjects.instance);
+        Assert.Null(Opened<UI_AnimatedLogo>());
     }
 
     [Fact]

@@ -162,10 +162,12 @@ public class Issue24Tests : GameTest
         finally { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= scene; }
         Assert.Equal(("Not far now!", GameManager.GameState.cutscene), (UI_BoatCutscene.instance.caption.text, GameManager.I().currentState));
         Assert.Same(boat.playerHook, Me.parent);
+        Assert.NotNull(Opened<UI_AnimatedLogo>());
 
         Frames(30, 1f);
         Assert.True(boat == null && Me.parent == null);
         Assert.Equal((GameManager.GameState.normal, 0f), (GameManager.I().currentState, FadeInFadeOut.I().value));
+        Assert.Null(Opened<UI_AnimatedLogo>());
     }
 
     [Fact]
@@ -250,22 +252,29 @@ public class Issue24Tests : GameTest
     }
 
     [Fact]
-    public void AnOobletAtHome_AskedToFollow_JoinsThePlayer()
+    public void AnOobletAtHome_IsAboutTheFarm_AskedToFollow_JoinsThePlayer_AndGoesWhereTheyGo()
     {
         Random.InitState(4); // where the home buddy wanders
         InPlay();
         Playing();
         OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
         OobletManager.I().OobletGoToHomeLocation(mossbun);
-        var home = new GameObject("home").transform;
-        home.position = Me.position + Me.forward * 1.5f;
-        OobletManager.I().GetPlayerOobletByStats(mossbun).InstanceAsHomeBuddy(home);
-        Frames(2, 0.05f);
+        GoTo(SceneTag.playerHouse);
+        Assert.Null(mossbun.oobletInWorld);
+        GoTo(SceneTag.playerFarm);
+        Playing();
+        Assert.NotNull(mossbun.OC().GetComponent<HomeBuddy>());
+        Vector3 buddy = mossbun.oobletInWorld.transform.position;
+        Me.position = buddy + (Me.position - buddy).normalized * 1.5f; // the player walks up to it
+        Me.LookAt(buddy);
         Use(0);
-        for (int i = 0; i < 100 && Opened<UI_HomebuddyDialog>() == null; i++) Frames(1, 0.05f); // the player walks up to it
+        for (int i = 0; i < 100 && Opened<UI_HomebuddyDialog>() == null; i++) Frames(1, 0.05f); // till they stand at it
         Assert.Equal(("mossbun", GameManager.GameState.cutscene), (Opened<UI_HomebuddyDialog>().text[0].text, GameManager.I().currentState));
         Click("UIManager/UI/UI_HomebuddyDialog/box/join");
         Assert.Equal((OobletStats.Status.following, GameManager.GameState.normal), (mossbun.status, GameManager.I().currentState));
+        Assert.NotNull(mossbun.OC().GetComponent<FollowBaby>());
+        EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
+        GoTo(SceneTag.newBadgetown_whitebox);
         Assert.NotNull(mossbun.OC().GetComponent<FollowBaby>());
     }
 
