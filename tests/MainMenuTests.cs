@@ -20,11 +20,13 @@ public class MainMenuTests : GameTest
         return load.saves.items[row].transform.Find(field).GetComponent<TMP_Text>().text;
     }
 
-    /// <summary>A game in play, saved by its own autosave, then the program quits and starts again.</summary>
-    void PlayedAndSaved(string name)
+    /// <summary>A game in play (and what the player did in it), saved by its own autosave, then the program quits and
+    /// starts again.</summary>
+    void PlayedAndSaved(string name, System.Action played = null)
     {
         InPlay(name);
         Player.instance.transform.position = new Vector3(3f, 0f, 4f);
+        played?.Invoke();
         Frames(65, 1f);
         EngineLoop.Reset();
         EngineLoop.StartPlayer();
@@ -60,7 +62,13 @@ public class MainMenuTests : GameTest
     [Fact]
     public void AGameSavedInPlay_IsListedByLoad_AfterANewStart_AndLoadsBackWhereItWasSaved()
     {
-        PlayedAndSaved("Bo");
+        PlayedAndSaved("Bo", () =>
+        {
+            OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5).accessories.Add((OobletAccessory)Item("StarWand"));
+            OobletManager.I().OobletGoToHomeLocation(OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 5));
+            InventoryManager.I().playerInventory.Add(Item("CarootSoup"), 3);
+            TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), true).status = TileStatus.farm;
+        });
         var load = Load();
 
         Assert.Equal(("Bo", "Day 1"), (Row(load, 0, "name"), Row(load, 0, "day")));
@@ -70,6 +78,14 @@ public class MainMenuTests : GameTest
         Near(new Vector3(3f, 0f, 4f), Player.instance.transform.position);
         Assert.NotNull(Opened<UI_GameHUD>());
         Assert.Null(Opened<UI_MultisaveLoadGame>());
+
+        OobletStats bee = OobletManager.I().playerOoblets[0].stats, mossbun = OobletManager.I().playerOoblets[1].stats;
+        Assert.Equal(("Buzz", "StarWand"), (bee.moveSet.moves[0].moveObj.name, bee.accessories[0].name));
+        Assert.True(bee.OC().GetComponent<FollowBaby>() && mossbun.OC().GetComponent<HomeBuddy>());
+        Assert.Equal(3, InventoryManager.I().playerInventory.HowManyOfThis(Item("CarootSoup")));
+        Assert.Contains(InventoryManager.I().unlockedRecipes, r => r.outItem.itm == Item("CarootSoup"));
+        Assert.Equal(TileStatus.farm, TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), false).status);
+        Assert.Equal(QuestLibrary.Get().dailyChallengesPerDay, Opened<UI_GameHUD>().dailies.lbh.uiList.items.Length);
     }
 
     [Fact]

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 
 namespace OobSave
 {
 	/// <summary>
-	/// The saved record of the InventoryManager: the player's name, gummies and active food effects.
+	/// The saved record of the InventoryManager: the player's name, gummies, active food effects, pockets (each
+	/// cell's item by its UUID, and its amount) and known recipes (by name).
 	/// </summary>
 	[Serializable]
 	public class InventoryManager_Save : SaveData<InventoryManager>
@@ -11,6 +13,9 @@ namespace OobSave
 		public string playerName;
 		public int money;
 		public int[] playerEffectSlots;
+		public string[] items = new string[0];
+		public int[] amounts = new int[0];
+		public string[] recipes = new string[0];
 
 		public void Save(NewSaveManager sm, InventoryManager src)
 		{
@@ -18,6 +23,9 @@ namespace OobSave
 			playerName = src.PlayerName;
 			money = src.money;
 			playerEffectSlots = sm.GetSavedObjects_FromArray(src.playerEffectSlots);
+			items = src.playerInventory.itms.ConvertAll(c => c == null || c.template == null ? "" : c.template.referenceUUID).ToArray();
+			amounts = src.playerInventory.itms.ConvertAll(c => c == null ? 0 : c.amt).ToArray();
+			recipes = src.unlockedRecipes.ConvertAll(r => r.name).ToArray();
 		}
 
 		public override InventoryManager Load(NewSaveManager sm)
@@ -26,6 +34,11 @@ namespace OobSave
 			dest.PlayerName = playerName;
 			dest.money = money;
 			dest.playerEffectSlots = sm.GetLoadedObjects_ToArray<HarvestedItem.PlayerEffect, HarvestedItemPlayerEffect_Save>(playerEffectSlots, sm.SD().listOfHarvestedItemPlayerEffect);
+			for (int i = 0; i < items.Length && i < dest.playerInventory.itms.Count; i++)
+			{
+				dest.playerInventory.itms[i] = new InventoryCell(string.IsNullOrEmpty(items[i]) ? null : FullItemLibrary.Get().GetItemByUUID(items[i]), amounts[i]);
+			}
+			dest.unlockedRecipes = new List<CraftingRecipe>(Array.FindAll(ItemLibrary.Get().allRecipes, r => Array.IndexOf(recipes, r.name) >= 0));
 			return dest;
 		}
 	}

@@ -95,6 +95,8 @@ namespace OobSave
 			GetSaved(meta);
 			new GameManager_Save().Save(this, ServiceSingleton<GameManager>.I());
 			new InventoryManager_Save().Save(this, ManagerSingleton<InventoryManager>.I());
+			GetSavedObjects_FromList(ManagerSingleton<OobletManager>.I().playerOoblets);
+			GetSavedObjects_FromList(TileStuff.TileManager.I().tiles);
 			// The marks only hold for this save; the next one writes every object again.
 			foreach (SaveableClass saved in savedObjects)
 			{
@@ -193,6 +195,11 @@ namespace OobSave
 			GetLoadedObject<MetaManager, MetaManager_Save>(1, data.listOfMetaManager);
 			GetLoadedObject<GameManager, GameManager_Save>(1, data.listOfGameManager);
 			GetLoadedObject<InventoryManager, InventoryManager_Save>(1, data.listOfInventoryManager);
+			ManagerSingleton<OobletManager>.I().playerOoblets = GetLoadedObjects_ToList<PlayerOoblet, PlayerOoblet_Save>(AllIndexes(data.listOfPlayerOoblet), data.listOfPlayerOoblet);
+			TileStuff.TileManager.I().tiles = GetLoadedObjects_ToList<TileStuff.TileData, TileStuffTileData_Save>(AllIndexes(data.listOfTileStuffTileData), data.listOfTileStuffTileData);
+			// Today's challenges and herds are not in the save: the loaded day gets its own, as each new day does.
+			ManagerSingleton<QuestManager>.I().BeginDailyChallenges();
+			RegionLog.ResetHerds_STATIC(ServiceSingleton<GameManager>.I().todayTag == GameManager.DayTag.gleamy);
 			// The next autosave goes to the slot after the loaded one, so the loaded save is kept.
 			meta.saveIndex++;
 			meta.gameLoading = false;
@@ -300,6 +307,19 @@ namespace OobSave
 				loaded[i] = GetLoadedObject<T, S>(indexes[i], list);
 			}
 			return loaded;
+		}
+
+		/// <summary>
+		/// Every record of a list, for the objects that are saved on their own rather than referred to.
+		/// </summary>
+		static int[] AllIndexes<S>(List<S> list)
+		{
+			int[] indexes = new int[list.Count - 1];
+			for (int i = 0; i < indexes.Length; i++)
+			{
+				indexes[i] = i + 1;
+			}
+			return indexes;
 		}
 
 		#endregion
