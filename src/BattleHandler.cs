@@ -109,6 +109,42 @@ public class BattleHandler : ManagerSingleton<BattleHandler>
 		return true;
 	}
 
+	/// <summary>
+	/// The player's turn ends: each opponent dances its first unlocked move, the busy ooblets rest a turn, and the
+	/// player has their beats again. The opponents win once they reach the target.
+	/// </summary>
+	public void EndTurn()
+	{
+		if (battleState_new != BattleState.playerChooseMove)
+			return;
+		battleState_new = BattleState.opponentTurn;
+		for (int i = 0; plan != null && i < plan.opponents.Count; i++)
+		{
+			OobletStats o = plan.opponents[i];
+			OobletStats.MoveSlot slot = System.Array.Find(o.moveSet.moves, x => x != null && x.hasBeenUnlocked && x.moveObj != null);
+			if (slot != null)
+				opponentPoints += slot.moveObj.GetLvl(o.level - 1).power;
+		}
+		if (opponentPoints >= pointsToWin)
+		{
+			EndBattle(false);
+			return;
+		}
+		foreach (OobletStats o in new List<OobletStats>(busyTurns.Keys))
+			busyTurns[o]--;
+		beatsLeft = beatsPerTurn;
+		battleState_new = BattleState.playerChooseMove;
+	}
+
+	/// <summary>
+	/// The player runs from the battle, which is lost.
+	/// </summary>
+	public void Flee()
+	{
+		if (battleState_new == BattleState.playerChooseMove)
+			EndBattle(false);
+	}
+
 	public void EndBattle(bool won)
 	{
 		playerWon = won;

@@ -4,7 +4,7 @@ using TownProjects;
 using UnityEngine;
 
 /// <summary>
-/// The progress of one town task, kept in WorldManager.townProjects (and saved with it).
+/// The progress of one town task, kept in WorldManager.townProjects.
 /// </summary>
 [Serializable]
 public class TownProjectState

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's hand in a battle: one card per move, fanned out by the hand's CardSplayer. Hovering a card selects
-/// it; clicking it dances the move.
+/// it; clicking it dances the move. EndTurn ends the player's turn and deals the hand again; FleeBattle runs from the
+/// battle. The hand is put away when the battle is over.
 /// </summary>
 public class UI_BattleShowHand : UI_Panel, IRecordInstance
 {
@@ -36,6 +37,30 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 			cards.Add(card);
 		}
 		handRoot.GetComponent<CardSplayer>().Refresh();
+	}
+
+	void Update()
+	{
+		if (closing)
+			return;
+		if (!BattleHandler.currentlyInBattle)
+		{
+			BeginClose();
+			return;
+		}
+		InputController con;
+		Rewired.Player player;
+		InputController.GetInputObjects(out con, out player);
+		if (con.FleeBattleBtn(player))
+		{
+			ManagerSingleton<BattleHandler>.I().Flee();
+		}
+		else if (con.EndTurnBtn(player))
+		{
+			ManagerSingleton<BattleHandler>.I().EndTurn();
+			if (BattleHandler.currentlyInBattle)
+				Init();
+		}
 	}
 
 	public void ThisCardWasSelected(BattleCardInHand card)

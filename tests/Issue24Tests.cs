@@ -56,30 +56,52 @@ public class Issue24Tests : GameTest
         return d;
     }
 
-    [Fact]
-    public void TheSecurityServer_LeadsIntoADanceBattle_TheHandFanned_TheLightsOnTheDancers()
+    /// <summary>At the security server, with a bee following, into the battle that it leads to.</summary>
+    static DiscoLightSystem IntoTheServersBattle(out OobletStats bee)
     {
         InPlay();
         Playing();
         GameManager.I().CreateEventChains();
-        OobletStats bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
         new GameObject("previewSpawn").transform.position = Me.position + Vector3.forward * 6f;
         DiscoLightSystem arena = Arena();
         Ahead<SecurityServerTerminal>("server");
         Use(60);
         Assert.NotNull(Opened<UI_BattlePlanner>());
-
         Click("UIManager/UI/UI_BattlePlanner/confirm");
+        return arena;
+    }
+
+    [Fact]
+    public void TheSecurityServer_LeadsIntoADanceBattle_TheHandFanned_TheLightsOnTheDancers_TurnByTurn()
+    {
+        DiscoLightSystem arena = IntoTheServersBattle(out OobletStats bee);
         Assert.Equal(BattleHandler.BattleState.playerChooseMove, BattleHandler.I().battleState_new);
         var cards = Opened<UI_BattleShowHand>().cards.Select(c => (RectTransform)c.transform).ToArray();
         Assert.Equal((-80f, 80f), (cards[0].anchoredPosition.x, cards[1].anchoredPosition.x));
         Assert.Equal((6f, 354f), (Mathf.Round(cards[0].localEulerAngles.z), Mathf.Round(cards[1].localEulerAngles.z)));
         Assert.Same(bee.OC().transform, arena.discoLights.Single(l => l.focusedOn != null).focusedOn);
 
-        BattleHandler.I().pointsToWin = 3;
+        Click(Opened<UI_BattleShowHand>().cards[0].root.Find("cardButton").gameObject);
+        Press("EndTurn");
+        Assert.Equal((3, 3, 3), (BattleHandler.I().playerPoints, BattleHandler.I().opponentPoints, BattleHandler.I().beatsLeft));
+        BattleHandler.I().pointsToWin = 6;
         Click(Opened<UI_BattleShowHand>().cards[0].root.Find("cardButton").gameObject, 40);
         Assert.Equal((EventChain_BungleHQ.EventState.serverDone, "> SERVER DOWN\n"), (EventChain_BungleHQ.GetES(), UI_SecurityServer.instance.winText.GetComponentInChildren<TMPro.TMP_Text>().text));
         Assert.True(UI_SecurityServer.instance.closing && arena.discoLights.All(l => l.focusedOn == null));
+        Assert.Null(Opened<UI_BattleShowHand>());
+    }
+
+    [Fact]
+    public void FleeingTheDanceBattle_LosesIt()
+    {
+        IntoTheServersBattle(out _);
+        Press("FleeBattle");
+        Frames(40, 0.05f);
+        Assert.Equal(BattleHandler.BattleState.notInBattle, BattleHandler.I().battleState_new);
+        Assert.True(UI_SecurityServer.instance.loseText.activeSelf);
+        Assert.Null(Opened<UI_BattleShowHand>());
+        Assert.NotEqual(EventChain_BungleHQ.EventState.serverDone, EventChain_BungleHQ.GetES());
     }
 
     [Fact]
