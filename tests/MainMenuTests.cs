@@ -68,6 +68,9 @@ public class MainMenuTests : GameTest
             OobletManager.I().OobletGoToHomeLocation(OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 5));
             InventoryManager.I().playerInventory.Add(Item("CarootSoup"), 3);
             TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), true).status = TileStatus.farm;
+            (QuestManager.I().cola_state, WorldManager.I().playerClubhouse) = (EventChain_Cola_A.EventState.choseClubhouse, Clubhouse.peaksnubs);
+            TownProjectState.Get(TownProjects.TownProjectTag.houseFixUp0).BeDone();
+            WorldEventChain.SetBool(0, true);
         });
         var load = Load();
 
@@ -86,6 +89,8 @@ public class MainMenuTests : GameTest
         Assert.Contains(InventoryManager.I().unlockedRecipes, r => r.outItem.itm == Item("CarootSoup"));
         Assert.Equal(TileStatus.farm, TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), false).status);
         Assert.Equal(QuestLibrary.Get().dailyChallengesPerDay, Opened<UI_GameHUD>().dailies.lbh.uiList.items.Length);
+        Assert.Equal((EventChain_Cola_A.EventState.choseClubhouse, Clubhouse.peaksnubs, true), (QuestManager.I().cola_state, WorldManager.I().playerClubhouse, WorldEventChain.GetBool(0)));
+        Assert.True(TownProjectState.Get(TownProjects.TownProjectTag.houseFixUp0).IsDone());
     }
 
     [Fact]

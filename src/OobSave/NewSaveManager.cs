@@ -35,6 +35,8 @@ namespace OobSave
 			public List<PlayerOoblet_Save> listOfPlayerOoblet = new List<PlayerOoblet_Save> { null };
 			public List<TileStuffTileData_Save> listOfTileStuffTileData = new List<TileStuffTileData_Save> { null };
 			public List<HarvestedItemPlayerEffect_Save> listOfHarvestedItemPlayerEffect = new List<HarvestedItemPlayerEffect_Save> { null };
+			public List<QuestManager_Save> listOfQuestManager = new List<QuestManager_Save> { null };
+			public List<WorldManager_Save> listOfWorldManager = new List<WorldManager_Save> { null };
 		}
 
 		AllSaveableData data;
@@ -95,6 +97,8 @@ namespace OobSave
 			GetSaved(meta);
 			new GameManager_Save().Save(this, ServiceSingleton<GameManager>.I());
 			new InventoryManager_Save().Save(this, ManagerSingleton<InventoryManager>.I());
+			new QuestManager_Save().Save(this, ManagerSingleton<QuestManager>.I());
+			new WorldManager_Save().Save(this, ManagerSingleton<WorldManager>.I());
 			GetSavedObjects_FromList(ManagerSingleton<OobletManager>.I().playerOoblets);
 			GetSavedObjects_FromList(TileStuff.TileManager.I().tiles);
 			// The marks only hold for this save; the next one writes every object again.
@@ -195,6 +199,8 @@ namespace OobSave
 			GetLoadedObject<MetaManager, MetaManager_Save>(1, data.listOfMetaManager);
 			GetLoadedObject<GameManager, GameManager_Save>(1, data.listOfGameManager);
 			GetLoadedObject<InventoryManager, InventoryManager_Save>(1, data.listOfInventoryManager);
+			GetLoadedObject<QuestManager, QuestManager_Save>(1, data.listOfQuestManager);
+			GetLoadedObject<WorldManager, WorldManager_Save>(1, data.listOfWorldManager);
 			ManagerSingleton<OobletManager>.I().playerOoblets = GetLoadedObjects_ToList<PlayerOoblet, PlayerOoblet_Save>(AllIndexes(data.listOfPlayerOoblet), data.listOfPlayerOoblet);
 			TileStuff.TileManager.I().tiles = GetLoadedObjects_ToList<TileStuff.TileData, TileStuffTileData_Save>(AllIndexes(data.listOfTileStuffTileData), data.listOfTileStuffTileData);
 			// Today's challenges and herds are not in the save: the loaded day gets its own, as each new day does.
