@@ -71,6 +71,7 @@ public class MainMenuTests : GameTest
             (QuestManager.I().cola_state, WorldManager.I().playerClubhouse) = (EventChain_Cola_A.EventState.choseClubhouse, Clubhouse.peaksnubs);
             TownProjectState.Get(TownProjects.TownProjectTag.houseFixUp0).BeDone();
             WorldEventChain.SetBool(0, true);
+            (GameManager.I().ticksAsFloat, GameManager.I().timeOfDayInTicks, InventoryManager.I().currentPlayerEnergy) = (900, 900, 40);
         });
         var load = Load();
 
@@ -91,6 +92,8 @@ public class MainMenuTests : GameTest
         Assert.Equal(QuestLibrary.Get().dailyChallengesPerDay, Opened<UI_GameHUD>().dailies.lbh.uiList.items.Length);
         Assert.Equal((EventChain_Cola_A.EventState.choseClubhouse, Clubhouse.peaksnubs, true), (QuestManager.I().cola_state, WorldManager.I().playerClubhouse, WorldEventChain.GetBool(0)));
         Assert.True(TownProjectState.Get(TownProjects.TownProjectTag.houseFixUp0).IsDone());
+        Assert.Equal((40f, "BobHair"), (InventoryManager.I().currentPlayerEnergy, InventoryManager.I().hair.name));
+        Assert.InRange(GameManager.I().timeOfDayInTicks, 900, 1000);
     }
 
     [Fact]

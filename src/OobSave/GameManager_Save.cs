@@ -3,23 +3,29 @@ using System;
 namespace OobSave
 {
 	/// <summary>
-	/// The saved record of the GameManager: the day the game is on.
+	/// The saved record of the GameManager: the day the game is on, its time and its weather.
 	/// </summary>
 	[Serializable]
 	public class GameManager_Save : SaveData<GameManager>
 	{
 		public int day;
+		public int timeOfDayInTicks = GameManager.morningTick;
+		public int todayTag;
 
 		public void Save(NewSaveManager sm, GameManager src)
 		{
 			sm.SD().listOfGameManager.Add(this);
 			day = src.day;
+			timeOfDayInTicks = src.timeOfDayInTicks;
+			todayTag = (int)src.todayTag;
 		}
 
 		public override GameManager Load(NewSaveManager sm)
 		{
 			GameManager dest = ServiceSingleton<GameManager>.I();
 			dest.day = day;
+			dest.ticksAsFloat = dest.timeOfDayInTicks = timeOfDayInTicks;
+			dest.todayTag = (GameManager.DayTag)todayTag;
 			return dest;
 		}
 	}

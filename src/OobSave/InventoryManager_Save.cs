@@ -4,14 +4,22 @@ using System.Collections.Generic;
 namespace OobSave
 {
 	/// <summary>
-	/// The saved record of the InventoryManager: the player's name, gummies, active food effects, pockets (each
-	/// cell's item by its UUID, and its amount) and known recipes (by name).
+	/// The saved record of the InventoryManager: the player's name, gummies, energy, level, hair and facial hair (by
+	/// their UUIDs) and their colours, active food effects, pockets (each cell's item by its UUID, and its amount) and
+	/// known recipes (by name).
 	/// </summary>
 	[Serializable]
 	public class InventoryManager_Save : SaveData<InventoryManager>
 	{
 		public string playerName;
 		public int money;
+		public float currentPlayerEnergy;
+		public int playerLevel;
+		public float playerXP;
+		public string hair = "";
+		public string facialHair = "";
+		public int hairColor;
+		public int facialHairColour;
 		public int[] playerEffectSlots;
 		public string[] items = new string[0];
 		public int[] amounts = new int[0];
@@ -22,6 +30,13 @@ namespace OobSave
 			sm.SD().listOfInventoryManager.Add(this);
 			playerName = src.PlayerName;
 			money = src.money;
+			currentPlayerEnergy = src.currentPlayerEnergy;
+			playerLevel = src.playerLevel;
+			playerXP = src.playerXP;
+			hair = src.hair == null ? "" : src.hair.referenceUUID;
+			facialHair = src.facialHair == null ? "" : src.facialHair.referenceUUID;
+			hairColor = src.hairColor;
+			facialHairColour = src.facialHairColour;
 			playerEffectSlots = sm.GetSavedObjects_FromArray(src.playerEffectSlots);
 			items = src.playerInventory.itms.ConvertAll(c => c == null || c.template == null ? "" : c.template.referenceUUID).ToArray();
 			amounts = src.playerInventory.itms.ConvertAll(c => c == null ? 0 : c.amt).ToArray();
@@ -33,6 +48,13 @@ namespace OobSave
 			InventoryManager dest = ManagerSingleton<InventoryManager>.I();
 			dest.PlayerName = playerName;
 			dest.money = money;
+			dest.currentPlayerEnergy = currentPlayerEnergy;
+			dest.playerLevel = playerLevel;
+			dest.playerXP = playerXP;
+			dest.hair = string.IsNullOrEmpty(hair) ? null : FullItemLibrary.Get().GetItemByUUID(hair) as HairMeshItem;
+			dest.facialHair = string.IsNullOrEmpty(facialHair) ? null : FullItemLibrary.Get().GetItemByUUID(facialHair) as HairMeshItem;
+			dest.hairColor = hairColor;
+			dest.facialHairColour = facialHairColour;
 			dest.playerEffectSlots = sm.GetLoadedObjects_ToArray<HarvestedItem.PlayerEffect, HarvestedItemPlayerEffect_Save>(playerEffectSlots, sm.SD().listOfHarvestedItemPlayerEffect);
 			for (int i = 0; i < items.Length && i < dest.playerInventory.itms.Count; i++)
 			{
