@@ -67,7 +67,9 @@ public class MainMenuTests : GameTest
             OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5).accessories.Add((OobletAccessory)Item("StarWand"));
             OobletManager.I().OobletGoToHomeLocation(OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 5));
             InventoryManager.I().playerInventory.Add(Item("CarootSoup"), 3);
-            TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), true).status = TileStatus.farm;
+            var tile = TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), true);
+            tile.status = TileStatus.farm;
+            (tile.FarmData().seed, tile.FarmData().daysGrown) = ((SeedItem)Item("CarootSeed"), 1.5f);
             (QuestManager.I().cola_state, WorldManager.I().playerClubhouse) = (EventChain_Cola_A.EventState.choseClubhouse, Clubhouse.peaksnubs);
             TownProjectState.Get(TownProjects.TownProjectTag.houseFixUp0).BeDone();
             WorldEventChain.SetBool(0, true);
@@ -88,7 +90,8 @@ public class MainMenuTests : GameTest
         Assert.True(bee.OC().GetComponent<FollowBaby>() && mossbun.OC().GetComponent<HomeBuddy>());
         Assert.Equal(3, InventoryManager.I().playerInventory.HowManyOfThis(Item("CarootSoup")));
         Assert.Contains(InventoryManager.I().unlockedRecipes, r => r.outItem.itm == Item("CarootSoup"));
-        Assert.Equal(TileStatus.farm, TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), false).status);
+        var tile = TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), false);
+        Assert.Equal((TileStatus.farm, "CarootSeed", 1.5f), (tile.status, tile.FarmData().seed.name, tile.FarmData().daysGrown));
         Assert.Equal(QuestLibrary.Get().dailyChallengesPerDay, Opened<UI_GameHUD>().dailies.lbh.uiList.items.Length);
         Assert.Equal((EventChain_Cola_A.EventState.choseClubhouse, Clubhouse.peaksnubs, true), (QuestManager.I().cola_state, WorldManager.I().playerClubhouse, WorldEventChain.GetBool(0)));
         Assert.True(TownProjectState.Get(TownProjects.TownProjectTag.houseFixUp0).IsDone());

@@ -202,6 +202,7 @@ namespace OobSave
 			GetLoadedObject<QuestManager, QuestManager_Save>(1, data.listOfQuestManager);
 			GetLoadedObject<WorldManager, WorldManager_Save>(1, data.listOfWorldManager);
 			ManagerSingleton<OobletManager>.I().playerOoblets = GetLoadedObjects_ToList<PlayerOoblet, PlayerOoblet_Save>(AllIndexes(data.listOfPlayerOoblet), data.listOfPlayerOoblet);
+			TileStuff.TileManager.I().farmTiles.Clear();
 			TileStuff.TileManager.I().tiles = GetLoadedObjects_ToList<TileStuff.TileData, TileStuffTileData_Save>(AllIndexes(data.listOfTileStuffTileData), data.listOfTileStuffTileData);
 			// Today's challenges and herds are not in the save: the loaded day gets its own, as each new day does.
 			ManagerSingleton<QuestManager>.I().BeginDailyChallenges();

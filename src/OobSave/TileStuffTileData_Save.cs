@@ -4,7 +4,8 @@ using UnityEngine;
 namespace OobSave
 {
 	/// <summary>
-	/// The saved record of one map tile (TileStuff.TileData): where it is, what is on it and its weeds.
+	/// The saved record of one map tile (TileStuff.TileData): where it is, what is on it and its weeds; on a tilled
+	/// tile, its plot too (kept whole but for the seed, which goes by its UUID).
 	/// </summary>
 	[Serializable]
 	public class TileStuffTileData_Save : SaveData<TileStuff.TileData>
@@ -14,6 +15,8 @@ namespace OobSave
 		public int scene;
 		public int weediness;
 		public int furniture_wallTile;
+		public TileObject_Farm plot;
+		public string seed = "";
 
 		public void Save(NewSaveManager sm, TileStuff.TileData src)
 		{
@@ -23,6 +26,11 @@ namespace OobSave
 			scene = (int)src.scene;
 			weediness = src.weediness;
 			furniture_wallTile = src.furniture_wallTile;
+			if (src.status == TileStatus.farm)
+			{
+				plot = src.FarmData();
+				seed = plot.seed == null ? "" : plot.seed.referenceUUID;
+			}
 		}
 
 		public override TileStuff.TileData Load(NewSaveManager sm)
@@ -33,6 +41,12 @@ namespace OobSave
 			dest.scene = (SceneTag)scene;
 			dest.weediness = weediness;
 			dest.furniture_wallTile = furniture_wallTile;
+			if (dest.status == TileStatus.farm && plot != null)
+			{
+				plot.tile = dest;
+				plot.seed = string.IsNullOrEmpty(seed) ? null : FullItemLibrary.Get().GetItemByUUID(seed) as SeedItem;
+				TileStuff.TileManager.I().farmTiles.Add(plot);
+			}
 			return dest;
 		}
 	}
