@@ -67,6 +67,7 @@ public class MainMenuTests : GameTest
             OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5).accessories.Add((OobletAccessory)Item("StarWand"));
             OobletManager.I().OobletGoToHomeLocation(OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 5));
             InventoryManager.I().playerInventory.Add(Item("CarootSoup"), 3);
+            InventoryManager.I().wornItems.Add((WearableItem)Item("FloppyHat"));
             var tile = TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, new Vector3(2, 0, 2), true);
             tile.status = TileStatus.farm;
             (tile.FarmData().seed, tile.FarmData().daysGrown) = ((SeedItem)Item("CarootSeed"), 1.5f);
@@ -95,7 +96,7 @@ public class MainMenuTests : GameTest
         Assert.Equal(QuestLibrary.Get().dailyChallengesPerDay, Opened<UI_GameHUD>().dailies.lbh.uiList.items.Length);
         Assert.Equal((EventChain_Cola_A.EventState.choseClubhouse, Clubhouse.peaksnubs, true), (QuestManager.I().cola_state, WorldManager.I().playerClubhouse, WorldEventChain.GetBool(0)));
         Assert.True(TownProjectState.Get(TownProjects.TownProjectTag.houseFixUp0).IsDone());
-        Assert.Equal((40f, "BobHair"), (InventoryManager.I().currentPlayerEnergy, InventoryManager.I().hair.name));
+        Assert.Equal((40f, "BobHair", "FloppyHat"), (InventoryManager.I().currentPlayerEnergy, InventoryManager.I().hair.name, InventoryManager.I().wornItems[0].name));
         Assert.InRange(GameManager.I().timeOfDayInTicks, 900, 1000);
     }
 

@@ -5,8 +5,8 @@ namespace OobSave
 {
 	/// <summary>
 	/// The saved record of the InventoryManager: the player's name, gummies, energy, level, hair and facial hair (by
-	/// their UUIDs) and their colours, active food effects, pockets (each cell's item by its UUID, and its amount) and
-	/// known recipes (by name).
+	/// their UUIDs) and their colours, clothes worn and kept (by their UUIDs), active food effects, pockets (each cell's
+	/// item by its UUID, and its amount) and known recipes (by name).
 	/// </summary>
 	[Serializable]
 	public class InventoryManager_Save : SaveData<InventoryManager>
@@ -24,6 +24,8 @@ namespace OobSave
 		public string[] items = new string[0];
 		public int[] amounts = new int[0];
 		public string[] recipes = new string[0];
+		public string[] wornItems = new string[0];
+		public string[] clothingInventory = new string[0];
 
 		public void Save(NewSaveManager sm, InventoryManager src)
 		{
@@ -41,6 +43,8 @@ namespace OobSave
 			items = src.playerInventory.itms.ConvertAll(c => c == null || c.template == null ? "" : c.template.referenceUUID).ToArray();
 			amounts = src.playerInventory.itms.ConvertAll(c => c == null ? 0 : c.amt).ToArray();
 			recipes = src.unlockedRecipes.ConvertAll(r => r.name).ToArray();
+			wornItems = src.wornItems.ConvertAll(w => w.referenceUUID).ToArray();
+			clothingInventory = src.clothingInventory.ConvertAll(w => w.referenceUUID).ToArray();
 		}
 
 		public override InventoryManager Load(NewSaveManager sm)
@@ -61,6 +65,8 @@ namespace OobSave
 				dest.playerInventory.itms[i] = new InventoryCell(string.IsNullOrEmpty(items[i]) ? null : FullItemLibrary.Get().GetItemByUUID(items[i]), amounts[i]);
 			}
 			dest.unlockedRecipes = new List<CraftingRecipe>(Array.FindAll(ItemLibrary.Get().allRecipes, r => Array.IndexOf(recipes, r.name) >= 0));
+			dest.wornItems = new List<WearableItem>(Array.ConvertAll(wornItems, id => FullItemLibrary.Get().GetItemByUUID(id) as WearableItem));
+			dest.clothingInventory = new List<WearableItem>(Array.ConvertAll(clothingInventory, id => FullItemLibrary.Get().GetItemByUUID(id) as WearableItem));
 			return dest;
 		}
 	}
