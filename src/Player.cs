@@ -259,6 +259,14 @@ public class Player : ManagerSingleton<Player>
 
 	void BeginInteraction(PlayerInteraction i)
 	{
+		// Too tired for what it costs: the player says so, and nothing is done.
+		if (i.energyCost > 0f && SystemToggle.Get().energyDeplete && ManagerSingleton<InventoryManager>.I().currentPlayerEnergy < i.energyCost)
+		{
+			i.Cancel();
+			DialogueHandler.I().JustSpeak_String(NPCName.playersOwnThoughts, TextLibrary.Get().iNeedANap.ToString(),
+				DialogueHandler.ZoomType.none, DialogueHandler.TravelMode.playerStay);
+			return;
+		}
 		interactionStarted = true;
 		navMeshAgent.velocity = Vector3.zero;
 		if (i.target != null)

@@ -103,6 +103,21 @@ public class FirstDayTests : GameTest
     }
 
     [Fact]
+    public void TooTiredToTill_ThePlayerSaysSo_AndTheSoilStays()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().itms[0].SetItemAndQuantity(Item("hoe"), 1);
+        InventoryManager.I().currentPlayerEnergy = 0.5f;
+        Press("Percision");
+        Frames(10, 0.05f);
+        Press("Context1");
+        Frames(30, 0.05f);
+        Assert.Equal(("I need a nap...", 0.5f), (UI_NewDialogueBubble.instance.text.text, InventoryManager.I().currentPlayerEnergy));
+        Assert.DoesNotContain(TileStuff.TileManager.I().tiles, t => t.status == TileStatus.farm);
+    }
+
+    [Fact]
     public void TheContextButtonsAndTheHotbar_HaveTheirGlyphs_OnTheKeyboardAndOnAPad()
     {
         InPlay();

@@ -8,7 +8,7 @@ public class StaticPickupTests : G3Test
 {
 	readonly Player player;
 
-	public StaticPickupTests() { player = PlayerAt(new Vector3(3, 0, 4)); }
+	public StaticPickupTests() { player = PlayerAt(new Vector3(3, 0, 4)); InventoryManager.I().currentPlayerEnergy = 10; }
 
 	static List<RegionLog.StaticPickupData> Saved() { return RegionLog.Get(GameManager.I().WhatSceneAreWeIn()).staticPickups; }
 
@@ -40,7 +40,6 @@ public class StaticPickupTests : G3Test
 	[Fact]
 	public void Forage_PocketsIt_RegionForgets()
 	{
-		InventoryManager.I().currentPlayerEnergy = 10;
 		StaticPickup s = Spawn(Kind.justItem, "berry");
 		Use(s);
 		Assert.Equal((1, 9f, 1), (Held(Item("berry")), InventoryManager.I().currentPlayerEnergy, Stats.Statistics.I().GetCountOfAction(Stats.ActionType.forageableCollected_specific)));
