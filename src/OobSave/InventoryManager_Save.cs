@@ -35,16 +35,16 @@ namespace OobSave
 			currentPlayerEnergy = src.currentPlayerEnergy;
 			playerLevel = src.playerLevel;
 			playerXP = src.playerXP;
-			hair = src.hair == null ? "" : src.hair.referenceUUID;
-			facialHair = src.facialHair == null ? "" : src.facialHair.referenceUUID;
+			hair = NewSaveManager.SavedItem(src.hair);
+			facialHair = NewSaveManager.SavedItem(src.facialHair);
 			hairColor = src.hairColor;
 			facialHairColour = src.facialHairColour;
 			playerEffectSlots = sm.GetSavedObjects_FromArray(src.playerEffectSlots);
-			items = src.playerInventory.itms.ConvertAll(c => c == null || c.template == null ? "" : c.template.referenceUUID).ToArray();
+			items = src.playerInventory.itms.ConvertAll(c => NewSaveManager.SavedItem(c == null ? null : c.template)).ToArray();
 			amounts = src.playerInventory.itms.ConvertAll(c => c == null ? 0 : c.amt).ToArray();
 			recipes = src.unlockedRecipes.ConvertAll(r => r.name).ToArray();
-			wornItems = src.wornItems.ConvertAll(w => w.referenceUUID).ToArray();
-			clothingInventory = src.clothingInventory.ConvertAll(w => w.referenceUUID).ToArray();
+			wornItems = src.wornItems.ConvertAll(NewSaveManager.SavedItem).ToArray();
+			clothingInventory = src.clothingInventory.ConvertAll(NewSaveManager.SavedItem).ToArray();
 		}
 
 		public override InventoryManager Load(NewSaveManager sm)
@@ -55,18 +55,18 @@ namespace OobSave
 			dest.currentPlayerEnergy = currentPlayerEnergy;
 			dest.playerLevel = playerLevel;
 			dest.playerXP = playerXP;
-			dest.hair = string.IsNullOrEmpty(hair) ? null : FullItemLibrary.Get().GetItemByUUID(hair) as HairMeshItem;
-			dest.facialHair = string.IsNullOrEmpty(facialHair) ? null : FullItemLibrary.Get().GetItemByUUID(facialHair) as HairMeshItem;
+			dest.hair = NewSaveManager.LoadedItem<HairMeshItem>(hair);
+			dest.facialHair = NewSaveManager.LoadedItem<HairMeshItem>(facialHair);
 			dest.hairColor = hairColor;
 			dest.facialHairColour = facialHairColour;
 			dest.playerEffectSlots = sm.GetLoadedObjects_ToArray<HarvestedItem.PlayerEffect, HarvestedItemPlayerEffect_Save>(playerEffectSlots, sm.SD().listOfHarvestedItemPlayerEffect);
 			for (int i = 0; i < items.Length && i < dest.playerInventory.itms.Count; i++)
 			{
-				dest.playerInventory.itms[i] = new InventoryCell(string.IsNullOrEmpty(items[i]) ? null : FullItemLibrary.Get().GetItemByUUID(items[i]), amounts[i]);
+				dest.playerInventory.itms[i] = new InventoryCell(NewSaveManager.LoadedItem<CollectableItem>(items[i]), amounts[i]);
 			}
 			dest.unlockedRecipes = new List<CraftingRecipe>(Array.FindAll(ItemLibrary.Get().allRecipes, r => Array.IndexOf(recipes, r.name) >= 0));
-			dest.wornItems = new List<WearableItem>(Array.ConvertAll(wornItems, id => FullItemLibrary.Get().GetItemByUUID(id) as WearableItem));
-			dest.clothingInventory = new List<WearableItem>(Array.ConvertAll(clothingInventory, id => FullItemLibrary.Get().GetItemByUUID(id) as WearableItem));
+			dest.wornItems = new List<WearableItem>(Array.ConvertAll(wornItems, NewSaveManager.LoadedItem<WearableItem>));
+			dest.clothingInventory = new List<WearableItem>(Array.ConvertAll(clothingInventory, NewSaveManager.LoadedItem<WearableItem>));
 			return dest;
 		}
 	}

@@ -317,6 +317,22 @@ namespace OobSave
 		}
 
 		/// <summary>
+		/// An item asset as a record keeps it: by its UUID, empty for none.
+		/// </summary>
+		public static string SavedItem(CollectableItem item)
+		{
+			return item == null ? "" : item.referenceUUID;
+		}
+
+		/// <summary>
+		/// The item asset of a saved UUID; null for an empty one.
+		/// </summary>
+		public static T LoadedItem<T>(string uuid) where T : CollectableItem
+		{
+			return string.IsNullOrEmpty(uuid) ? null : FullItemLibrary.Get().GetItemByUUID(uuid) as T;
+		}
+
+		/// <summary>
 		/// Every record of a list, for the objects that are saved on their own rather than referred to.
 		/// </summary>
 		static int[] AllIndexes<S>(List<S> list)

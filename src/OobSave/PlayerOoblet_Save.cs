@@ -18,7 +18,7 @@ namespace OobSave
 		{
 			sm.AddSaved(src, sm.SD().listOfPlayerOoblet, this);
 			stats = src.stats;
-			accessories = src.stats.accessories.ConvertAll(a => a == null ? "" : a.referenceUUID).ToArray();
+			accessories = src.stats.accessories.ConvertAll(NewSaveManager.SavedItem).ToArray();
 			petToday = src.petToday;
 			slot = src.slot;
 		}
@@ -34,7 +34,7 @@ namespace OobSave
 			{
 				stats.moveSet.moves[i].moveObj = own[i].moveObj;
 			}
-			stats.accessories = new List<OobletAccessory>(Array.ConvertAll(accessories, id => string.IsNullOrEmpty(id) ? null : FullItemLibrary.Get().GetItemByUUID(id) as OobletAccessory));
+			stats.accessories = new List<OobletAccessory>(Array.ConvertAll(accessories, NewSaveManager.LoadedItem<OobletAccessory>));
 			PlayerOoblet dest = new PlayerOoblet(stats);
 			dest.petToday = petToday;
 			dest.slot = slot;

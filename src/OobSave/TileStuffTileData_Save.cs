@@ -29,7 +29,7 @@ namespace OobSave
 			if (src.status == TileStatus.farm)
 			{
 				plot = src.FarmData();
-				seed = plot.seed == null ? "" : plot.seed.referenceUUID;
+				seed = NewSaveManager.SavedItem(plot.seed);
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace OobSave
 			if (dest.status == TileStatus.farm && plot != null)
 			{
 				plot.tile = dest;
-				plot.seed = string.IsNullOrEmpty(seed) ? null : FullItemLibrary.Get().GetItemByUUID(seed) as SeedItem;
+				plot.seed = NewSaveManager.LoadedItem<SeedItem>(seed);
 				TileStuff.TileManager.I().farmTiles.Add(plot);
 			}
 			return dest;
