@@ -32,13 +32,14 @@ public class EventChain_BungleHQ : WorldEventChain
 	}
 
 	/// <summary>
-	/// The server's screen is done: it closes, and the server is dealt with.
+	/// The server's screen is done: it closes, and after a won battle the server is dealt with.
 	/// </summary>
 	public void ServerUIDone()
 	{
 		if (UI_SecurityServer.instance != null && !UI_SecurityServer.instance.closing)
 			UI_SecurityServer.instance.BeginClose();
-		SetES(EventState.serverDone);
+		if (UI_SecurityServer.instance != null && UI_SecurityServer.instance.winText.activeSelf)
+			SetES(EventState.serverDone);
 	}
 
 	public override bool IsAlmostFinished()

@@ -830,6 +830,7 @@ public class MetaManager : MonoBehaviour, SaveableClass
             {
                 ///~~~~~~~~~~~~error callback
                 ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init("This file doesn't seem to exist");
+                StartCoroutine(FadeInFadeOut.I().BeginFadeToNotBlack(0.5f, 0f, FadeInFadeOut.fademode.circle));
                 if(UI_MultisaveLoadGame.instance != null)
                 {
                     UI_MultisaveLoadGame.instance.UnblockInteractions();

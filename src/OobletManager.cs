@@ -182,7 +182,7 @@ public class OobletManager : ManagerSingleton<OobletManager>
 
 	/// <summary>
 	/// The ooblet leaves the entourage: it takes the status given (at home, unless said otherwise) and its body
-	/// goes.
+	/// goes; at home on the farm it is about at once as a home buddy.
 	/// </summary>
 	public void OobletGoToHomeLocation(OobletStats stats, OobletStats.Status status = OobletStats.Status.atHome)
 	{
@@ -194,6 +194,7 @@ public class OobletManager : ManagerSingleton<OobletManager>
 		PlayerOoblet po = GetPlayerOobletByStats(stats);
 		if (po != null)
 			po.followBaby = null;
+		InstancePlayerOoblets(ServiceSingleton<GameManager>.I().WhatSceneAreWeIn());
 	}
 
 	// --- the entourage ---

@@ -17,7 +17,7 @@ public class UI_GrumboireModal : UI_Panel, IRecordInstance
     /// <summary>
     /// Last page shown; OpenLast reopens it, and PageChanged passes it to the tabs.
     /// </summary>
-    public static GrumboirePage lastPage;
+    public static GrumboirePage lastPage = GrumboirePage.inventory;
 
     public RectTransform book;
     public TMP_Text stuffLabel;

@@ -12,7 +12,7 @@ public abstract class GameTest : EngineTest, System.IDisposable
     {
         LocalizedLibrary.runtimeTurnedOnLoc = false;
         UI_DepositTest.heldCell = null;
-        UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.main;
+        UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.inventory;
         typeof(UI_GameHUD).GetField("questsShown_preference", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
         EngineLoop.StartPlayer();
     }

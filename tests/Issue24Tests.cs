@@ -9,7 +9,7 @@ public class Issue24Tests : GameTest
     static Transform Me => Player.instance.transform;
 
     /// <summary>A world object as its scene holds it, right ahead of the player.</summary>
-    static T Ahead<T>(string name, System.Action<T> set = null) where T : Component
+    internal static T Ahead<T>(string name, System.Action<T> set = null) where T : Component
     {
         var go = new GameObject(name, typeof(T), typeof(Interactable));
         go.transform.position = Me.position + Me.forward * 1.5f;
@@ -57,7 +57,7 @@ public class Issue24Tests : GameTest
     }
 
     /// <summary>At the security server, with a bee following, into the battle that it leads to.</summary>
-    static DiscoLightSystem IntoTheServersBattle(out OobletStats bee)
+    internal static DiscoLightSystem IntoTheServersBattle(out OobletStats bee)
     {
         InPlay();
         Playing();
@@ -282,7 +282,7 @@ public class Issue24Tests : GameTest
         OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
         OobletManager.I().OobletGoToHomeLocation(mossbun);
         GoTo(SceneTag.playerHouse);
-        Assert.Null(mossbun.oobletInWorld);
+        Assert.True(mossbun.oobletInWorld == null);
         GoTo(SceneTag.playerFarm);
         Playing();
         Assert.NotNull(mossbun.OC().GetComponent<HomeBuddy>());

@@ -128,7 +128,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void LoadingASaveWhoseFolderIsGone_ShowsTheError_AndTheListStays()
+    public void LoadingASaveWhoseFolderIsGone_ShowsTheError_TheListStays_AndTheScreenFadesBackIn()
     {
         PlayedAndSaved("Bo");
         foreach (string folder in Directory.GetDirectories(Path.Combine(dataDir, "SaveData"))) Directory.Delete(folder, true);
@@ -138,6 +138,8 @@ public class MainMenuTests : GameTest
         Assert.Equal("This file doesn't seem to exist", Opened<UI_ErrorTip>().textContainer.text);
         Assert.False(Player.HasInstance);
         Assert.NotNull(Opened<UI_MultisaveLoadGame>());
+        Frames(12, 0.05f);
+        Assert.Equal(0f, FadeInFadeOut.I().value);
     }
 
     [Fact]

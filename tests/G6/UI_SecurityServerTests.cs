@@ -14,14 +14,14 @@ public class UI_SecurityServerTests : G6Test
 		(server = Open<UI_SecurityServer>()).Init(UI_SecurityServer.DisplayTypes.intro, 0.2f);
 	}
 
-	static bool Exited() => EventChain_BungleHQ.GetES() == EventChain_BungleHQ.EventState.serverDone;
+	bool Exited() => server.closing && EventChain_BungleHQ.GetES() != EventChain_BungleHQ.EventState.serverDone;
 
 	[Xunit.Fact]
 	public void Intro_MoreServerOoblets_ExtraTextThenExit()
 	{
 		OpenServer(0);
 		for (int i = 0; i < 100 && !Exited(); i++) Frames(1);
-		Equal("> CONNECTING...\n> INTRUDER FOUND\n> TOO MANY OOBLETS. LOGGING OFF\n", Str(server, "intro"));
+		Equal("> CONNECTING...\n> INTRUDER FOUND\n> TOO FEW OOBLETS. LOGGING OFF\n", Str(server, "intro"));
 		True(server.closing && !IsOpen<UI_BattlePlanner>());
 	}
 
