@@ -47,11 +47,12 @@ public class EventChain_Cola_A : WorldEventChain
 	}
 
 	/// <summary>
-	/// The player has chosen a clubhouse to join.
+	/// The player has chosen a clubhouse to join, and gets its starter ooblet, as the chooser shows it.
 	/// </summary>
 	public void ChoseClubhouse(Clubhouse ch)
 	{
 		ManagerSingleton<WorldManager>.I().playerClubhouse = ch;
+		ManagerSingleton<OobletManager>.I().RandomFollowBaby(true, OobletLibrary.Get().clubStarterOoblets[(int)ch], default, 1);
 		SetES(EventState.choseClubhouse);
 	}
 

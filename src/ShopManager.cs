@@ -50,6 +50,24 @@ public class ShopManager : ManagerSingleton<ShopManager>
 	}
 
 	/// <summary>
+	/// A scene has loaded: its shelf spots show their shop's goods in turn, the furniture shop's on the decoration
+	/// spots and the clothes shop's on the others.
+	/// </summary>
+	public void StockShelves()
+	{
+		int furniture = 0, clothes = 0;
+		foreach (PurchaseHook hook in Object.FindObjectsOfType<PurchaseHook>())
+		{
+			ShopInventory shop = hook.isDecorationItem ? furnitureShop : clothingShop;
+			int i = hook.isDecorationItem ? furniture++ : clothes++;
+			if (i < shop.availableItems.Length)
+			{
+				CreateSellable(shop.availableItems[i], hook);
+			}
+		}
+	}
+
+	/// <summary>
 	/// Puts the goods for sale on the shelf spot, for the player to interact with; nothing when sold out.
 	/// </summary>
 	public PurchaseableItem CreateSellable(ShopInventory.ShopItem sellItem, PurchaseHook hook)

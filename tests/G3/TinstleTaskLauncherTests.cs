@@ -16,7 +16,7 @@ public class TinstleTaskLauncherTests : G3Test
 		Assert.True(UI_TinstleTasks_New.instance == null);
 		player.SetInteractionTarget(board, null, 0);
 		Frames(2);
-		Assert.Equal(new[] { "Clean up the trash", "Fix up the house", "Build a scanner" }, System.Array.ConvertAll(UI_TinstleTasks_New.instance.lbh.uiList.items, i => i.transform.Find("btn/bg/taskName_container/text").GetComponent<TMPro.TMP_Text>().text));
+		Assert.Equal(new[] { "Clean up the trash", "Fix up the house", "Build a scanner", "Build Badgetown's Oobnet tower", "Build the reconstitooter" }, System.Array.ConvertAll(UI_TinstleTasks_New.instance.lbh.uiList.items, i => i.transform.Find("btn/bg/taskName_container/text").GetComponent<TMPro.TMP_Text>().text));
 		Near(Vector3.zero, player.transform.position);
 	}
 }

@@ -22,7 +22,7 @@ public class UI_TinstleTasks_NewTests : G7Test
 	public void Init_ListsTasksByStatus()
 	{
 		var rows = Tasks().lbh.uiList.items.Select(r => r.transform).ToArray();
-		Equal(new[] { "Fix up the house|active", "?|hidden", "Clean up the trash|complete" }, rows.Select(Shows));
+		Equal(new[] { "Fix up the house|active", "Build Badgetown's Oobnet tower|locked", "Build the reconstitooter|locked", "?|hidden", "Clean up the trash|complete" }, rows.Select(Shows));
 	}
 
 	[Fact]
