@@ -81,15 +81,15 @@ public static class OobletJobHandler
 
 	/// <summary>
 	/// A job already placed on a tile (its jobLocation_tile set) is kept if the tile still needs it and the
-	/// coop can do it; otherwise the ooblet wanders.
+	/// coop can do it; otherwise a tile in the coop's area that needs such a job is taken, or the ooblet wanders.
 	/// </summary>
 	static void Choose(PlayerOoblet.OobletJob job)
 	{
-		TileData tile = job.jobLocation_tile;
-		if (tile != null && tile.IsWeedy() && CoopCan(job.belongsTo, OobletJobType.weed)
-			&& (tile.oobletJobOnThisTile == null || tile.oobletJobOnThisTile == job))
+		TileData tile = job.jobLocation_tile != null ? job.jobLocation_tile : FindWork(job);
+		if (tile != null && CanWork(job, tile))
 		{
-			job.jobType = OobletJobType.weed;
+			job.jobType = JobFor(tile);
+			job.jobLocation_tile = tile;
 			job.jobLocation_scene = tile.scene;
 			job.jobLocation_position = tile.position;
 			tile.oobletJobOnThisTile = job;
@@ -100,6 +100,40 @@ public static class OobletJobHandler
 			job.jobLocation_tile = null;
 		}
 		job.jobState = PlayerOoblet.OobletJobState.chosen;
+	}
+
+	static TileData FindWork(PlayerOoblet.OobletJob job)
+	{
+		TileObject_Furniture coop = job.belongsTo.MyCoop();
+		if (coop == null)
+			return null;
+		foreach (TileData t in TileManager.I().tiles)
+		{
+			if (TileManager.InArea(coop, t) && CanWork(job, t))
+				return t;
+		}
+		return null;
+	}
+
+	static bool CanWork(PlayerOoblet.OobletJob job, TileData tile)
+	{
+		return CoopCan(job.belongsTo, JobFor(tile)) && (tile.oobletJobOnThisTile == null || tile.oobletJobOnThisTile == job);
+	}
+
+	/// <summary>
+	/// What the tile needs, as the player would do it: weeds cleared, a ripe crop harvested (not an ooblet bulb),
+	/// a dry growing crop watered.
+	/// </summary>
+	static OobletJobType JobFor(TileData tile)
+	{
+		if (tile.IsWeedy())
+			return OobletJobType.weed;
+		if (tile.status != TileStatus.farm)
+			return OobletJobType.none;
+		TileObject_Farm farm = tile.FarmData();
+		if (farm.IsRipe())
+			return farm.IsOobletBulb() ? OobletJobType.none : OobletJobType.harvest;
+		return farm.seed != null && !farm.watered && !farm.frozen ? OobletJobType.water : OobletJobType.none;
 	}
 
 	static bool CoopCan(OobletStats ooblet, OobletJobType type)
@@ -115,6 +149,11 @@ public static class OobletJobHandler
 			return;
 		if (job.jobType == OobletJobType.weed)
 			tile.BecomeNotWeedy(null);
+		if (job.jobType == OobletJobType.water)
+			tile.FarmData().watered = true;
+		if (job.jobType == OobletJobType.harvest)
+			tile.FarmData().OobletHarvest();
+		tile.RefreshInteractor();
 	}
 
 	static void EndJob(OobletStats ooblet)

@@ -195,6 +195,15 @@ public class TileObject_Farm
 	}
 
 	/// <summary>
+	/// A coop ooblet's harvest pops out by the plot (into the pockets while the player is elsewhere).
+	/// </summary>
+	public void OobletHarvest()
+	{
+		PickupSpawner.I().ItemExplosion_New(FullItemLibrary.Get().GetCropItem(seed.associatedCrop), Crop().harvestAmount, tile.position, 0.55f, tile.scene);
+		ClearCrop();
+	}
+
+	/// <summary>
 	/// The hoe on a growing crop asks first; yes tills the crop under.
 	/// </summary>
 	void TillOverCrop(PlayerInteraction i)

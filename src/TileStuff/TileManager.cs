@@ -205,7 +205,7 @@ namespace TileStuff
 			return null;
 		}
 
-		static bool InArea(TileObject_Furniture f, TileData tile)
+		public static bool InArea(TileObject_Furniture f, TileData tile)
 		{
 			if (f.scene != tile.scene || f.item.areaOfEffect == null)
 			{

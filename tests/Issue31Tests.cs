@@ -1,0 +1,48 @@
+using TileStuff;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 31, in a new game in play: the coop's ooblets at work in its area, the lighting of a gleamy day, and
+/// what a save keeps of the quests.</summary>
+public class Issue31Tests : GameTest
+{
+    static GameManager Game => GameManager.I();
+
+    [Fact]
+    public void TheCoopsOoblet_ClearsWatersAndHarvests_InItsArea_WhoseCropsGetItsBonus()
+    {
+        InPlay();
+        Playing();
+        Transform me = Player.instance.transform;
+        TileData at = TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true);
+        TileData Near(int x, int z) => TileManager.I().GetTile(SceneTag.playerFarm, at.position + new Vector3(x, 0, z), true);
+        TileObject_Farm Crop(TileData tile, float grown)
+        {
+            tile.status = TileStatus.farm;
+            (tile.FarmData().seed, tile.FarmData().daysGrown) = ((SeedItem)Item("CarootSeed"), grown);
+            return tile.FarmData();
+        }
+        TileData weedy = Near(1, 0), far = Near(4, 0);
+        weedy.BecomeWeedy(true);
+        far.BecomeWeedy(true);
+        TileObject_Farm dry = Crop(Near(-1, 0), 0f), ripe = Crop(Near(0, 1), 9f);
+        TileManager.I().TryToSpawnItemOnTile(at, (PlaceableItem)Item("Oobcoop3"), 0);
+        OobletStats bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click(UI_OobCoopUI.instance.oobletList.uiList.items[0].transform.Find("btn").gameObject);
+        Click(UI_GenericOobletList.instance.list.list.uiList.items[0].transform.Find("btn").gameObject);
+        Press("Cancel");
+        Frames(40, 1f);
+
+        Assert.Equal(OobletStats.Status.oobcoop_new, bee.status);
+        Assert.Equal((false, true, true, true), (weedy.IsWeedy(), far.IsWeedy(), dry.watered, ripe.seed == null));
+        Assert.Contains(Object.FindObjectsOfType<PickupSpawner.Pickup>(), p => p.item == Item("Caroot"));
+        Game.ticksAsFloat = Game.timeOfDayInTicks = GameManager.morningTick - 1;
+        Frames(200, 0.05f);
+        Click("UIManager/UI/UI_DaySummary/done");
+        Click("UIManager/UI/UI_OobletSummary/done");
+        Assert.Equal((20, 1.2f), (dry.growthBonus, dry.daysGrown));
+    }
+}
