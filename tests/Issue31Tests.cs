@@ -45,4 +45,16 @@ public class Issue31Tests : GameTest
         Click("UIManager/UI/UI_OobletSummary/done");
         Assert.Equal((20, 1.2f), (dry.growthBonus, dry.daysGrown));
     }
+
+    [Fact]
+    public void AGleamyDay_IsLitByItsOwnPreset()
+    {
+        InPlay();
+        var light = new GameObject("light", typeof(LightingSystem)).GetComponent<LightingSystem>();
+        Game.ticksAsFloat = Game.timeOfDayInTicks = 12 * 60;
+        Frames(2, 0.05f);
+        Game.SetTodayTag(GameManager.DayTag.gleamy);
+        Frames(30, 0.05f);
+        Assert.Equal(Resources.Load<LightingSettings>("Lighting/Gleamy").lightColor, light.shown.lightColor);
+    }
 }

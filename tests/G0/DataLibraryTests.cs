@@ -23,6 +23,6 @@ public class DataLibraryTests : G0Test
 	[Fact]
 	public void LightingPreset_ByWeatherAndPlace_ElseTheFirst()
 	{
-		Assert.Equal(("SnowyInterior", "SunnyDay"), (Data.GetLightingPresetByTags(Day.snowy, LightingSceneTag.interior).name, Data.GetLightingPresetByTags(Day.snowy, 0).name));
+		Assert.Equal(("SnowyInterior", "SunnyDay"), (Data.GetLightingPresetByTags(Day.snowy, LightingSceneTag.interior).name, Data.GetLightingPresetByTags(Day.rainy, 0).name));
 	}
 }
