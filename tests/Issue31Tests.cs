@@ -57,4 +57,31 @@ public class Issue31Tests : GameTest
         Frames(30, 0.05f);
         Assert.Equal(Resources.Load<LightingSettings>("Lighting/Gleamy").lightColor, light.shown.lightColor);
     }
+
+    [Fact]
+    public void ASave_KeepsTheBegunQuests_TheChallengesProgress_AndTheBoardsOrders()
+    {
+        InPlay();
+        QuestManager.I().BeginQuest(Resources.Load<QuestData>("Quests/SettleIn"));
+        Stats.Statistics.I().LogAction(Stats.ActionType.tileWeeded, 2);
+        QuestStatus challenge = QuestManager.I().dailyChallenges[1].quest;
+        challenge.progress[0] = 1;
+        QuestBoardQuest.FillBoard(false);
+        QuestBoardQuest order = WorldManager.I().questBoardQuests[1];
+        order.Accept();
+        string[] saved = { QuestManager.I().dailyChallenges[1].template.name, challenge.subQuests[0].item?.name, order.wanted_itm[0].name };
+        Frames(65, 1f);
+        EngineLoop.Reset();
+        EngineLoop.StartPlayer();
+        ToTheMenu(false);
+        Click(MainMenuButtons + "load", 40);
+        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+
+        QuestStatus quest = QuestManager.I().quests[0];
+        Assert.Equal(("SettleIn", 2), (quest.data.name, quest.progress[1]));
+        QuestManager.DailyChallenge loaded = QuestManager.I().dailyChallenges[1];
+        Assert.Equal((saved[0], saved[1], 1), (loaded.template.name, loaded.quest.subQuests[0].item?.name, loaded.quest.progress[0]));
+        QuestBoardQuest kept = WorldManager.I().questBoardQuests[1];
+        Assert.Equal((3, true, saved[2], order.payment), (WorldManager.I().questBoardQuests.Count, kept.accepted, kept.wanted_itm[0].name, kept.payment));
+    }
 }

@@ -204,8 +204,9 @@ namespace OobSave
 			ManagerSingleton<OobletManager>.I().playerOoblets = GetLoadedObjects_ToList<PlayerOoblet, PlayerOoblet_Save>(AllIndexes(data.listOfPlayerOoblet), data.listOfPlayerOoblet);
 			TileStuff.TileManager.I().farmTiles.Clear();
 			TileStuff.TileManager.I().tiles = GetLoadedObjects_ToList<TileStuff.TileData, TileStuffTileData_Save>(AllIndexes(data.listOfTileStuffTileData), data.listOfTileStuffTileData);
-			// Today's challenges and herds are not in the save: the loaded day gets its own, as each new day does.
-			ManagerSingleton<QuestManager>.I().BeginDailyChallenges();
+			// Today's herds are not in the save: the loaded day gets its own, as each new day does; its challenges too, if the save has none.
+			if (!ManagerSingleton<QuestManager>.I().HasDailyChallenges())
+				ManagerSingleton<QuestManager>.I().BeginDailyChallenges();
 			RegionLog.ResetHerds_STATIC(ServiceSingleton<GameManager>.I().todayTag == GameManager.DayTag.gleamy);
 			// The next autosave goes to the slot after the loaded one, so the loaded save is kept.
 			meta.saveIndex++;

@@ -4,8 +4,9 @@ using System.Collections.Generic;
 namespace OobSave
 {
 	/// <summary>
-	/// The saved record of the QuestManager: the states of the event chains, their flags, and the sleeps counted
-	/// towards Tippy Top.
+	/// The saved record of the QuestManager: the states of the event chains, their flags, the sleeps counted
+	/// towards Tippy Top, the begun quests (by their asset's name) and today's challenges (by their template's name),
+	/// each with its steps and progress.
 	/// </summary>
 	[Serializable]
 	public class QuestManager_Save : SaveData<QuestManager>
@@ -24,6 +25,38 @@ namespace OobSave
 		public int townProjects_state;
 		public bool[] eventBools = new bool[0];
 		public int tippytopBecomeActiveAfterSleepCount;
+		public QuestRecord[] quests = new QuestRecord[0];
+		public QuestRecord[] dailyChallenges = new QuestRecord[0];
+
+		/// <summary>
+		/// A quest with its steps and progress; the steps' items are kept by their UUIDs.
+		/// </summary>
+		[Serializable]
+		public class QuestRecord
+		{
+			public string name;
+			public QuestStatus quest;
+			public string[] items = new string[0];
+
+			public QuestRecord() { }
+
+			public QuestRecord(string name, QuestStatus quest)
+			{
+				this.name = name;
+				this.quest = quest;
+				items = Array.ConvertAll(quest.subQuests, q => NewSaveManager.SavedItem(q.item));
+			}
+
+			public QuestStatus Loaded(QuestData data)
+			{
+				quest.data = data;
+				for (int i = 0; i < items.Length; i++)
+				{
+					quest.subQuests[i].item = NewSaveManager.LoadedItem<CollectableItem>(items[i]);
+				}
+				return quest;
+			}
+		}
 
 		public void Save(NewSaveManager sm, QuestManager src)
 		{
@@ -42,6 +75,8 @@ namespace OobSave
 			townProjects_state = (int)src.townProjects_state;
 			eventBools = src.eventBools.ToArray();
 			tippytopBecomeActiveAfterSleepCount = src.tippytopBecomeActiveAfterSleepCount;
+			quests = src.quests.ConvertAll(q => new QuestRecord(q.data.name, q)).ToArray();
+			dailyChallenges = src.dailyChallenges.ConvertAll(c => new QuestRecord(c.template.name, c.quest)).ToArray();
 		}
 
 		public override QuestManager Load(NewSaveManager sm)
@@ -61,6 +96,8 @@ namespace OobSave
 			dest.townProjects_state = (EventChain_TownProjects.EventState)townProjects_state;
 			dest.eventBools = new List<bool>(eventBools);
 			dest.tippytopBecomeActiveAfterSleepCount = tippytopBecomeActiveAfterSleepCount;
+			dest.quests = new List<QuestStatus>(Array.ConvertAll(quests, r => r.Loaded(UnityEngine.Resources.Load<QuestData>("Quests/" + r.name))));
+			dest.dailyChallenges = new List<QuestManager.DailyChallenge>(Array.ConvertAll(dailyChallenges, r => new QuestManager.DailyChallenge { template = Array.Find(QuestLibrary.Get().dailyChallenges, t => t.name == r.name), quest = r.Loaded(null) }));
 			return dest;
 		}
 	}
