@@ -387,7 +387,7 @@ public class InputController : ManagerSingleton<InputController>
 	}
 	void AutoSwitchControlSchemes(Rewired.Player controller)
 	{
-		bool isPlayingTheFuckingGame = ServiceSingleton<GameManager>.instance.gameRunning && !ManagerSingleton<UIManager>.I().modalOpen;
+		bool isPlayingTheFuckingGame = ServiceSingleton<GameManager>.I().gameRunning && !ManagerSingleton<UIManager>.I().modalOpen;
 
 		if (!ServiceSingleton<GameManager>.I().InNormalState())
 		{

@@ -21,4 +21,16 @@ public class Issue29Tests : GameTest
         drummer.SetActive(true);
         Assert.NotNull(Me.Find("allPieces/Spine/drumMesh"));
     }
+
+    [Fact]
+    public void APadPluggedInAtStart_AtTheMenuOfAReturningPlayer_IsOfferedTheControls()
+    {
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(dataDir, "SaveData"));
+        System.IO.File.WriteAllText(System.IO.Path.Combine(dataDir, "SaveData", "toc.json"), "{\"eulaAgreed\":true,\"saveGames\":[{\"gameName\":\"gm_test\",\"latestSave\":0}]}");
+        Rewired.Joystick pad = Rewired.ReInput.controllers.AddJoystick("pad");
+        ToTheMenu(false);
+        Rewired.ReInput.players.GetPlayer(0).SetButton("ArcadeButton1", true, pad);
+        Frames(40, 0.1f);
+        Assert.Equal(UI_Settings.gamepadAlert.ToString(), Opened<UI_ConfirmationDialog>().text.text);
+    }
 }
