@@ -175,17 +175,18 @@ public class QuestManager : ManagerSingleton<QuestManager>
 			qs.SetSubQuests(new SubQuest[] { sq });
 			dailyChallenges.Add(new DailyChallenge { template = t, quest = qs });
 		}
+		UI_GameHUD.TryToRefreshQuestHUD();
 	}
 
 	/// <summary>
-	/// Statistics tells of each logged action; running quests and challenges count it.
+	/// Statistics tells of each logged action; running quests and challenges count it, and the HUD shows their progress.
 	/// </summary>
 	public void ActionLogged(Stats.ActionType action, int number, CollectableItem item, int details)
 	{
 		for (int i = 0; i < quests.Count; i++)
 			quests[i].ActionLogged(action, number, item, details);
-		if (dailyChallenges == null) return;
-		for (int i = 0; i < dailyChallenges.Count; i++)
+		for (int i = 0; dailyChallenges != null && i < dailyChallenges.Count; i++)
 			dailyChallenges[i].quest.ActionLogged(action, number, item, details);
+		UI_GameHUD.TryToRefreshQuestHUD();
 	}
 }

@@ -33,4 +33,19 @@ public class Issue29Tests : GameTest
         Frames(40, 0.1f);
         Assert.Equal(UI_Settings.gamepadAlert.ToString(), Opened<UI_ConfirmationDialog>().text.text);
     }
+
+    [Fact]
+    public void TheHudsChallenges_FollowTheirProgress_AndTheNewDay()
+    {
+        InPlay();
+        string Progress() => Text(Opened<UI_GameHUD>().dailies.lbh.uiList.items[0].transform, "progress");
+        SubQuest step = QuestManager.I().dailyChallenges[0].quest.SubQuests()[0];
+        Stats.Statistics.I().Log(step.statActionIfApplicable, 1, step.item, 0);
+        Assert.Equal("1/1", Progress());
+        GameManager.I().ticksAsFloat = GameManager.morningTick - 1;
+        Frames(80);
+        Click("UIManager/UI/UI_DaySummary/done");
+        Click("UIManager/UI/UI_OobletSummary/done");
+        Assert.Equal("0/1", Progress());
+    }
 }
