@@ -48,4 +48,20 @@ public class Issue29Tests : GameTest
         Click("UIManager/UI/UI_OobletSummary/done");
         Assert.Equal("0/1", Progress());
     }
+
+    [Fact]
+    public void TheCookingPanel_ShowsEachIngredient()
+    {
+        InPlay();
+        Playing();
+        Resources.Load<CraftingRecipe>("Recipes/CarootSoupRecipe").Unlock();
+        var hotplate = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Hotplate"), SceneTag.playerHouse, Me.position + Me.forward * 1.5f, 0);
+        hotplate.isAssignedTo = true;
+        hotplate.Render();
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        var ingredients = Opened<UI_Processor>().recipes.uiList.items[0].transform.Find("ingredients").GetComponent<UI_List>().items;
+        Assert.Equal("Clothplant x1", Text(ingredients[1].transform, "desc"));
+    }
 }
