@@ -100,7 +100,7 @@ public class DialogueHandler : ManagerSingleton<DialogueHandler>
 		if (talkingTo != NPCName.nobody && talkingTo != NPCName.playersOwnThoughts)
 		{
 			NPCStatus.Get(talkingTo).met = true;
-			ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.talkedToNPC_specific, 1);
+			ManagerSingleton<Stats.Statistics>.I().Log(Stats.ActionType.talkedToNPC_specific, 1, null, (int)talkingTo);
 		}
 		ServiceSingleton<GameManager>.I().GoToNormalState();
 	}

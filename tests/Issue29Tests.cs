@@ -64,4 +64,17 @@ public class Issue29Tests : GameTest
         var ingredients = Opened<UI_Processor>().recipes.uiList.items[0].transform.Find("ingredients").GetComponent<UI_List>().items;
         Assert.Equal("Clothplant x1", Text(ingredients[1].transform, "desc"));
     }
+
+    [Fact]
+    public void TalkingToMelda_CountsForTheStepOfTalkingToHer()
+    {
+        InPlay();
+        Playing();
+        QuestStatus quest = QuestManager.I().BeginQuest(Resources.Load<QuestData>("Quests/SettleIn"));
+        NewCutsceneSystem.StaticGO(Resources.Load<CutsceneTemplate>("Tests/MeldaSaysHello"));
+        Frames(4, 0.05f);
+        Press("Select");
+        Frames(10, 0.05f);
+        Assert.Equal(1, quest.progress[2]);
+    }
 }
