@@ -82,11 +82,12 @@ public class GameManager : ServiceSingleton<GameManager>
 	}
 
 	/// <summary>
-	/// Each tick of the clock the player's ooblets work and the reconstitooters process; a player still up when the
-	/// late night runs into morning falls asleep.
+	/// Each tick of the clock the player's ooblets work, the reconstitooters process and the prompts (the bed's, by the
+	/// hour) are worked out again; a player still up when the late night runs into morning falls asleep.
 	/// </summary>
 	void Tick(int lastTick)
 	{
+		UI_TooltipHUD.interactableChangedRecently = true;
 		List<PlayerOoblet> ooblets = ManagerSingleton<OobletManager>.I().playerOoblets;
 		for (int i = 0; i < ooblets.Count; i++)
 			ooblets[i].Tick(timeOfDayInTicks);

@@ -454,6 +454,7 @@ public class MetaManager : MonoBehaviour, SaveableClass
         }
         UserPrefs().controlMode = (int)sch;
         UserPrefs().Save();
+        UI_TooltipHUD.interactableChangedRecently = true;
         if (doAlert)
         {
             ManagerSingleton<UIManager>.I().GetPanel<UI_BetterLittleAlert>().Go("switching to " + UI_Remapping.controlSchemeNames[(int)sch]);

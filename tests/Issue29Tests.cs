@@ -77,4 +77,21 @@ public class Issue29Tests : GameTest
         Frames(10, 0.05f);
         Assert.Equal(1, quest.progress[2]);
     }
+
+    [Fact]
+    public void ThePrompts_FollowTheClock_AndThePad()
+    {
+        InPlay();
+        Playing();
+        var bed = new GameObject("bed", typeof(SleeperBed), typeof(Interactable));
+        bed.transform.position = Me.position + Me.forward;
+        GameManager.I().ticksAsFloat = SleeperBed.sleepSoonTick - 0.5f;
+        Frames(2, 0.05f);
+        Assert.Equal("I'm not sleepy yet", UI_TooltipHUD.instance.headerText.text);
+        Frames(10, 0.1f);
+        Assert.Equal("Go to sleep", UI_TooltipHUD.instance.headerText.text);
+        PickUpAPad();
+        Frames(2, 0.05f);
+        Assert.StartsWith("pad_", UI_TooltipHUD.instance.tooltips[0].btnSprite.sprite.name);
+    }
 }
