@@ -79,6 +79,28 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Frames(16);
     }
 
+    /// <summary>A scene's load, as the game's transitions begin it.</summary>
+    protected static void GoTo(SceneTag scene)
+    {
+        GameManager.I().sceneTransition = new SceneTransition(scene, 0.2f, 0.2f);
+        GameManager.I().BeginLoadScene();
+        Frames(30, 0.05f);
+    }
+
+    /// <summary>A scene object just ahead of the player, set as its scene holds it before it wakes.</summary>
+    protected static T Ahead<T>(System.Action<T> set = null) where T : MonoBehaviour
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        go.transform.position = Player.instance.transform.position + Player.instance.transform.forward * 1.5f;
+        T thing = go.AddComponent<T>();
+        go.AddComponent<Interactable>();
+        set?.Invoke(thing);
+        go.SetActive(true);
+        Frames(2, 0.05f);
+        return thing;
+    }
+
     /// <summary>A pointer click (down, up, click) on the active object at that path, then a moment for it to take effect.</summary>
     protected static void Click(string path, int frames = 20)
     {

@@ -11,13 +11,6 @@ public class HudTests : GameTest
 
     static string Text(GameObject go) => go.GetComponentInChildren<TMP_Text>().text;
 
-    static void GoTo(SceneTag scene)
-    {
-        Game.sceneTransition = new SceneTransition(scene, 0.2f, 0.2f);
-        Game.BeginLoadScene();
-        Frames(30, 0.05f);
-    }
-
     [Fact]
     public void Effects_ShowTheirTimeLeft_AndTheWalletOnlyInAShop()
     {

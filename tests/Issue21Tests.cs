@@ -8,13 +8,6 @@ public class Issue21Tests : GameTest
 {
     static GameManager Game => GameManager.I();
 
-    static void GoTo(SceneTag scene)
-    {
-        Game.sceneTransition = new SceneTransition(scene, 0.2f, 0.2f);
-        Game.BeginLoadScene();
-        Frames(30, 0.05f);
-    }
-
     /// <summary>A new game in play, the day-one recipe known as New Game makes it.</summary>
     static void NewFarm()
     {

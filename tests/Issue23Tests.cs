@@ -23,20 +23,6 @@ public class Issue23Tests : GameTest
         Frames(2, 0.05f);
     }
 
-    /// <summary>A scene object just ahead of the player, set as its scene holds it before it wakes.</summary>
-    static T Ahead<T>(System.Action<T> set = null) where T : MonoBehaviour
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.position = Me.transform.position + Me.transform.forward * 1.5f;
-        T thing = go.AddComponent<T>();
-        go.AddComponent<Interactable>();
-        set?.Invoke(thing);
-        go.SetActive(true);
-        Frames(2, 0.05f);
-        return thing;
-    }
-
     static void Use(int frames = 10)
     {
         Press("Context1");

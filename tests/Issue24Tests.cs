@@ -18,13 +18,6 @@ public class Issue24Tests : GameTest
         return go.GetComponent<T>();
     }
 
-    static void GoTo(SceneTag scene)
-    {
-        GameManager.I().sceneTransition = new SceneTransition(scene, 0.2f, 0.2f);
-        GameManager.I().BeginLoadScene();
-        Frames(30, 0.05f);
-    }
-
     /// <summary>In Badgetown, in play, the player's club chosen on an earlier visit.</summary>
     static void InTown()
     {

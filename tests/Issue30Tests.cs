@@ -12,31 +12,10 @@ public class Issue30Tests : GameTest
     static Transform Me => Player.instance.transform;
     static TownProjectState Task(TownProjectTag tag) => TownProjectState.Get(tag, true);
 
-    static void GoTo(SceneTag scene)
-    {
-        GameManager.I().sceneTransition = new SceneTransition(scene, 0.2f, 0.2f);
-        GameManager.I().BeginLoadScene();
-        Frames(30, 0.05f);
-    }
-
     static void Use()
     {
         Press("Context1");
         Frames(20, 0.05f);
-    }
-
-    /// <summary>A scene object just ahead of the player, set as its scene holds it before it wakes.</summary>
-    static T Ahead<T>(System.Action<T> set = null) where T : MonoBehaviour
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.position = Me.position + Me.forward * 1.5f;
-        T thing = go.AddComponent<T>();
-        go.AddComponent<Interactable>();
-        set?.Invoke(thing);
-        go.SetActive(true);
-        Frames(2, 0.05f);
-        return thing;
     }
 
     /// <summary>Into Badgetown (its club chosen), whose scene holds a decoration shelf spot and a clothes one.</summary>
