@@ -373,6 +373,8 @@ public class UI_DaySummary : UI_Panel, IRecordInstance
             colourful = false;
         if (colourful)
             ServiceSingleton<GameManager>.I().SetTodayTag(GameManager.DayTag.gleamy);
+        else if (ServiceSingleton<GameManager>.I().todayTag == GameManager.DayTag.gleamy)
+            ServiceSingleton<GameManager>.I().SetTodayTag(GameManager.DayTag.sunny);
         // Herds are reset with the same roll, so the herd reset matches the day tag set just
         // above.
         RegionLog.ResetHerds_STATIC(colourful);

@@ -59,6 +59,19 @@ public class Issue31Tests : GameTest
     }
 
     [Fact]
+    public void AGleamyDay_EndsWithItsNight()
+    {
+        InPlay();
+        Game.SetTodayTag(GameManager.DayTag.gleamy);
+        Random.InitState(1);
+        Game.ticksAsFloat = Game.timeOfDayInTicks = GameManager.morningTick - 1;
+        Frames(80);
+        Click("UIManager/UI/UI_DaySummary/done");
+        Click("UIManager/UI/UI_OobletSummary/done");
+        Assert.Equal(GameManager.DayTag.sunny, Game.todayTag);
+    }
+
+    [Fact]
     public void ASave_KeepsTheBegunQuests_TheChallengesProgress_AndTheBoardsOrders()
     {
         InPlay();
