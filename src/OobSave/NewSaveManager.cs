@@ -37,6 +37,8 @@ namespace OobSave
 			public List<HarvestedItemPlayerEffect_Save> listOfHarvestedItemPlayerEffect = new List<HarvestedItemPlayerEffect_Save> { null };
 			public List<QuestManager_Save> listOfQuestManager = new List<QuestManager_Save> { null };
 			public List<WorldManager_Save> listOfWorldManager = new List<WorldManager_Save> { null };
+			public List<StatsStatistics_Save> listOfStatsStatistics = new List<StatsStatistics_Save> { null };
+			public List<BadgesBadgeManager_Save> listOfBadgesBadgeManager = new List<BadgesBadgeManager_Save> { null };
 		}
 
 		AllSaveableData data;
@@ -99,6 +101,8 @@ namespace OobSave
 			new InventoryManager_Save().Save(this, ManagerSingleton<InventoryManager>.I());
 			new QuestManager_Save().Save(this, ManagerSingleton<QuestManager>.I());
 			new WorldManager_Save().Save(this, ManagerSingleton<WorldManager>.I());
+			new StatsStatistics_Save().Save(this, ManagerSingleton<Stats.Statistics>.I());
+			new BadgesBadgeManager_Save().Save(this, ManagerSingleton<Badges.BadgeManager>.I());
 			GetSavedObjects_FromList(ManagerSingleton<OobletManager>.I().playerOoblets);
 			GetSavedObjects_FromList(TileStuff.TileManager.I().tiles);
 			// The marks only hold for this save; the next one writes every object again.
@@ -201,6 +205,8 @@ namespace OobSave
 			GetLoadedObject<InventoryManager, InventoryManager_Save>(1, data.listOfInventoryManager);
 			GetLoadedObject<QuestManager, QuestManager_Save>(1, data.listOfQuestManager);
 			GetLoadedObject<WorldManager, WorldManager_Save>(1, data.listOfWorldManager);
+			GetLoadedObject<Stats.Statistics, StatsStatistics_Save>(1, data.listOfStatsStatistics);
+			GetLoadedObject<Badges.BadgeManager, BadgesBadgeManager_Save>(1, data.listOfBadgesBadgeManager);
 			ManagerSingleton<OobletManager>.I().playerOoblets = GetLoadedObjects_ToList<PlayerOoblet, PlayerOoblet_Save>(AllIndexes(data.listOfPlayerOoblet), data.listOfPlayerOoblet);
 			TileStuff.TileManager.I().farmTiles.Clear();
 			TileStuff.TileManager.I().tiles = GetLoadedObjects_ToList<TileStuff.TileData, TileStuffTileData_Save>(AllIndexes(data.listOfTileStuffTileData), data.listOfTileStuffTileData);

@@ -5,7 +5,8 @@ namespace OobSave
 {
 	/// <summary>
 	/// The saved record of the WorldManager: the town tasks, the NPCs' states, the player's club, the wildlands'
-	/// level, the towers and the orders on the Plennys boards (their items by their UUIDs).
+	/// level, the towers, the orders on the Plennys boards, what lies in each region and the letters in the mailbox
+	/// (their items by their UUIDs). Today's herds are not kept: a load gives the day its own.
 	/// </summary>
 	[Serializable]
 	public class WorldManager_Save : SaveData<WorldManager>
@@ -18,11 +19,30 @@ namespace OobSave
 		public bool[] towerStates;
 		public Order[] questBoardQuests = new Order[0];
 		public Order[] plentysPlusQuests = new Order[0];
+		public Region[] regionLogs = new Region[0];
+		public Letter[] mailbox = new Letter[0];
 
 		[Serializable]
 		public class Order
 		{
 			public QuestBoardQuest order;
+			public string[] items = new string[0];
+		}
+
+		[Serializable]
+		public class Region
+		{
+			public SceneTag scene;
+			public int daysSinceMysteryCan;
+			public RegionLog.StaticPickupData[] staticPickups = new RegionLog.StaticPickupData[0];
+			public string[] items = new string[0];
+		}
+
+		[Serializable]
+		public class Letter
+		{
+			public SentMail letter;
+			public string mailTemplate = "";
 			public string[] items = new string[0];
 		}
 
@@ -51,6 +71,10 @@ namespace OobSave
 			towerStates = src.towerStates;
 			questBoardQuests = Saved(src.questBoardQuests);
 			plentysPlusQuests = Saved(src.plentysPlusQuests);
+			regionLogs = src.regionLogs.ConvertAll(r => new Region { scene = r.scene, daysSinceMysteryCan = r.daysSinceMysteryCan, staticPickups = r.staticPickups.ToArray(),
+				items = r.staticPickups.ConvertAll(p => NewSaveManager.SavedItem(p.item)).ToArray() }).ToArray();
+			mailbox = src.mailbox.ConvertAll(m => new Letter { letter = m, mailTemplate = m.mailTemplate == null ? "" : m.mailTemplate.name,
+				items = Array.ConvertAll(m.customGift.items, i => NewSaveManager.SavedItem(i.itm)) }).ToArray();
 		}
 
 		public override WorldManager Load(NewSaveManager sm)
@@ -64,6 +88,19 @@ namespace OobSave
 			dest.towerStates = towerStates;
 			dest.questBoardQuests = Loaded(questBoardQuests);
 			dest.plentysPlusQuests = Loaded(plentysPlusQuests);
+			dest.regionLogs = new List<RegionLog>(Array.ConvertAll(regionLogs, r =>
+			{
+				for (int i = 0; i < r.items.Length; i++)
+					r.staticPickups[i].item = NewSaveManager.LoadedItem<CollectableItem>(r.items[i]);
+				return new RegionLog { scene = r.scene, daysSinceMysteryCan = r.daysSinceMysteryCan, staticPickups = new List<RegionLog.StaticPickupData>(r.staticPickups) };
+			}));
+			dest.mailbox = new List<SentMail>(Array.ConvertAll(mailbox, l =>
+			{
+				l.letter.mailTemplate = l.mailTemplate == "" ? null : UnityEngine.Resources.Load<SendableMailData>("Mail/" + l.mailTemplate);
+				for (int i = 0; i < l.items.Length; i++)
+					l.letter.customGift.items[i].itm = NewSaveManager.LoadedItem<CollectableItem>(l.items[i]);
+				return l.letter;
+			}));
 			return dest;
 		}
 	}
