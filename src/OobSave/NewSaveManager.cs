@@ -34,6 +34,7 @@ namespace OobSave
 			public List<InventoryManager_Save> listOfInventoryManager = new List<InventoryManager_Save> { null };
 			public List<PlayerOoblet_Save> listOfPlayerOoblet = new List<PlayerOoblet_Save> { null };
 			public List<TileStuffTileData_Save> listOfTileStuffTileData = new List<TileStuffTileData_Save> { null };
+			public List<TileStuffTileObject_Furniture_Save> listOfTileStuffTileObject_Furniture = new List<TileStuffTileObject_Furniture_Save> { null };
 			public List<HarvestedItemPlayerEffect_Save> listOfHarvestedItemPlayerEffect = new List<HarvestedItemPlayerEffect_Save> { null };
 			public List<QuestManager_Save> listOfQuestManager = new List<QuestManager_Save> { null };
 			public List<WorldManager_Save> listOfWorldManager = new List<WorldManager_Save> { null };
@@ -101,6 +102,7 @@ namespace OobSave
 			new WorldManager_Save().Save(this, ManagerSingleton<WorldManager>.I());
 			GetSavedObjects_FromList(ManagerSingleton<OobletManager>.I().playerOoblets);
 			GetSavedObjects_FromList(TileStuff.TileManager.I().tiles);
+			GetSavedObjects_FromList(TileStuff.TileManager.I().furniture);
 			// The marks only hold for this save; the next one writes every object again.
 			foreach (SaveableClass saved in savedObjects)
 			{
@@ -204,6 +206,9 @@ namespace OobSave
 			ManagerSingleton<OobletManager>.I().playerOoblets = GetLoadedObjects_ToList<PlayerOoblet, PlayerOoblet_Save>(AllIndexes(data.listOfPlayerOoblet), data.listOfPlayerOoblet);
 			TileStuff.TileManager.I().farmTiles.Clear();
 			TileStuff.TileManager.I().tiles = GetLoadedObjects_ToList<TileStuff.TileData, TileStuffTileData_Save>(AllIndexes(data.listOfTileStuffTileData), data.listOfTileStuffTileData);
+			// Each piece stands itself back on the loaded tiles (TileManager.PlaceFurniture), which lists it again.
+			TileStuff.TileManager.I().furniture.Clear();
+			GetLoadedObjects_ToArray<TileStuff.TileObject_Furniture, TileStuffTileObject_Furniture_Save>(AllIndexes(data.listOfTileStuffTileObject_Furniture), data.listOfTileStuffTileObject_Furniture);
 			// Today's herds are not in the save: the loaded day gets its own, as each new day does; its challenges too, if the save has none.
 			if (!ManagerSingleton<QuestManager>.I().HasDailyChallenges())
 				ManagerSingleton<QuestManager>.I().BeginDailyChallenges();

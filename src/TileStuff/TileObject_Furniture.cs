@@ -10,7 +10,7 @@ namespace TileStuff
 	/// seeds). Using it opens what it is for.
 	/// </summary>
 	[Serializable]
-	public class TileObject_Furniture
+	public class TileObject_Furniture : SaveableClass
 	{
 		/// <summary>
 		/// The growth bonus (percent) a coop gives the crops around it, by coop level, once an ooblet works there.
@@ -226,6 +226,17 @@ namespace TileStuff
 				RefreshSurface(i);
 				return;
 			}
+		}
+
+		// ----- saving -----
+
+		public int savedIndex { get; set; }
+		public bool isSaved { get; set; }
+		public bool isImportantInstance { get { return true; } }
+
+		public void Save(OobSave.NewSaveManager saveManager)
+		{
+			new OobSave.TileStuffTileObject_Furniture_Save().Save(saveManager, this);
 		}
 
 		// ----- coops -----
