@@ -5,8 +5,9 @@ namespace OobSave
 {
 	/// <summary>
 	/// The saved record of the WorldManager: the town tasks, the NPCs' states, the player's club, the wildlands'
-	/// level, the towers, the orders on the Plennys boards, what lies in each region and the letters in the mailbox
-	/// (their items by their UUIDs). Today's herds are not kept: a load gives the day its own.
+	/// level, the towers, the orders on the Plennys boards, what lies in each region, the letters in the mailbox and
+	/// the reconstitooters' queues (their items by their UUIDs), and the ooblets Rugnolia has researched. Today's herds
+	/// are not kept: a load gives the day its own.
 	/// </summary>
 	[Serializable]
 	public class WorldManager_Save : SaveData<WorldManager>
@@ -21,6 +22,8 @@ namespace OobSave
 		public Order[] plentysPlusQuests = new Order[0];
 		public Region[] regionLogs = new Region[0];
 		public Letter[] mailbox = new Letter[0];
+		public Reconstitooter[] reconstitooters = new Reconstitooter[0];
+		public WorldManager.ResearchOoblet[] rugnoliasResearch = new WorldManager.ResearchOoblet[0];
 
 		[Serializable]
 		public class Order
@@ -43,6 +46,13 @@ namespace OobSave
 		{
 			public SentMail letter;
 			public string mailTemplate = "";
+			public string[] items = new string[0];
+		}
+
+		[Serializable]
+		public class Reconstitooter
+		{
+			public RegionData.ReconstitooterData machine;
 			public string[] items = new string[0];
 		}
 
@@ -75,6 +85,9 @@ namespace OobSave
 				items = r.staticPickups.ConvertAll(p => NewSaveManager.SavedItem(p.item)).ToArray() }).ToArray();
 			mailbox = src.mailbox.ConvertAll(m => new Letter { letter = m, mailTemplate = m.mailTemplate == null ? "" : m.mailTemplate.name,
 				items = Array.ConvertAll(m.customGift.items, i => NewSaveManager.SavedItem(i.itm)) }).ToArray();
+			reconstitooters = src.reconstitooters.ConvertAll(r => new Reconstitooter { machine = r,
+				items = r.processingItems.ConvertAll(p => NewSaveManager.SavedItem(p.item)).ToArray() }).ToArray();
+			rugnoliasResearch = src.rugnoliasResearch.ToArray();
 		}
 
 		public override WorldManager Load(NewSaveManager sm)
@@ -101,6 +114,13 @@ namespace OobSave
 					l.letter.customGift.items[i].itm = NewSaveManager.LoadedItem<CollectableItem>(l.items[i]);
 				return l.letter;
 			}));
+			dest.reconstitooters = new List<RegionData.ReconstitooterData>(Array.ConvertAll(reconstitooters, r =>
+			{
+				for (int i = 0; i < r.items.Length; i++)
+					r.machine.processingItems[i].item = NewSaveManager.LoadedItem<CollectableItem>(r.items[i]);
+				return r.machine;
+			}));
+			dest.rugnoliasResearch = new List<WorldManager.ResearchOoblet>(rugnoliasResearch);
 			return dest;
 		}
 	}
