@@ -6,7 +6,8 @@ namespace OobSave
 	/// <summary>
 	/// The saved record of the WorldManager: the town tasks, the NPCs' states, the player's club, the wildlands'
 	/// level, the towers, the orders on the Plennys boards, what lies in each region, the letters in the mailbox and
-	/// the reconstitooters' queues (their items by their UUIDs), and the ooblets Rugnolia has researched. Today's herds
+	/// the reconstitooters' queues (their items by their UUIDs), the ooblets Rugnolia has researched, and whether the
+	/// photo wall was ever looked at (kept with the wall in the InventoryManager's record). Today's herds
 	/// are not kept: a load gives the day its own.
 	/// </summary>
 	[Serializable]
@@ -24,6 +25,7 @@ namespace OobSave
 		public Letter[] mailbox = new Letter[0];
 		public Reconstitooter[] reconstitooters = new Reconstitooter[0];
 		public WorldManager.ResearchOoblet[] rugnoliasResearch = new WorldManager.ResearchOoblet[0];
+		public bool photoWallEverLookedAt;
 
 		[Serializable]
 		public class Order
@@ -88,6 +90,7 @@ namespace OobSave
 			reconstitooters = src.reconstitooters.ConvertAll(r => new Reconstitooter { machine = r,
 				items = r.processingItems.ConvertAll(p => NewSaveManager.SavedItem(p.item)).ToArray() }).ToArray();
 			rugnoliasResearch = src.rugnoliasResearch.ToArray();
+			photoWallEverLookedAt = src.photoWallEverLookedAt;
 		}
 
 		public override WorldManager Load(NewSaveManager sm)
@@ -121,6 +124,7 @@ namespace OobSave
 				return r.machine;
 			}));
 			dest.rugnoliasResearch = new List<WorldManager.ResearchOoblet>(rugnoliasResearch);
+			dest.photoWallEverLookedAt = photoWallEverLookedAt;
 			return dest;
 		}
 	}
