@@ -127,4 +127,19 @@ public class Issue30Tests : GameTest
         GoTo(SceneTag.newBadgetown_whitebox);
         Assert.Single(Object.FindObjectsOfType<StaticPickup>(), p => p.name == "StaticPickup_trash");
     }
+
+    [Fact]
+    public void AClubsTokens_GoToTheTokenPurse_AndBuyOffItsShelf()
+    {
+        var spot = IntoTheShops()[1];
+        (spot.currency, spot.transform.position) = (PurchaseHook.Currency.mimpinsToken, new Vector3(6, 0, 6));
+        CollectableItem hat = OnShow(spot), token = ItemLibrary.Get().mimpinsToken;
+        InventoryManager.PlayerInv().Add(token, 50);
+        Me.position = spot.transform.position - Me.forward * 1.5f;
+        Frames(4, 0.05f);
+        Assert.Equal("Floppy Hat", UI_TooltipHUD.instance.headerText.text);
+        Use();
+        Click("UIManager/UI/UI_Purchase_New2/box/buy");
+        Assert.Equal(50 - hat.BuyPrice(false, spot.currency), InventoryManager.I().clubhouseTokenInventory.NumberOfThisItem(token));
+    }
 }
