@@ -11,7 +11,7 @@ namespace Minigames
     {
         public int highScoresKept = 10;
 
-        readonly Dictionary<string, List<ArcadeHighScoreContext>> highScores = new Dictionary<string, List<ArcadeHighScoreContext>>();
+        public readonly Dictionary<string, List<ArcadeHighScoreContext>> highScores = new Dictionary<string, List<ArcadeHighScoreContext>>();
 
         /// <summary>
         /// Takes the arcade tickets from the player's inventory; false, taking nothing, when there are too few.

@@ -3,12 +3,14 @@ using System;
 namespace OobSave
 {
 	/// <summary>
-	/// The saved record of the GameManager: the day the game is on, its time and its weather.
+	/// The saved record of the GameManager: the day the game is on, its time and its weather, and the nights slept
+	/// (which the wildlands challenge counts its days by).
 	/// </summary>
 	[Serializable]
 	public class GameManager_Save : SaveData<GameManager>
 	{
 		public int day;
+		public int overnightSleepCounter;
 		public int timeOfDayInTicks = GameManager.morningTick;
 		public int todayTag;
 
@@ -16,6 +18,7 @@ namespace OobSave
 		{
 			sm.SD().listOfGameManager.Add(this);
 			day = src.day;
+			overnightSleepCounter = src.overnightSleepCounter;
 			timeOfDayInTicks = src.timeOfDayInTicks;
 			todayTag = (int)src.todayTag;
 		}
@@ -24,6 +27,7 @@ namespace OobSave
 		{
 			GameManager dest = ServiceSingleton<GameManager>.I();
 			dest.day = day;
+			dest.overnightSleepCounter = overnightSleepCounter;
 			dest.ticksAsFloat = dest.timeOfDayInTicks = timeOfDayInTicks;
 			dest.todayTag = (GameManager.DayTag)todayTag;
 			return dest;

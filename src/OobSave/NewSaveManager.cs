@@ -40,6 +40,11 @@ namespace OobSave
 			public List<WorldManager_Save> listOfWorldManager = new List<WorldManager_Save> { null };
 			public List<StatsStatistics_Save> listOfStatsStatistics = new List<StatsStatistics_Save> { null };
 			public List<BadgesBadgeManager_Save> listOfBadgesBadgeManager = new List<BadgesBadgeManager_Save> { null };
+			public List<PlayerShopManager_Save> listOfPlayerShopManager = new List<PlayerShopManager_Save> { null };
+			public List<WorldItemManager_Save> listOfWorldItemManager = new List<WorldItemManager_Save> { null };
+			public List<ShopManager_Save> listOfShopManager = new List<ShopManager_Save> { null };
+			public List<OobletManager_Save> listOfOobletManager = new List<OobletManager_Save> { null };
+			public List<MinigamesArcadeMinigamesManager_Save> listOfMinigamesArcadeMinigamesManager = new List<MinigamesArcadeMinigamesManager_Save> { null };
 		}
 
 		AllSaveableData data;
@@ -104,7 +109,13 @@ namespace OobSave
 			new WorldManager_Save().Save(this, ManagerSingleton<WorldManager>.I());
 			new StatsStatistics_Save().Save(this, ManagerSingleton<Stats.Statistics>.I());
 			new BadgesBadgeManager_Save().Save(this, ManagerSingleton<Badges.BadgeManager>.I());
+			new PlayerShopManager_Save().Save(this, ManagerSingleton<PlayerShopManager>.I());
+			new WorldItemManager_Save().Save(this, ManagerSingleton<WorldItemManager>.I());
+			new ShopManager_Save().Save(this, ManagerSingleton<ShopManager>.I());
+			new MinigamesArcadeMinigamesManager_Save().Save(this, ManagerSingleton<Minigames.ArcadeMinigamesManager>.I());
 			GetSavedObjects_FromList(ManagerSingleton<OobletManager>.I().playerOoblets);
+			// After the player's ooblets, so that those left in the wildlands keep their place among them.
+			new OobletManager_Save().Save(this, ManagerSingleton<OobletManager>.I());
 			GetSavedObjects_FromList(TileStuff.TileManager.I().tiles);
 			GetSavedObjects_FromList(TileStuff.TileManager.I().furniture);
 			// The marks only hold for this save; the next one writes every object again.
@@ -209,7 +220,12 @@ namespace OobSave
 			GetLoadedObject<WorldManager, WorldManager_Save>(1, data.listOfWorldManager);
 			GetLoadedObject<Stats.Statistics, StatsStatistics_Save>(1, data.listOfStatsStatistics);
 			GetLoadedObject<Badges.BadgeManager, BadgesBadgeManager_Save>(1, data.listOfBadgesBadgeManager);
+			GetLoadedObject<PlayerShopManager, PlayerShopManager_Save>(1, data.listOfPlayerShopManager);
+			GetLoadedObject<WorldItemManager, WorldItemManager_Save>(1, data.listOfWorldItemManager);
+			GetLoadedObject<ShopManager, ShopManager_Save>(1, data.listOfShopManager);
+			GetLoadedObject<Minigames.ArcadeMinigamesManager, MinigamesArcadeMinigamesManager_Save>(1, data.listOfMinigamesArcadeMinigamesManager);
 			ManagerSingleton<OobletManager>.I().playerOoblets = GetLoadedObjects_ToList<PlayerOoblet, PlayerOoblet_Save>(AllIndexes(data.listOfPlayerOoblet), data.listOfPlayerOoblet);
+			GetLoadedObject<OobletManager, OobletManager_Save>(1, data.listOfOobletManager);
 			TileStuff.TileManager.I().farmTiles.Clear();
 			TileStuff.TileManager.I().tiles = GetLoadedObjects_ToList<TileStuff.TileData, TileStuffTileData_Save>(AllIndexes(data.listOfTileStuffTileData), data.listOfTileStuffTileData);
 			// Each piece stands itself back on the loaded tiles (TileManager.PlaceFurniture), which lists it again.

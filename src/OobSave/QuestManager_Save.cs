@@ -6,7 +6,8 @@ namespace OobSave
 	/// <summary>
 	/// The saved record of the QuestManager: the states of the event chains, their flags, the sleeps counted
 	/// towards Tippy Top, the begun quests (by their asset's name) and today's challenges (by their template's name),
-	/// each with its steps and progress.
+	/// each with its steps and progress; the wildlands challenge (its reward's item by its UUID), the seed in the
+	/// wildlands' box (by its UUID) and the spots where lost ooblets hide.
 	/// </summary>
 	[Serializable]
 	public class QuestManager_Save : SaveData<QuestManager>
@@ -27,6 +28,12 @@ namespace OobSave
 		public int tippytopBecomeActiveAfterSleepCount;
 		public QuestRecord[] quests = new QuestRecord[0];
 		public QuestRecord[] dailyChallenges = new QuestRecord[0];
+		public bool hasWildlandsChallenge;
+		public WildlandsChallenge wildlandsC;
+		public string wildlandsReward = "";
+		public string wildlandsBoxItem = "";
+		public int wildlandsBoxAmount;
+		public string[] usedFindSpots = new string[0];
 
 		/// <summary>
 		/// A quest with its steps and progress; the steps' items are kept by their UUIDs.
@@ -77,6 +84,12 @@ namespace OobSave
 			tippytopBecomeActiveAfterSleepCount = src.tippytopBecomeActiveAfterSleepCount;
 			quests = src.quests.ConvertAll(q => new QuestRecord(q.data.name, q)).ToArray();
 			dailyChallenges = src.dailyChallenges.ConvertAll(c => new QuestRecord(c.template.name, c.quest)).ToArray();
+			hasWildlandsChallenge = src.wildlandsC != null;
+			wildlandsC = src.wildlandsC;
+			wildlandsReward = NewSaveManager.SavedItem(src.wildlandsC?.customReward?.item as CollectableItem);
+			wildlandsBoxItem = NewSaveManager.SavedItem(src.wildlandsBoxCell.template);
+			wildlandsBoxAmount = src.wildlandsBoxCell.amt;
+			usedFindSpots = src.usedFindSpots.ToArray();
 		}
 
 		public override QuestManager Load(NewSaveManager sm)
@@ -98,6 +111,12 @@ namespace OobSave
 			dest.tippytopBecomeActiveAfterSleepCount = tippytopBecomeActiveAfterSleepCount;
 			dest.quests = new List<QuestStatus>(Array.ConvertAll(quests, r => r.Loaded(UnityEngine.Resources.Load<QuestData>("Quests/" + r.name))));
 			dest.dailyChallenges = new List<QuestManager.DailyChallenge>(Array.ConvertAll(dailyChallenges, r => new QuestManager.DailyChallenge { template = Array.Find(QuestLibrary.Get().dailyChallenges, t => t.name == r.name), quest = r.Loaded(null) }));
+			// A record always holds a challenge object; hasWildlandsChallenge says whether there was one.
+			dest.wildlandsC = hasWildlandsChallenge ? wildlandsC : null;
+			if (hasWildlandsChallenge && wildlandsC.customReward != null)
+				wildlandsC.customReward.item = NewSaveManager.LoadedItem<CollectableItem>(wildlandsReward);
+			dest.wildlandsBoxCell = new InventoryCell(NewSaveManager.LoadedItem<CollectableItem>(wildlandsBoxItem), wildlandsBoxAmount);
+			dest.usedFindSpots = new List<string>(usedFindSpots);
 			return dest;
 		}
 	}
