@@ -111,7 +111,6 @@ public class WildlandsChallenge
 			break;
 		case WildlandsChallengeType.findOoblet:
 			c.findOobSpawnSpot = FindOobletLibrary.Get().GetAvailableSpotAndMarkIt("wildlands");
-			ManagerSingleton<QuestManager>.I().usedFindSpots.Add(c.findOobSpawnSpot);
 			ManagerSingleton<OobletManager>.I().hidingWildlandsOoblet = OobletLibrary.Get().GetOobletType(c.ooblet).Clone();
 			break;
 		}
