@@ -183,8 +183,8 @@ public class GameManager : ServiceSingleton<GameManager>
 	/// <summary>
 	/// Loads the scene of sceneTransition: fades the screen out, loads it, puts the player at its entrance (or where
 	/// the save left them) with their ooblets, the game's HUD and the context prompts (opened anew for each game
-	/// scene), the shops' goods on its shelves, tells MetaManager and the wildlands (whose sign stands in town) which
-	/// scene has loaded, and fades back in.
+	/// scene), the shops' goods on its shelves, the player's buildings' decor, tells MetaManager and the wildlands
+	/// (whose sign stands in town) which scene has loaded, and fades back in.
 	/// </summary>
 	public void BeginLoadScene()
 	{
@@ -220,6 +220,7 @@ public class GameManager : ServiceSingleton<GameManager>
 			PlacePlayer(st, from);
 			ManagerSingleton<OobletManager>.I().InstancePlayerOoblets(st.scene);
 			ManagerSingleton<ShopManager>.I().StockShelves();
+			ManagerSingleton<WorldItemManager>.I().RenderPlayerBuildings(st.scene);
 			gameRunning = true;
 			ManagerSingleton<UIManager>.I().GetPanel<UI_GameHUD>();
 			ManagerSingleton<UIManager>.I().GetPanel<UI_TooltipHUD>();

@@ -86,6 +86,19 @@ public class WorldItemManager : ManagerSingleton<WorldItemManager>
 		}
 	}
 
+	/// <summary>
+	/// A scene has loaded: the player's buildings in it wear their decor, as the furniture editor leaves them.
+	/// </summary>
+	public void RenderPlayerBuildings(SceneTag scene)
+	{
+		if (scene == SceneTag.playerHouse)
+			RenderPlayerHouseInterior(playerHouse);
+		else if (scene == SceneTag.playerShop)
+			RenderPlayerShopInterior();
+		else if (scene == SceneTag.playerFarm || scene == SceneTag.playerFarmExpansion)
+			RenderPlayerHouse(playerHouse);
+	}
+
 	public void RenderPlayerHouse(PlayerBuildingTemplate house)
 	{
 		RenderDecor("outerWalls", house.outerWalls_covering);

@@ -2,7 +2,8 @@ using Minigames;
 using UnityEngine;
 using Xunit;
 
-/// <summary>What a save keeps of the player's shop, the house, the shops' stock, the wildlands and the arcade.</summary>
+/// <summary>What a save keeps of the player's shop, the house, the shops' stock, the wildlands and the arcade; the house
+/// wears its kept decor when its scene loads.</summary>
 public class SaveManagersTests : GameTest
 {
     [Fact]
@@ -42,5 +43,18 @@ public class SaveManagersTests : GameTest
         Assert.Equal((c.wildlandsChallengeType, c.questSeed, c.endsOnDay, 2), (loaded.wildlandsChallengeType, loaded.questSeed, loaded.endsOnDay, loaded.completedIndexes[0]));
         Assert.Equal(((OobletSpecies?)c.ooblet, spots), (OobletManager.I().hidingWildlandsOoblet?.species, string.Join(",", QuestManager.I().usedFindSpots)));
         Assert.Equal(("CarootSeed", 4, 120), (QuestManager.I().wildlandsBoxCell.template?.name, GameManager.I().overnightSleepCounter, ArcadeMinigamesManager.I().GetHighScores(burrow)[0].score));
+    }
+
+    [Fact]
+    public void TheHouse_WearsItsWallpaper_WhenItsSceneLoads()
+    {
+        InPlay();
+        WorldItemManager.I().playerHouse.wallpaperB = (DecorativeItem)Item("StripedWallpaper");
+        MeshRenderer wall = null;
+        System.Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> scene = (s, m) => wall = new GameObject("wallpaperB", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += scene;
+        try { GoTo(SceneTag.playerHouse); }
+        finally { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= scene; }
+        Assert.Equal(Color.red, wall.materials[^1].color);
     }
 }
