@@ -68,6 +68,37 @@ public abstract class GameTest : EngineTest, System.IDisposable
         NewGame(name);
     }
 
+    /// <summary>Played on until the autosave has written (a minute in), the program started again, and the save loaded
+    /// back with the menu's Load and the save's row.</summary>
+    protected static void SavedAndLoadedBack(int seconds = 65)
+    {
+        Frames(seconds, 1f);
+        EngineLoop.Reset();
+        EngineLoop.StartPlayer();
+        ToTheMenu(false);
+        Click(MainMenuButtons + "load", 40);
+        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+    }
+
+    /// <summary>In play on the farm, a coop placed on the tile two steps ahead of the player, and a bee put in it with
+    /// the coop's own panel.</summary>
+    protected static TileStuff.TileObject_Furniture ACoopWithABee(out TileStuff.TileData at, out OobletStats bee)
+    {
+        InPlay();
+        Playing();
+        Transform me = Player.instance.transform;
+        at = TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true);
+        TileStuff.TileObject_Furniture coop = TileStuff.TileManager.I().TryToSpawnItemOnTile(at, (PlaceableItem)Item("Oobcoop3"), 0);
+        bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click(UI_OobCoopUI.instance.oobletList.uiList.items[0].transform.Find("btn").gameObject);
+        Click(UI_GenericOobletList.instance.list.list.uiList.items[0].transform.Find("btn").gameObject);
+        Press("Cancel");
+        return coop;
+    }
+
     /// <summary>In play, as a loaded scene has it: its main camera, the UI, the input and the player's inventory, past their
     /// first moments.</summary>
     protected static void Playing()

@@ -11,10 +11,7 @@ public class Issue31Tests : GameTest
     [Fact]
     public void TheCoopsOoblet_ClearsWatersAndHarvests_InItsArea_WhoseCropsGetItsBonus()
     {
-        InPlay();
-        Playing();
-        Transform me = Player.instance.transform;
-        TileData at = TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true);
+        ACoopWithABee(out TileData at, out OobletStats bee);
         TileData Near(int x, int z) => TileManager.I().GetTile(SceneTag.playerFarm, at.position + new Vector3(x, 0, z), true);
         TileObject_Farm Crop(TileData tile, float grown)
         {
@@ -26,14 +23,6 @@ public class Issue31Tests : GameTest
         weedy.BecomeWeedy(true);
         far.BecomeWeedy(true);
         TileObject_Farm dry = Crop(Near(-1, 0), 0f), ripe = Crop(Near(0, 1), 9f);
-        TileManager.I().TryToSpawnItemOnTile(at, (PlaceableItem)Item("Oobcoop3"), 0);
-        OobletStats bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
-        Frames(2, 0.05f);
-        Press("Context1");
-        Frames(10, 0.05f);
-        Click(UI_OobCoopUI.instance.oobletList.uiList.items[0].transform.Find("btn").gameObject);
-        Click(UI_GenericOobletList.instance.list.list.uiList.items[0].transform.Find("btn").gameObject);
-        Press("Cancel");
         Frames(40, 1f);
 
         Assert.Equal(OobletStats.Status.oobcoop_new, bee.status);
@@ -83,12 +72,7 @@ public class Issue31Tests : GameTest
         QuestBoardQuest order = WorldManager.I().questBoardQuests[1];
         order.Accept();
         string[] saved = { QuestManager.I().dailyChallenges[1].template.name, challenge.subQuests[0].item?.name, order.wanted_itm[0].name };
-        Frames(65, 1f);
-        EngineLoop.Reset();
-        EngineLoop.StartPlayer();
-        ToTheMenu(false);
-        Click(MainMenuButtons + "load", 40);
-        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+        SavedAndLoadedBack();
 
         QuestStatus quest = QuestManager.I().quests[0];
         Assert.Equal(("SettleIn", 2), (quest.data.name, quest.progress[1]));

@@ -8,24 +8,8 @@ public class SaveFurnitureTests : GameTest
     [Fact]
     public void ASave_KeepsAPlacedCoop_WithItsOoblet_AndALoadStandsItBack()
     {
-        InPlay();
-        Playing();
-        Transform me = Player.instance.transform;
-        TileData at = TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true);
-        Vector3 placed = TileManager.I().TryToSpawnItemOnTile(at, (PlaceableItem)Item("Oobcoop3"), 0).position;
-        OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
-        Frames(2, 0.05f);
-        Press("Context1");
-        Frames(10, 0.05f);
-        Click(UI_OobCoopUI.instance.oobletList.uiList.items[0].transform.Find("btn").gameObject);
-        Click(UI_GenericOobletList.instance.list.list.uiList.items[0].transform.Find("btn").gameObject);
-        Press("Cancel");
-        Frames(65, 1f);
-        EngineLoop.Reset();
-        EngineLoop.StartPlayer();
-        ToTheMenu(false);
-        Click(MainMenuButtons + "load", 40);
-        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+        Vector3 placed = ACoopWithABee(out TileData at, out _).position;
+        SavedAndLoadedBack();
 
         TileObject_Furniture coop = TileManager.I().GetTile(SceneTag.playerFarm, at.position, false).FurnitureData();
         Assert.Equal(("Oobcoop3", placed, true), (coop.item.name, coop.position, coop.interactor != null));

@@ -20,12 +20,7 @@ public class SaveInventoryTests : GameTest
         Press("Context1");
         Frames(10, 0.05f);
         Press("Cancel");
-        Frames(65, 1f);
-        EngineLoop.Reset();
-        EngineLoop.StartPlayer();
-        ToTheMenu(false);
-        Click(MainMenuButtons + "load", 40);
-        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+        SavedAndLoadedBack();
 
         inv = InventoryManager.I();
         Assert.Equal((1, 1, 2, 3, 4), (inv.furnitureInventory.NumberOfThisItem(Item("RoundRug")), inv.decorInventory.NumberOfThisItem(Item("StripedWallpaper")),

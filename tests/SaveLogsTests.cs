@@ -21,12 +21,7 @@ public class SaveLogsTests : GameTest
         Stats.LoggedOoblet.LogOwned(new OobletStats { species = OobletSpecies.bee });
         var gift = new SentMail.MailGift { items = new[] { new ItemLibrary.ItemAndAmount(Item("CarootSoup"), 2) } };
         WorldManager.I().mailbox.Add(new SentMail { mailTemplate = Resources.Load<SendableMailData>("Mail/WelcomeLetter"), customGift = gift });
-        Frames(65, 1f);
-        EngineLoop.Reset();
-        EngineLoop.StartPlayer();
-        ToTheMenu(false);
-        Click(MainMenuButtons + "load", 40);
-        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+        SavedAndLoadedBack();
 
         Assert.Equal(kinds, RegionLog.Get(SceneTag.playerFarm).staticPickups.ConvertAll(p => p.pickupType));
         Assert.Equal(kinds.Count, Object.FindObjectsOfType<StaticPickup>().Length);

@@ -26,12 +26,7 @@ public class SaveManagersTests : GameTest
         string burrow = Minigames.ArcadeBittleBurrow.ArcadeBittleBurrowManager.GetMinigameID();
         ArcadeMinigamesManager.I().AddHighScore(burrow, "Bo", 120, true);
         string spots = string.Join(",", QuestManager.I().usedFindSpots);
-        Frames(65, 1f);
-        EngineLoop.Reset();
-        EngineLoop.StartPlayer();
-        ToTheMenu(false);
-        Click(MainMenuButtons + "load", 40);
-        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+        SavedAndLoadedBack();
 
         shop = PlayerShopManager.I();
         Assert.Equal((2, 7, 1, true, "PlankFlooring"), (shop.playerShopLevel, shop.playerShopXP, shop.upgradePoints, shop.didUpgradeTut, shop.shopFlooring?.name));

@@ -17,12 +17,7 @@ public class SaveWorldTests : GameTest
         InventoryManager.I().SelectedHotbarItem().SetItemAndQuantity(Item("TrashItem"), 10);
         Frames(35, 1f);
         for (int i = 0; i < 10; i++) Press("Context2");
-        Frames(30, 1f);
-        EngineLoop.Reset();
-        EngineLoop.StartPlayer();
-        ToTheMenu(false);
-        Click(MainMenuButtons + "load", 40);
-        Click(Opened<UI_MultisaveLoadGame>().saves.items[0].transform.Find("btn").gameObject, 40);
+        SavedAndLoadedBack(30);
 
         var recon = RegionData.ReconstitooterData.Get("town");
         Assert.True(recon != null && recon.slurry > 0 && recon.processingItems.Count > 0 && recon.currentItem_progress > 0);
