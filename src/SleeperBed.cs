@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's bed, and the hours of sleep: bedtime comes at 22:00, and after midnight the player is up late. Going
+/// The player's bed, and the hours of sleep: bedtime comes at 22:00 (sooner after a Sleepy Tea), and after midnight the player is up late. Going
 /// to bed (or staying up until morning) ends the day: its summary opens, and when it is done the next day begins.
 /// </summary>
 public class SleeperBed : MonoBehaviour, IInteractable
@@ -49,6 +49,15 @@ public class SleeperBed : MonoBehaviour, IInteractable
 		return t >= GameManager.morningTick && t < sleepSoonTick;
 	}
 
+	/// <summary>
+	/// Sleepy Tea lets the player sleep in the daytime too, until the next morning.
+	/// </summary>
+	static bool Sleepy()
+	{
+		HarvestedItem.PlayerEffect tea = ManagerSingleton<InventoryManager>.I().playerEffectSlots[(int)HarvestedItem.ItemConsumeEffect.sleepyTea];
+		return !NoSleepWindow() || (tea != null && !tea.IsNull());
+	}
+
 	public bool CanBeInteractedWith()
 	{
 		return true;
@@ -56,12 +65,12 @@ public class SleeperBed : MonoBehaviour, IInteractable
 
 	public string[] FetchHeaders()
 	{
-		return new string[] { "simple", (NoSleepWindow() ? notSleepyYet : goToSleep).ToString() };
+		return new string[] { "simple", (Sleepy() ? goToSleep : notSleepyYet).ToString() };
 	}
 
 	public void DetermineAction(PlayerInteraction i)
 	{
-		if (i.btnPress == 0 && !NoSleepWindow())
+		if (i.btnPress == 0 && Sleepy())
 			i.completeAction += GoToSleep;
 	}
 
@@ -86,6 +95,7 @@ public class SleeperBed : MonoBehaviour, IInteractable
 		gm.timeOfDayInTicks = GameManager.morningTick;
 		gm.ticksAsFloat = GameManager.morningTick;
 		ManagerSingleton<InventoryManager>.I().currentPlayerEnergy = NumberLibrary.PlayerEnergySize(false);
+		ManagerSingleton<InventoryManager>.I().playerEffectSlots[(int)HarvestedItem.ItemConsumeEffect.sleepyTea] = null;
 		gm.GoToNormalState();
 	}
 }

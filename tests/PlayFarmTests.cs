@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+/// <summary>The farm's day as a player plays it after New Game: the pockets, eating, the bed, the day's summary.</summary>
+public class PlayFarmTests : GameTest
+{
+    /// <summary>The journal's pockets page, the cell's menu opened by a right click, and its first choice.</summary>
+    static void FirstChoiceOnPocket(int cell)
+    {
+        Press("Grumboire");
+        Frames(10, 0.05f);
+        var rightClick = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right };
+        ExecuteEvents.Execute(UI_Inventory.instance.invRend.lbh.uiList.items[cell].transform.Find("btn").gameObject, rightClick, ExecuteEvents.pointerClickHandler);
+        Frames(10, 0.05f);
+        Click(UI_ContextMenu.instance.lbh.uiList.items[0].transform.Find("btn").gameObject);
+    }
+
+    /// <summary>The player's house, the bed just ahead as the house holds it.</summary>
+    static void AtTheBed()
+    {
+        EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
+        GoTo(SceneTag.playerHouse);
+        Playing();
+        Ahead<SleeperBed>();
+    }
+
+    [Fact]
+    public void SleepyTea_LetsThePlayerSleepInTheDaytime_UntilTheNextMorning()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().Add(Item("SleepyTea"), 1);
+        FirstChoiceOnPocket(0);
+        Click("UIManager/UI/UI_InfoDialog/panel/box/ok");
+        Press("Cancel");
+        AtTheBed();
+        Assert.Equal("Go to sleep", InputController.I().lookingAt.FetchHeaders()[1]);
+        Press("Context1");
+        Frames(80);
+        Click("UIManager/UI/UI_DaySummary/done");
+        Click("UIManager/UI/UI_OobletSummary/done");
+        Assert.Equal((1, "I'm not sleepy yet"), (GameManager.I().day, InputController.I().lookingAt.FetchHeaders()[1]));
+    }
+}
