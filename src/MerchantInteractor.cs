@@ -44,6 +44,7 @@ public class MerchantInteractor : MonoBehaviour, IInteractable
 		int price = held.template.MerchantPrice();
 		ManagerSingleton<InventoryManager>.I().money += price;
 		ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.moneyEarned, price);
+		ManagerSingleton<Stats.Statistics>.I().Log(Stats.ActionType.sellItem_specific, 1, held.template, 0);
 		held.ConsumeOne();
 		ManagerSingleton<InventoryManager>.I().RefreshHeldItem(held);
 	}

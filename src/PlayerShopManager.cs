@@ -123,8 +123,8 @@ public class PlayerShopManager : ManagerSingleton<PlayerShopManager>
 	}
 
 	/// <summary>
-	/// The first thing on the display sells at the shop's price: the player is paid, the sale is kept for the day's
-	/// summary, and the HUD shows it.
+	/// The first thing on the display sells at the shop's price: the player is paid, the sale is kept for the shop's
+	/// summary and counted for the day's, and the HUD shows it.
 	/// </summary>
 	void Sell(TileObject_Furniture display)
 	{
@@ -137,6 +137,8 @@ public class PlayerShopManager : ManagerSingleton<PlayerShopManager>
 		}
 		int price = ShopBasePrice(item);
 		ManagerSingleton<InventoryManager>.I().money += price;
+		ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.moneyEarned, price);
+		ManagerSingleton<Stats.Statistics>.I().Log(Stats.ActionType.sellItem_specific, 1, item, 0);
 		AddPurchaseEntry(item, 1, ShopPurchaseType.Good, false, false, price, PlayerShopLibrary.Get().xpPerSale);
 		if (UI_GameHUD.instance != null)
 		{

@@ -42,4 +42,24 @@ public class PlayFarmTests : GameTest
         Click("UIManager/UI/UI_OobletSummary/done");
         Assert.Equal((1, "I'm not sleepy yet"), (GameManager.I().day, InputController.I().lookingAt.FetchHeaders()[1]));
     }
+
+    [Fact]
+    public void WhatThePlayersShopSells_CountsInTheDaysSummary()
+    {
+        InPlay();
+        GoTo(SceneTag.playerShop);
+        Playing();
+        Ahead<PlayerShopCounter>();
+        var display = TileStuff.TileManager.I().TryToSpawnItemAt(SceneTag.playerShop, new Vector3(5f, 0f, 5f), (PlaceableItem)Item("ShopDisplay"), 0);
+        display.contents.Add(Item("Caroot"), 2, false);
+        Press("Context1");
+        Frames(220, 0.05f);
+        GameManager.I().ticksAsFloat = GameManager.I().timeOfDayInTicks = GameManager.morningTick - 1;
+        Frames(80);
+        var rows = System.Array.ConvertAll(UI_DaySummary.instance.list.uiList.items, r => r.GetComponentInChildren<ContainedText>().text);
+        Assert.Equal("Gummies earned: <color=#332B4B>" + 2 * Item("Caroot").MerchantPrice() + "</color>", rows[0]);
+        Assert.Equal("Items sold: <color=#332B4B>2</color>", rows[1]);
+        Click("UIManager/UI/UI_DaySummary/done");
+        Click("UIManager/UI/UI_OobletSummary/done");
+    }
 }
