@@ -82,8 +82,9 @@ public class GameManager : ServiceSingleton<GameManager>
 	}
 
 	/// <summary>
-	/// Each tick of the clock the player's ooblets work, the reconstitooters process and the prompts (the bed's, by the
-	/// hour) are worked out again; a player still up when the late night runs into morning falls asleep.
+	/// Each tick of the clock the player's ooblets work, the reconstitooters process, the effects of what the player ate
+	/// run down a minute (one without a duration lasts until it is taken away) and the prompts (the bed's, by the hour)
+	/// are worked out again; a player still up when the late night runs into morning falls asleep.
 	/// </summary>
 	void Tick(int lastTick)
 	{
@@ -94,6 +95,10 @@ public class GameManager : ServiceSingleton<GameManager>
 		List<RegionData.ReconstitooterData> reconstitooters = ManagerSingleton<WorldManager>.I().reconstitooters;
 		for (int i = 0; i < reconstitooters.Count; i++)
 			reconstitooters[i].Process(1);
+		HarvestedItem.PlayerEffect[] effects = ManagerSingleton<InventoryManager>.I().playerEffectSlots;
+		for (int i = 0; i < effects.Length; i++)
+			if (effects[i] != null && !effects[i].IsNull() && effects[i].duration > 0 && --effects[i].duration == 0)
+				effects[i] = null;
 		if (lastTick < morningTick && timeOfDayInTicks >= morningTick)
 			SleeperBed.GoToSleep();
 	}

@@ -62,4 +62,18 @@ public class PlayFarmTests : GameTest
         Click("UIManager/UI/UI_DaySummary/done");
         Click("UIManager/UI/UI_OobletSummary/done");
     }
+
+    [Fact]
+    public void ACarootsSpeedEffect_RunsDownOnTheClock_AndEnds()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().Add(Item("Caroot"), 1);
+        FirstChoiceOnPocket(0);
+        Press("Cancel");
+        GameObject pill = UI_GameHUD.instance.pills[(int)HarvestedItem.ItemConsumeEffect.incRunSpeed];
+        Assert.True(pill.activeSelf);
+        Frames(61, 1f);
+        Assert.False(pill.activeSelf);
+    }
 }
