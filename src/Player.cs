@@ -90,10 +90,15 @@ public class Player : ManagerSingleton<Player>
 		hasPathTarget = true;
 	}
 
+	/// <summary>
+	/// The walk, sprinting or not, and faster by the percent of a speed boost eaten.
+	/// </summary>
 	float Speed(bool sprint)
 	{
 		DataLibrary lib = DataLibrary.Get();
-		return walkSpeed * (sprint && lib != null ? lib.sprintMultiplier : 1f);
+		HarvestedItem.PlayerEffect boost = ManagerSingleton<InventoryManager>.I().playerEffectSlots[(int)HarvestedItem.ItemConsumeEffect.incRunSpeed];
+		float percent = boost == null || boost.IsNull() ? 0f : boost.value;
+		return walkSpeed * (sprint && lib != null ? lib.sprintMultiplier : 1f) * (1f + percent / 100f);
 	}
 
 	void Move(Vector3 dir, bool sprint)

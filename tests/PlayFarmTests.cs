@@ -76,4 +76,18 @@ public class PlayFarmTests : GameTest
         Frames(61, 1f);
         Assert.False(pill.activeSelf);
     }
+
+    [Fact]
+    public void ACarootEaten_ThePlayerWalksFaster()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().Add(Item("Caroot"), 1);
+        FirstChoiceOnPocket(0);
+        Press("Cancel");
+        Vector3 from = Player.instance.transform.position;
+        Rewired.ReInput.players.GetPlayer(0).SetAxis("Vertical Movement", 1);
+        Frames(10, 0.1f);
+        Assert.Equal(Player.instance.walkSpeed * 1.02f, (Player.instance.transform.position - from).magnitude, 3);
+    }
 }
