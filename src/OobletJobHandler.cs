@@ -122,7 +122,7 @@ public static class OobletJobHandler
 
 	/// <summary>
 	/// What the tile needs, as the player would do it: weeds cleared, a ripe crop harvested (not an ooblet bulb),
-	/// a dry growing crop watered.
+	/// a bare plot planted (by a coop given seeds), a dry growing crop watered.
 	/// </summary>
 	static OobletJobType JobFor(TileData tile)
 	{
@@ -133,13 +133,15 @@ public static class OobletJobHandler
 		TileObject_Farm farm = tile.FarmData();
 		if (farm.IsRipe())
 			return farm.IsOobletBulb() ? OobletJobType.none : OobletJobType.harvest;
-		return farm.seed != null && !farm.watered && !farm.frozen ? OobletJobType.water : OobletJobType.none;
+		if (farm.seed == null)
+			return OobletJobType.plant;
+		return !farm.watered && !farm.frozen ? OobletJobType.water : OobletJobType.none;
 	}
 
 	static bool CoopCan(OobletStats ooblet, OobletJobType type)
 	{
 		TileObject_Furniture coop = ooblet.MyCoop();
-		return coop != null && coop.PossibleJobs().Contains(type);
+		return coop != null && coop.PossibleJobs().Contains(type) && (type != OobletJobType.plant || coop.HasSeeds());
 	}
 
 	static void DoJob(PlayerOoblet.OobletJob job)
@@ -153,6 +155,8 @@ public static class OobletJobHandler
 			tile.FarmData().watered = true;
 		if (job.jobType == OobletJobType.harvest)
 			tile.FarmData().OobletHarvest();
+		if (job.jobType == OobletJobType.plant)
+			tile.FarmData().OobletPlant(job.belongsTo.MyCoop());
 		tile.RefreshInteractor();
 	}
 

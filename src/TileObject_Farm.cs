@@ -204,6 +204,20 @@ public class TileObject_Farm
 	}
 
 	/// <summary>
+	/// A coop ooblet plants one of the seeds the player gave the coop.
+	/// </summary>
+	public void OobletPlant(TileObject_Furniture coop)
+	{
+		ItemLibrary.ItemAndAmount given = Array.Find(coop.oobcoop_assignedSeeds, s => s != null && s.itm is SeedItem && s.amount > 0);
+		if (given == null || seed != null)
+		{
+			return;
+		}
+		seed = (SeedItem)given.itm;
+		given.amount--;
+	}
+
+	/// <summary>
 	/// The hoe on a growing crop asks first; yes tills the crop under.
 	/// </summary>
 	void TillOverCrop(PlayerInteraction i)

@@ -90,4 +90,29 @@ public class PlayFarmTests : GameTest
         Frames(10, 0.1f);
         Assert.Equal(Player.instance.walkSpeed * 1.02f, (Player.instance.transform.position - from).magnitude, 3);
     }
+
+    [Fact]
+    public void ALevelFourCoopsOoblet_PlantsTheSeedsGivenTheCoop_OnABarePlot()
+    {
+        InPlay();
+        Playing();
+        Transform me = Player.instance.transform;
+        var at = TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true);
+        var coop = TileStuff.TileManager.I().TryToSpawnItemOnTile(at, (PlaceableItem)Item("Oobcoop4"), 0);
+        var plot = TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, at.position + Vector3.right, true);
+        plot.status = TileStatus.farm;
+        OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        InventoryManager.PlayerInv().Add(Item("CarootSeed"), 2);
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click(UI_OobCoopUI.instance.oobletList.uiList.items[0].transform.Find("btn").gameObject);
+        Click(UI_GenericOobletList.instance.list.list.uiList.items[0].transform.Find("btn").gameObject);
+        Click(UI_OobCoopUI.instance.seedsList.uiList.items[0].transform.Find("btn").gameObject);
+        Click(UI_FilteredInventoryList.instance.renderedItems.uiList.items[0].transform.Find("btn").gameObject);
+        Click("UIManager/UI/UI_FilteredInventoryList/quantityGrp/commit");
+        Press("Cancel");
+        Frames(40, 1f);
+        Assert.Equal((Item("CarootSeed"), 0), (plot.FarmData().seed as CollectableItem, coop.oobcoop_assignedSeeds[0].amount));
+    }
 }
