@@ -221,7 +221,7 @@ public class UI_Oobnet_Purchase : UI_OobnetPage, IRecordInstance
         fakeGummyInPocket.y = Screen.height * -0.03f;
 
         // The item is added before the list refresh so the shop list can show the new owned count.
-        InventoryManager.PlayerInv().Add(purchaseItem, 1, true);
+        InventoryManager.PlayerInventoryGetItem(purchaseItem, true, 0, 1);
         LogStats(purchaseItem);
         shopUI.list.Refresh();
 
