@@ -103,6 +103,7 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
         if (type != PlayerShopManager.ShopPurchaseType.None)
         {
             HelperMonkey.GoodsExchange(itemBought, PurchaseHook.Currency.gummies, transferPos);
+            StartCoroutine(ActivateMoneyGrp());
         }
         else
         {

@@ -20,6 +20,19 @@ public class PlayTownTests : GameTest
     }
 
     [Fact]
+    public void InThePlayersShop_TheWalletCountsTheSales()
+    {
+        InPlay();
+        GoTo(SceneTag.playerShop);
+        Playing();
+        Ahead<PlayerShopCounter>();
+        TileStuff.TileManager.I().TryToSpawnItemAt(SceneTag.playerShop, new Vector3(5f, 0f, 5f), (PlaceableItem)Item("ShopDisplay"), 0).contents.Add(Item("Honey"), 1, false);
+        Press("Context1");
+        Frames(120, 0.05f);
+        Assert.Equal(Item("Honey").MerchantPrice() + " Gummies", UI_GameHUD.instance.playerMoney.text);
+    }
+
+    [Fact]
     public void GroceriesBoughtOnline_WithFullPockets_AreDroppedAtThePlayersFeet()
     {
         OnTheOobnet();
