@@ -188,6 +188,8 @@ public class QuestBoardQuestsComponent : MonoBehaviour
     }
     public void CancelSelectedQuest()
     {
+        // No order is highlighted yet, or the one that was has just been handed in or dropped.
+        if (selectedOrder == null) return;
         // An order not yet accepted is declined rather than cancelled, behind the same
         // confirmation text.
         if (!selectedOrder.accepted)

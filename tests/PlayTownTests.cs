@@ -33,6 +33,24 @@ public class PlayTownTests : GameTest
     }
 
     [Fact]
+    public void ThePlennysBoard_DeclineWithNoOrderHighlighted_DoesNothing()
+    {
+        InPlay();
+        Playing();
+        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.oobnetEvents;
+        Ahead<QuestBoardLauncher>();
+        Press("Context1");
+        Frames(20, 0.05f);
+        var log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try { Press("MenuAction"); }
+        finally { System.Console.SetOut(console); }
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.NotNull(Opened<UI_QuestBoardQuests>());
+    }
+
+    [Fact]
     public void GroceriesBoughtOnline_WithFullPockets_AreDroppedAtThePlayersFeet()
     {
         OnTheOobnet();
