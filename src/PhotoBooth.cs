@@ -275,7 +275,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 		{
 			ManagerSingleton<UIManager>.I().GetPanel<UI_ShowPhoto>().Init(tex);
 			UI_ShowPhoto.instance.keepDelegate += KeepPhoto;
-			UI_ShowPhoto.instance.downloadToPCDelegate += DownloadPhoto;
+			if (DownloadablePhotosEnabled()) UI_ShowPhoto.instance.downloadToPCDelegate += DownloadPhoto;
 		}
 	}
 

@@ -50,6 +50,38 @@ public class PlayTownTests : GameTest
         Assert.NotNull(Opened<UI_QuestBoardQuests>());
     }
 
+    static T Part<T>(Transform parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    [Fact]
+    public void APhotoBoothShot_OnThisBuild_OffersNoDownload()
+    {
+        InPlay();
+        Playing();
+        new GameObject("light").AddComponent<LightingSystem>();
+        Ahead<PhotoBooth>(b =>
+        {
+            (b.numberOfShots, b.enterTiming, b.exitTiming) = (1, new float[4], new float[4]);
+            b.animHook = b.curtain = b.curtain_open = b.curtain_closed = b.transform;
+            b.curtainMaterial = b.flashMaterial = Blank<Material>("m");
+            b.curtains = new[] { Blank<Texture2D>("red") };
+            (b.flashLight, b.cam, b.curves) = (Part<Light>(b.transform, "flash"), Part<Camera>(b.transform, "cam"), Part<UnityStandardAssets.ImageEffects.ColorCorrectionCurves>(b.transform, "curves"));
+            b.overlay = new Texture2D(720, 800, TextureFormat.RGBA32, false);
+            b.displayPose = Part<PhotoBoothPoseGrp>(b.transform, "pose");
+        });
+        InventoryManager.I().money = 10;
+        Press("Context1");
+        Frames(20, 0.05f);
+        UI_ConfirmationDialog.instance.Yes();
+        Frames(20, 0.05f);
+        Click("UIManager/UI/UI_PhotoPlanner/done", 60);
+        Assert.False(UI_ShowPhoto.instance.downloadButton.activeSelf);
+    }
+
     [Fact]
     public void GroceriesBoughtOnline_WithFullPockets_AreDroppedAtThePlayersFeet()
     {
