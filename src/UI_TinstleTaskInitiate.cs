@@ -98,7 +98,7 @@ public class UI_TinstleTaskInitiate : UI_Panel, IRecordInstance
 
     public void NoButton()
     {
-        GetComponentInChildren<AltButtonJuice2>().gameObject.transform.parent.gameObject.SetActive(false);
+        GetComponentInChildren<AltButtonJuice2>(true).gameObject.transform.parent.gameObject.SetActive(false);
     }
 
     bool noCam;

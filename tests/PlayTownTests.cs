@@ -41,13 +41,40 @@ public class PlayTownTests : GameTest
         Ahead<QuestBoardLauncher>();
         Press("Context1");
         Frames(20, 0.05f);
+        Assert.DoesNotContain("Exception", Logged(() => Press("MenuAction")));
+        Assert.NotNull(Opened<UI_QuestBoardQuests>());
+    }
+
+    /// <summary>What the game writes to its log while the action runs.</summary>
+    static string Logged(System.Action action)
+    {
         var log = new System.IO.StringWriter();
         System.IO.TextWriter console = System.Console.Out;
         System.Console.SetOut(log);
-        try { Press("MenuAction"); }
+        try { action(); }
         finally { System.Console.SetOut(console); }
-        Assert.DoesNotContain("Exception", log.ToString());
-        Assert.NotNull(Opened<UI_QuestBoardQuests>());
+        return log.ToString();
+    }
+
+    [Fact]
+    public void TheTaskBoard_OnAPad_ShowsTheNextTaskSubmittedBehindTheFirst()
+    {
+        InPlay();
+        Playing();
+        Ahead<TinstleTaskLauncher>();
+        Press("Context1");
+        Frames(20, 0.05f);
+        var rows = UI_TinstleTasks_New.instance.lbh.uiList.items;
+        var submit = new UnityEngine.EventSystems.BaseEventData(UnityEngine.EventSystems.EventSystem.current);
+        Assert.DoesNotContain("Exception", Logged(() =>
+        {
+            foreach (int i in new[] { 0, 1 })
+            {
+                UnityEngine.EventSystems.ExecuteEvents.Execute(rows[i].transform.Find("btn").gameObject, submit, UnityEngine.EventSystems.ExecuteEvents.submitHandler);
+                Frames(10, 0.05f);
+            }
+        }));
+        Assert.Equal("Fix up the house", UI_TinstleTaskInitiate.instance.tpheader.text);
     }
 
     static T Part<T>(Transform parent, string name) where T : Component
