@@ -1,0 +1,18 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Faults met in the panels of play: the journal's pages, the pause menu and settings, the saves.</summary>
+public class PlayPanelsTests : GameTest
+{
+    [Fact]
+    public void TheJournalsOobletRow_PromptsManageAndSendHome()
+    {
+        InPlay();
+        Playing();
+        OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+        Assert.Null(Opened<UI_Tooltip>());
+        Assert.Equal(("manage", "send home"), (UI_Tooltipper.instance.promptTexts[4].text, UI_Tooltipper.instance.promptTexts[5].text));
+    }
+}
