@@ -15,4 +15,14 @@ public class PlayPanelsTests : GameTest
         Assert.Null(Opened<UI_Tooltip>());
         Assert.Equal(("manage", "send home"), (UI_Tooltipper.instance.promptTexts[4].text, UI_Tooltipper.instance.promptTexts[5].text));
     }
+
+    [Fact]
+    public void TheJournalsBadgesPage_SaysHowManyGummiesToEarn()
+    {
+        InPlay();
+        Playing();
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/badges");
+        Assert.Equal("Earn 1000 gummies", UI_GrumboireBadges.instance.badgeList.uiList.items[0].transform.Find("desc").GetComponent<TMPro.TMP_Text>().text);
+    }
 }
