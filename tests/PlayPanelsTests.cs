@@ -25,4 +25,17 @@ public class PlayPanelsTests : GameTest
         Click("UIManager/UI/UI_GrumboireModal/tabs/badges");
         Assert.Equal("Earn 1000 gummies", UI_GrumboireBadges.instance.badgeList.uiList.items[0].transform.Find("desc").GetComponent<TMPro.TMP_Text>().text);
     }
+
+    [Fact]
+    public void InThePlayersShop_TheHudsWallet_CountsTheSales()
+    {
+        InPlay();
+        GoTo(SceneTag.playerShop);
+        Playing();
+        Ahead<PlayerShopCounter>();
+        TileStuff.TileManager.I().TryToSpawnItemAt(SceneTag.playerShop, new Vector3(5f, 0f, 5f), (PlaceableItem)Item("ShopDisplay"), 0).contents.Add(Item("Honey"), 2, false);
+        Press("Context1");
+        Frames(220, 0.05f);
+        Assert.Equal(2 * Item("Honey").MerchantPrice() + " Gummies", Opened<UI_GameHUD>().playerMoney.text);
+    }
 }
