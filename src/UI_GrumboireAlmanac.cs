@@ -49,20 +49,8 @@ public class UI_GrumboireAlmanac : UI_Panel, IRecordInstance, IGrumboirePage
 
 	void Update()
 	{
-		if (closing || opening)
+		if (opening)
 			return;
-		if (ManagerSingleton<UIManager>.I().highestModal != this)
-			return;
-		InputController.GetInputObjects(out InputController ic, out Rewired.Player p);
-		if (ic.CancelBtn(p))
-		{
-			UI_GrumboireModal.Close();
-			BeginClose();
-			return;
-		}
-		if (ic.TabRightBtn(p))
-			UI_GrumboireModal.OpenNext(this, UILibrary.GrumboirePage.almanac, 1);
-		else if (ic.TabLeftBtn(p))
-			UI_GrumboireModal.OpenNext(this, UILibrary.GrumboirePage.almanac, -1);
+		GrumboireTabs.PageInput(this, UILibrary.GrumboirePage.almanac);
 	}
 }

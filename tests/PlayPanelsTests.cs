@@ -38,4 +38,17 @@ public class PlayPanelsTests : GameTest
         Frames(220, 0.05f);
         Assert.Equal(2 * Item("Honey").MerchantPrice() + " Gummies", Opened<UI_GameHUD>().playerMoney.text);
     }
+
+    [Fact]
+    public void OnTheAlmanacPage_TheJournalKeyClosesTheJournal()
+    {
+        InPlay();
+        Playing();
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/almanac");
+        Press("Grumboire");
+        Frames(10, 0.05f);
+        Assert.Null(Opened<UI_GrumboireModal>());
+        Assert.Null(Opened<UI_GrumboireAlmanac>());
+    }
 }
