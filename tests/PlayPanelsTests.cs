@@ -40,12 +40,14 @@ public class PlayPanelsTests : GameTest
     }
 
     [Fact]
-    public void OnTheAlmanacPage_TheJournalKeyClosesTheJournal()
+    public void OnTheAlmanacPage_ASpeciesChosenOpensNoEmptyTooltip_AndTheJournalKeyCloses()
     {
         InPlay();
         Playing();
         Press("Grumboire");
         Click("UIManager/UI/UI_GrumboireModal/tabs/almanac");
+        Click(UI_GrumboireAlmanac.instance.oobletList.list.uiList.items[1].transform.Find("btn").gameObject);
+        Assert.Null(Opened<UI_Tooltip>());
         Press("Grumboire");
         Frames(10, 0.05f);
         Assert.Null(Opened<UI_GrumboireModal>());
