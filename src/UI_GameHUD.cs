@@ -100,7 +100,6 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
     public void ShowShopPurchase(CollectableItem itemBought, PlayerShopManager.ShopPurchaseType type, Vector3 transferPos,
         Vector3? itemPos = null)
     {
-        StartCoroutine(ActivateMoneyGrp());
         if (type != PlayerShopManager.ShopPurchaseType.None)
         {
             HelperMonkey.GoodsExchange(itemBought, PurchaseHook.Currency.gummies, transferPos);

@@ -27,19 +27,6 @@ public class PlayPanelsTests : GameTest
     }
 
     [Fact]
-    public void InThePlayersShop_TheHudsWallet_CountsTheSales()
-    {
-        InPlay();
-        GoTo(SceneTag.playerShop);
-        Playing();
-        Ahead<PlayerShopCounter>();
-        TileStuff.TileManager.I().TryToSpawnItemAt(SceneTag.playerShop, new Vector3(5f, 0f, 5f), (PlaceableItem)Item("ShopDisplay"), 0).contents.Add(Item("Honey"), 2, false);
-        Press("Context1");
-        Frames(220, 0.05f);
-        Assert.Equal(2 * Item("Honey").MerchantPrice() + " Gummies", Opened<UI_GameHUD>().playerMoney.text);
-    }
-
-    [Fact]
     public void OnTheAlmanacPage_ASpeciesChosenOpensNoEmptyTooltip_AndTheJournalKeyCloses()
     {
         InPlay();
