@@ -40,4 +40,14 @@ public class PlayPanelsTests : GameTest
         Assert.Null(Opened<UI_GrumboireModal>());
         Assert.Null(Opened<UI_GrumboireAlmanac>());
     }
+
+    [Fact]
+    public void WithNoOoblets_TheOobletsPageOffersNoOobletMenu()
+    {
+        InPlay();
+        Playing();
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+        Assert.Null(GameObject.Find("UIManager/UI/UI_GrumboireNewOoblets/info/menu/moves"));
+    }
 }
