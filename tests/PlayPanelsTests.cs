@@ -50,4 +50,21 @@ public class PlayPanelsTests : GameTest
         Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
         Assert.Null(GameObject.Find("UIManager/UI/UI_GrumboireNewOoblets/info/menu/moves"));
     }
+
+    [Fact]
+    public void AStackInHand_WhenTheAutosaveComes_IsInTheSaveOncePutDown()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.I().playerInventory.Add(Item("CarootSoup"), 3);
+        InventoryManager.I().playerInventory.Add(Item("CarootSeed"), 5);
+        Press("Grumboire");
+        GameObject Cell(int i) => UI_Inventory.instance.invRend.lbh.uiList.items[i].transform.Find("btn").gameObject;
+        Click(Cell(0));
+        Click(Cell(1));
+        Frames(62, 1f);
+        Click(Cell(2));
+        SavedAndLoadedBack(12);
+        Assert.Equal(5, InventoryManager.I().playerInventory.HowManyOfThis(Item("CarootSeed")));
+    }
 }

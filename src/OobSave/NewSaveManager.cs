@@ -77,13 +77,14 @@ namespace OobSave
 
 		/// <summary>
 		/// An autosave is safe only while the game is being played, not loading or quitting, with the player
-		/// in the world and the game in its normal state.
+		/// in the world, the game in its normal state and no stack in the player's hand (UI_DepositTest.heldCell),
+		/// which may be in no container while it is moved.
 		/// </summary>
 		public static bool SafeToSave_ViaAutoSave()
 		{
 			MetaManager meta = MetaManager.I();
 			return meta.state == MetaManager.MetaManagerState.game && !meta.dontAllowSave && !meta.gameLoading && !meta.quitting
-				&& Player.instance != null && ServiceSingleton<GameManager>.I().InNormalState();
+				&& Player.instance != null && ServiceSingleton<GameManager>.I().InNormalState() && UI_DepositTest.heldCell == null;
 		}
 
 		/// <summary>
