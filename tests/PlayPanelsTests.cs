@@ -67,4 +67,18 @@ public class PlayPanelsTests : GameTest
         SavedAndLoadedBack(12);
         Assert.Equal(5, InventoryManager.I().playerInventory.HowManyOfThis(Item("CarootSeed")));
     }
+
+    [Fact]
+    public void WhatWasDoneBeforeALoad_CountsInThatDaysSummary()
+    {
+        InPlay();
+        Stats.Statistics.I().Log(Stats.ActionType.harvestCrop_specific, 7, Item("Caroot"), 0);
+        SavedAndLoadedBack();
+        GameManager.I().ticksAsFloat = GameManager.morningTick - 1;
+        Frames(80);
+        Press("Cancel");
+        Frames(40);
+        Transform row = Opened<UI_DaySummary>().list.uiList.items[3].transform;
+        Assert.Equal("Crops harvested: <color=#332B4B>7</color>", row.Find("stat/label/text").GetComponent<TMPro.TMP_Text>().text);
+    }
 }
