@@ -274,6 +274,7 @@ public class GameManager : ServiceSingleton<GameManager>
 			DontDestroyOnLoad(Instantiate(lib.playerPrefab2));
 			if (!Player.HasInstance)
 				return;
+			ManagerSingleton<InventoryManager>.I().RefreshHeldItem(ManagerSingleton<InventoryManager>.I().SelectedHotbarItem());
 		}
 		if (st.travelMode == SceneTransition.TravelMode.fromSave)
 		{

@@ -81,4 +81,13 @@ public class PlayPanelsTests : GameTest
         Transform row = Opened<UI_DaySummary>().list.uiList.items[3].transform;
         Assert.Equal("Crops harvested: <color=#332B4B>7</color>", row.Find("stat/label/text").GetComponent<TMPro.TMP_Text>().text);
     }
+
+    [Fact]
+    public void AfterALoad_ThePlayerHoldsTheHotbarsChosenItem()
+    {
+        InPlay();
+        InventoryManager.I().playerInventory.Add(Item("CarootSoup"), 3);
+        SavedAndLoadedBack();
+        Assert.Equal(1, Player.instance.hand.childCount);
+    }
 }
