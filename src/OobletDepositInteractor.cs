@@ -25,6 +25,15 @@ public class OobletDepositInteractor : MonoBehaviour, IInteractable
 	void Start()
 	{
 		TryRefreshBounce();
+		// The ooblets left here are about the spot again when the player comes back.
+		foreach (OobletStats o in ManagerSingleton<OobletManager>.I().depositedOobletsInWildlands)
+		{
+			if (o.oobletInWorld == null)
+			{
+				o.oobletType.SpawnOoblet(o, transform.position, transform.rotation);
+				Deposit(o);
+			}
+		}
 	}
 
 	public void DetermineAction(PlayerInteraction i)
