@@ -101,9 +101,9 @@ public class UI_Wildlands : UI_Panel, IRecordInstance
         if (cell.IsEmpty()) { img.enabled = false; }
         else { img.enabled = true; img.sprite = cell.template.sprite; }
 
-        // For a give-seed challenge the slot stays visible even when empty, so the player can pick
-        // a seed for it.
-        bool cannotResultInNoItem = c != null && c.wildlandsChallengeType == WildlandsChallenge.WildlandsChallengeType.giveSeed;
+        // For an open give-seed challenge the slot stays visible even when empty, so the player can
+        // pick a seed for it.
+        bool cannotResultInNoItem = c != null && !c.done && c.wildlandsChallengeType == WildlandsChallenge.WildlandsChallengeType.giveSeed;
         
         if (!cannotResultInNoItem && cell.IsEmpty() )
         {

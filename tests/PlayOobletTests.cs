@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,5 +35,23 @@ public class PlayOobletTests : GameTest
         GoTo(SceneTag.playerFarm);
         AtTheWildlandsBox();
         Assert.NotNull(mossbun.OC().GetComponent<DepositedOoblet>());
+    }
+
+    [Fact]
+    public void ASeedHandedInForTheChallenge_FillsTheMeter_AndThePanelCloses()
+    {
+        InPlay();
+        QuestManager.I().wildlandsC = new WildlandsChallenge { wildlandsChallengeType = WildlandsChallenge.WildlandsChallengeType.giveSeed, ooblet = OobletSpecies.bee, endsOnDay = 3 };
+        InventoryManager.PlayerInv().Add(Item("GleamyBeeBulb"), 1);
+        AtTheWildlandsBox();
+        Click(UI_Wildlands.instance.deposit_lbh.uiList.items[0].transform.Find("btn").gameObject);
+        GameObject seed = UI_FilteredInventoryList.instance.renderedItems.uiList.items.First(r => !r.GetComponentInChildren<AltButtonJuice2>().IsDisabled());
+        Click(seed.transform.Find("btn").gameObject);
+        Click("UIManager/UI/UI_Wildlands/doneButton/done");
+        Click("UIManager/UI/UI_ConfirmationDialog/box/yuh", 60);
+        Assert.Equal("25/100", UI_Wildlands.instance.points.text);
+        Press("Cancel");
+        Frames(20, 0.05f);
+        Assert.Null(Opened<UI_Wildlands>());
     }
 }
