@@ -83,7 +83,13 @@ public class OobletDepositInteractor : MonoBehaviour, IInteractable
 		if (chosen != null)
 			Deposit(chosen);
 		if (UI_Wildlands.instance != null)
+		{
+			// The panel's list shows the ooblet just left, the latest first as when it opened.
+			System.Collections.Generic.List<OobletStats> left = new System.Collections.Generic.List<OobletStats>(ManagerSingleton<OobletManager>.I().depositedOobletsInWildlands);
+			left.Reverse();
+			UI_Wildlands.instance.oobletList.Refresh(left);
 			UI_Wildlands.instance.Refresh();
+		}
 	}
 
 	void Deposit(OobletStats o)

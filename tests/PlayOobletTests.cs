@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>The player's ooblets and the wildlands, played from a new game: leaving ooblets in the wildlands and the
@@ -53,5 +54,19 @@ public class PlayOobletTests : GameTest
         Press("Cancel");
         Frames(20, 0.05f);
         Assert.Null(Opened<UI_Wildlands>());
+    }
+
+    [Fact]
+    public void AnOobletLeftInTheWildlands_ShowsInThePanelsList_AndIsTakenBackFromIt()
+    {
+        InPlay();
+        Playing();
+        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        AtTheWildlandsBox();
+        LeaveTheFirstOoblet();
+        GameObject row = UI_Wildlands.instance.oobletList.list.uiList.items[0].transform.Find("btn").gameObject;
+        var rightClick = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right };
+        ExecuteEvents.Execute(row, rightClick, ExecuteEvents.pointerClickHandler);
+        Assert.Equal(OobletStats.Status.following, mossbun.status);
     }
 }
