@@ -86,10 +86,12 @@ public class OobletSpeciesData : ScriptableObject
 
 	/// <summary>
 	/// Puts the ooblet in the world: its body, coloured for its rarity, with a controller that holds the stats.
-	/// stats.oobletInWorld points at the new object.
+	/// stats.oobletInWorld points at the new object; a body it had before goes.
 	/// </summary>
 	public GameObject SpawnOoblet(OobletStats stats, Vector3 position, Quaternion rotation)
 	{
+		if (stats.oobletInWorld != null)
+			Destroy(stats.oobletInWorld);
 		GameObject go = prefab != null ? Instantiate(prefab, position, rotation) : new GameObject(species.ToString());
 		go.transform.position = position;
 		go.transform.rotation = rotation;

@@ -57,7 +57,7 @@ public class PlayOobletTests : GameTest
     }
 
     [Fact]
-    public void AnOobletLeftInTheWildlands_ShowsInThePanelsList_AndIsTakenBackFromIt()
+    public void AnOobletLeftInTheWildlands_ShowsInThePanelsList_AndIsTakenBackFromIt_InOneBody()
     {
         InPlay();
         Playing();
@@ -68,5 +68,7 @@ public class PlayOobletTests : GameTest
         var rightClick = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right };
         ExecuteEvents.Execute(row, rightClick, ExecuteEvents.pointerClickHandler);
         Assert.Equal(OobletStats.Status.following, mossbun.status);
+        Frames(1);
+        Assert.Single(Object.FindObjectsOfType<OobletController>(), c => c.stats == mossbun);
     }
 }
