@@ -39,7 +39,7 @@ public class PlayOobletTests : GameTest
     }
 
     [Fact]
-    public void ASeedHandedInForTheChallenge_FillsTheMeter_AndThePanelCloses()
+    public void ASeedHandedInForTheChallenge_IsNamedInTheQuestion_FillsTheMeter_AndThePanelCloses()
     {
         InPlay();
         QuestManager.I().wildlandsC = new WildlandsChallenge { wildlandsChallengeType = WildlandsChallenge.WildlandsChallengeType.giveSeed, ooblet = OobletSpecies.bee, endsOnDay = 3 };
@@ -49,6 +49,7 @@ public class PlayOobletTests : GameTest
         GameObject seed = UI_FilteredInventoryList.instance.renderedItems.uiList.items.First(r => !r.GetComponentInChildren<AltButtonJuice2>().IsDisabled());
         Click(seed.transform.Find("btn").gameObject);
         Click("UIManager/UI/UI_Wildlands/doneButton/done");
+        Assert.StartsWith("Submit the Gleamy Bee Seed?", UI_ConfirmationDialog.instance.text.text);
         Click("UIManager/UI/UI_ConfirmationDialog/box/yuh", 60);
         Assert.Equal("25/100", UI_Wildlands.instance.points.text);
         Press("Cancel");
