@@ -25,7 +25,11 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 		for (int i = 0; i < cards.Count; i++)
 		{
 			if (cards[i] != null)
+			{
+				// The card shown is its own copy beside the hand; it goes with it.
+				Destroy(cards[i].root.gameObject);
 				Destroy(cards[i].gameObject);
+			}
 		}
 		cards.Clear();
 		List<MoveInBattle> hand = ManagerSingleton<BattleHandler>.I().hand;

@@ -72,4 +72,14 @@ public class PlayOobletTests : GameTest
         Frames(1);
         Assert.Single(Object.FindObjectsOfType<OobletController>(), c => c.stats == mossbun);
     }
+
+    [Fact]
+    public void AfterEachTurnOfADanceBattle_TheHandShowsItsCardsOnce()
+    {
+        Issue24Tests.IntoTheServersBattle(out _);
+        Press("EndTurn");
+        Frames(2);
+        Transform shown = GameObject.Find("UIManager/UI/UI_BattleShowHand/cards").transform;
+        Assert.Equal(BattleHandler.I().hand.Count, shown.Cast<Transform>().Count(c => c.gameObject.activeSelf));
+    }
 }
