@@ -67,6 +67,15 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 		}
 	}
 
+	/// <summary>
+	/// The selected card's tooltip is put away with the hand.
+	/// </summary>
+	public override void OnPanelIsClosing()
+	{
+		if (UI_BattleCardTooltip.instance != null)
+			UI_BattleCardTooltip.instance.BeginClose();
+	}
+
 	public void ThisCardWasSelected(BattleCardInHand card)
 	{
 		BattleCardInHand.selectedCard = card;

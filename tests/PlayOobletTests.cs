@@ -82,4 +82,16 @@ public class PlayOobletTests : GameTest
         Transform shown = GameObject.Find("UIManager/UI/UI_BattleShowHand/cards").transform;
         Assert.Equal(BattleHandler.I().hand.Count, shown.Cast<Transform>().Count(c => c.gameObject.activeSelf));
     }
+
+    [Fact]
+    public void TheTooltipOfTheCardPointedAt_GoesWithTheHand_WhenTheBattleIsOver()
+    {
+        Issue24Tests.IntoTheServersBattle(out _);
+        GameObject card = Opened<UI_BattleShowHand>().cards[0].root.Find("cardButton").gameObject;
+        ExecuteEvents.Execute(card, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        Assert.NotNull(Opened<UI_BattleCardTooltip>());
+        Press("FleeBattle");
+        Frames(40, 0.05f);
+        Assert.Null(Opened<UI_BattleCardTooltip>());
+    }
 }
