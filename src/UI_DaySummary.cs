@@ -379,6 +379,8 @@ public class UI_DaySummary : UI_Panel, IRecordInstance
         // above.
         RegionLog.ResetHerds_STATIC(colourful);
         ManagerSingleton<QuestManager>.I().BeginDailyChallenges();
+        foreach (PlayerOoblet po in ManagerSingleton<OobletManager>.I().playerOoblets)
+            po.petToday = false;
 
         for (int i = 0; i < ManagerSingleton<WorldManager>.I().townProjects.Length; i++)
         {

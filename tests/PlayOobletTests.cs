@@ -94,4 +94,20 @@ public class PlayOobletTests : GameTest
         Frames(40, 0.05f);
         Assert.Null(Opened<UI_BattleCardTooltip>());
     }
+
+    [Fact]
+    public void AnOobletPetFromTheJournal_CanBePetAgainTheNextDay()
+    {
+        InPlay();
+        Playing();
+        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+        Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0].transform.Find("btn").gameObject);
+        Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/pet");
+        GameManager.I().ticksAsFloat = GameManager.morningTick - 1;
+        Frames(80);
+        Click("UIManager/UI/UI_DaySummary/done");
+        Assert.False(OobletManager.I().GetPlayerOobletByStats(mossbun).petToday);
+    }
 }
