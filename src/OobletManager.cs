@@ -37,11 +37,12 @@ public class OobletManager : ManagerSingleton<OobletManager>
 	public bool playerCancelledBattle;
 
 	/// <summary>
-	/// Ooblets that follow the player for someone else, and whose they are (an NPC's name, or "wildlands"),
-	/// side by side.
+	/// Ooblets that follow the player for someone else, whose they are (an NPC's name, or "wildlands") and who
+	/// they are, side by side.
 	/// </summary>
 	public List<GameObject> guestOoblets = new List<GameObject>();
 	public List<string> guestOobOwners = new List<string>();
+	public List<OobletStats> guestOobStats = new List<OobletStats>();
 
 	Transform pettingHelper_oob;
 
@@ -136,7 +137,8 @@ public class OobletManager : ManagerSingleton<OobletManager>
 	}
 
 	/// <summary>
-	/// A scene has loaded: the ooblets following the player arrive with them, and on the farm those at home are about.
+	/// A scene has loaded: the ooblets following the player, guests too, arrive with them, and on the farm those at
+	/// home are about.
 	/// </summary>
 	public void InstancePlayerOoblets(SceneTag scene)
 	{
@@ -151,6 +153,14 @@ public class OobletManager : ManagerSingleton<OobletManager>
 			else if (po.stats.status == OobletStats.Status.atHome && scene == SceneTag.playerFarm)
 				po.InstanceAsHomeBuddy(Player.instance.transform);
 		}
+		for (int i = 0; i < guestOoblets.Count; i++)
+		{
+			if (guestOoblets[i] != null)
+				continue;
+			Transform p = Player.instance.transform;
+			guestOoblets[i] = guestOobStats[i].oobletType.SpawnOoblet(guestOobStats[i], p.position, p.rotation);
+			guestOobStats[i].OC().BecomeFollowBaby().Init(true, Player.instance);
+		}
 	}
 
 	/// <summary>
@@ -163,6 +173,7 @@ public class OobletManager : ManagerSingleton<OobletManager>
 		stats.OC().BecomeFollowBaby().Init(true, Player.instance);
 		guestOoblets.Add(go);
 		guestOobOwners.Add(owner);
+		guestOobStats.Add(stats);
 	}
 
 	/// <summary>
@@ -177,6 +188,7 @@ public class OobletManager : ManagerSingleton<OobletManager>
 		GameObject go = guestOoblets[i];
 		guestOoblets.RemoveAt(i);
 		guestOobOwners.RemoveAt(i);
+		guestOobStats.RemoveAt(i);
 		return go;
 	}
 
@@ -211,10 +223,7 @@ public class OobletManager : ManagerSingleton<OobletManager>
 				n++;
 		}
 		if (includeGuests)
-		{
-			guestOoblets.RemoveAll(g => g == null);
 			n += guestOoblets.Count;
-		}
 		return n;
 	}
 

@@ -110,4 +110,22 @@ public class PlayOobletTests : GameTest
         Click("UIManager/UI/UI_DaySummary/done");
         Assert.False(OobletManager.I().GetPlayerOobletByStats(mossbun).petToday);
     }
+
+    [Fact]
+    public void TheHidingOoblet_FoundInTown_FollowsThePlayerToTheWildlands()
+    {
+        InPlay();
+        EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
+        QuestManager.I().wildlandsC = null;
+        Random.InitState(5); // the challenge drawn is to find a hiding ooblet
+        string spot = WildlandsChallenge.Get(true).findOobSpawnSpot;
+        GoTo(SceneTag.newBadgetown_whitebox);
+        Playing();
+        Ahead<LocateOoblet>(l => (l.wildlandsSpawnSpot, l.spotId, l.cameraHook, l.playerDialogue) = (true, spot, l.transform, "Found you!"));
+        Press("Context1");
+        Frames(40, 0.05f);
+        Press("Select");
+        GoTo(SceneTag.badgetownWilds);
+        Assert.NotNull(OobletManager.I().hidingWildlandsOoblet.OC().GetComponent<FollowBaby>());
+    }
 }
