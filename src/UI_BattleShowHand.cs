@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The player's hand in a battle: one card per move, fanned out by the hand's CardSplayer. Hovering a card selects
-/// it; clicking it dances the move. EndTurn ends the player's turn and deals the hand again; FleeBattle runs from the
+/// it; clicking it dances the move (on a pad: left and right select, Select dances). EndTurn ends the player's turn and deals the hand again; FleeBattle runs from the
 /// battle. The hand is put away when the battle is over.
 /// </summary>
 public class UI_BattleShowHand : UI_Panel, IRecordInstance
@@ -65,6 +65,27 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 			if (BattleHandler.currentlyInBattle)
 				Init();
 		}
+		else if (!con.UsingMouse())
+		{
+			// Without a mouse, left and right pick a card of the hand and Select dances it.
+			int step = (int)con.UIHorizontalBtn(player);
+			BattleCardInHand picked = BattleCardInHand.selectedCard;
+			if (step != 0)
+				SelectNext(step);
+			else if (con.ConfirmBtnDown(player) && picked != null && picked.state == BattleCardInHand.CardState.selected)
+				ThisCardWasClickedOn(picked);
+		}
+	}
+
+	void SelectNext(int step)
+	{
+		List<BattleCardInHand> inHand = cards.FindAll(c => c != null && c.state != BattleCardInHand.CardState.hidden);
+		if (inHand.Count == 0)
+			return;
+		int i = inHand.IndexOf(BattleCardInHand.selectedCard);
+		i = i == -1 ? 0 : (i + step + inHand.Count) % inHand.Count;
+		ThisCardWasSelected(inHand[i]);
+		inHand[i].SetState(BattleCardInHand.CardState.selected);
 	}
 
 	/// <summary>

@@ -128,4 +128,17 @@ public class PlayOobletTests : GameTest
         GoTo(SceneTag.badgetownWilds);
         Assert.NotNull(OobletManager.I().hidingWildlandsOoblet.OC().GetComponent<FollowBaby>());
     }
+
+    [Fact]
+    public void OnAPad_TheBattlesCardsArePickedWithLeftAndRight_AndDancedWithSelect()
+    {
+        Issue24Tests.IntoTheServersBattle(out _);
+        PickUpAPad();
+        Rewired.Player input = Rewired.ReInput.players.GetPlayer(0);
+        input.SetAxis("UI Horizontal", 1f);
+        Frames(1, 0.05f);
+        input.SetAxis("UI Horizontal", 0f);
+        Press("Select");
+        Assert.Equal(BattleHandler.I().beatsPerTurn - 1, BattleHandler.I().beatsLeft);
+    }
 }
