@@ -193,12 +193,13 @@ public class OobletManager : ManagerSingleton<OobletManager>
 	}
 
 	/// <summary>
-	/// The ooblet leaves the entourage: it takes the status given (at home, unless said otherwise) and its body
-	/// goes; at home on the farm it is about at once as a home buddy.
+	/// The ooblet leaves the entourage or the wildlands: it takes the status given (at home, unless said otherwise)
+	/// and its body goes; at home on the farm it is about at once as a home buddy.
 	/// </summary>
 	public void OobletGoToHomeLocation(OobletStats stats, OobletStats.Status status = OobletStats.Status.atHome)
 	{
 		stats.status = status;
+		stats.RemoveFromWildlands();
 		OobletController oc = stats.OC();
 		if (oc != null)
 			oc.PoofDestroy();

@@ -141,4 +141,23 @@ public class PlayOobletTests : GameTest
         Press("Select");
         Assert.Equal(BattleHandler.I().beatsPerTurn - 1, BattleHandler.I().beatsLeft);
     }
+
+    [Fact]
+    public void AnOobletLeftInTheWildlands_SentHomeFromTheJournal_StaysAtHome()
+    {
+        InPlay();
+        Playing();
+        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        AtTheWildlandsBox();
+        LeaveTheFirstOoblet();
+        Press("Cancel");
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+        GameObject row = UI_GrumboireNewOoblets.instance.oobletList.othersList.list.uiList.items[0].transform.Find("btn").gameObject;
+        ExecuteEvents.Execute(row, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right }, ExecuteEvents.pointerClickHandler);
+        Press("Cancel");
+        GoTo(SceneTag.playerFarm);
+        AtTheWildlandsBox();
+        Assert.Equal(OobletStats.Status.atHome, mossbun.status);
+    }
 }
