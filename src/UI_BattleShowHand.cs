@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's hand in a battle: one card per move, fanned out by the hand's CardSplayer. Hovering a card selects
-/// it; clicking it dances the move (on a pad: left and right select, Select dances). EndTurn ends the player's turn and deals the hand again; FleeBattle runs from the
-/// battle. The hand is put away when the battle is over.
+/// it; clicking it dances the move (on a pad: left and right select, Select dances). EndTurn ends the player's turn
+/// and deals the hand again; FleeBattle runs from the battle. The hand is put away when the battle is over.
 /// </summary>
 public class UI_BattleShowHand : UI_Panel, IRecordInstance
 {
