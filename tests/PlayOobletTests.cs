@@ -116,9 +116,9 @@ public class PlayOobletTests : GameTest
     {
         InPlay();
         EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
-        QuestManager.I().wildlandsC = null;
-        Random.InitState(5); // the challenge drawn is to find a hiding ooblet
-        string spot = WildlandsChallenge.Get(true).findOobSpawnSpot;
+        string spot = "badgetownWell";
+        QuestManager.I().wildlandsC = new WildlandsChallenge { wildlandsChallengeType = WildlandsChallenge.WildlandsChallengeType.findOoblet, ooblet = OobletSpecies.bee, findOobSpawnSpot = spot, endsOnDay = 3 };
+        OobletManager.I().hidingWildlandsOoblet = OobletLibrary.Get().GetOobletType(OobletSpecies.bee).Clone();
         GoTo(SceneTag.newBadgetown_whitebox);
         Playing();
         Ahead<LocateOoblet>(l => (l.wildlandsSpawnSpot, l.spotId, l.cameraHook, l.playerDialogue) = (true, spot, l.transform, "Found you!"));
