@@ -25,6 +25,15 @@ public class OobletDepositInteractor : MonoBehaviour, IInteractable
 	void Start()
 	{
 		TryRefreshBounce();
+		// The ooblets left here are about the spot again when the player comes back.
+		foreach (OobletStats o in ManagerSingleton<OobletManager>.I().depositedOobletsInWildlands)
+		{
+			if (o.oobletInWorld == null)
+			{
+				o.oobletType.SpawnOoblet(o, transform.position, transform.rotation);
+				Deposit(o);
+			}
+		}
 	}
 
 	public void DetermineAction(PlayerInteraction i)
@@ -74,7 +83,13 @@ public class OobletDepositInteractor : MonoBehaviour, IInteractable
 		if (chosen != null)
 			Deposit(chosen);
 		if (UI_Wildlands.instance != null)
+		{
+			// The panel's list shows the ooblet just left, the latest first as when it opened.
+			System.Collections.Generic.List<OobletStats> left = new System.Collections.Generic.List<OobletStats>(ManagerSingleton<OobletManager>.I().depositedOobletsInWildlands);
+			left.Reverse();
+			UI_Wildlands.instance.oobletList.Refresh(left);
 			UI_Wildlands.instance.Refresh();
+		}
 	}
 
 	void Deposit(OobletStats o)

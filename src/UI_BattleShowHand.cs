@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's hand in a battle: one card per move, fanned out by the hand's CardSplayer. Hovering a card selects
-/// it; clicking it dances the move. EndTurn ends the player's turn and deals the hand again; FleeBattle runs from the
-/// battle. The hand is put away when the battle is over.
+/// it; clicking it dances the move (on a pad: left and right select, Select dances). EndTurn ends the player's turn
+/// and deals the hand again; FleeBattle runs from the battle. The hand is put away when the battle is over.
 /// </summary>
 public class UI_BattleShowHand : UI_Panel, IRecordInstance
 {
@@ -25,7 +25,11 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 		for (int i = 0; i < cards.Count; i++)
 		{
 			if (cards[i] != null)
+			{
+				// The card shown is its own copy beside the hand; it goes with it.
+				Destroy(cards[i].root.gameObject);
 				Destroy(cards[i].gameObject);
+			}
 		}
 		cards.Clear();
 		List<MoveInBattle> hand = ManagerSingleton<BattleHandler>.I().hand;
@@ -61,6 +65,36 @@ public class UI_BattleShowHand : UI_Panel, IRecordInstance
 			if (BattleHandler.currentlyInBattle)
 				Init();
 		}
+		else if (!con.UsingMouse())
+		{
+			// Without a mouse, left and right pick a card of the hand and Select dances it.
+			int step = (int)con.UIHorizontalBtn(player);
+			BattleCardInHand picked = BattleCardInHand.selectedCard;
+			if (step != 0)
+				SelectNext(step);
+			else if (con.ConfirmBtnDown(player) && picked != null && picked.state == BattleCardInHand.CardState.selected)
+				ThisCardWasClickedOn(picked);
+		}
+	}
+
+	void SelectNext(int step)
+	{
+		List<BattleCardInHand> inHand = cards.FindAll(c => c != null && c.state != BattleCardInHand.CardState.hidden);
+		if (inHand.Count == 0)
+			return;
+		int i = inHand.IndexOf(BattleCardInHand.selectedCard);
+		i = i == -1 ? 0 : (i + step + inHand.Count) % inHand.Count;
+		ThisCardWasSelected(inHand[i]);
+		inHand[i].SetState(BattleCardInHand.CardState.selected);
+	}
+
+	/// <summary>
+	/// The selected card's tooltip is put away with the hand.
+	/// </summary>
+	public override void OnPanelIsClosing()
+	{
+		if (UI_BattleCardTooltip.instance != null)
+			UI_BattleCardTooltip.instance.BeginClose();
 	}
 
 	public void ThisCardWasSelected(BattleCardInHand card)
