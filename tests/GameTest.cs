@@ -14,6 +14,7 @@ public abstract class GameTest : EngineTest, System.IDisposable
         UI_DepositTest.heldCell = null;
         UI_GrumboireModal.lastPage = UILibrary.GrumboirePage.inventory;
         typeof(UI_GameHUD).GetField("questsShown_preference", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+        typeof(UI_DaySummary).GetField("action", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         EngineLoop.StartPlayer();
     }
 

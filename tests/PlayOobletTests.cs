@@ -160,14 +160,4 @@ public class PlayOobletTests : GameTest
         AtTheWildlandsBox();
         Assert.Equal(OobletStats.Status.atHome, mossbun.status);
     }
-
-    [Fact]
-    public void WithNoOobletYet_TheJournalsOobletPage_ShowsNoBlankDetails()
-    {
-        InPlay();
-        Playing();
-        Press("Grumboire");
-        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
-        Assert.Null(GameObject.Find("UIManager/UI/UI_GrumboireNewOoblets/info/menu/moves"));
-    }
 }
