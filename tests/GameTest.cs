@@ -150,14 +150,20 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Frames(frames, 0.05f);
     }
 
+    /// <summary>The journal's ooblets page, opened with its own key and tab, the first of the ooblets following chosen.</summary>
+    protected static void ToTheJournalsFirstFollower()
+    {
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+        Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0].transform.Find("btn").gameObject);
+    }
+
     /// <summary>The journal's accessory slots of that ooblet, following the player, opened with the journal's own buttons.</summary>
     protected static Accessories_Worn ToItsAccessories(OobletStats ooblet)
     {
         ooblet.status = OobletStats.Status.following;
         OobletManager.I().playerOoblets.Add(new PlayerOoblet { stats = ooblet });
-        Press("Grumboire");
-        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
-        Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0].transform.Find("btn").gameObject);
+        ToTheJournalsFirstFollower();
         Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/accessories");
         return UI_GrumboireNewOoblets.instance.oobletInfo.accessories;
     }

@@ -39,9 +39,7 @@ public class Issue29PlayTests : GameTest
         InPlay();
         Playing();
         OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
-        Press("Grumboire");
-        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
-        Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0].transform.Find("btn").gameObject);
+        ToTheJournalsFirstFollower();
         Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/sendHome");
         Assert.Equal(OobletStats.Status.atHome, mossbun.status);
         Assert.NotNull(mossbun.OC().GetComponent<HomeBuddy>());

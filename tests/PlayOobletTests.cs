@@ -101,9 +101,7 @@ public class PlayOobletTests : GameTest
         InPlay();
         Playing();
         OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
-        Press("Grumboire");
-        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
-        Click(UI_GrumboireNewOoblets.instance.oobletList.followingList.list.uiList.items[0].transform.Find("btn").gameObject);
+        ToTheJournalsFirstFollower();
         Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/pet");
         GameManager.I().ticksAsFloat = GameManager.morningTick - 1;
         Frames(80);
