@@ -32,6 +32,15 @@ public class EventChain_Mamoonia : WorldEventChain
 		ManagerSingleton<QuestManager>.I().mamoonia_state = state;
 	}
 
+	/// <summary>
+	/// The player's first arrival in Mamoonia.
+	/// </summary>
+	void Update()
+	{
+		if (GetES() == EventState.notStarted && ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.mamoonia)
+			SetES(EventState.arrived);
+	}
+
 	public void LeverPulled()
 	{
 		OobnetSignal.TurnOn(OobnetSignal.Tower.mamoonia);

@@ -32,6 +32,15 @@ public class EventChain_NullwhereTrail3 : WorldEventChain
 		ManagerSingleton<QuestManager>.I().nullwhere_state = state;
 	}
 
+	/// <summary>
+	/// The player's first arrival in Nullwhere Trail.
+	/// </summary>
+	void Update()
+	{
+		if (GetES() == EventState.notStarted && ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.nullwhereTrail)
+			SetES(EventState.arrived);
+	}
+
 	public void LeverPulled()
 	{
 		OobnetSignal.TurnOn(OobnetSignal.Tower.nullwhere);

@@ -32,6 +32,15 @@ public class EventChain_PantsabearHill : WorldEventChain
 		ManagerSingleton<QuestManager>.I().pantsabearHill_state = state;
 	}
 
+	/// <summary>
+	/// The player's first arrival in Pantsabear Hill.
+	/// </summary>
+	void Update()
+	{
+		if (GetES() == EventState.notStarted && ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.pantsabearHill)
+			SetES(EventState.arrived);
+	}
+
 	public void LeverPulled()
 	{
 		OobnetSignal.TurnOn(OobnetSignal.Tower.pantsabearHill);

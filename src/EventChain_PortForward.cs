@@ -32,6 +32,15 @@ public class EventChain_PortForward : WorldEventChain
 		ManagerSingleton<QuestManager>.I().portforward2_state = state;
 	}
 
+	/// <summary>
+	/// The player's first arrival in Port Forward.
+	/// </summary>
+	void Update()
+	{
+		if (GetES() == EventState.notStarted && ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.portForward)
+			SetES(EventState.arrived);
+	}
+
 	public void LeverPulled()
 	{
 		OobnetSignal.TurnOn(OobnetSignal.Tower.portforward);

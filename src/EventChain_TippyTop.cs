@@ -51,11 +51,13 @@ public class EventChain_TippyTop : WorldEventChain
 	}
 
 	/// <summary>
-	/// On Tippy Top its frost shows over the screen, as cold as it is.
+	/// The player's first arrival on Tippy Top; there its frost shows over the screen, as cold as it is.
 	/// </summary>
 	void Update()
 	{
 		bool onTippyTop = ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.tippytop;
+		if (onTippyTop && GetES() == EventState.notStarted)
+			SetES(EventState.arrived);
 		bool warm = GetES() >= EventState.towerOn || !onTippyTop;
 		coldness = Mathf.MoveTowards(coldness, warm ? 0f : 1f, coldPerSecond * Time.deltaTime);
 		if (onTippyTop && UI_TippyTop.instance == null)
