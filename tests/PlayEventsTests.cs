@@ -21,4 +21,25 @@ public class PlayEventsTests : GameTest
         var rows = Opened<UI_GameHUD>().dailies.lbh.uiList.items;
         Assert.Contains("Collect a gleamy seed", rows.Select(r => Text(r.transform, "description")));
     }
+
+    [Fact]
+    public void AnOrderHandedInOnTheOobnetsPlennysPlus_PaysMoreThanTheDishesSellFor()
+    {
+        InPlay();
+        Playing();
+        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.sawOobnet;
+        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
+        Press("Context1");
+        Frames(20, 0.05f);
+        Click("UIManager/UI/UI_OobnetHome/buttons/plennys");
+        QuestBoardQuest order = WorldManager.I().plentysPlusQuests[0];
+        GameObject row = UI_OobnetPlennys.instance.questBoardComponent.questsLbh.uiList.items[0].transform.Find("btn").gameObject;
+        Click(row);
+        UI_ConfirmationDialog.instance.Yes();
+        InventoryManager.PlayerInv().Add(order.wanted_itm[0], order.wanted_amt[0]);
+        Click(row);
+        UI_ConfirmationDialog.instance.Yes();
+        Frames(20, 0.05f);
+        Assert.True(InventoryManager.I().money > order.wanted_amt[0] * order.wanted_itm[0].MerchantPrice(), "paid " + InventoryManager.I().money);
+    }
 }
