@@ -42,4 +42,23 @@ public class PlayEventsTests : GameTest
         Frames(20, 0.05f);
         Assert.True(InventoryManager.I().money > order.wanted_amt[0] * order.wanted_itm[0].MerchantPrice(), "paid " + InventoryManager.I().money);
     }
+
+    [Fact]
+    public void AnArcadeRunQuitHalfway_LeavesNoDigger_SoTheNextRunDigsWithItsOwn()
+    {
+        InPlay();
+        GoTo(SceneTag.portForward);
+        Playing();
+        InventoryManager.PlayerInv().Add(ItemLibrary.Get().arcadeTicket, 2, false);
+        Ahead<ArcadeCabinet>(c => c.minigame = Resources.Load<GameObject>("Prefabs/ArcadeBittleBurrow"));
+        Press("Context1");
+        Click("UIManager/UI/UI_ArcadeBittleBurrow_StartScreen/start", 5);
+        var firstDigger = Minigames.ArcadeBittleBurrow.ArcadeBittleBurrowPlayer.instance;
+        Press("Pause");
+        Click("UIManager/UI/UI_QuitMinigame/quit");
+        Press("Context1");
+        Click("UIManager/UI/UI_ArcadeBittleBurrow_StartScreen/start", 5);
+        Assert.True(firstDigger == null, "the quit run's digger is still there");
+        Assert.NotNull(Minigames.ArcadeBittleBurrow.ArcadeBittleBurrowPlayer.instance);
+    }
 }

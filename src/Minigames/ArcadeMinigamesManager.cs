@@ -62,7 +62,7 @@ namespace Minigames
         }
 
         /// <summary>
-        /// Closes the minigame's panels, removes the minigame and gives the player back to the world.
+        /// Closes the minigame's panels, removes the minigame (with a run's digger) and gives the player back to the world.
         /// </summary>
         public void ExitMinigame()
         {
@@ -85,6 +85,10 @@ namespace Minigames
             if (ArcadeBittleBurrow.ArcadeBittleBurrowManager.instance != null)
             {
                 Destroy(ArcadeBittleBurrow.ArcadeBittleBurrowManager.instance.gameObject);
+            }
+            if (ArcadeBittleBurrow.ArcadeBittleBurrowPlayer.instance != null)
+            {
+                Destroy(ArcadeBittleBurrow.ArcadeBittleBurrowPlayer.instance.gameObject);
             }
             ServiceSingleton<GameManager>.I().GoToNormalState();
         }
