@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Scrolls a list (scrollRect, the content) up and down inside this object's mask: to where the scrollbar says, and
-/// so that the selected control inside the list stays in view.
+/// Scrolls a list (scrollRect, the content) up and down inside this object's mask: to where the scrollbar says, with
+/// the mouse wheel, and so that the selected control inside the list stays in view.
 /// </summary>
 public class SimpleScroller2 : MonoBehaviour
 {
@@ -88,6 +88,13 @@ public class SimpleScroller2 : MonoBehaviour
 		if (scrollRect == null || EventSystem.current == null)
 		{
 			return;
+		}
+		// With keyboard and mouse the wheel scrolls, as it does the other scrollers.
+		InputController.GetInputObjects(out InputController input, out Rewired.Player player);
+		float wheel = input.ScrollAxis(player);
+		if (wheel != 0f && MetaManager.I().ControlScheme() == DeveloperSettings.ControlScheme.keyboardAndMouse)
+		{
+			SetScroll(scrollRect.anchoredPosition.y - wheel * NumberLibrary.Get().scrollspeed * Time.unscaledDeltaTime);
 		}
 		GameObject selected = EventSystem.current.currentSelectedGameObject;
 		RectTransform target = selected != null ? selected.transform as RectTransform : null;

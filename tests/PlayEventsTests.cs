@@ -61,4 +61,23 @@ public class PlayEventsTests : GameTest
         Assert.True(firstDigger == null, "the quit run's digger is still there");
         Assert.NotNull(Minigames.ArcadeBittleBurrow.ArcadeBittleBurrowPlayer.instance);
     }
+
+    [Fact]
+    public void TheOobnetsFirstVisit_WithTheMouse_ThePetitionScrolledByTheWheel_IsSignedAndLeft()
+    {
+        InPlay();
+        Playing();
+        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.seeOobnetFirstTime;
+        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
+        Press("Context1");
+        Frames(20, 0.05f);
+        Click("UIManager/UI/UI_OobnetHome/buttons/petition", 60);
+        Rewired.Player mouse = Rewired.ReInput.players.GetPlayer(0);
+        mouse.SetAxis("Scroll", -1f);
+        Frames(20, 0.05f);
+        mouse.SetAxis("Scroll", 0f);
+        GameObject sign = UI_OobnetPetition.instance.interactableButton.gameObject;
+        for (int i = 0; i < 3; i++) Click(sign);
+        Assert.Equal((EventChain_Oobnet.EventState.sawOobnet, GameManager.GameState.normal), (EventChain_Oobnet.GetES(), GameManager.I().currentState));
+    }
 }
