@@ -55,9 +55,9 @@ public class DepositTest : MonoBehaviour, IInteractable
 	}
 
 	/// <summary>
-	/// The boxes' contents, by box, kept while the game runs.
+	/// The boxes' contents, by box, kept with the world (and saved with it).
 	/// </summary>
-	static readonly Dictionary<string, InventoryContainer> deposits = new Dictionary<string, InventoryContainer>();
+	static Dictionary<string, InventoryContainer> deposits => ManagerSingleton<WorldManager>.I().deposits;
 
 	public TownProjects.TownProjectTag townProject;
 	public bool isNotTownProjectDeposit;

@@ -12,6 +12,10 @@ public class WorldManager : ManagerSingleton<WorldManager>
 	public TownProjectState[] townProjects = new TownProjectState[0];
 	public List<RegionLog> regionLogs = new List<RegionLog>();
 	public List<RegionData.ReconstitooterData> reconstitooters = new List<RegionData.ReconstitooterData>();
+	/// <summary>
+	/// What the player has put in each donation box (DepositTest), by box.
+	/// </summary>
+	public Dictionary<string, InventoryContainer> deposits = new Dictionary<string, InventoryContainer>();
 	public List<NPCStatus> npcStatuses = new List<NPCStatus>();
 	public List<NPCName> hankerNPCs = new List<NPCName>();
 	/// <summary>

@@ -6,9 +6,10 @@ namespace OobSave
 	/// <summary>
 	/// The saved record of the WorldManager: the town tasks, the NPCs' states, the player's club, the wildlands'
 	/// level, the towers, the orders on the Plennys boards, what lies in each region, the letters in the mailbox and
-	/// the reconstitooters' queues (their items by their UUIDs), the ooblets Rugnolia has researched, and whether the
-	/// photo wall was ever looked at (kept with the wall in the InventoryManager's record). Today's herds
-	/// are not kept: a load gives the day its own.
+	/// the reconstitooters' queues (their items by their UUIDs), what is in the donation boxes (by box, each cell's
+	/// item by its UUID and its amount), the ooblets Rugnolia has researched, and whether the photo wall was ever
+	/// looked at (kept with the wall in the InventoryManager's record). Today's herds are not kept: a load gives the
+	/// day its own.
 	/// </summary>
 	[Serializable]
 	public class WorldManager_Save : SaveData<WorldManager>
@@ -24,6 +25,7 @@ namespace OobSave
 		public Region[] regionLogs = new Region[0];
 		public Letter[] mailbox = new Letter[0];
 		public Reconstitooter[] reconstitooters = new Reconstitooter[0];
+		public Deposit[] deposits = new Deposit[0];
 		public WorldManager.ResearchOoblet[] rugnoliasResearch = new WorldManager.ResearchOoblet[0];
 		public bool photoWallEverLookedAt;
 
@@ -58,6 +60,14 @@ namespace OobSave
 			public string[] items = new string[0];
 		}
 
+		[Serializable]
+		public class Deposit
+		{
+			public string box = "";
+			public string[] items = new string[0];
+			public int[] amounts = new int[0];
+		}
+
 		static Order[] Saved(List<QuestBoardQuest> board)
 		{
 			return board.ConvertAll(q => new Order { order = q, items = Array.ConvertAll(q.wanted_itm, NewSaveManager.SavedItem) }).ToArray();
@@ -89,6 +99,8 @@ namespace OobSave
 				items = Array.ConvertAll(m.customGift.items, i => NewSaveManager.SavedItem(i.itm)) }).ToArray();
 			reconstitooters = src.reconstitooters.ConvertAll(r => new Reconstitooter { machine = r,
 				items = r.processingItems.ConvertAll(p => NewSaveManager.SavedItem(p.item)).ToArray() }).ToArray();
+			deposits = new List<KeyValuePair<string, InventoryContainer>>(src.deposits).ConvertAll(d => new Deposit { box = d.Key,
+				items = d.Value.itms.ConvertAll(c => NewSaveManager.SavedItem(c.template)).ToArray(), amounts = d.Value.itms.ConvertAll(c => c.amt).ToArray() }).ToArray();
 			rugnoliasResearch = src.rugnoliasResearch.ToArray();
 			photoWallEverLookedAt = src.photoWallEverLookedAt;
 		}
@@ -123,6 +135,13 @@ namespace OobSave
 					r.machine.processingItems[i].item = NewSaveManager.LoadedItem<CollectableItem>(r.items[i]);
 				return r.machine;
 			}));
+			dest.deposits = new Dictionary<string, InventoryContainer>();
+			foreach (Deposit d in deposits)
+			{
+				dest.deposits[d.box] = new InventoryContainer(d.items.Length);
+				for (int i = 0; i < d.items.Length; i++)
+					dest.deposits[d.box].itms[i] = new InventoryCell(NewSaveManager.LoadedItem<CollectableItem>(d.items[i]), d.amounts[i]);
+			}
 			dest.rugnoliasResearch = new List<WorldManager.ResearchOoblet>(rugnoliasResearch);
 			dest.photoWallEverLookedAt = photoWallEverLookedAt;
 			return dest;

@@ -1,0 +1,28 @@
+using TownProjects;
+using Xunit;
+using static Xunit.Assert;
+using Need = ItemLibrary.ItemAndAmount;
+
+/// <summary>The works a player meets after New Game: the appliances, the reconstitooters and their cans, the town
+/// tasks' boxes, and the player's shop.</summary>
+public class PlayWorksTests : GameTest
+{
+    static InventoryContainer Pockets => InventoryManager.PlayerInv();
+
+    [Fact]
+    public void WhatIsPutInATasksBox_StaysInItOverASaveAndLoad()
+    {
+        InPlay();
+        Playing();
+        Pockets.Add(Item("WildBerries"), 1);
+        System.Action<DepositTest> house = b => (b.townProject, b.depositRequirements.items) = (TownProjectTag.houseFixUp0, new[] { new Need(Item("WildBerries"), 2) });
+        Ahead(house);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click("UIManager/UI/UI_DepositTest/depositAll");
+        Press("Cancel");
+        SavedAndLoadedBack();
+        Playing();
+        Equal(1, Ahead(house).depositedItems.NumberOfThisItem(Item("WildBerries")));
+    }
+}
