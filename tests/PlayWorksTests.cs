@@ -25,4 +25,21 @@ public class PlayWorksTests : GameTest
         Playing();
         Equal(1, Ahead(house).depositedItems.NumberOfThisItem(Item("WildBerries")));
     }
+
+    [Fact]
+    public void AShopDaySavedAndLoadedBack_StillEndsWithItsSalesSummary()
+    {
+        InPlay();
+        GoTo(SceneTag.playerShop);
+        Playing();
+        Ahead<PlayerShopCounter>();
+        TileStuff.TileManager.I().TryToSpawnItemAt(SceneTag.playerShop, new UnityEngine.Vector3(5f, 0f, 5f), (PlaceableItem)Item("ShopDisplay"), 0).contents.Add(Item("Honey"), 2, false);
+        Press("Context1");
+        SavedAndLoadedBack();
+        Playing();
+        Ahead<PlayerShopCounter>();
+        Press("Context1");
+        Frames(10, 0.05f);
+        Equal(2, Opened<UI_PlayerShopSummary>().list.uiList.items.Length);
+    }
 }

@@ -4,7 +4,8 @@ namespace OobSave
 {
 	/// <summary>
 	/// The saved record of the PlayerShopManager: the player's shop's level, xp and upgrade points, whether the upgrades
-	/// were shown, and its floor and wallpaper (by their UUIDs). The day's sales are not kept.
+	/// were shown, its floor and wallpaper (by their UUIDs), and whether it is open with the day's sales so far (their
+	/// items by their UUIDs), which its summary is still to count. A shop saved while its summary shows loads closed.
 	/// </summary>
 	[Serializable]
 	public class PlayerShopManager_Save : SaveData<PlayerShopManager>
@@ -15,6 +16,9 @@ namespace OobSave
 		public bool didUpgradeTut;
 		public string shopFlooring = "";
 		public string shopWallpaper = "";
+		public bool shopIsOpen;
+		public PlayerShopManager.PurchaseEntry[] purchaseHistory = new PlayerShopManager.PurchaseEntry[0];
+		public string[] soldItems = new string[0];
 
 		public void Save(NewSaveManager sm, PlayerShopManager src)
 		{
@@ -25,6 +29,13 @@ namespace OobSave
 			didUpgradeTut = src.didUpgradeTut;
 			shopFlooring = NewSaveManager.SavedItem(src.shopFlooring);
 			shopWallpaper = NewSaveManager.SavedItem(src.shopWallpaper);
+			shopIsOpen = src.shopIsOpen;
+			// The sales are kept while the shop is open; once closed, its summary has counted them or is counting them.
+			if (shopIsOpen)
+			{
+				purchaseHistory = src.purchaseHistory.ToArray();
+				soldItems = src.purchaseHistory.ConvertAll(e => NewSaveManager.SavedItem(e.soldItem)).ToArray();
+			}
 		}
 
 		public override PlayerShopManager Load(NewSaveManager sm)
@@ -36,6 +47,11 @@ namespace OobSave
 			dest.didUpgradeTut = didUpgradeTut;
 			dest.shopFlooring = NewSaveManager.LoadedItem<DecorativeItem>(shopFlooring);
 			dest.shopWallpaper = NewSaveManager.LoadedItem<DecorativeItem>(shopWallpaper);
+			dest.shopIsOpen = shopIsOpen;
+			dest.shopActuallyClosed = !shopIsOpen;
+			for (int i = 0; i < soldItems.Length; i++)
+				purchaseHistory[i].soldItem = NewSaveManager.LoadedItem<CollectableItem>(soldItems[i]);
+			dest.purchaseHistory = new System.Collections.Generic.List<PlayerShopManager.PurchaseEntry>(purchaseHistory);
 			return dest;
 		}
 	}
