@@ -44,6 +44,11 @@ public class NewReconstitooter : MonoBehaviour, IInteractable
     {
       Destroy(mProcessingSound.gameObject);
     }
+    // The HUD shows this machine's slurry: it goes with the machine (when the player leaves its scene).
+    if (!UI_ReconstitooterHUD.ClosedOrClosing())
+    {
+      UI_ReconstitooterHUD.instance.BeginClose();
+    }
     // Unsubscribing matters because recon outlives this component. Otherwise its events would call
     // into a destroyed object.
     if (recon != null)

@@ -42,4 +42,20 @@ public class PlayWorksTests : GameTest
         Frames(10, 0.05f);
         Equal(2, Opened<UI_PlayerShopSummary>().list.uiList.items.Length);
     }
+
+    [Fact]
+    public void TheReconstitootersSlurryHud_GoesWhenThePlayerLeavesItsScene()
+    {
+        InPlay();
+        EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
+        GoTo(SceneTag.newBadgetown_whitebox);
+        Playing();
+        TownProjectState.Get(TownProjectTag.reconstitooterNew).Status = TownProjectStatus.done;
+        Ahead<NewReconstitooter>(m => (m.identifier, m.top) = ("town", m.transform));
+        InventoryManager.I().SelectedHotbarItem().SetItemAndQuantity(Item("TrashItem"), 1);
+        Press("Context2");
+        True(UI_ReconstitooterHUD.instance != null);
+        GoTo(SceneTag.playerFarm);
+        True(UI_ReconstitooterHUD.instance == null);
+    }
 }
