@@ -84,6 +84,8 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
 
         sumXp.text = "0";
         sumGummies.text = "0";
+        levelText.text = ManagerSingleton<PlayerShopManager>.I().playerShopLevel.ToString();
+        upgradePointsText.text = ManagerSingleton<PlayerShopManager>.I().upgradePoints.ToString();
     }
 
     void AddDummyPurchases() {

@@ -58,4 +58,19 @@ public class PlayWorksTests : GameTest
         GoTo(SceneTag.playerFarm);
         True(UI_ReconstitooterHUD.instance == null);
     }
+
+    [Fact]
+    public void AShopDayWithNoSales_EndsWithASummaryShowingTheShopsLevelAndPoints()
+    {
+        InPlay();
+        GoTo(SceneTag.playerShop);
+        Playing();
+        (PlayerShopManager.I().playerShopLevel, PlayerShopManager.I().upgradePoints) = (2, 1);
+        Ahead<PlayerShopCounter>();
+        Press("Context1");
+        Press("Context1");
+        Frames(40, 0.05f);
+        var summary = Opened<UI_PlayerShopSummary>();
+        Equal(("2", "1"), (summary.levelText.text, summary.upgradePointsText.text));
+    }
 }
