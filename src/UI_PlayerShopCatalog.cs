@@ -261,5 +261,6 @@ public class UI_PlayerShopCatalog : UI_Panel, IRecordInstance {
 
     public override void OnPanelIsClosing() {
         UI_FloatingItemDescriber.CloseIfInstanced();
+        tto.End();
     }
 }

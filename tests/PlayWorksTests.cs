@@ -73,4 +73,19 @@ public class PlayWorksTests : GameTest
         var summary = Opened<UI_PlayerShopSummary>();
         Equal(("2", "1"), (summary.levelText.text, summary.upgradePointsText.text));
     }
+
+    [Fact]
+    public void TheShopUpgradesFirstHint_GoesWithTheCatalog()
+    {
+        InPlay();
+        GoTo(SceneTag.playerShop);
+        Playing();
+        Ahead<PlayerShopCounter>();
+        Press("Context2");
+        Frames(20, 0.05f);
+        NotNull(Opened<UI_TutorializedText>());
+        Press("Cancel");
+        Frames(40, 0.05f);
+        Null(Opened<UI_TutorializedText>());
+    }
 }
