@@ -9,6 +9,15 @@ public class PlayWorksTests : GameTest
 {
     static InventoryContainer Pockets => InventoryManager.PlayerInv();
 
+    /// <summary>A new game in play in the player's shop, its counter just ahead as the scene holds it.</summary>
+    static void AtTheShopCounter()
+    {
+        InPlay();
+        GoTo(SceneTag.playerShop);
+        Playing();
+        Ahead<PlayerShopCounter>();
+    }
+
     [Fact]
     public void WhatIsPutInATasksBox_StaysInItOverASaveAndLoad()
     {
@@ -29,10 +38,7 @@ public class PlayWorksTests : GameTest
     [Fact]
     public void AShopDaySavedAndLoadedBack_StillEndsWithItsSalesSummary()
     {
-        InPlay();
-        GoTo(SceneTag.playerShop);
-        Playing();
-        Ahead<PlayerShopCounter>();
+        AtTheShopCounter();
         TileStuff.TileManager.I().TryToSpawnItemAt(SceneTag.playerShop, new UnityEngine.Vector3(5f, 0f, 5f), (PlaceableItem)Item("ShopDisplay"), 0).contents.Add(Item("Honey"), 2, false);
         Press("Context1");
         SavedAndLoadedBack();
@@ -62,11 +68,8 @@ public class PlayWorksTests : GameTest
     [Fact]
     public void AShopDayWithNoSales_EndsWithASummaryShowingTheShopsLevelAndPoints()
     {
-        InPlay();
-        GoTo(SceneTag.playerShop);
-        Playing();
+        AtTheShopCounter();
         (PlayerShopManager.I().playerShopLevel, PlayerShopManager.I().upgradePoints) = (2, 1);
-        Ahead<PlayerShopCounter>();
         Press("Context1");
         Press("Context1");
         Frames(40, 0.05f);
@@ -77,10 +80,7 @@ public class PlayWorksTests : GameTest
     [Fact]
     public void TheShopUpgradesFirstHint_GoesWithTheCatalog()
     {
-        InPlay();
-        GoTo(SceneTag.playerShop);
-        Playing();
-        Ahead<PlayerShopCounter>();
+        AtTheShopCounter();
         Press("Context2");
         Frames(20, 0.05f);
         NotNull(Opened<UI_TutorializedText>());
