@@ -5,12 +5,18 @@ using Xunit;
 /// New Game: each reached with the player's own inputs and the panels' own buttons.</summary>
 public class PlayDressTests : GameTest
 {
-    /// <summary>The journal's inventory page, its clothing button: the wardrobe.</summary>
+    static GameObject Button(ListBehaviourHandler list, int row)
+    {
+        return list.uiList.items[row].GetComponentInChildren<UnityEngine.UI.Button>().gameObject;
+    }
+
+    /// <summary>The journal's inventory page, its clothing button: the wardrobe, on its tab of all clothes.</summary>
     static UI_Wardrobe ToTheWardrobe()
     {
         Press("Grumboire");
         Click("UIManager/UI/UI_GrumboireModal/tabs/inventory");
         Click("UIManager/UI/UI_Inventory/buttons/clothing");
+        Click(Button(UI_Wardrobe.instance.tabs.lbh, 0));
         return UI_Wardrobe.instance;
     }
 
@@ -20,7 +26,35 @@ public class PlayDressTests : GameTest
         InPlay();
         Playing();
         InventoryManager.I().SendToClothingInventory((WearableItem)Item("FloppyHat"));
-        Click(ToTheWardrobe().wardrobeLbh.uiList.items[0].transform.Find("btn").gameObject);
+        Click(Button(ToTheWardrobe().wardrobeLbh, 0));
         Assert.NotNull(Player.instance.transform.Find("allPieces/Spine/Head/floppyHat"));
+    }
+
+    /// <summary>In play in the fixed-up house, that piece bought: Decorate, its row on the furniture tab, set down where
+    /// the cursor is, and decorating ended.</summary>
+    static TileStuff.TileObject_Furniture PlacedInTheHouse(string item)
+    {
+        InPlay();
+        WorldItemManager.I().playerHouse.repaired = true;
+        GoTo(SceneTag.playerHouse);
+        Playing();
+        InventoryManager.I().SendToFurnitureInventory(Item(item));
+        Press("Decorate");
+        Frames(10, 0.05f);
+        var editor = UI_NewFurnitureEditor.instance;
+        Click(Button(editor.tabs.lbh, 0));
+        Click(Button(editor.furnitureList, 0));
+        Press("Context1");
+        Press("Cancel");
+        Frames(10, 0.05f);
+        return TileStuff.TileManager.I().furniture[0];
+    }
+
+    [Fact]
+    public void ALampPlacedInTheHouse_IsSwitchedOffWithTheContextButton()
+    {
+        TileStuff.TileObject_Furniture lamp = PlacedInTheHouse("lamp");
+        Press("Context1");
+        Assert.False(lamp.interactor.GetComponentInChildren<Light>(true).enabled);
     }
 }
