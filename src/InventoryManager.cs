@@ -100,11 +100,11 @@ public class InventoryManager : ManagerSingleton<InventoryManager>
 	}
 
 	/// <summary>
-	/// The pockets are the hotbar plus what the biggest backpack owned adds.
+	/// The pockets are the hotbar plus, while any bag is worn, what the biggest backpack owned adds.
 	/// </summary>
 	public void RefreshInventorySize()
 	{
-		playerInventory.Resize(NumberLibrary.PlayerCharacterProperties.HotbarSize() + GetLargestBackpackSize());
+		playerInventory.Resize(NumberLibrary.PlayerCharacterProperties.HotbarSize() + (WornBackpack() == null ? 0 : GetLargestBackpackSize()));
 	}
 
 	public static int GetLargestBackpackSize()
@@ -367,6 +367,10 @@ public class InventoryManager : ManagerSingleton<InventoryManager>
 		}
 		SendToClothingInventory(itm);
 		itm.wearableProperties.OnUnWear();
+		if (itm.IsBackpack())
+		{
+			RefreshInventorySize();
+		}
 	}
 
 	public WearableItem WornBackpack()

@@ -30,6 +30,19 @@ public class PlayDressTests : GameTest
         Assert.NotNull(Player.instance.transform.Find("allPieces/Spine/Head/floppyHat"));
     }
 
+    [Fact]
+    public void ABagTakenOffInTheWardrobe_TakesItsPocketsAway()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().Add(Item("Satchel"), 1);
+        UI_Wardrobe wardrobe = ToTheWardrobe();
+        Click(Button(wardrobe.wardrobeLbh, 0));
+        Assert.Equal(14, InventoryManager.PlayerInv().itms.Count);
+        Click(Button(wardrobe.wardrobeLbh, 0));
+        Assert.Equal(10, InventoryManager.PlayerInv().itms.Count);
+    }
+
     /// <summary>In play in the fixed-up house, that piece bought: Decorate, its row on the furniture tab, set down where
     /// the cursor is, and decorating ended.</summary>
     static TileStuff.TileObject_Furniture PlacedInTheHouse(string item)
