@@ -40,8 +40,16 @@ public class HairLauncher : MonoBehaviour, IInteractable
 		}
 	}
 
+	/// <summary>
+	/// A new hairdo is not cut under a hat: the player is told to take it off first.
+	/// </summary>
 	void GetAHairdo(PlayerInteraction i)
 	{
+		if (launches == Launches.hair && ManagerSingleton<InventoryManager>.I().wornItems.Exists(w => w.wearableProperties.wearableType == WearableType.hat))
+		{
+			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(UI_HairChooser_New.takeOffHat.ToString());
+			return;
+		}
 		StartCoroutine(Launch());
 	}
 

@@ -31,6 +31,21 @@ public class PlayDressTests : GameTest
     }
 
     [Fact]
+    public void AtTheSalonChair_AHatOn_ThePlayerIsToldToTakeItOff()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.I().SendToClothingInventory((WearableItem)Item("FloppyHat"));
+        Click(Button(ToTheWardrobe().wardrobeLbh, 0));
+        Press("Cancel");
+        Frames(20, 0.05f);
+        Ahead<HairLauncher>();
+        Press("Context1");
+        Assert.Null(Opened<UI_HairChooser_New>());
+        Assert.Equal("I should take off my hat first...", UI_ErrorTip.instance.textContainer.text);
+    }
+
+    [Fact]
     public void ABagTakenOffInTheWardrobe_TakesItsPocketsAway()
     {
         InPlay();
