@@ -67,6 +67,13 @@ public class PlayDressTests : GameTest
         GoTo(SceneTag.playerHouse);
         Playing();
         InventoryManager.I().SendToFurnitureInventory(Item(item));
+        PlaceTheFirstPiece();
+        return TileStuff.TileManager.I().furniture[0];
+    }
+
+    /// <summary>Decorate, the first row of the furniture tab, set down where the cursor is, and decorating ended.</summary>
+    static void PlaceTheFirstPiece()
+    {
         Press("Decorate");
         Frames(10, 0.05f);
         var editor = UI_NewFurnitureEditor.instance;
@@ -75,7 +82,6 @@ public class PlayDressTests : GameTest
         Press("Context1");
         Press("Cancel");
         Frames(10, 0.05f);
-        return TileStuff.TileManager.I().furniture[0];
     }
 
     [Fact]
@@ -84,5 +90,14 @@ public class PlayDressTests : GameTest
         TileStuff.TileObject_Furniture lamp = PlacedInTheHouse("lamp");
         Press("Context1");
         Assert.False(lamp.interactor.GetComponentInChildren<Light>(true).enabled);
+    }
+
+    [Fact]
+    public void AnArmchair_StandsOnTheRugPlacedInTheHouse()
+    {
+        PlacedInTheHouse("RoundRug");
+        InventoryManager.I().SendToFurnitureInventory(Item("Armchair"));
+        PlaceTheFirstPiece();
+        Assert.Equal(2, TileStuff.TileManager.I().furniture.Count);
     }
 }
