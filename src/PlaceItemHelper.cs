@@ -161,6 +161,13 @@ public class PlaceItemHelper : ManagerSingleton<PlaceItemHelper>
 		InputController input;
 		Rewired.Player player;
 		InputController.GetInputObjects(out input, out player);
+		// Decorating takes the controls from normal play (InputController.CheckGameState), so the walk is steered here.
+		if (Player.HasInstance && Camera.main != null)
+		{
+			Vector3 walk = Camera.main.transform.right * player.GetAxis("Horizontal Movement") + Camera.main.transform.forward * player.GetAxis("Vertical Movement");
+			walk.y = 0f;
+			Player.instance.SetVelocity(Vector3.ClampMagnitude(walk, 1f), false);
+		}
 		if (mode == EditMode.select)
 		{
 			FindCandidate();

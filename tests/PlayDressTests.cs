@@ -58,27 +58,29 @@ public class PlayDressTests : GameTest
         Assert.Equal(10, InventoryManager.PlayerInv().itms.Count);
     }
 
-    /// <summary>In play in the fixed-up house, that piece bought: Decorate, its row on the furniture tab, set down where
-    /// the cursor is, and decorating ended.</summary>
-    static TileStuff.TileObject_Furniture PlacedInTheHouse(string item)
+    /// <summary>In play in the fixed-up house, that piece bought.</summary>
+    static void InTheHouseWith(string item)
     {
         InPlay();
         WorldItemManager.I().playerHouse.repaired = true;
         GoTo(SceneTag.playerHouse);
         Playing();
         InventoryManager.I().SendToFurnitureInventory(Item(item));
-        PlaceTheFirstPiece();
-        return TileStuff.TileManager.I().furniture[0];
     }
 
-    /// <summary>Decorate, the first row of the furniture tab, set down where the cursor is, and decorating ended.</summary>
-    static void PlaceTheFirstPiece()
+    /// <summary>Decorate, and the first row of the furniture tab: the piece is held to be set down.</summary>
+    static void HoldTheFirstPiece()
     {
         Press("Decorate");
         Frames(10, 0.05f);
-        var editor = UI_NewFurnitureEditor.instance;
-        Click(Button(editor.tabs.lbh, 0));
-        Click(Button(editor.furnitureList, 0));
+        Click(Button(UI_NewFurnitureEditor.instance.tabs.lbh, 0));
+        Click(Button(UI_NewFurnitureEditor.instance.furnitureList, 0));
+    }
+
+    /// <summary>The first piece of the furniture tab set down where the cursor is, and decorating ended.</summary>
+    static void PlaceTheFirstPiece()
+    {
+        HoldTheFirstPiece();
         Press("Context1");
         Press("Cancel");
         Frames(10, 0.05f);
@@ -87,7 +89,9 @@ public class PlayDressTests : GameTest
     [Fact]
     public void ALampPlacedInTheHouse_IsSwitchedOffWithTheContextButton()
     {
-        TileStuff.TileObject_Furniture lamp = PlacedInTheHouse("lamp");
+        InTheHouseWith("lamp");
+        PlaceTheFirstPiece();
+        TileStuff.TileObject_Furniture lamp = TileStuff.TileManager.I().furniture[0];
         Press("Context1");
         Assert.False(lamp.interactor.GetComponentInChildren<Light>(true).enabled);
     }
@@ -95,9 +99,22 @@ public class PlayDressTests : GameTest
     [Fact]
     public void AnArmchair_StandsOnTheRugPlacedInTheHouse()
     {
-        PlacedInTheHouse("RoundRug");
+        InTheHouseWith("RoundRug");
+        PlaceTheFirstPiece();
         InventoryManager.I().SendToFurnitureInventory(Item("Armchair"));
         PlaceTheFirstPiece();
         Assert.Equal(2, TileStuff.TileManager.I().furniture.Count);
+    }
+
+    [Fact]
+    public void WhileDecorating_ThePlayerWalksThePieceToWhereItIsSetDown()
+    {
+        InTheHouseWith("Armchair");
+        HoldTheFirstPiece();
+        Rewired.ReInput.players.GetPlayer(0).SetAxis("Horizontal Movement", 1f);
+        Frames(20, 0.05f);
+        Rewired.ReInput.players.GetPlayer(0).SetAxis("Horizontal Movement", 0f);
+        Press("Context1");
+        Assert.True(TileStuff.TileManager.I().furniture[0].position.x > 3f);
     }
 }
