@@ -356,6 +356,7 @@ public class MetaManager : MonoBehaviour, SaveableClass
             if (ServiceLocator.GetService<ServiceManager>().CanChangeGraphicsSettings())
             {
                 ApplyWindowed();
+                ApplyResolution();
                 ApplyQualityLevel();
             }
             else

@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Faults met at the program's start and in its menus: the main menu, settings (from the menu and from the
+/// pause menu in play), the load list, and a new start of the program keeping the preferences.</summary>
+public class PlayMenuTests : GameTest
+{
+    const string Settings = "UIManager/UI/UI_Settings/";
+
+    [Fact]
+    public void AResolutionApplied_IsTheWindowsSizeAfterANewStart()
+    {
+        ToTheMenu();
+        Click(MainMenuButtons + "settings");
+        Click(Settings + "resolution/up");
+        Click(Settings + "apply");
+        Assert.Equal((1024, 576), (Screen.width, Screen.height));
+
+        EngineLoop.Reset();
+        EngineLoop.StartPlayer();
+        Assert.Equal((1024, 576), (Screen.width, Screen.height));
+    }
+}
