@@ -52,6 +52,9 @@ public class CameraLerp : MonoBehaviour
 			return;
 		Vector3 offset = cameraSetting.Offset(cameraTarget);
 		offset *= Mathf.Max(0.1f, 1f + zoomLevel * zoomStep);
+		bool zoomed = DeveloperSettings.toggleCameraOffset;
+		if (zoomed)
+			offset = offset.normalized * DeveloperSettings.TranslateZoom(offset.magnitude);
 		Vector3 lookAt = cameraTarget.position + cameraSetting.lookAtOffset;
 		Vector3 wantedPos = cameraTarget.position + offset;
 		Quaternion wantedRot = Quaternion.LookRotation(lookAt - wantedPos);
@@ -59,7 +62,7 @@ public class CameraLerp : MonoBehaviour
 		transform.position = Vector3.Lerp(transform.position, wantedPos, t);
 		transform.rotation = Quaternion.Slerp(transform.rotation, wantedRot, t);
 		if (cam != null)
-			cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, cameraSetting.fieldOfView, t);
+			cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, zoomed ? DeveloperSettings.TranslateFOV(cameraSetting.fieldOfView) : cameraSetting.fieldOfView, t);
 	}
 
 	public void ChangeTarget(Transform target, bool snap = false)

@@ -20,4 +20,20 @@ public class PlayMenuTests : GameTest
         EngineLoop.StartPlayer();
         Assert.Equal((1024, 576), (Screen.width, Screen.height));
     }
+
+    [Fact]
+    public void ZoomTurnedOnInThePauseMenusSettings_BringsTheCameraNearer()
+    {
+        InPlay();
+        Playing();
+        CameraLerp.InstantDefault();
+        Camera cam = Camera.main;
+        float far = Vector3.Distance(cam.transform.position, Player.instance.transform.position), fov = cam.fieldOfView;
+        Press("Pause");
+        Click("UIManager/UI/UI_PauseMenu/settings");
+        Click(Settings + "zoom");
+        Click(Settings + "apply", 60);
+        Assert.InRange(Vector3.Distance(cam.transform.position, Player.instance.transform.position), 0.1f, far * 0.9f);
+        Assert.InRange(cam.fieldOfView, 1f, fov * 0.9f);
+    }
 }
