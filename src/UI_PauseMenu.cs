@@ -18,6 +18,12 @@ public class UI_PauseMenu : UI_Panel, IRecordInstance
 		ManagerSingleton<UIManager>.I().GetPanel<UI_Settings>().Init(false);
 	}
 
+	public void Quit()
+	{
+		ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(null, 1).Init(UI_Settings.quitAlert.ToString());
+		UI_ConfirmationDialog.instance.action += MetaManager.I().QuitRoutine;
+	}
+
 	void Update()
 	{
 		// The press that opened the menu is not taken as the one that closes it.

@@ -36,4 +36,21 @@ public class PlayMenuTests : GameTest
         Assert.InRange(Vector3.Distance(cam.transform.position, Player.instance.transform.position), 0.1f, far * 0.9f);
         Assert.InRange(cam.fieldOfView, 1f, fov * 0.9f);
     }
+
+    [Fact]
+    public void QuitInThePauseMenu_AsksFirst_ThenQuits()
+    {
+        bool quit = false;
+        System.Action onQuit = () => quit = true;
+        Application.quitting += onQuit;
+        InPlay();
+        Playing();
+        Press("Pause");
+        Click("UIManager/UI/UI_PauseMenu/quit");
+        Assert.False(quit);
+        Assert.Equal(UI_Settings.quitAlert.ToString(), Opened<UI_ConfirmationDialog>().text.text);
+        Click("UIManager/UI/UI_ConfirmationDialog/box/yuh");
+        Application.quitting -= onQuit;
+        Assert.True(quit);
+    }
 }
