@@ -44,10 +44,12 @@ public class CameraLerp : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Eases towards the wanted place; a step of a second or more (or one large enough for the speed) snaps.
+	/// Eases towards the wanted place (with no target, the player's); a step of a second or more (or one large enough for the speed) snaps.
 	/// </summary>
 	void Step(float dt)
 	{
+		if (cameraTarget == null)
+			ChangeTargetToPlayer();
 		if (cameraTarget == null || cameraSetting == null)
 			return;
 		Vector3 offset = cameraSetting.Offset(cameraTarget);

@@ -26,6 +26,18 @@ public class PlayFarmTests : GameTest
     }
 
     [Fact]
+    public void OnTheFirstDay_TheCameraFollowsThePlayer()
+    {
+        InPlay();
+        Playing();
+        Vector3 before = Camera.main.transform.position;
+        Player.instance.transform.position += Vector3.right * 5f;
+        Frames(60, 0.05f);
+        Assert.Equal(Player.instance.transform, CameraLerp.instance.cameraTarget);
+        Assert.Equal(5f, Camera.main.transform.position.x - before.x, 1);
+    }
+
+    [Fact]
     public void SleepyTea_LetsThePlayerSleepInTheDaytime_UntilTheNextMorning()
     {
         InPlay();

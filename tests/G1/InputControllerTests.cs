@@ -50,6 +50,7 @@ public class InputControllerTests : G1Test
 		Near(Vector3.zero, player.transform.position);
 		Frames(10);
 		Assert.True(player.transform.position.z > 3f);
+		CameraLerp.instance.enabled = false;
 		Camera.main.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 		Vector3 from = player.transform.position;
 		Frames(5);
