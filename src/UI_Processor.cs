@@ -40,6 +40,7 @@ public class UI_Processor : UI_Panel
 		recipes.renderDelegate += RenderRecipe;
 		recipes.submitDelegate += Cook;
 		recipes.FillList(known.Length);
+		recipes.TryToSelectIndex_FallBacktoClosest(0);
 	}
 
 	void RenderRecipe(int index, Transform root)

@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+/// <summary>The game played with a pad after New Game: each panel opens with a control selected, which the pad's moves
+/// and Select work from.</summary>
+public class PlayPadTests : GameTest
+{
+    static InventoryContainer Pockets => InventoryManager.PlayerInv();
+
+    /// <summary>The pad's Select on the control the panel has selected.</summary>
+    static void SelectOnThePad()
+    {
+        GameObject selected = EventSystem.current.currentSelectedGameObject;
+        Assert.True(selected != null, "nothing is selected");
+        ExecuteEvents.Execute(selected, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+        Frames(2, 0.05f);
+    }
+
+    [Fact]
+    public void AtTheHotplate_OnAPad_TheFirstRecipeIsCookedWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        Resources.Load<CraftingRecipe>("Recipes/CarootSoupRecipe").Unlock();
+        Pockets.Add(Item("Caroot"), 3);
+        Pockets.Add(Item("Clothplant"), 1);
+        Transform me = Player.instance.transform;
+        var hotplate = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Hotplate"), SceneTag.playerHouse, me.position + me.forward * 1.5f, 0);
+        hotplate.isAssignedTo = true;
+        hotplate.Render();
+        Frames(2, 0.05f);
+        Press("Context1");
+        SelectOnThePad();
+        Assert.Equal(1, Pockets.NumberOfThisItem(Item("CarootSoup")));
+    }
+}
