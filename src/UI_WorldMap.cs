@@ -50,6 +50,7 @@ public class UI_WorldMap : UI_Panel, IRecordInstance
         destinationsList.renderDelegate += RenderDestination;
         destinationsList.submitDelegate += SubmitDestination;
         destinationsList.FillList(destinations.Count);
+        destinationsList.TryToSelectIndex_FallBacktoClosest(0);
     }
 
     static SceneTag CurrentScene()

@@ -35,4 +35,23 @@ public class PlayPadTests : GameTest
         SelectOnThePad();
         Assert.Equal(1, Pockets.NumberOfThisItem(Item("CarootSoup")));
     }
+
+    [Fact]
+    public void AtTheBalloon_OnAPad_TheMapsFirstPlaceIsFlownToWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        Ahead<HotAirBalloonCaller>(c =>
+        {
+            c.basket = c.playerSpot = c.transform;
+            c.balloonCamera = CameraLibrary.Get().GetSetting("Balloon");
+            c.gameObject.AddComponent<LanderBalloon>();
+        });
+        Press("Context1");
+        Frames(60, 0.05f);
+        SelectOnThePad();
+        Frames(60, 0.05f);
+        Assert.Equal(SceneTag.newBadgetown_whitebox, GameManager.I().sceneTransition.scene);
+    }
 }
