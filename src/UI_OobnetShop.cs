@@ -75,6 +75,7 @@ public class UI_OobnetShop : UI_OobnetPage
         }
         currentItemsArray = shown;
         list.FillList(currentItemsArray.Count);
+        list.TryToSelectIndex_FallBacktoClosest(0);
     }
 
     /// <summary>

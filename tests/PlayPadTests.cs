@@ -54,4 +54,19 @@ public class PlayPadTests : GameTest
         Frames(60, 0.05f);
         Assert.Equal(SceneTag.newBadgetown_whitebox, GameManager.I().sceneTransition.scene);
     }
+
+    [Fact]
+    public void OnTheOobnetsGroceries_OnAPad_TheFirstItemIsOfferedWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.sawOobnet;
+        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
+        Press("Context1");
+        Frames(20, 0.05f);
+        Click("UIManager/UI/UI_OobnetHome/buttons/groceries", 60);
+        SelectOnThePad();
+        Assert.NotNull(Opened<UI_Oobnet_Purchase>());
+    }
 }
