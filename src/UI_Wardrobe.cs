@@ -138,6 +138,7 @@ public class UI_Wardrobe : UI_Panel, IRecordInstance
 		if(MetaManager.I().ControlScheme() != DeveloperSettings.ControlScheme.keyboardAndMouse)
 		{
 			SelectWardrobeItem(0, wardrobeLbh.uiList.items[0].transform);
+			wardrobeLbh.TryToSelectIndex_FallBacktoClosest(0);
 		}
 	}
 

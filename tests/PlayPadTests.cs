@@ -69,4 +69,18 @@ public class PlayPadTests : GameTest
         SelectOnThePad();
         Assert.NotNull(Opened<UI_Oobnet_Purchase>());
     }
+
+    [Fact]
+    public void InTheWardrobe_OnAPad_TheFirstPieceIsWornWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        InventoryManager.I().SendToClothingInventory((WearableItem)Item("FloppyHat"));
+        Press("Grumboire");
+        Click("UIManager/UI/UI_Inventory/buttons/clothing");
+        Click(UI_Wardrobe.instance.tabs.lbh.uiList.items[0].GetComponentInChildren<UnityEngine.UI.Button>().gameObject);
+        SelectOnThePad();
+        Assert.Contains((WearableItem)Item("FloppyHat"), InventoryManager.I().wornItems);
+    }
 }
