@@ -42,6 +42,7 @@ public class UI_GenericOobletList : UI_Panel, IRecordInstance
 		list.SetSubmitAction(onSubmit);
 		list.Refresh(oobs);
 		list.SelectFirstOoblet();
+		list.list.TryToSelectIndex_FallBacktoClosest(0);
 	}
 
 	void Update()

@@ -83,4 +83,22 @@ public class PlayPadTests : GameTest
         SelectOnThePad();
         Assert.Contains((WearableItem)Item("FloppyHat"), InventoryManager.I().wornItems);
     }
+
+    [Fact]
+    public void ChoosingAnOobletForACoop_OnAPad_TheFirstIsPutInWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        Transform me = Player.instance.transform;
+        TileStuff.TileData at = TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true);
+        TileStuff.TileObject_Furniture coop = TileStuff.TileManager.I().TryToSpawnItemOnTile(at, (PlaceableItem)Item("Oobcoop3"), 0);
+        OobletStats bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click(UI_OobCoopUI.instance.oobletList.uiList.items[0].transform.Find("btn").gameObject);
+        SelectOnThePad();
+        Assert.Equal(bee, coop.oobcoop_assignedOoblets[0]);
+    }
 }
