@@ -80,6 +80,7 @@ public class UI_ContextMenu : UI_Panel, IRecordInstance
 		// The row at index labels.Length is the cancel row. WriteButton and ChooseMenuItem both
 		// recognise it by that index.
 		lbh.FillList(labels.Length+1); //one extra for cancel button
+		lbh.TryToSelectIndex_FallBacktoClosest(0);
 
 		UI_FloatingItemDescriber.CloseIfInstanced();
 	}

@@ -101,4 +101,18 @@ public class PlayPadTests : GameTest
         SelectOnThePad();
         Assert.Equal(bee, coop.oobcoop_assignedOoblets[0]);
     }
+
+    [Fact]
+    public void APocketsMenu_OpenedOnAPad_ItsFirstChoiceIsTakenWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        Pockets.Add(Item("CarootSoup"), 3);
+        Press("Grumboire");
+        ExecuteEvents.Execute(UI_Inventory.instance.invRend.lbh.uiList.items[0].transform.Find("btn").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+        Press("MenuAction");
+        SelectOnThePad();
+        Assert.Equal(2, Pockets.NumberOfThisItem(Item("CarootSoup")));
+    }
 }
