@@ -299,6 +299,7 @@ public class UI_OobletInfoNew : MonoBehaviour {
             case State.focus:
                 ui.SlideSection(menu, offscreen_right, onScreen);
                 oobletList.MakeInteractable(false);
+                ui.SelectAButton(menu);
                 break;
             case State.unfocus:
                 oobletList.MakeInteractable(true);

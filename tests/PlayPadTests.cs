@@ -115,4 +115,18 @@ public class PlayPadTests : GameTest
         SelectOnThePad();
         Assert.Equal(2, Pockets.NumberOfThisItem(Item("CarootSoup")));
     }
+
+    [Fact]
+    public void AnOobletChosenInTheJournal_OnAPad_IsPetWithTheMenusFirstButton()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        OobletStats bee = OobletManager.I().RandomFollowBaby(true, OobletSpecies.bee, default, 5);
+        Press("Grumboire");
+        Click("UIManager/UI/UI_GrumboireModal/tabs/ooblets");
+        SelectOnThePad();
+        SelectOnThePad();
+        Assert.True(OobletManager.I().GetPlayerOobletByStats(bee).petToday);
+    }
 }
