@@ -33,6 +33,7 @@ public class OobletInfo_AccessoriesInInventory : MonoBehaviour
     lbh.renderDelegate += RenderAccessory;
     lbh.submitDelegate += SubmitAccessory;
     Refresh();
+    lbh.TryToSelectIndex_FallBacktoClosest(0);
   }
 
   public void Refresh()

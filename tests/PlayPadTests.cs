@@ -129,4 +129,18 @@ public class PlayPadTests : GameTest
         SelectOnThePad();
         Assert.True(OobletManager.I().GetPlayerOobletByStats(bee).petToday);
     }
+
+    [Fact]
+    public void AnOobletsAccessories_OnAPad_TheFirstInThePocketsIsPutOnWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        var wand = (OobletAccessory)Item("StarWand");
+        Pockets.Add(wand, 1);
+        var pip = new OobletStats { species = OobletSpecies.mossbun, NickName = "Pip" };
+        ToItsAccessories(pip);
+        SelectOnThePad();
+        Assert.Contains(wand, pip.accessories);
+    }
 }
