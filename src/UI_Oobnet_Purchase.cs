@@ -177,6 +177,7 @@ public class UI_Oobnet_Purchase : UI_OobnetPage, IRecordInstance
         {
             purchasePanel.supplierText.text = supplied.ToString(shopPack.GetDisplayName());
         }
+        ManagerSingleton<UIManager>.I().SelectAButton(transform);
     }
 
     public void Update()

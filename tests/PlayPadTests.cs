@@ -55,8 +55,8 @@ public class PlayPadTests : GameTest
         Assert.Equal(SceneTag.newBadgetown_whitebox, GameManager.I().sceneTransition.scene);
     }
 
-    [Fact]
-    public void OnTheOobnetsGroceries_OnAPad_TheFirstItemIsOfferedWithSelect()
+    /// <summary>In play with a pad, at an Oobnet terminal, on the groceries page opened with its button on the home page.</summary>
+    static void AtTheOobnetsGroceries()
     {
         InPlay();
         Playing();
@@ -66,8 +66,24 @@ public class PlayPadTests : GameTest
         Press("Context1");
         Frames(20, 0.05f);
         Click("UIManager/UI/UI_OobnetHome/buttons/groceries", 60);
+    }
+
+    [Fact]
+    public void OnTheOobnetsGroceries_OnAPad_TheFirstItemIsOfferedWithSelect()
+    {
+        AtTheOobnetsGroceries();
         SelectOnThePad();
         Assert.NotNull(Opened<UI_Oobnet_Purchase>());
+    }
+
+    [Fact]
+    public void AnOobnetItemOffered_OnAPad_IsBoughtWithSelect()
+    {
+        AtTheOobnetsGroceries();
+        InventoryManager.I().money = 1000;
+        SelectOnThePad();
+        SelectOnThePad();
+        Assert.True(InventoryManager.I().money < 1000);
     }
 
     [Fact]
