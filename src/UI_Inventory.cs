@@ -178,6 +178,11 @@ public class UI_Inventory : UI_Panel, IRecordInstance, IGrumboirePage
         }
         invRend.lbh.stackButtonDelegate += SplitStack;
         invRend.Refresh(false);
+        // With a pad, whose menu button acts on the selected cell, the first cell is selected.
+        if (!ManagerSingleton<InputController>.I().UsingMouse())
+        {
+            invRend.lbh.TryToSelectIndex_FallBacktoClosest(0);
+        }
         invRend.ResizeForGrumboire(invRend.transform.parent);
 
         GetGotClubhouseTokens();

@@ -126,7 +126,6 @@ public class PlayPadTests : GameTest
         PickUpAPad();
         Pockets.Add(Item("CarootSoup"), 3);
         Press("Grumboire");
-        ExecuteEvents.Execute(UI_Inventory.instance.invRend.lbh.uiList.items[0].transform.Find("btn").gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
         Press("MenuAction");
         SelectOnThePad();
         Assert.Equal(2, Pockets.NumberOfThisItem(Item("CarootSoup")));
@@ -158,5 +157,17 @@ public class PlayPadTests : GameTest
         ToItsAccessories(pip);
         SelectOnThePad();
         Assert.Contains(wand, pip.accessories);
+    }
+
+    [Fact]
+    public void ThePockets_OnAPad_OpenOnTheFirstCell_WhoseMenuTheMenuButtonOpens()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        Pockets.Add(Item("CarootSoup"), 3);
+        Press("Grumboire");
+        Press("MenuAction");
+        Assert.Equal(Item("CarootSoup").DisplayName(false), Opened<UI_ContextMenu>()?.titleText.text);
     }
 }
