@@ -151,6 +151,7 @@ public class UI_NewContainer : UI_Panel, IRecordInstance {
 		// The container list is filled after all its delegates are attached so the first render
 		// and selection use them.
 		containerlbh.FillList(container.itms.Count);
+		containerlbh.TryToSelectIndex_FallBacktoClosest(0);
 
 		invRend.lbh.stackButtonDelegate += SplitInventoryStack;
 		containerlbh.stackButtonDelegate += SplitContainerStack;

@@ -170,4 +170,22 @@ public class PlayPadTests : GameTest
         Press("MenuAction");
         Assert.Equal(Item("CarootSoup").DisplayName(false), Opened<UI_ContextMenu>()?.titleText.text);
     }
+
+    [Fact]
+    public void AChestOpenedOnAPad_ItsFirstCellIsTakenWithTheMenuButton()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        Transform me = Player.instance.transform;
+        var chest = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Chest"), SceneTag.playerHouse, me.position + me.forward * 1.5f, 0);
+        chest.isAssignedTo = true;
+        chest.Render();
+        chest.contents.itms[0].SetItemAndQuantity(Item("WildBerries"), 2);
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Press("MenuAction");
+        Assert.Equal(2, Pockets.NumberOfThisItem(Item("WildBerries")));
+    }
 }
