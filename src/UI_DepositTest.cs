@@ -140,6 +140,7 @@ public class UI_DepositTest : UI_Panel, IRecordInstance {
 		deposit_lbh.deselectDelegate += DeselectedDepositCell;
 
 		Refresh(false);
+		inventoryRenderer.lbh.TryToSelectIndex_FallBacktoClosest(0);
 
 		deposit_lbh.GetComponent<CustomGridLayoutGroup>().UpdateGrid();
 		deposit_lbh.GetComponent<MyContentSizeFitter>().Resize();

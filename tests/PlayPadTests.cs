@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using Need = ItemLibrary.ItemAndAmount;
 
 /// <summary>The game played with a pad after New Game: each panel opens with a control selected, which the pad's moves
 /// and Select work from.</summary>
@@ -187,5 +188,19 @@ public class PlayPadTests : GameTest
         Frames(10, 0.05f);
         Press("MenuAction");
         Assert.Equal(2, Pockets.NumberOfThisItem(Item("WildBerries")));
+    }
+
+    [Fact]
+    public void ATasksBox_OnAPad_TakesThePocketsFirstStackWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        Pockets.Add(Item("WildBerries"), 2);
+        DepositTest box = Ahead<DepositTest>(b => (b.townProject, b.depositRequirements.items) = (TownProjects.TownProjectTag.houseFixUp0, new[] { new Need(Item("WildBerries"), 2) }));
+        Press("Context1");
+        Frames(10, 0.05f);
+        SelectOnThePad();
+        Assert.Equal(2, box.depositedItems.NumberOfThisItem(Item("WildBerries")));
     }
 }
