@@ -41,6 +41,9 @@ public class UI_OobnetPetition : UI_OobnetMessage, IRecordInstance
         EventChain_Oobnet.EventState state = EventChain_Oobnet.GetES();
         ShowView(state >= EventChain_Oobnet.EventState.sawOobnet ? View.ohcReply : View.campaign);
         canClose = state != EventChain_Oobnet.EventState.seeOobnetFirstTime;
+        // A pad reaches the button by selecting it, which scrolls it into view (SimpleScroller2).
+        if (!ManagerSingleton<InputController>.I().UsingMouse())
+            ManagerSingleton<InputController>.I().SelectThis(interactableButton.gameObject);
     }
 
     void ShowView(View newView)

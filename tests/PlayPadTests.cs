@@ -3,8 +3,8 @@ using UnityEngine.EventSystems;
 using Xunit;
 using Need = ItemLibrary.ItemAndAmount;
 
-/// <summary>The game played with a pad after New Game: each panel opens with a control selected, which the pad's moves
-/// and Select work from.</summary>
+/// <summary>The game played with a pad after New Game: each panel opens with a control selected, which the pad's Select
+/// and buttons act on.</summary>
 public class PlayPadTests : GameTest
 {
     static InventoryContainer Pockets => InventoryManager.PlayerInv();
@@ -202,5 +202,24 @@ public class PlayPadTests : GameTest
         Frames(10, 0.05f);
         SelectOnThePad();
         Assert.Equal(2, box.depositedItems.NumberOfThisItem(Item("WildBerries")));
+    }
+
+    [Fact]
+    public void TheOobnetsFirstVisit_OnAPad_ThePetitionIsSignedAndLeftWithSelect()
+    {
+        InPlay();
+        Playing();
+        PickUpAPad();
+        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.seeOobnetFirstTime;
+        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
+        Press("Context1");
+        Frames(20, 0.05f);
+        Click("UIManager/UI/UI_OobnetHome/buttons/petition", 60);
+        for (int i = 0; i < 3; i++)
+        {
+            SelectOnThePad();
+            Frames(20, 0.05f);
+        }
+        Assert.Equal((EventChain_Oobnet.EventState.sawOobnet, GameManager.GameState.normal), (EventChain_Oobnet.GetES(), GameManager.I().currentState));
     }
 }
