@@ -150,6 +150,17 @@ public abstract class GameTest : EngineTest, System.IDisposable
         Frames(frames, 0.05f);
     }
 
+    /// <summary>At an Oobnet terminal, the Oobnet in that state, its home page opened with the context button and its
+    /// button to that page clicked.</summary>
+    protected static void OnTheOobnets(EventChain_Oobnet.EventState state, string page)
+    {
+        QuestManager.I().oobnet_state = state;
+        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
+        Press("Context1");
+        Frames(20, 0.05f);
+        Click("UIManager/UI/UI_OobnetHome/buttons/" + page, 60);
+    }
+
     /// <summary>The journal's ooblets page, opened with its own key and tab, the first of the ooblets following chosen.</summary>
     protected static void ToTheJournalsFirstFollower()
     {

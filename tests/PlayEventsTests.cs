@@ -27,11 +27,7 @@ public class PlayEventsTests : GameTest
     {
         InPlay();
         Playing();
-        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.sawOobnet;
-        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
-        Press("Context1");
-        Frames(20, 0.05f);
-        Click("UIManager/UI/UI_OobnetHome/buttons/plennys");
+        OnTheOobnets(EventChain_Oobnet.EventState.sawOobnet, "plennys");
         QuestBoardQuest order = WorldManager.I().plentysPlusQuests[0];
         GameObject row = UI_OobnetPlennys.instance.questBoardComponent.questsLbh.uiList.items[0].transform.Find("btn").gameObject;
         Click(row);
@@ -67,11 +63,7 @@ public class PlayEventsTests : GameTest
     {
         InPlay();
         Playing();
-        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.seeOobnetFirstTime;
-        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
-        Press("Context1");
-        Frames(20, 0.05f);
-        Click("UIManager/UI/UI_OobnetHome/buttons/petition", 60);
+        OnTheOobnets(EventChain_Oobnet.EventState.seeOobnetFirstTime, "petition");
         Rewired.Player mouse = Rewired.ReInput.players.GetPlayer(0);
         mouse.SetAxis("Scroll", -1f);
         Frames(20, 0.05f);

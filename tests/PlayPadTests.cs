@@ -62,11 +62,7 @@ public class PlayPadTests : GameTest
         InPlay();
         Playing();
         PickUpAPad();
-        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.sawOobnet;
-        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
-        Press("Context1");
-        Frames(20, 0.05f);
-        Click("UIManager/UI/UI_OobnetHome/buttons/groceries", 60);
+        OnTheOobnets(EventChain_Oobnet.EventState.sawOobnet, "groceries");
     }
 
     [Fact]
@@ -120,7 +116,7 @@ public class PlayPadTests : GameTest
     }
 
     [Fact]
-    public void APocketsMenu_OpenedOnAPad_ItsFirstChoiceIsTakenWithSelect()
+    public void ThePockets_OnAPad_OpenOnTheFirstCell_WhoseMenuTheMenuButtonOpens_AndSelectTakesItsFirstChoice()
     {
         InPlay();
         Playing();
@@ -161,18 +157,6 @@ public class PlayPadTests : GameTest
     }
 
     [Fact]
-    public void ThePockets_OnAPad_OpenOnTheFirstCell_WhoseMenuTheMenuButtonOpens()
-    {
-        InPlay();
-        Playing();
-        PickUpAPad();
-        Pockets.Add(Item("CarootSoup"), 3);
-        Press("Grumboire");
-        Press("MenuAction");
-        Assert.Equal(Item("CarootSoup").DisplayName(false), Opened<UI_ContextMenu>()?.titleText.text);
-    }
-
-    [Fact]
     public void AChestOpenedOnAPad_ItsFirstCellIsTakenWithTheMenuButton()
     {
         InPlay();
@@ -210,11 +194,7 @@ public class PlayPadTests : GameTest
         InPlay();
         Playing();
         PickUpAPad();
-        QuestManager.I().oobnet_state = EventChain_Oobnet.EventState.seeOobnetFirstTime;
-        Ahead<Oobnet_Interactor>(t => t.oobnetSignal = t.gameObject.AddComponent<OobnetSignal>());
-        Press("Context1");
-        Frames(20, 0.05f);
-        Click("UIManager/UI/UI_OobnetHome/buttons/petition", 60);
+        OnTheOobnets(EventChain_Oobnet.EventState.seeOobnetFirstTime, "petition");
         for (int i = 0; i < 3; i++)
         {
             SelectOnThePad();
