@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Pays out a won battle: gummies for each opponent beaten, and XP for each of the player's ooblets that
+/// Pays out a won battle: gummies for each opponent beaten (counted as earned), and XP for each of the player's ooblets that
 /// danced.
 /// </summary>
 public static class BattleRewarder
@@ -18,7 +18,9 @@ public static class BattleRewarder
 	public static void GiveRewards(BattlePlan plan, List<MoveInBattle> hand)
 	{
 		int opponents = plan == null ? 0 : plan.opponents.Count;
-		ManagerSingleton<InventoryManager>.I().money += opponents * BattleLibrary.Get().gummiesPerOpponent;
+		int gummies = opponents * BattleLibrary.Get().gummiesPerOpponent;
+		ManagerSingleton<InventoryManager>.I().money += gummies;
+		ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.moneyEarned, gummies);
 		List<OobletStats> danced = new List<OobletStats>();
 		for (int i = 0; i < hand.Count; i++)
 		{

@@ -158,4 +158,15 @@ public class PlayOobletTests : GameTest
         AtTheWildlandsBox();
         Assert.Equal(OobletStats.Status.atHome, mossbun.status);
     }
+
+    [Fact]
+    public void TheGummiesOfAWonBattle_CountAsEarnedInTheDaysSummary()
+    {
+        Issue24Tests.IntoTheServersBattle(out _);
+        int before = InventoryManager.I().money;
+        BattleHandler.I().pointsToWin = 3;
+        Click(Opened<UI_BattleShowHand>().cards[0].root.Find("cardButton").gameObject, 40);
+        Assert.NotEqual(before, InventoryManager.I().money);
+        Assert.Equal(InventoryManager.I().money - before, Stats.Statistics.I().GetCountOfAction_SinceSleep(Stats.ActionType.moneyEarned));
+    }
 }
