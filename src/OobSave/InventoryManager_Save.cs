@@ -7,7 +7,8 @@ namespace OobSave
 	/// The saved record of the InventoryManager: the player's name, gummies, energy, level, hair and facial hair (by
 	/// their UUIDs) and their colours, clothes worn and kept (by their UUIDs), active food effects, pockets (each cell's
 	/// item by its UUID, and its amount) and known recipes (by name); the furniture and decor stores, the club tokens and
-	/// the wishies, kept as the pockets are; the photo count, the photo library and the wall (its slots by photo UUID).
+	/// the wishies, kept as the pockets are; the photo count, the photo library and the wall (its slots by photo UUID); the
+	/// HUD's new-furniture alert.
 	/// </summary>
 	[Serializable]
 	public class InventoryManager_Save : SaveData<InventoryManager>
@@ -32,6 +33,7 @@ namespace OobSave
 		public int photoGUID;
 		public InventoryManager.PhotoLibraryPhoto[] photoLibrary = new InventoryManager.PhotoLibraryPhoto[0];
 		public string[] photoWall = new string[0];
+		public bool newFurnitureAlert;
 
 		static (string[], int[]) Saved(List<InventoryCell> cells)
 		{
@@ -68,6 +70,7 @@ namespace OobSave
 			photoGUID = src.photoGUID;
 			photoLibrary = src.photoLibrary?.ToArray();
 			photoWall = src.photoWall?.ConvertAll(p => p == null ? "" : p.photoUUID).ToArray();
+			newFurnitureAlert = src.newFurnitureAlert;
 			recipes = src.unlockedRecipes.ConvertAll(r => r.name).ToArray();
 			wornItems = src.wornItems.ConvertAll(NewSaveManager.SavedItem).ToArray();
 			clothingInventory = src.clothingInventory.ConvertAll(NewSaveManager.SavedItem).ToArray();
@@ -94,6 +97,7 @@ namespace OobSave
 			dest.photoGUID = photoGUID;
 			dest.photoLibrary = new List<InventoryManager.PhotoLibraryPhoto>(photoLibrary);
 			dest.photoWall = new List<InventoryManager.PhotoLibraryPhoto>(Array.ConvertAll(photoWall, u => dest.photoLibrary.Find(p => p.photoUUID == u)));
+			dest.newFurnitureAlert = newFurnitureAlert;
 			dest.unlockedRecipes = new List<CraftingRecipe>(Array.FindAll(ItemLibrary.Get().allRecipes, r => Array.IndexOf(recipes, r.name) >= 0));
 			dest.wornItems = new List<WearableItem>(Array.ConvertAll(wornItems, NewSaveManager.LoadedItem<WearableItem>));
 			dest.clothingInventory = new List<WearableItem>(Array.ConvertAll(clothingInventory, NewSaveManager.LoadedItem<WearableItem>));
