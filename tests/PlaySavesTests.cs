@@ -21,4 +21,21 @@ public class PlaySavesTests : GameTest
         SavedAndLoadedBack();
         Assert.True(GameObject.Find("UIManager/UI/UI_TooltipHUD/hints/newFurniture").activeInHierarchy);
     }
+
+    [Fact]
+    public void TheHidingOoblet_FoundForTheWildlands_StillFollowsAfterALoad_AndTheChallengeIsReady()
+    {
+        InPlay();
+        string spot = "badgetownWell";
+        QuestManager.I().wildlandsC = new WildlandsChallenge { wildlandsChallengeType = WildlandsChallenge.WildlandsChallengeType.findOoblet, ooblet = OobletSpecies.bee, findOobSpawnSpot = spot, endsOnDay = 3 };
+        OobletManager.I().hidingWildlandsOoblet = OobletLibrary.Get().GetOobletType(OobletSpecies.bee).Clone();
+        Playing();
+        Ahead<LocateOoblet>(l => (l.wildlandsSpawnSpot, l.spotId, l.cameraHook, l.playerDialogue) = (true, spot, l.transform, "Found you!"));
+        Press("Context1");
+        Frames(40, 0.05f);
+        Press("Select");
+        SavedAndLoadedBack();
+        Assert.True(QuestManager.I().wildlandsC.ReadyToBeDone());
+        Assert.NotNull(OobletManager.I().guestOoblets[0].GetComponent<FollowBaby>());
+    }
 }
