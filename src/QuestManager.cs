@@ -187,6 +187,7 @@ public class QuestManager : ManagerSingleton<QuestManager>
 			quests[i].ActionLogged(action, number, item, details);
 		for (int i = 0; dailyChallenges != null && i < dailyChallenges.Count; i++)
 			dailyChallenges[i].quest.ActionLogged(action, number, item, details);
+		UI_QuestHUD.TryRefreshQUestHUD();
 		UI_GameHUD.TryToRefreshQuestHUD();
 	}
 }

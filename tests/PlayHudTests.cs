@@ -1,0 +1,23 @@
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The HUD through a day of play: what it shows as the player works, eats, sleeps and moves between scenes.</summary>
+public class PlayHudTests : GameTest
+{
+    [Fact]
+    public void AWeedPulled_CountsOnTheFancyQuestsStepsAtOnce()
+    {
+        InPlay();
+        Playing();
+        QuestManager.I().BeginQuest(Resources.Load<QuestData>("Quests/SettleIn"));
+        Transform me = Player.instance.transform;
+        TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward, true).BecomeWeedy(true);
+        Press("Percision");
+        Frames(10, 0.05f);
+        Press("Context1");
+        Frames(30, 0.05f);
+        var steps = Opened<UI_QuestHUD>().questRequirements.uiList.items;
+        Assert.Equal("Pull weeds 1/3", steps[1].GetComponentInChildren<TMP_Text>().text);
+    }
+}
