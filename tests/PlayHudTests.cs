@@ -20,4 +20,18 @@ public class PlayHudTests : GameTest
         var steps = Opened<UI_QuestHUD>().questRequirements.uiList.items;
         Assert.Equal("Pull weeds 1/3", steps[1].GetComponentInChildren<TMP_Text>().text);
     }
+
+    [Fact]
+    public void TheLastCoopSetDownFromTheHotbar_LeavesTheHandAndTheCellEmpty()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().Add(Item("Oobcoop3"), 1);
+        Press("Percision");
+        Frames(10, 0.05f);
+        Press("Context1");
+        Frames(30, 0.05f);
+        var cell = UI_HotBar.instance.cellsList.GetComponentsInItems<UI_HotbarCell>()[0];
+        Assert.Equal((1, 0, false), (TileStuff.TileManager.I().furniture.Count, Player.instance.hand.childCount, cell.icon.transform.childCount > 0));
+    }
 }
