@@ -34,4 +34,19 @@ public class PlayHudTests : GameTest
         var cell = UI_HotBar.instance.cellsList.GetComponentsInItems<UI_HotbarCell>()[0];
         Assert.Equal((1, 0, false), (TileStuff.TileManager.I().furniture.Count, Player.instance.hand.childCount, cell.icon.transform.childCount > 0));
     }
+
+    [Fact]
+    public void TheLastCanPutIntoAReconstitooter_LeavesTheHandEmpty()
+    {
+        InPlay();
+        EventChain_Cola_A.SetES(EventChain_Cola_A.EventState.done);
+        GoTo(SceneTag.newBadgetown_whitebox);
+        Playing();
+        TownProjectState.Get(TownProjects.TownProjectTag.reconstitooterNew).Status = TownProjects.TownProjectStatus.done;
+        Ahead<NewReconstitooter>(m => (m.identifier, m.top) = ("town", m.transform));
+        InventoryManager.PlayerInv().Add(Item("TrashItem"), 1);
+        Assert.Equal(1, Player.instance.hand.childCount);
+        Press("Context2");
+        Assert.Equal(0, Player.instance.hand.childCount);
+    }
 }
