@@ -49,4 +49,24 @@ public class PlayHudTests : GameTest
         Press("Context2");
         Assert.Equal(0, Player.instance.hand.childCount);
     }
+
+    [Fact]
+    public void TheLastSeedGivenACoop_LeavesTheHandEmpty()
+    {
+        InPlay();
+        Playing();
+        Transform me = Player.instance.transform;
+        TileStuff.TileManager.I().TryToSpawnItemOnTile(TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true), (PlaceableItem)Item("Oobcoop4"), 0);
+        InventoryManager.PlayerInv().Add(Item("CarootSeed"), 1);
+        Assert.Equal(1, Player.instance.hand.childCount);
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click(UI_OobCoopUI.instance.seedsList.uiList.items[0].transform.Find("btn").gameObject);
+        Click(UI_FilteredInventoryList.instance.renderedItems.uiList.items[0].transform.Find("btn").gameObject);
+        Click("UIManager/UI/UI_FilteredInventoryList/quantityGrp/commit");
+        Press("Cancel");
+        Frames(10, 0.05f);
+        Assert.Equal(0, Player.instance.hand.childCount);
+    }
 }
