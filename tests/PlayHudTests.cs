@@ -69,4 +69,25 @@ public class PlayHudTests : GameTest
         Frames(10, 0.05f);
         Assert.Equal(0, Player.instance.hand.childCount);
     }
+
+    [Fact]
+    public void TheLastPlankletsPaidForACoopsUpgrade_LeaveTheHandEmpty()
+    {
+        InPlay();
+        Playing();
+        Transform me = Player.instance.transform;
+        TileStuff.TileManager.I().TryToSpawnItemOnTile(TileStuff.TileManager.I().GetTile(SceneTag.playerFarm, me.position + me.forward * 2, true), (PlaceableItem)Item("Oobcoop1"), 0);
+        ItemLibrary.Get().oobCoops_recipes[1].Unlock();
+        InventoryManager.PlayerInv().Add(Item("planklet"), 4);
+        Assert.Equal(1, Player.instance.hand.childCount);
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Press("MenuAction");
+        Frames(10, 0.05f);
+        Click("UIManager/UI/UI_OobCoopUpgrade/confirm");
+        Press("Cancel");
+        Frames(10, 0.05f);
+        Assert.Equal((0, 0), (InventoryManager.PlayerInv().HowManyOfThis(Item("planklet")), Player.instance.hand.childCount));
+    }
 }
