@@ -316,6 +316,7 @@ public class UI_DepositTest : UI_Panel, IRecordInstance {
 
 	public override void OnPanelIsClosing(){
 		UI_FloatingItemDescriber.CloseIfInstanced();
+		ManagerSingleton<InventoryManager>.I().RefreshHeldItem(ManagerSingleton<InventoryManager>.I().SelectedHotbarItem());
 	}
 
 	public void OnDestroy() {

@@ -90,4 +90,20 @@ public class PlayHudTests : GameTest
         Frames(10, 0.05f);
         Assert.Equal((0, 0), (InventoryManager.PlayerInv().HowManyOfThis(Item("planklet")), Player.instance.hand.childCount));
     }
+
+    [Fact]
+    public void TheLastBerriesPutInATasksBox_LeaveTheHandEmpty()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().Add(Item("WildBerries"), 2);
+        Assert.Equal(1, Player.instance.hand.childCount);
+        Ahead<DepositTest>(b => (b.townProject, b.depositRequirements.items) = (TownProjects.TownProjectTag.houseFixUp0, new[] { new ItemLibrary.ItemAndAmount(Item("WildBerries"), 2) }));
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click(UI_DepositTest.instance.inventoryRenderer.lbh.uiList.items[0].transform.Find("btn").gameObject);
+        Press("Cancel");
+        Frames(10, 0.05f);
+        Assert.Equal((0, 0), (InventoryManager.PlayerInv().HowManyOfThis(Item("WildBerries")), Player.instance.hand.childCount));
+    }
 }
