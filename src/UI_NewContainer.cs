@@ -70,6 +70,7 @@ public class UI_NewContainer : UI_Panel, IRecordInstance {
     public override void OnPanelIsDestroyed()
     {
         UI_FloatingItemDescriber.CloseIfInstanced(true);
+        ManagerSingleton<InventoryManager>.I().RefreshHeldItem(ManagerSingleton<InventoryManager>.I().SelectedHotbarItem());
     }
 
     public void TransferAllToPlayerInventory () {

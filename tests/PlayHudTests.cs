@@ -106,4 +106,23 @@ public class PlayHudTests : GameTest
         Frames(10, 0.05f);
         Assert.Equal((0, 0), (InventoryManager.PlayerInv().HowManyOfThis(Item("WildBerries")), Player.instance.hand.childCount));
     }
+
+    [Fact]
+    public void TheBerriesPutAllInAChest_LeaveTheHandEmpty()
+    {
+        InPlay();
+        Playing();
+        InventoryManager.PlayerInv().Add(Item("WildBerries"), 2);
+        Transform me = Player.instance.transform;
+        var chest = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Chest"), SceneTag.playerFarm, me.position + me.forward * 1.5f, 0);
+        chest.isAssignedTo = true;
+        chest.Render();
+        Frames(2, 0.05f);
+        Press("Context1");
+        Frames(10, 0.05f);
+        Click("UIManager/UI/UI_NewContainer/inventory/putAll");
+        Press("Cancel");
+        Frames(10, 0.05f);
+        Assert.Equal((2, 0), (chest.contents.NumberOfThisItem(Item("WildBerries")), Player.instance.hand.childCount));
+    }
 }
