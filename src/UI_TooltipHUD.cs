@@ -150,6 +150,7 @@ public class UI_TooltipHUD : UI_Panel, IRecordInstance
 		ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.playerHouse || 
 		ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.playerShop;
 
+		newFurnitureNotifcation.SetActive( InventoryManager.I().newFurnitureAlert );
 		decorTooltip.SetActive( inPlayerScenes && PlayerShopManager.I().shopActuallyClosed);
 
         farmingModeTooltip.SetActive( !inPlayerHouse && FarmingMode()); 

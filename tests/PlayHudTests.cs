@@ -125,4 +125,20 @@ public class PlayHudTests : GameTest
         Frames(10, 0.05f);
         Assert.Equal((2, 0), (chest.contents.NumberOfThisItem(Item("WildBerries")), Player.instance.hand.childCount));
     }
+
+    [Fact]
+    public void TheNewFurnitureHint_GoesOnceTheDecoratingIsOpened()
+    {
+        InPlay();
+        WorldItemManager.I().playerHouse.repaired = true;
+        InventoryManager.I().newFurnitureAlert = true;
+        GoTo(SceneTag.playerHouse);
+        Playing();
+        Assert.True(UI_TooltipHUD.instance.newFurnitureNotifcation.activeSelf);
+        Press("Decorate");
+        Frames(10, 0.05f);
+        Press("Cancel");
+        Frames(10, 0.05f);
+        Assert.False(UI_TooltipHUD.instance.newFurnitureNotifcation.activeSelf);
+    }
 }
