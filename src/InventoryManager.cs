@@ -78,6 +78,15 @@ public class InventoryManager : ManagerSingleton<InventoryManager>
 		}
 	}
 
+	/// <summary>
+	/// The effect of that kind that something eaten has on the player now, or null.
+	/// </summary>
+	public HarvestedItem.PlayerEffect ActiveEffect(HarvestedItem.ItemConsumeEffect kind)
+	{
+		HarvestedItem.PlayerEffect e = playerEffectSlots[(int)kind];
+		return e == null || e.IsNull() ? null : e;
+	}
+
 	public static InventoryContainer PlayerInv()
 	{
 		return I().playerInventory;

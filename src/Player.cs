@@ -96,8 +96,8 @@ public class Player : ManagerSingleton<Player>
 	float Speed(bool sprint)
 	{
 		DataLibrary lib = DataLibrary.Get();
-		HarvestedItem.PlayerEffect boost = ManagerSingleton<InventoryManager>.I().playerEffectSlots[(int)HarvestedItem.ItemConsumeEffect.incRunSpeed];
-		float percent = boost == null || boost.IsNull() ? 0f : boost.value;
+		HarvestedItem.PlayerEffect boost = ManagerSingleton<InventoryManager>.I().ActiveEffect(HarvestedItem.ItemConsumeEffect.incRunSpeed);
+		float percent = boost == null ? 0f : boost.value;
 		return walkSpeed * (sprint && lib != null ? lib.sprintMultiplier : 1f) * (1f + percent / 100f);
 	}
 

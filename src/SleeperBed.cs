@@ -54,8 +54,7 @@ public class SleeperBed : MonoBehaviour, IInteractable
 	/// </summary>
 	static bool Sleepy()
 	{
-		HarvestedItem.PlayerEffect tea = ManagerSingleton<InventoryManager>.I().playerEffectSlots[(int)HarvestedItem.ItemConsumeEffect.sleepyTea];
-		return !NoSleepWindow() || (tea != null && !tea.IsNull());
+		return !NoSleepWindow() || ManagerSingleton<InventoryManager>.I().ActiveEffect(HarvestedItem.ItemConsumeEffect.sleepyTea) != null;
 	}
 
 	public bool CanBeInteractedWith()
