@@ -66,7 +66,8 @@ public class InventoryCell
 	}
 
 	/// <summary>
-	/// Takes a out of the stack; a stack taken down to nothing is emptied.
+	/// Takes a out of the stack; a stack taken down to nothing is emptied. Taken from the pockets, it comes to
+	/// RefreshHeldItem, as every change of the pockets does: the hotbar is redrawn and the hand lets go of what is gone.
 	/// </summary>
 	public void ConsumeAmt(int a)
 	{
@@ -74,6 +75,11 @@ public class InventoryCell
 		if (amt <= 0)
 		{
 			FullyDeplete();
+		}
+		InventoryManager im = InventoryManager.instance;
+		if (im != null && im.playerInventory != null && im.playerInventory.itms.Contains(this))
+		{
+			im.RefreshHeldItem(im.SelectedHotbarItem());
 		}
 	}
 
@@ -151,6 +157,5 @@ public class InventoryCell
 		}
 		food.Consumed();
 		ConsumeOne();
-		im.RefreshHeldItem(im.SelectedHotbarItem());
 	}
 }

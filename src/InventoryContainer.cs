@@ -247,10 +247,6 @@ public class InventoryContainer
 			c.ConsumeAmt(take);
 			taken += take;
 		}
-		if (isPlayerInventory && InventoryManager.HasInstance)
-		{
-			InventoryManager.instance.RefreshHeldItem(InventoryManager.instance.SelectedHotbarItem());
-		}
 		return taken;
 	}
 

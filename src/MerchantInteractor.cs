@@ -46,7 +46,6 @@ public class MerchantInteractor : MonoBehaviour, IInteractable
 		ManagerSingleton<Stats.Statistics>.I().LogAction(Stats.ActionType.moneyEarned, price);
 		ManagerSingleton<Stats.Statistics>.I().Log(Stats.ActionType.sellItem_specific, 1, held.template, 0);
 		held.ConsumeOne();
-		ManagerSingleton<InventoryManager>.I().RefreshHeldItem(held);
 	}
 
 	public string[] FetchHeaders()

@@ -147,7 +147,6 @@ public class TileObject_Farm
 		daysDry = 0;
 		recovering = false;
 		i.hotbarItem.ConsumeAmt(1);
-		ManagerSingleton<InventoryManager>.I().RefreshHeldItem(i.hotbarItem);
 		ManagerSingleton<Stats.Statistics>.I().Log(Stats.ActionType.plantedSeed_specific, 1, planted, (int)planted.associatedCrop);
 		tile.RefreshInteractor();
 	}

@@ -103,6 +103,5 @@ public class UI_NewReconstitooter : UI_Panel, IRecordInstance
 			return;
 		r.AddItem(cell.template, slurryPerCan);
 		cell.ConsumeOne();
-		ManagerSingleton<InventoryManager>.I().RefreshHeldItem(cell);
 	}
 }

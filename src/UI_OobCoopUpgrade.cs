@@ -58,7 +58,6 @@ public class UI_OobCoopUpgrade : UI_Panel, IRecordInstance
 			return;
 		}
 		this.recipe.ConsumeFromContainer(InventoryManager.PlayerInv());
-		ManagerSingleton<InventoryManager>.I().RefreshHeldItem(ManagerSingleton<InventoryManager>.I().SelectedHotbarItem());
 		if (this.action != null)
 		{
 			// Listeners run after payment and before closing.

@@ -303,7 +303,6 @@ namespace TileStuff
                 TileManager.I().TryToSpawnItemOnTile(this, i.hotbarItem.template as PlaceableItem,
                     WorldItemManager.I().nextPlacedItemRotation);
                 i.hotbarItem.ConsumeAmt(1);
-                InventoryManager.I().RefreshHeldItem(i.hotbarItem);
             }
         }
 
