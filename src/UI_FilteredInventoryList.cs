@@ -42,7 +42,6 @@ public class UI_FilteredInventoryList:UI_Panel,IRecordInstance{
 	public void Commit(){
 		// Throws if no action subscriber was added before Commit.
 		action(chosenCell, quantity);
-		InventoryManager.instance.RefreshHeldItem(InventoryManager.instance.SelectedHotbarItem());
 		BeginClose();
 	}
 	void SelectCell(int index, Transform root){
