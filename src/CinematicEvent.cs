@@ -79,6 +79,7 @@ public class CinematicEvent : MonoBehaviour
         CameraLerp.instance.ChangeTargetToPlayer();
         CameraLerp.instance.InstantSnapToState();
         ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.normal, 0f);
+        Player.instance.navMeshAgent.isStopped = false;
 
         // Destroys this object, which also stops any coroutines still running on it.
         Destroy(gameObject);

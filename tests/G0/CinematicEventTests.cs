@@ -55,6 +55,6 @@ public class CinematicEventTests : G0Test
 		Frames(11);
 		Assert.Equal(0f, gate.localEulerAngles.y, 1);
 		Frames(1);
-		Assert.Equal((GameManager.GameState.normal, true), (State, ev == null));
+		Assert.Equal((GameManager.GameState.normal, true, false), (State, ev == null, player.navMeshAgent.isStopped));
 	}
 }
