@@ -242,9 +242,9 @@ public class LocalizedGroup : ScriptableObject {
             if (it.type == DialogueGroup.NodeType.conversation || it.type == DialogueGroup.NodeType.endOfTree || it.type == DialogueGroup.NodeType.playerDialogue) {
                 LocalizedElement d = new LocalizedElement();
                 d.en = it.text;
-                // id uses the asset name, while srcId uses the stable reference UUID. The runtime
-                // lookup in LocalizedLibrary.Dialogue builds ids from the UUID form.
-                d.id = dg.name + ".node" + it.id;
+                // id and srcId use the stable reference UUID, the form the runtime lookup in
+                // LocalizedLibrary.Dialogue builds ids from.
+                d.id = dg.referenceUUID + ".node" + it.id;
                 d.srcId = dg.referenceUUID + ".node" + it.id;
                 addTo.Add(d);
             }
