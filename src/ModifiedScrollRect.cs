@@ -57,12 +57,12 @@ public class ModifiedScrollRect : ScrollRect
         viewportTop = viewportCorners[1].y;
         viewportBottom = viewportCorners[0].y;
 
-        // The viewport's localPosition is converted through Camera.main, and the resulting screen
-        // point becomes the content's anchored position.
-        Vector2 screenPoint = RectTransformUtility.WorldToScreenPoint(Camera.main, viewport.localPosition);
-        offsetDisplay = screenPoint;
+        // The content moves by as much as the selection sticks out above or below the viewport
+        // (a world distance, in the viewport's local units), so the selection stays in view.
+        float offset = Mathf.Max(0, selectedTop - viewportTop) + Mathf.Min(0, selectedBottom - viewportBottom);
+        offsetDisplay = new Vector2(0, offset / viewport.lossyScale.y);
         Debug.Log(viewport.anchoredPosition);
-        SetContentAnchoredPosition(screenPoint);
+        SetContentAnchoredPosition(content.anchoredPosition - offsetDisplay);
         UpdateBounds();
     }
 }

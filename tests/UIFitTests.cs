@@ -61,14 +61,16 @@ public class UIFitTests : EngineTest
     }
 
     [Fact]
-    public void ModifiedScrollRect_MovesItsContent_OnlyWhenTheSelectionIsInsideIt()
+    public void ModifiedScrollRect_ScrollsOnlyASelectionInsideIt_IntoView()
     {
         var events = new GameObject("events").AddComponent<EventSystem>();
         var scroll = Rect("scroll", null).gameObject.AddComponent<ModifiedScrollRect>();
+        scroll.transform.localScale = Vector3.one * 2;
         scroll.viewport = Rect("viewport", scroll.transform);
-        scroll.viewport.localPosition = new Vector3(30, 40, 0);
+        scroll.viewport.sizeDelta = new Vector2(200, 100);
         scroll.content = Rect("content", scroll.viewport);
         var item = Rect("item", scroll.content);
+        (item.anchoredPosition, item.sizeDelta) = (new Vector2(0, -120), new Vector2(100, 40));
         var outside = Rect("outside", null);
 
         events.SetSelectedGameObject(outside.gameObject);
@@ -77,7 +79,8 @@ public class UIFitTests : EngineTest
 
         events.SetSelectedGameObject(item.gameObject);
         EngineLoop.Step(0.1f);
-        Assert.Equal(new Vector2(30, 40), scroll.content.anchoredPosition);
-        Assert.Equal(new Vector2(30, 40), scroll.offsetDisplay);
+        Assert.Equal(new Vector2(0, 90), scroll.content.anchoredPosition);
+        EngineLoop.Step(0.1f);
+        Assert.Equal(new Vector2(0, 90), scroll.content.anchoredPosition);
     }
 }
