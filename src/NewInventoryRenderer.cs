@@ -63,6 +63,8 @@ public class NewInventoryRenderer : MonoBehaviour
   private static readonly Color heldIconColor = new Color(0.34f, 0.34f, 0.34f, 0.25f);
   private static readonly Color defaultColor = new Color(1, 1, 1, 1);
   public static InventoryCell gummyCell;
+  // The money the gummies cell last matched.
+  static int gummyMoney;
 
   public void GridLayout_PLayerInv(bool incGummies)
   {
@@ -144,9 +146,13 @@ public class NewInventoryRenderer : MonoBehaviour
       gummyCell.template = FullItemLibrary.Get().GetItem("gummiesitem");
       gummyCell.amt = ManagerSingleton<InventoryManager>.I().money;
     }
-    // This writes the cell amount back to money on every call, so edits to gummyCell.amt become
-    // the player's money balance.
-    ManagerSingleton<InventoryManager>.I().money = gummyCell.amt;
+    // Money changed elsewhere since the last call is taken into the cell; otherwise the cell
+    // amount is written back to money, so edits to gummyCell.amt become the player's money balance.
+    if (ManagerSingleton<InventoryManager>.I().money != gummyMoney)
+    {
+      gummyCell.amt = ManagerSingleton<InventoryManager>.I().money;
+    }
+    ManagerSingleton<InventoryManager>.I().money = gummyMoney = gummyCell.amt;
     return gummyCell;
   }
   public static void RenderCell(InventoryCell cell, Transform root, bool isGummyCell = false, string tooltip = "transfer")

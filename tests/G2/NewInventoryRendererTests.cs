@@ -20,6 +20,9 @@ public class NewInventoryRendererTests : G2Test
 		Equal("2", c[0].GetComponentInChildren<TMP_Text>(true).text);
 		Same(Item("Caroot").Sprite, c[0].transform.Find("btn/icon").GetComponent<Image>().sprite);
 		Equal("250 Gummies", UI_Inventory.instance.moneyText.text);
+		IM.money = 400;
+		UI_Inventory.RefreshIfInstanced();
+		Equal(400, IM.money);
 		Click(c[0]);
 		Same(Inv().itms[0], UI_DepositTest.heldCell);
 		Equal(0.25f, r.lbh.uiList.items[0].transform.Find("btn/icon").GetComponent<Image>().color.a);
