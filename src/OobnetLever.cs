@@ -72,12 +72,12 @@ public class OobnetLever : MonoBehaviour, IInteractable
     }
 
     /// <summary>
-    /// The handle angle is the on/off state: +50 means on, and -50 wraps to 310, which also reads
-    /// as greater than 0 in Unity's 0 to 360 range.
+    /// The handle angle is the on/off state: +50 means on, and -50 wraps to 310 in Unity's 0 to 360
+    /// range, so only angles below 180 read as on.
     /// </summary>
     internal bool isFlipped()
     {
-        return handle.localEulerAngles.x > 0;
+        return handle.localEulerAngles.x > 0 && handle.localEulerAngles.x < 180;
     }
 
     public void AnimateOn()

@@ -29,7 +29,9 @@ public class OobnetLeverTests : G2Test
 	public void AwakeShowsTheSavedState()
 	{
 		OobnetSignal.TurnOn(Tower.tippyTop);
-		Equal(50f, Lever(Tower.tippyTop).handle.localEulerAngles.x, 2);
-		Equal(310f, Lever(Tower.nullwhere).handle.localEulerAngles.x, 2);
+		OobnetLever on = Lever(Tower.tippyTop), off = Lever(Tower.nullwhere);
+		Equal(50f, on.handle.localEulerAngles.x, 2);
+		Equal(310f, off.handle.localEulerAngles.x, 2);
+		Equal((true, false), ((bool)Call(on, "isFlipped"), (bool)Call(off, "isFlipped")));
 	}
 }
