@@ -279,13 +279,13 @@ public class PlaceableItem : CollectableItem
 	}
 
 	/// <summary>
-	/// True only for furniture placed on the wall layer.
+	/// True only for furniture tagged as a container.
 	/// </summary>
 	public bool IsContainer()
 	{
 		if (IsFurniture())
 		{
-			return layer == PlaceableLayer.wall;
+			return IsTaggedAs(ItemTag.container);
 		}
 		return false;
 	}

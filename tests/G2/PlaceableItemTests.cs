@@ -10,6 +10,7 @@ public class PlaceableItemTests : G2Test
 		var chest = Item<PlaceableItem>("Chest");
 		Equal(new[] { 40, 20, 4 }, new[] { chest.BuyPrice(), chest.BuyPrice(true), chest.ContainerColumns() });
 		Equal("A container for <color=#76b532>12</color> items.", chest.GetDescription());
+		Equal((true, false), (chest.IsContainer(), Item<PlaceableItem>("lamp").IsContainer()));
 	}
 
 	[Fact]
