@@ -192,8 +192,9 @@ public class DeveloperSettings : ScriptableObject
 	public bool disableLookAtInteractables;
 	/// <summary>
 	/// Order matters here: the UI toggle and the first two assignments read the old flag, and the
-	/// last line reads the flipped one. Turning mass mode on hides the UI, turns off highlighting
-	/// and clearsight, and turns off disableLookAtInteractables.
+	/// last line reads the flipped one. Turning mass mode on shows the UI, turns highlighting and
+	/// clearsight on and disableLookAtInteractables off; turning it off hides and turns off all of
+	/// them, the state that the alt free camera keeps (InputController.BeginAFC).
 	/// </summary>
 	public void BulkDevTools ()
 	{
