@@ -95,7 +95,7 @@ public class HoldButton : Button
             if (controller.ConfirmBtnUp(player))
             {
                 // A release that ends a completed hold skips onClick and clears the flag instead.
-                if (!finishedHold)
+                if (!finishedHold && this.IsInteractable() && this.IsActive())
                 {
                     onClick.Invoke();
                 }
@@ -114,7 +114,7 @@ public class HoldButton : Button
 
             // Holding counts only when onHeldClick has persistent (inspector) listeners. Listeners
             // added in code do not enable it.
-            if (selectionDown && onHeldClick.GetPersistentEventCount() > 0)
+            if (selectionDown && onHeldClick.GetPersistentEventCount() > 0 && this.IsInteractable())
             {
                 selectionTimer += Time.unscaledDeltaTime;
 

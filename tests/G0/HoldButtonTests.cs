@@ -32,4 +32,18 @@ public class HoldButtonTests : G0Test
 		Frames(40, 0.05f);
 		Assert.False(Directory.Exists(folder));
 	}
+
+	[Fact]
+	public void ConfirmOnTheYesOfADialogClosingOnCancel_RunsNotItsAction()
+	{
+		Playing();
+		UIManager.I().GetPanel<UI_ConfirmationDialog>().Init("Till the crop?");
+		int yes = 0;
+		UI_ConfirmationDialog.instance.action += () => yes++;
+		Frames(10, 0.05f);
+		EventSystem.current.SetSelectedGameObject(GameObject.Find("UIManager/UI/UI_ConfirmationDialog/box/yuh"));
+		Press("Cancel");
+		Press("Select");
+		Assert.Equal((0, true), (yes, UI_ConfirmationDialog.ClosedOrClosing()));
+	}
 }
