@@ -236,15 +236,14 @@ public class UI_QuickRegionChange : UI_Panel, IRecordInstance
 
 	void NoGo(TutorialTextObject v)
     {
-		
+		// Stopping every coroutine first cancels a previous message's 10-second timer so it can't
+		// end the new one early.
+		this.StopAllCoroutines();
 		StartCoroutine(NoGo_R(v));
     }
 
 	IEnumerator NoGo_R(TutorialTextObject v)
 	{
-		// Stopping every coroutine first cancels a previous message's 10-second timer so it can't
-		// end the new one early.
-		this.StopAllCoroutines();
 		v.ShowIfNotShowing();
 		yield return new WaitForSecondsRealtime(10f);
 		TutorialTextLibrary.Get().End();

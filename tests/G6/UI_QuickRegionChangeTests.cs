@@ -13,6 +13,9 @@ public class UI_QuickRegionChangeTests : G6Test
 		True(Greyed(0) && Greyed(4) && !Greyed(5) && IsOpen<UI_GenericModal>());
 		Pick(panel.lbh, 0);
 		Equal("Build the town's Oobnet tower first!", UI_TutorializedText.instance.text.text);
+		Frames(101);
+		False(IsOpen<UI_TutorializedText>());
+		Pick(panel.lbh, 0);
 		Pick(panel.lbh, 5);
 		True(panel.closing && !IsOpen<UI_TutorializedText>());
 	}
