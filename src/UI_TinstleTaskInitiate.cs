@@ -166,11 +166,12 @@ public class UI_TinstleTaskInitiate : UI_Panel, IRecordInstance
             ServiceSingleton<GameManager>.I().GoToNormalState();
         }
 
-        // The action runs only after a confirmed Yes; cancel closes without it.
+        // The action runs only after a confirmed Yes; cancel closes without it and runs cancelAction.
         if (didYes)
         {
             if (action != null) action();
         }
+        else if (cancelAction != null) cancelAction();
     }
 
     public void Update()

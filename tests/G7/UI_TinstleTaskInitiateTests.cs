@@ -5,7 +5,7 @@ using static Xunit.Assert;
 
 public class UI_TinstleTaskInitiateTests : G7Test
 {
-	int started;
+	int started, cancelled;
 
 	UI_TinstleTaskInitiate Prompt()
 	{
@@ -35,8 +35,9 @@ public class UI_TinstleTaskInitiateTests : G7Test
 		prompt.action += () => started += 10;
 		prompt.Init(TownProjectTag.houseFixUp0, player.transform);
 		prompt.action += () => started++;
+		prompt.cancelAction += () => cancelled++;
 		Tap(prompt, "buttons/yes");
-		True(prompt.closing && started == 1 && GameManager.I().InNormalState());
+		True(prompt.closing && started == 1 && cancelled == 0 && GameManager.I().InNormalState());
 		Equal("Default", CameraLerp.instance.cameraSetting.name);
 	}
 
@@ -47,12 +48,13 @@ public class UI_TinstleTaskInitiateTests : G7Test
 		GameManager.I().TransitionState(GameManager.GameState.dialogue);
 		prompt.Init_NoCam(TownProjectTag.scanner);
 		prompt.action += () => started++;
+		prompt.cancelAction += () => cancelled++;
 		StartsWith("Requires player level 2", prompt.requirementContianer.text);
 		Tap(prompt, "buttons/yes");
 		Equal("You can't do this task yet!", Error());
 		False(prompt.closing);
 		Press("Cancel");
-		True(prompt.closing && started == 0);
+		True(prompt.closing && started == 0 && cancelled == 1);
 		Equal(GameManager.GameState.dialogue, GameManager.I().currentState);
 	}
 }
