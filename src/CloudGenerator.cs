@@ -14,7 +14,7 @@ public class CloudGenerator : MonoBehaviour
     public NumberLibrary.MinMax radius = new NumberLibrary.MinMax(400, 600);
     public NumberLibrary.MinMax size = new NumberLibrary.MinMax(10, 15);
 
-    public AnimationCurve cloudCoverageCurve = AnimationCurve.Linear(0, 1, 0, 1);
+    public AnimationCurve cloudCoverageCurve = AnimationCurve.Linear(0, 0, 1, 1);
     public float heightMultiplier = 0.4f;
     public float squashAllAsGroupMultiplier = 1;
     public bool guiHidden;

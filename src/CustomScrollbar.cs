@@ -183,7 +183,7 @@ public class CustomScrollbar : MonoBehaviour, IPointerDownHandler, IDragHandler,
         float maxWidth = bar.rect.width / 2;
         if (Mathf.Abs(offset.x) <= maxWidth)
         {
-            if (offset.y >= -bar.rect.height)
+            if (offset.y >= -bar.rect.height && offset.y <= 0)
             {
                 draggingBar = true;
                 barTopOffset = offset.y;

@@ -115,7 +115,7 @@ public class TextLibrary : ScriptableObject {
 	}
 
 	public static string ClubhouseName(Clubhouse ch, bool richText) {
-		string text = "<color=[color]>[n]</color>";
+		string text = richText ? "<color=[color]>[n]</color>" : "[n]";
 		// Indexed by the Clubhouse enum value, so this array must stay in the same order as the
 		// enum; index 0 is for none.
 		string[] array = new string[] {
