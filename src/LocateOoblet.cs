@@ -103,6 +103,8 @@ public class LocateOoblet : MonoBehaviour, IInteractable{
             StartCoroutine(SpawnOobletOnceOffscreen());
         }
         else if (str == "findOob_" + spotId) {
+            if (spawnedOob != null)
+                return;
             StartCoroutine(SpawnOobletOnceOffscreen());
         }
     }
@@ -156,7 +158,7 @@ public class LocateOoblet : MonoBehaviour, IInteractable{
                 oobStats = getOobletNPCInfo.ooblets[index].GetStats();
             }
         }
-        else
+        else if (oobStats != null)
             oobStats = oobStats.Clone();
 
         if (oobStats == null) {
@@ -201,7 +203,7 @@ public class LocateOoblet : MonoBehaviour, IInteractable{
         if (spawnedOob && spawnedOob.activeSelf) {
             spawnedOob.GetComponent<OobletController>().PoofDestroy();
             spawnedOob = null;
-            particleObj.SetActive(false);
+            Destroy(particleObj);
             GetComponent<Interactable>().disabled = true;
         }
         ManagerSingleton<QuestManager>.I().usedFindSpots.Remove(spotId);
@@ -245,7 +247,7 @@ public class LocateOoblet : MonoBehaviour, IInteractable{
         //ooblet setup
         spawnedOob.SetActive(false);
         spawnedOob = null;
-        particleObj.SetActive(false);
+        Destroy(particleObj);
         if (!wildlandsSpawnSpot)
             ManagerSingleton<OobletManager>.I().InstanceGuestOobletAtPlayer(oobStats, getOobletNPCInfo.npc.ToString());
         else
