@@ -12,6 +12,7 @@ public class UI_ErrorTip : UI_Panel, IRecordInstance
     public static UI_ErrorTip instance;
 
     public ContainedText textContainer;
+    Coroutine endRoutine;
 
     public static TextObject notEnoughEnergy;
     public static TextObject cantAffordThis;
@@ -150,9 +151,10 @@ public class UI_ErrorTip : UI_Panel, IRecordInstance
             ShortSentence();
         }
         textContainer.SetText(msg);
-        // Each call starts a new timer without stopping the previous one. An earlier, shorter
-        // timer can therefore close a tip that was re-initialised.
-        StartCoroutine(EndRoutine(overrideTimeoutInSeconds == -1 ? 0.75f : overrideTimeoutInSeconds));
+        // Each call stops the previous timer, so a re-initialised tip gets its own full timeout.
+        if (endRoutine != null)
+            StopCoroutine(endRoutine);
+        endRoutine = StartCoroutine(EndRoutine(overrideTimeoutInSeconds == -1 ? 0.75f : overrideTimeoutInSeconds));
     }
 
     IEnumerator EndRoutine(float timeOut)

@@ -44,6 +44,7 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 	{
 		UnblockInteractions();
 		savesLbh.Reset();
+		selectedSave = -1;
 		// With no saves, the list stays empty after the reset.
 		if (!OobSave.OobletsTOC.HasSaves())
 		{
