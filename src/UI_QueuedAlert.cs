@@ -92,6 +92,7 @@ public class UI_QueuedAlert : UI_Panel, IRecordInstance
 		if(!ShouldAlert())
 		{
 			BeginClose();
+			return;
 		}
 
 		// Only one alert plays at a time; the next begins after the routine clears alerting.
