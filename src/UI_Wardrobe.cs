@@ -213,7 +213,8 @@ public class UI_Wardrobe : UI_Panel, IRecordInstance
 		}
 
 		WearItem(wardrobe[index]);
-		Stats.Statistics.I().LogAction(Stats.ActionType.changeClothing, 1);
+		if (InventoryManager.I().wornItems.Contains(wardrobe[index]))
+			Stats.Statistics.I().LogAction(Stats.ActionType.changeClothing, 1);
 	}
 
     public void SubmitWornItem(int index, Transform root)
