@@ -70,8 +70,8 @@ public class LanderBalloon : MonoBehaviour, IInteractable, IStandHelper
     {
         var addr = "Assets/Data/Libraries/UICollections/collection13.asset";
         ServiceLocator.TryGetService(out SceneService sceneService);
-        // The handle is kept in uiHandle so DepartViaBalloon can release it.
-        uiHandle = sceneService.LoadAsset<UICollection>(addr); //passively keep that loaded in
+        // The handle is kept in uiHandle so DepartViaBalloon can release it; a later use reuses it.
+        if (!uiHandle.IsValid()) uiHandle = sceneService.LoadAsset<UICollection>(addr); //passively keep that loaded in
         var call = FindObjectOfType<HotAirBalloonCaller>();
         // The asset loads while everyone boards. The wait on the handle comes after, so the panel
         // only opens once both are done.

@@ -13,6 +13,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         public object Result { get; }
         public AsyncOperationStatus Status { get; }
         public bool IsDone { get { return Status != AsyncOperationStatus.None; } }
+        public bool IsValid() { return Status != AsyncOperationStatus.None; }
 
         object IEnumerator.Current { get { return null; } }
         bool IEnumerator.MoveNext() { return false; }
