@@ -24,6 +24,10 @@ public class UI_QuestPanel : UI_Panel, IRecordInstance
 
 	public void Update()
 	{
+		if (closing)
+			return;
+		if (ManagerSingleton<UIManager>.I().highestModal != this)
+			return;
 		InputController.GetInputObjects(out InputController i, out Rewired.Player p);
 		if (i.CancelBtn(p))
 		{
