@@ -342,8 +342,8 @@ public class UI_Wildlands : UI_Panel, IRecordInstance
         }
         catch (System.Exception e)
         {
-            // chall may be null on this path, so building this message can throw again.
-            DebugGUI.OobletsException("Challenge exception : " + chall.wildlandsChallengeType.ToString() + " \n " + e.Message, e);
+            // chall may be null on this path; the message then names no challenge type.
+            DebugGUI.OobletsException("Challenge exception : " + chall?.wildlandsChallengeType.ToString() + " \n " + e.Message, e);
         }
 
 
