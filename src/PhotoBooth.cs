@@ -321,7 +321,9 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 	{
 		// Halves the 1440x1600 saveable capture to 720x800 before writing; uuidForThisImage is
 		// whichever shot was taken last.
-		DownloadPhoto(uuidForThisImage, ResizeTexture(downloadable, ImageFilterMode.Average, 0.5f));
+		Texture2D resized = ResizeTexture(downloadable, ImageFilterMode.Average, 0.5f);
+		DownloadPhoto(uuidForThisImage, resized);
+		UnityEngine.Object.Destroy(resized);
 	}
 
 	public static void DownloadPhoto(string uuid, Texture2D texture)
