@@ -26,9 +26,7 @@ public class UI_QuestOnlyHUD : UI_Panel, IRecordInstance
 		if (show)
 		{
 			ManagerSingleton<UIManager>.I().SlideSection(hudQuests.transform.parent, hudQuests_offScreen, hudQuests_onScreen, show, 0.5f);
-			// Showing always switches the section to newest-only, whatever onlyShowNewest was
-			// passed.
-			hudQuests.onlyShowNewest = true;
+			hudQuests.onlyShowNewest = onlyShowNewest;
 		}
 		else
 		{

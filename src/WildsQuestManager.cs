@@ -53,9 +53,9 @@ public class WildsQuestManager : MonoBehaviour
             }
 
             shuffledPlants = availablePlants.OrderBy(x => rng.Next()).ToArray();
-            // Only the first targetAmount shuffled plants are wilted, leaving out indexes already
-            // done; with fewer plants than the target this goes out of range.
-            for (int i = 0; i < gottenQuest.targetAmount; i++)
+            // Only the first targetAmount shuffled plants are wilted (all of them when there are
+            // fewer), leaving out indexes already done.
+            for (int i = 0; i < gottenQuest.targetAmount && i < shuffledPlants.Length; i++)
             {
                 if (gottenQuest.completedIndexes==null||!gottenQuest.completedIndexes.Contains(i)) shuffledPlants[i].SetWilted(this);
             }

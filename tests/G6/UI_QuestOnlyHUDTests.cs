@@ -14,7 +14,7 @@ public class UI_QuestOnlyHUDTests : G6Test
 		Frames(1);
 		Equal(hud.hudQuests_offScreen.position, block.position);
 		Equal(2, hud.hudQuests.lbh.uiList.items.Length);
-		hud.QuestShow(true, false);
+		hud.QuestShow(true, true);
 		Frames(6);
 		Equal(hud.hudQuests_onScreen.position, block.position);
 		Equal(("Mail for the Mayor", "Pick up the letter"), (Str(Row(hud.hudQuests.lbh, 0), "questName"), Str(Row(hud.hudQuests.lbh, 0), "questStep")));
