@@ -144,6 +144,7 @@ public class Scroller : MonoBehaviour
 				float distance = ES().currentSelectedGameObject.transform.position.x - maxPosition.position.x;
 				distance /= (cvs.scaleFactor * 0.01f);
 				distance = Mathf.Round(distance / cellSize) * cellSize; //round to closest cell
+				if (distance == 0) distance = cellSize; //rounding sometimes makes this 0, which can throw the scroller out of bounds.
 				StartCoroutine(BeginScroll(distance));
 			}
 
@@ -153,6 +154,7 @@ public class Scroller : MonoBehaviour
 				float distance = ES().currentSelectedGameObject.transform.position.x - minPosition.position.x;
 				distance /= (cvs.scaleFactor * 0.01f);
 				distance = Mathf.Round(distance / cellSize) * cellSize; //round to closest cell
+				if (distance == 0) distance = -cellSize; //rounding sometimes makes this 0, which can throw the scroller out of bounds.
 				StartCoroutine(BeginScroll(distance));
 			}
 		}
