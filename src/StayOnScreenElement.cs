@@ -38,6 +38,7 @@ public class StayOnScreenElement : MonoBehaviour
 
     public void UpdatePositionUICam(Vector3 worldPos)
     {
+        targetPos = worldPos;
         UpdatePosition(worldPos, ManagerSingleton<UIManager>.instance.UICam());
     }
 
@@ -57,8 +58,8 @@ public class StayOnScreenElement : MonoBehaviour
     {
         if (autoUpdate)
         {
-            // Auto-update follows the position captured in Awake, so it stays still unless
-            // targetPos is set again.
+            // Auto-update follows the last position given to UpdatePositionUICam, at first the
+            // one captured in Awake.
             UpdatePositionUICam(targetPos);
         }
     }
