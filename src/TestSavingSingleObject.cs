@@ -191,7 +191,7 @@ public class TestSavingSingleObject : ScriptableObject {
         /// <summary>
         /// Decides the type of the field in the save class. References are stored as strings, and
         /// saved objects and enums as ints. A value list is stored as an array, but a value array
-        /// falls through and keeps its original type.
+        /// falls through and keeps its original type, written with "." for nested classes.
         /// </summary>
         public string GetSavedTypeString() { 
             if (holderType == HolderType.single) {
@@ -222,7 +222,7 @@ public class TestSavingSingleObject : ScriptableObject {
                     return "int[]";
                 }
             }
-            return type;
+            return type.Replace("+",".");
         }
         public string GetActualTypeString() {
             // type comes from Type.ToString(), so a list reads

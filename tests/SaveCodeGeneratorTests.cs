@@ -3,10 +3,10 @@ using Xunit;
 
 public class SaveCodeGeneratorTests : EngineTest
 {
-    static TestSavingSingleObject Generator(string classType)
+    static TestSavingSingleObject Generator(string classType, string className = "PlayerBuildingDecor")
     {
         var generator = ScriptableObject.CreateInstance<TestSavingSingleObject>();
-        generator.className = "PlayerBuildingDecor";
+        generator.className = className;
         generator.classType = classType;
         generator.saveTemplate = Resources.Load<TextAsset>("Tests/SaveTemplate");
         generator.Lookup(false);
@@ -50,5 +50,16 @@ public class SaveCodeGeneratorTests : EngineTest
         Assert.False(generator.GetField("visualName").doSave);
         Assert.Equal(9, generator.fields.Length);
         Assert.Equal("new PlayerBuildingDecor();", generator.CreateCreate());
+    }
+
+    [Fact]
+    public void CreateDeclarations_WritesAValueArrayOfANestedClass_AsCSharp()
+    {
+        var generator = Generator("scriptableObject", "ShopPack");
+        var items = generator.GetField("items");
+        items.doSave = true;
+        items.holderType = TestSavingSingleObject.SaveFieldHelper.HolderType.array;
+
+        Assert.Contains("public ShopInventory.ShopItem[] items;\n", generator.CreateDeclarations());
     }
 }
