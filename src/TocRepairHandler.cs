@@ -131,8 +131,8 @@ public class TocRepairHandler : MonoBehaviour
             }
 
             newest = mostRecentDate % ServiceLocator.GetService<ServiceManager>().GetNumberOfSavesPerSlot();
-            // If no data has a readable meta entry, indexOfNewest stays -1 and this lookup throws.
-            newestData = datas[indexOfNewest];
+            // If no data has a readable meta entry, indexOfNewest stays -1 and there is no newest data.
+            newestData = indexOfNewest < 0 ? null : datas[indexOfNewest];
         }
     }
     internal static TocRepairHandler I()
@@ -180,7 +180,9 @@ public class TocRepairHandler : MonoBehaviour
         for (int i = 0; i < tocRepairer.saveFiles.Count; i++)
         {
             tocRepairer.saveFiles[i].GetNewest();
-            toc.saveGames.Add(tocRepairer.saveFiles[i].GenerateTocEntry());
+            // A game with no save that has a readable meta entry has no save to point to, so it is left out.
+            if (tocRepairer.saveFiles[i].newestData != null)
+                toc.saveGames.Add(tocRepairer.saveFiles[i].GenerateTocEntry());
         }
 
         // The rebuilt index replaces the held one and is marked loaded before it is written to
@@ -193,18 +195,26 @@ public class TocRepairHandler : MonoBehaviour
 
     public void RepairToc_ProcessDirectories(string[] directories)
     {
-        repairToc_collectionDone = false;
+        // With no directories there is nothing to wait for.
+        repairToc_collectionDone = directories.Length == 0;
 
         //PROCESS EACH DIRECTORY
         for (int i = 0; i < directories.Length; i++)
         {
             //foreach directory, look for all autoSaves
             var directory = directories[i];
+            int directoryIndex = i;
             ServiceLocator.GetService<ServiceManager>().GetFiles(directory, (pathsToIndividualAutoSaves) =>
             {
+                // A last directory without files has no load to set the done flag.
+                if (directoryIndex == directories.Length - 1 && pathsToIndividualAutoSaves.Length == 0)
+                {
+                    repairToc_collectionDone = true;
+                }
                 for (int autoSaveIndex = 0; autoSaveIndex < pathsToIndividualAutoSaves.Length; autoSaveIndex++)
                 {
                     string pathToIndividualAutoSave = pathsToIndividualAutoSaves[autoSaveIndex];
+                    int fileIndex = autoSaveIndex;
                     ServiceLocator.GetService<ServiceManager>().LoadFileAsync(pathToIndividualAutoSave, (result, content) =>
                     {
                         if (result == SoldeNix.PlatformServices.StorageResult.Success)
@@ -220,9 +230,9 @@ public class TocRepairHandler : MonoBehaviour
                         }
 
                         // The done flag is set by whichever callback has the last file of the last
-                        // directory; this leans on the loop counters still matching that case when
-                        // the callback runs.
-                        if(i == directories.Length-1 && autoSaveIndex == pathsToIndividualAutoSaves.Length-1)//if it's the last one of the last file
+                        // directory; the loop counters are copied, as the callback may run after the
+                        // loops have moved on.
+                        if(directoryIndex == directories.Length-1 && fileIndex == pathsToIndividualAutoSaves.Length-1)//if it's the last one of the last file
                         {
                             repairToc_collectionDone = true;
 

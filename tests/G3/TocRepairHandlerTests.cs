@@ -31,6 +31,34 @@ public class TocRepairHandlerTests : G3Test
 		Assert.Equal("GameLoader", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
+	void Repaired()
+	{
+		TocRepairHandler.AskRepair();
+		UI_ConfirmationDialog.instance.Yes();
+		Frames(42);
+		Assert.Equal("GameLoader", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void Yes_WithNoSaveFolders_WritesAnEmptyIndex_AndRestarts()
+	{
+		Repaired();
+		Assert.Empty(OobletsTOCHolder.I().toc.saveGames);
+	}
+
+	// A game whose only save has no meta entry is left out; an empty folder comes last.
+	[Fact]
+	public void Yes_WithAGameWithoutMeta_AndAnEmptyFolderLast_RebuildsTheRest_AndRestarts()
+	{
+		Write("gameA/0.sav", 11, 7);
+		Write("gameB/0.sav");
+		File.WriteAllText(Path.Combine(dataDir, "SaveData/gameB/0.sav"), "{}");
+		Directory.CreateDirectory(Path.Combine(dataDir, "SaveData/gameC"));
+		Repaired();
+		var games = OobletsTOCHolder.I().toc.saveGames;
+		Assert.Equal((1, "gameA", 1), (games.Count, games[0].gameName, games[0].latestSave));
+	}
+
 	[Fact]
 	public void No_ReopensTheLoadScreen()
 	{
