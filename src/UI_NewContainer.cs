@@ -296,10 +296,10 @@ public class UI_NewContainer : UI_Panel, IRecordInstance {
 		// Quick transfer does nothing while an item is held, so the held stack and a quick move
 		// can't both act at once.
 		if (UI_DepositTest.heldCell == null) {
-			// The full-container message shows only for a transferable, non-empty item, so empty
-			// slots and fixed items fail silently.
+			// The full message (the pockets' or the container's, whichever is the target) shows only
+			// for a transferable, non-empty item, so empty slots and fixed items fail silently.
 			if (!UI_DepositTest.TryTransfer(c, otherContainer) && !c.IsEmpty() && c.template.canBeTransferedToOtherInventory) {
-				ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(containerFull.ToString(), -1, false, true);
+				ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init((otherContainer == Inv() ? UI_Processor.fullPockets : containerFull).ToString(), -1, false, true);
 			}
 			Refresh();
 		}
