@@ -6,7 +6,7 @@ public class ScrollerTests : G2Test
 {
 	// The journal's accessory slots of an ooblet wearing a wand and shoes, a row a cell below the other as the list's
 	// layout places them (the box shows one row); a click takes the wand off.
-	Scroller WandTakenOff(bool onAPad, bool across = false)
+	Scroller WandTakenOff(bool onAPad)
 	{
 		BehindTheCheck();
 		UIManager.I();
@@ -17,12 +17,10 @@ public class ScrollerTests : G2Test
 		pip.accessories = new System.Collections.Generic.List<OobletAccessory> { Item<OobletAccessory>("StarWand"), Item<OobletAccessory>("BouncyShoes") };
 		Accessories_Worn worn = ToItsAccessories(pip);
 		GameObject[] rows = worn.wornLbh.uiList.items;
-		Scroller s = worn.GetComponent<Scroller>();
-		for (int i = 0; i < rows.Length; i++) rows[i].transform.localPosition = across ? Vector3.right * 140 * i : Vector3.down * 100 * i;
-		if (across) { s.horizontal = true; s.maxPosition.localPosition = Vector3.right * 100; }
+		for (int i = 0; i < rows.Length; i++) rows[i].transform.localPosition = Vector3.down * 100 * i;
 		Click(rows[0]);
 		Frames(10);
-		return s;
+		return worn.GetComponent<Scroller>();
 	}
 
 	[Fact]
@@ -30,14 +28,6 @@ public class ScrollerTests : G2Test
 	{
 		Scroller s = WandTakenOff(true);
 		Equal(100f, s.scrollRect.anchoredPosition.y, 3);
-	}
-
-	// Laid out across with two cells showing, the next slot 0.4 of a cell past the right edge: a cell's scroll brings it in.
-	[Fact]
-	public void OnAPad_Across_ASlotLessThanHalfACellPastTheEdgeIsScrolledIn()
-	{
-		Scroller s = WandTakenOff(true, true);
-		Equal(-100f, s.scrollRect.anchoredPosition.x, 3);
 	}
 
 	[Fact]

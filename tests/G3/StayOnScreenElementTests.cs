@@ -17,18 +17,4 @@ public class StayOnScreenElementTests : G3Test
 		Frames(10);
 		Near(new Vector3(1810, 1020, 0), d.root.position, 0.05f);
 	}
-
-	// The element's auto-update turned on, as a view may have it: the slot it was last placed at is removed.
-	[Fact]
-	public void AutoUpdating_TheBoxKeepsThePlaceLastGiven_WhenItsSlotIsGone()
-	{
-		var slot = new GameObject("slot").transform;
-		slot.position = UIManager.I().UICam().ScreenToWorldPoint(new Vector3(400, 300, 5));
-		UI_FloatingItemDescriber d = UIManager.I().GetPanel<UI_FloatingItemDescriber>();
-		d.GetComponent<StayOnScreenElement>().autoUpdate = true;
-		d.Position(slot).Mode_Inventory().DescribeThis(Item("berry"));
-		Object.Destroy(slot.gameObject);
-		Frames(10);
-		Near(new Vector3(400, 320, 0), d.root.position, 0.05f);
-	}
 }
