@@ -133,6 +133,25 @@ public abstract class GameTest : EngineTest, System.IDisposable
         return thing;
     }
 
+    /// <summary>A game in play whose player has a baby mossbun following.</summary>
+    protected static OobletStats InPlayWithAFollowingMossbun()
+    {
+        InPlay();
+        Playing();
+        return OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+    }
+
+    /// <summary>A piece of furniture just ahead of the player, placed in that scene as the player places it, and shown.</summary>
+    protected static TileStuff.TileObject_Furniture FurnitureAhead(string item, SceneTag scene)
+    {
+        Transform me = Player.instance.transform;
+        var furniture = new TileStuff.TileObject_Furniture((PlaceableItem)Item(item), scene, me.position + me.forward * 1.5f, 0);
+        furniture.isAssignedTo = true;
+        furniture.Render();
+        Frames(2, 0.05f);
+        return furniture;
+    }
+
     /// <summary>A pointer click (down, up, click) on the active object at that path, then a moment for it to take effect.</summary>
     protected static void Click(string path, int frames = 20)
     {

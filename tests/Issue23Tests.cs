@@ -139,10 +139,7 @@ public class Issue23Tests : GameTest
         soup.Unlock();
         Pockets.Add(Item("Caroot"), 4);
         Pockets.Add(Item("Clothplant"), 1);
-        var hotplate = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Hotplate"), SceneTag.playerHouse, Me.transform.position + Me.transform.forward * 1.5f, 0);
-        hotplate.isAssignedTo = true;
-        hotplate.Render();
-        Frames(2, 0.05f);
+        FurnitureAhead("Hotplate", SceneTag.playerHouse);
         Use();
         var recipes = Opened<UI_Processor>().recipes.uiList.items;
         Transform row = Single(recipes).transform;

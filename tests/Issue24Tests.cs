@@ -270,9 +270,7 @@ public class Issue24Tests : GameTest
     public void AnOobletAtHome_IsAboutTheFarm_AskedToFollow_JoinsThePlayer_AndGoesWhereTheyGo()
     {
         Random.InitState(4); // where the home buddy wanders
-        InPlay();
-        Playing();
-        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        OobletStats mossbun = InPlayWithAFollowingMossbun();
         OobletManager.I().OobletGoToHomeLocation(mossbun);
         GoTo(SceneTag.playerHouse);
         Assert.True(mossbun.oobletInWorld == null);

@@ -36,9 +36,7 @@ public class Issue29PlayTests : GameTest
     [Fact]
     public void AnOobletSentHomeFromTheJournal_OnTheFarm_IsAboutAtOnce()
     {
-        InPlay();
-        Playing();
-        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        OobletStats mossbun = InPlayWithAFollowingMossbun();
         ToTheJournalsFirstFollower();
         Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/sendHome");
         Assert.Equal(OobletStats.Status.atHome, mossbun.status);

@@ -55,10 +55,7 @@ public class Issue29Tests : GameTest
         InPlay();
         Playing();
         Resources.Load<CraftingRecipe>("Recipes/CarootSoupRecipe").Unlock();
-        var hotplate = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Hotplate"), SceneTag.playerHouse, Me.position + Me.forward * 1.5f, 0);
-        hotplate.isAssignedTo = true;
-        hotplate.Render();
-        Frames(2, 0.05f);
+        FurnitureAhead("Hotplate", SceneTag.playerHouse);
         Press("Context1");
         Frames(10, 0.05f);
         var ingredients = Opened<UI_Processor>().recipes.uiList.items[0].transform.Find("ingredients").GetComponent<UI_List>().items;

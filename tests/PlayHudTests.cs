@@ -113,11 +113,7 @@ public class PlayHudTests : GameTest
         InPlay();
         Playing();
         InventoryManager.PlayerInv().Add(Item("WildBerries"), 2);
-        Transform me = Player.instance.transform;
-        var chest = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Chest"), SceneTag.playerFarm, me.position + me.forward * 1.5f, 0);
-        chest.isAssignedTo = true;
-        chest.Render();
-        Frames(2, 0.05f);
+        var chest = FurnitureAhead("Chest", SceneTag.playerFarm);
         Press("Context1");
         Frames(10, 0.05f);
         Click("UIManager/UI/UI_NewContainer/inventory/putAll");

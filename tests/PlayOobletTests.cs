@@ -27,9 +27,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void AnOobletLeftInTheWildlands_IsAboutTheSpot_WhenThePlayerComesBack()
     {
-        InPlay();
-        Playing();
-        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        OobletStats mossbun = InPlayWithAFollowingMossbun();
         AtTheWildlandsBox();
         LeaveTheFirstOoblet();
         Press("Cancel");
@@ -60,9 +58,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void AnOobletLeftInTheWildlands_ShowsInThePanelsList_AndIsTakenBackFromIt_InOneBody()
     {
-        InPlay();
-        Playing();
-        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        OobletStats mossbun = InPlayWithAFollowingMossbun();
         AtTheWildlandsBox();
         LeaveTheFirstOoblet();
         GameObject row = UI_Wildlands.instance.oobletList.list.uiList.items[0].transform.Find("btn").gameObject;
@@ -98,9 +94,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void AnOobletPetFromTheJournal_CanBePetAgainTheNextDay()
     {
-        InPlay();
-        Playing();
-        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        OobletStats mossbun = InPlayWithAFollowingMossbun();
         ToTheJournalsFirstFollower();
         Click("UIManager/UI/UI_GrumboireNewOoblets/info/menu/pet");
         GameManager.I().ticksAsFloat = GameManager.morningTick - 1;
@@ -143,9 +137,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void AnOobletLeftInTheWildlands_SentHomeFromTheJournal_StaysAtHome()
     {
-        InPlay();
-        Playing();
-        OobletStats mossbun = OobletManager.I().RandomFollowBaby(true, OobletSpecies.mossbun, default, 1);
+        OobletStats mossbun = InPlayWithAFollowingMossbun();
         AtTheWildlandsBox();
         LeaveTheFirstOoblet();
         Press("Cancel");

@@ -27,11 +27,7 @@ public class PlayPadTests : GameTest
         Resources.Load<CraftingRecipe>("Recipes/CarootSoupRecipe").Unlock();
         Pockets.Add(Item("Caroot"), 3);
         Pockets.Add(Item("Clothplant"), 1);
-        Transform me = Player.instance.transform;
-        var hotplate = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Hotplate"), SceneTag.playerHouse, me.position + me.forward * 1.5f, 0);
-        hotplate.isAssignedTo = true;
-        hotplate.Render();
-        Frames(2, 0.05f);
+        FurnitureAhead("Hotplate", SceneTag.playerHouse);
         Press("Context1");
         SelectOnThePad();
         Assert.Equal(1, Pockets.NumberOfThisItem(Item("CarootSoup")));
@@ -162,12 +158,7 @@ public class PlayPadTests : GameTest
         InPlay();
         Playing();
         PickUpAPad();
-        Transform me = Player.instance.transform;
-        var chest = new TileStuff.TileObject_Furniture((PlaceableItem)Item("Chest"), SceneTag.playerHouse, me.position + me.forward * 1.5f, 0);
-        chest.isAssignedTo = true;
-        chest.Render();
-        chest.contents.itms[0].SetItemAndQuantity(Item("WildBerries"), 2);
-        Frames(2, 0.05f);
+        FurnitureAhead("Chest", SceneTag.playerHouse).contents.itms[0].SetItemAndQuantity(Item("WildBerries"), 2);
         Press("Context1");
         Frames(10, 0.05f);
         Press("MenuAction");
