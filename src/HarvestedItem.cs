@@ -104,36 +104,36 @@ public class HarvestedItem : CollectableItem
 	{
 		// Base description is taken without details; the energy and run lines are appended here
 		// only when appendDetails is true.
-		string text = base.GetDescription();
-		string text2 = "";
+		string description = base.GetDescription();
+		string details = "";
 		if (appendDetails)
 		{
 			if (IsTaggedAs(ItemTag.playerEat))
 			{
-				string text3 = PlayerEnergyInc.ToString();
-				text3 = GraphicsLibrary.Get().HighlightRichText(text3, "#27A9CF");
-				text2 += CollectableItem.energyDesc.ToString(text3);
+				string energyText = PlayerEnergyInc.ToString();
+				energyText = GraphicsLibrary.Get().HighlightRichText(energyText, "#27A9CF");
+				details += CollectableItem.energyDesc.ToString(energyText);
 				// Only incRunSpeed is described; other consume effects add no text.
 				if (additionalConsumeEffect == ItemConsumeEffect.incRunSpeed)
 				{
-					string text4 = additionalConsumeValue.ToString();
-					text4 = GraphicsLibrary.Get().HighlightRichText(text4, "#27A9CF");
-					if (text2 != "")
+					string runSpeedText = additionalConsumeValue.ToString();
+					runSpeedText = GraphicsLibrary.Get().HighlightRichText(runSpeedText, "#27A9CF");
+					if (details != "")
 					{
-						text2 += " ";
+						details += " ";
 					}
-					text2 += CollectableItem.runDesc.ToString(text4);
+					details += CollectableItem.runDesc.ToString(runSpeedText);
 				}
 			}
 			// The newline is added only when there are details, so non-edible items get no
 			// trailing blank line.
-			if (!string.IsNullOrEmpty(text2))
+			if (!string.IsNullOrEmpty(details))
 			{
-				text += "\n";
-				text += text2;
+				description += "\n";
+				description += details;
 			}
 		}
-		return text;
+		return description;
 	}
 
 	public bool HasEffectOnOobletOtherThanEgoInc()
@@ -164,8 +164,8 @@ public class HarvestedItem : CollectableItem
 		// Only this one item shows the sleepy dialog when consumed; other crops do nothing here.
 		if (referenceUUID == "817aef89e46e8d7459db071c9d8b9cf3")
 		{
-			string text = GraphicsLibrary.Get().HighlightRichText_Yellow(DisplayName());
-			ManagerSingleton<UIManager>.I().GetPanel<UI_InfoDialog>().ShowText("[name] has made you very sleepy, you can now sleep in your bed until tomorrow morning.".Replace("[name]", text));
+			string itemName = GraphicsLibrary.Get().HighlightRichText_Yellow(DisplayName());
+			ManagerSingleton<UIManager>.I().GetPanel<UI_InfoDialog>().ShowText("[name] has made you very sleepy, you can now sleep in your bed until tomorrow morning.".Replace("[name]", itemName));
 		}
 	}
 
