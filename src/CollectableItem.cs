@@ -120,14 +120,14 @@ public class CollectableItem : OobletsItem
         public CollectableItem.WearableMesh[] GetWearableMeshes(string uuid, bool forMannequin)
         {
             // True only in the player farm and player house scenes.
-            bool inDialogue = ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.playerFarm || ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.playerHouse;
+            bool atFarmOrHouse = ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.playerFarm || ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.playerHouse;
             switch(uuid)
 			{
                 case "33c9944cefcbc53498f98d0faecc7dea":
-                    return new CollectableItem.WearableMesh[] { inDialogue ? wearableMeshes[1] : wearableMeshes[0] };
+                    return new CollectableItem.WearableMesh[] { atFarmOrHouse ? wearableMeshes[1] : wearableMeshes[0] };
 
                 case "bd1e00a52ae7d5249b73fdab1eef3bb9":
-                    return new CollectableItem.WearableMesh[] { inDialogue ? wearableMeshes[1] : wearableMeshes[0] };
+                    return new CollectableItem.WearableMesh[] { atFarmOrHouse ? wearableMeshes[1] : wearableMeshes[0] };
 
                 case "438d6282ac14f874a88110451ef43ae3":
                     if(forMannequin) 
@@ -330,21 +330,21 @@ public class CollectableItem : OobletsItem
         }
        
 
-        Bounds meshBOunds = thisRenderer.bounds;
+        Bounds meshBounds = thisRenderer.bounds;
         // Largest bounds axis; a mesh 2 units tall and 1 wide gives 2, so the scale becomes 0.35 ×
         // multiplier / 2.
-        float percentageOfSpaceTaken = HelperMonkey.BiggestNumber(meshBOunds.size.x, meshBOunds.size.y, meshBOunds.size.z);
+        float largestSide = HelperMonkey.BiggestNumber(meshBounds.size.x, meshBounds.size.y, meshBounds.size.z);
 
         Transform fix = new GameObject(index.ToString()).transform;
 
         // The pivot is placed at the bottom centre of the bounds before parenting, so the item
         // rests on the surface once the pivot is moved to the origin.
-        fix.position = new Vector3(meshBOunds.center.x, meshBOunds.center.y - (meshBOunds.size.y * 0.5f), meshBOunds.center.z);
+        fix.position = new Vector3(meshBounds.center.x, meshBounds.center.y - (meshBounds.size.y * 0.5f), meshBounds.center.z);
 
         instanced.transform.parent = fix;
         fix.position = Vector3.zero;
 
-        fix.localScale = Vector3.one * .35f * shelfSizeMultiplier * (1 / percentageOfSpaceTaken);
+        fix.localScale = Vector3.one * .35f * shelfSizeMultiplier * (1 / largestSide);
         instanced.transform.localRotation = Quaternion.Euler(0, rot * 90, 0);
 
         return fix;
