@@ -71,10 +71,10 @@ public class BalloonController : MonoBehaviour
     Vector3 GetControlledVelocity()
     {
         InputController.GetInputObjects(out InputController playerInput, out Rewired.Player rewiredPlayer);
-        float xAxis = playerInput.VerticalAxis(rewiredPlayer);
-        float zAxis = playerInput.HorizontalAxis(rewiredPlayer);
-        var tempVl = Camera.main.transform.forward * xAxis;
-        var moveVl = Camera.main.transform.right * zAxis + tempVl;
+        float verticalInput = playerInput.VerticalAxis(rewiredPlayer);
+        float horizontalInput = playerInput.HorizontalAxis(rewiredPlayer);
+        var tempVl = Camera.main.transform.forward * verticalInput;
+        var moveVl = Camera.main.transform.right * horizontalInput + tempVl;
         moveVl.y = 0;
         moveVl.Normalize();
         return moveVl;
