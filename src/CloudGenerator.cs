@@ -57,9 +57,9 @@ public class CloudGenerator : MonoBehaviour
 
             go.transform.position = _transform.position + dir;
             go.transform.parent = cloudParent;
-            var mig = GetScale();
-            mig.y = mig.y * heightMultiplier;
-            go.transform.localScale = mig;
+            var scale = GetScale();
+            scale.y = scale.y * heightMultiplier;
+            go.transform.localScale = scale;
 
             if (!cloudsCastShadows)
             {

@@ -47,11 +47,11 @@ public class DecorativeItem : CollectableItem
 	{
         base.RenderUIMesh(msh);
 
-        GameObject auiRendered = msh.GetRendereredMesh();
+        GameObject uiRendered = msh.GetRendereredMesh();
 		
         if(decorData.type == PlayerBuildingDecor.DecorType.innerWalls)
 		{
-            RenderWallpaperOnMesh(GraphicsLibrary.Get(), auiRendered.GetComponent<MeshRenderer>());
+            RenderWallpaperOnMesh(GraphicsLibrary.Get(), uiRendered.GetComponent<MeshRenderer>());
 		}
     }
 

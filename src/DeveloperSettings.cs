@@ -43,8 +43,8 @@ public class DeveloperSettings : ScriptableObject
 	/// </summary>
 	public static bool toggleCameraOffset {
 		get {
-			var tools = MetaManager.I ().UserPrefs ();
-			int camZoom = tools == null ? 0 : tools.zoomMode;
+			var prefs = MetaManager.I ().UserPrefs ();
+			int camZoom = prefs == null ? 0 : prefs.zoomMode;
 
 			if (BuildProperties.pc)
 				return camZoom == 1;
