@@ -55,13 +55,13 @@ public class DaySchedule : ScriptableObject {
 			// Maps the fade-in span onto 0.5 to 1. At time = start the value is 0.5, and at start
 			// + fadeInEnd it is 1. A fadeInEnd of 0 gives a float division by zero: infinity or
 			// NaN.
-			return ((time - start) * 1f / ((float)(fadeInEnd) * 1f)) * .5f + .5f;
+			return ((time - start) * 1f / (fadeInEnd * 1f)) * .5f + .5f;
 		}
 		public float FadeOutValue (int time)
 		{
 			// Uses the same 0.5 base. With end 1200 and fadeOutBegin -60, time 1170 gives 0.5 +
 			// 0.25 = 0.75.
-			return ((time - end) * 1f / ((float)(fadeOutBegin) * 1f)) * .5f + .5f;
+			return ((time - end) * 1f / (fadeOutBegin * 1f)) * .5f + .5f;
 		}
 		public LightingSettings Setting (float lightsOn)
 		{
