@@ -715,10 +715,8 @@ public class MetaManager : MonoBehaviour, SaveableClass
             return;
         }
 
-        // Width and height are swapped at this point. The later checks compare the current width
-        // against the screen width and the current height against the screen height.
-        float absoluteWidth = Screen.currentResolution.height;
-        float absoluteHeight = Screen.currentResolution.width;
+        float absoluteHeight = Screen.currentResolution.height;
+        float absoluteWidth = Screen.currentResolution.width;
         float currentWidth = Screen.width;
         float currentHeight = Screen.height;
 
@@ -746,7 +744,7 @@ public class MetaManager : MonoBehaviour, SaveableClass
 
         // A reconfigure is needed when the window is wider or taller than the monitor, even if it
         // matches a preset exactly.
-        bool needReconfigure = (currentWidth > absoluteHeight || currentHeight > absoluteWidth) ? true : false;
+        bool needReconfigure = (currentWidth > absoluteWidth || currentHeight > absoluteHeight) ? true : false;
         if(resolutionPresetFits && !needReconfigure)
         {
             return;
@@ -761,7 +759,7 @@ public class MetaManager : MonoBehaviour, SaveableClass
                 Debug.Log("checked resolution " + i + "   " + validResolutions[i]);
                 int x = MetaManager.UserPreferences.ResolutionToVector(validResolutions[i])[0];
                 int y = MetaManager.UserPreferences.ResolutionToVector(validResolutions[i])[1];
-                bool resolutionOptionFitsInAbsoluteResolution = (x > absoluteHeight || y > absoluteWidth) ? false : true;
+                bool resolutionOptionFitsInAbsoluteResolution = (x > absoluteWidth || y > absoluteHeight) ? false : true;
                 Debug.Log("fits: " + resolutionOptionFitsInAbsoluteResolution);
                 if (resolutionOptionFitsInAbsoluteResolution)
                 {
