@@ -415,9 +415,9 @@ public class InputController : ManagerSingleton<InputController>
 			}
 		}
 
-		bool noModalsOpen = UI_NewMainMenu.instance != null;
-		bool InGameOrMainMenu = ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.reuseableNonGameScenes;
-		if (!(isPlayingTheFuckingGame || noModalsOpen || InGameOrMainMenu))
+		bool mainMenuOpen = UI_NewMainMenu.instance != null;
+		bool inNonGameScene = ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() == SceneTag.reuseableNonGameScenes;
+		if (!(isPlayingTheFuckingGame || mainMenuOpen || inNonGameScene))
 		{
 			return;
 		}
