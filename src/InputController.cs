@@ -351,7 +351,7 @@ public class InputController : ManagerSingleton<InputController>
 		return (FadeInFadeOut.instance.alreadyFading || FadeInFadeOut.SortaBlack());
 	}
 
-	const int DebugSpeedActionId = 89;
+	const int DebugSpeedActionId = RewiredConsts.Action.DebugSpeed;
 	public bool DebugSpeedGame()
 	{
 		if (!developerSettings.PrettyDevTools()) { return false; }
