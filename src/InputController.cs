@@ -810,15 +810,15 @@ public class InputController : ManagerSingleton<InputController>
 	}
 	public float UIHorizontalBtn(Rewired.Player controller)
 	{
-		float val = controller.GetAxisRaw("UI Horizontal");
-		val = val > 0 ? 1 : val < 0 ? -1 : 0;
-		float prevVal = controller.GetAxisRawPrev("UI Horizontal");
-		prevVal = prevVal > 0 ? 1 : prevVal < 0 ? -1 : 0;
-		if (val == 0 || prevVal == val)
+		float direction = controller.GetAxisRaw("UI Horizontal");
+		direction = direction > 0 ? 1 : direction < 0 ? -1 : 0;
+		float prevDirection = controller.GetAxisRawPrev("UI Horizontal");
+		prevDirection = prevDirection > 0 ? 1 : prevDirection < 0 ? -1 : 0;
+		if (direction == 0 || prevDirection == direction)
 		{
 			return 0f;
 		}
-		return val;
+		return direction;
 	}
 	public float UIVerticalAxis(Rewired.Player controller)
 	{
@@ -1077,12 +1077,12 @@ public class InputController : ManagerSingleton<InputController>
 	}
 	void PlaceableItemRotate(Rewired.Player controller)
 	{
-		bool prototype = ServiceSingleton<GameManager>.I().currentState == GameManager.GameState.furniturePlacement;
-		if (!prototype && !inPrecisionMode)
+		bool placingFurniture = ServiceSingleton<GameManager>.I().currentState == GameManager.GameState.furniturePlacement;
+		if (!placingFurniture && !inPrecisionMode)
 		{
 			return;
 		}
-		if (prototype && PlaceItemHelper.I() != null && !PlaceItemHelper.I().ItemIsSelected())
+		if (placingFurniture && PlaceItemHelper.I() != null && !PlaceItemHelper.I().ItemIsSelected())
 		{
 			return;
 		}
@@ -1762,22 +1762,22 @@ public class InputController : ManagerSingleton<InputController>
 		}
 		float zoomChange = controller.GetAxis("AlternateFreeCam_zoomAxis");
 		var camera = Camera.main;
-		var trna = camera.transform;
+		var camTransform = camera.transform;
 		camera.fieldOfView += (zoomChange * Time.deltaTime * 10f);
 
 		float xRot = controller.GetAxis("AlternateFreeCam_strafeX");
 		float yRot = controller.GetAxis("AlternateFreeCam_strafeY");
-		lookDirection += trna.up * yRot * developerSettings.altFreeCamSpeed * Time.deltaTime * (0.5f*0.5f);
-		lookDirection += trna.right * xRot * developerSettings.altFreeCamSpeed * Time.deltaTime * (0.5f*0.5f);
+		lookDirection += camTransform.up * yRot * developerSettings.altFreeCamSpeed * Time.deltaTime * (0.5f*0.5f);
+		lookDirection += camTransform.right * xRot * developerSettings.altFreeCamSpeed * Time.deltaTime * (0.5f*0.5f);
 		lookDirection.Normalize();
 
 		
-		trna.rotation = Quaternion.Lerp(trna.rotation, Quaternion.LookRotation(lookDirection), Time.deltaTime * developerSettings.altFreeCamLerpFactor);
-		pos += trna.forward * 2 * controller.GetAxis("AlternateFreeCam_zoomIn_keyboardOnly") * developerSettings.altFreeCamMoveSpeed  * Time.deltaTime;
-		pos += trna.right * controller.GetAxis("AlternateFreeCam_strafeX_keyboardOnly") * developerSettings.altFreeCamMoveSpeed * Time.deltaTime;
-		pos += 1f * trna.up * controller.GetAxis("AlternateFreeCam_strafeY_keyboardOnly") * developerSettings.altFreeCamMoveSpeed * Time.deltaTime;
+		camTransform.rotation = Quaternion.Lerp(camTransform.rotation, Quaternion.LookRotation(lookDirection), Time.deltaTime * developerSettings.altFreeCamLerpFactor);
+		pos += camTransform.forward * 2 * controller.GetAxis("AlternateFreeCam_zoomIn_keyboardOnly") * developerSettings.altFreeCamMoveSpeed  * Time.deltaTime;
+		pos += camTransform.right * controller.GetAxis("AlternateFreeCam_strafeX_keyboardOnly") * developerSettings.altFreeCamMoveSpeed * Time.deltaTime;
+		pos += 1f * camTransform.up * controller.GetAxis("AlternateFreeCam_strafeY_keyboardOnly") * developerSettings.altFreeCamMoveSpeed * Time.deltaTime;
 
-		trna.position = Vector3.Lerp(trna.position, pos, Time.deltaTime * developerSettings.altFreeCamLerpFactor);
+		camTransform.position = Vector3.Lerp(camTransform.position, pos, Time.deltaTime * developerSettings.altFreeCamLerpFactor);
 		UIManager ui = ManagerSingleton<UIManager>.I();
 
 		if (controller.GetButtonDown("AlternateFreeCam_next"))
