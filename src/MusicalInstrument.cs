@@ -21,9 +21,9 @@ public class MusicalInstrument : MonoBehaviour
         // are relative to the Spine bone.
         if (instrumentType == InstrumentType.Drum)
         {
-            Transform player = PlayerCreator.worldInstance.GetBone("Spine");
+            Transform spine = PlayerCreator.worldInstance.GetBone("Spine");
             drum = HelperMonkey.MakeMesh_CustomMaterial(drumMesh, GraphicsLibrary.Get().biggerSwatch);
-            drum.transform.SetParent(player, false);
+            drum.transform.SetParent(spine, false);
             drum.transform.localScale = Vector3.one * 50f;
             drum.transform.localPosition = new Vector3(0f, -.17f, .49f);
         }
