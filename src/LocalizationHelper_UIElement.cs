@@ -18,9 +18,9 @@ public class LocalizationHelper_UIElement : MonoBehaviour
         translated = true;
         var translation = TextObject.Create(entryPath, GetCurrentText());
         // Only the first matching component type is written.
-        if (displayComponent is TMP_Text text_a)
+        if (displayComponent is TMP_Text tmpText)
         {
-            text_a.text = translation.ToString();
+            tmpText.text = translation.ToString();
             return;
         }
         if (displayComponent is ToolTippableUI tooltip)
@@ -40,9 +40,9 @@ public class LocalizationHelper_UIElement : MonoBehaviour
     {
         // Returns "" when localisation is off or displayComponent is none of the handled types.
         if (!LocalizedLibrary.localizationTurnedOn) return "";
-        if (displayComponent is TMP_Text text_a)
+        if (displayComponent is TMP_Text tmpText)
         {
-            return text_a.text;
+            return tmpText.text;
         }
         if (displayComponent is ToolTippableUI tooltip)
         {
