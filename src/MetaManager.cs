@@ -854,10 +854,10 @@ public class MetaManager : MonoBehaviour, SaveableClass
             string[] fragments = paths[i].Split("*"[0]);
             // Only numeric file names count. For example, "12.sav" gives 12. With no numeric file,
             // an empty path is passed on.
-            if (int.TryParse(fragments[fragments.Length - 1].Replace(".sav", ""), out int integer))
+            if (int.TryParse(fragments[fragments.Length - 1].Replace(".sav", ""), out int saveNumber))
             {
-                if (integer > maxInt)
-                    maxInt = integer;
+                if (saveNumber > maxInt)
+                    maxInt = saveNumber;
             }
         }
         if (maxInt == -1)
