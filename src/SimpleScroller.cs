@@ -39,7 +39,7 @@ public class SimpleScroller : MonoBehaviour
 		}
 
 		//scroll wheel
-		var sAxis = -ManagerSingleton<InputController>.I().Controller().GetAxis(87);
+		var sAxis = -ManagerSingleton<InputController>.I().Controller().GetAxis(RewiredConsts.Action.Scroll);
 		sAxis *= NumberLibrary.Get().scrollspeed;
 
 		moveBy += (Vector2.up * sAxis) * Time.unscaledDeltaTime;
