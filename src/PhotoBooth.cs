@@ -106,7 +106,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 	{
 		if (i.btnPress == 0)
 		{
-			i.completeAction = (PlayerInteraction.InteractionDelegate)Delegate.Combine(i.completeAction, new PlayerInteraction.InteractionDelegate(TakePhoto));
+			i.completeAction += TakePhoto;
 		}
 	}
 
