@@ -168,9 +168,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 
 	private void ConfirmTakePhoto()
 	{
-		// Compares against a literal 10 rather than costOfPhotos, so changing the constant alone
-		// leaves this check and the deduction at 10.
-		if (ManagerSingleton<InventoryManager>.I().money < 10)
+		if (ManagerSingleton<InventoryManager>.I().money < costOfPhotos)
 		{
 			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(notEnoughGummies.ToString());
 		}
@@ -228,7 +226,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 			}
 		}
 		yield return new WaitForSeconds(1f);
-		ManagerSingleton<InventoryManager>.I().money -= 10;
+		ManagerSingleton<InventoryManager>.I().money -= costOfPhotos;
 		yield return StartCoroutine(PlayerEnterRoutine(false));
 		ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.normal);
 		CameraLerp.InstantDefault();
