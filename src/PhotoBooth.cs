@@ -385,16 +385,16 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 	{
 		Color[] pixels = pSource.GetPixels(0);
 		Vector2 sourceSize = new Vector2(pSource.width, pSource.height);
-		float newWidth = Mathf.RoundToInt((float)pSource.width * pScale);
-		float newHeight = Mathf.RoundToInt((float)pSource.height * pScale);
+		float newWidth = Mathf.RoundToInt(pSource.width * pScale);
+		float newHeight = Mathf.RoundToInt(pSource.height * pScale);
 		Texture2D result = new Texture2D((int)newWidth, (int)newHeight, TextureFormat.RGBA32, false);
 		int pixelCount = (int)newWidth * (int)newHeight;
 		Color[] newPixels = new Color[pixelCount];
 		Vector2 ratio = new Vector2(sourceSize.x / newWidth, sourceSize.y / newHeight);
 		for (int i = 0; i < pixelCount; i++)
 		{
-			float column = (float)i % newWidth;
-			float row = Mathf.Floor((float)i / newWidth);
+			float column = i % newWidth;
+			float row = Mathf.Floor(i / newWidth);
 			Vector2 samplePoint = new Vector2(column / newWidth * sourceSize.x, row / newHeight * sourceSize.y);
 			if (pFilterMode == ImageFilterMode.Nearest)
 			{
@@ -429,7 +429,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 				{
 					for (int k = minX; k < maxX; k++)
 					{
-						pcol += pixels[(int)((float)j * sourceSize.x + (float)k)];
+						pcol += pixels[(int)(j * sourceSize.x + k)];
 						sampleCount += 1f;
 					}
 				}
