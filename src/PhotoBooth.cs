@@ -355,14 +355,14 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 		}
 		else
 		{
-			Texture2D lowPoly = null;
+			Texture2D downloadCopy = null;
 			if (DownloadablePhotosEnabled())
 			{
-				lowPoly = ResizeTexture(downloadable, ImageFilterMode.Average, 0.5f);
+				downloadCopy = ResizeTexture(downloadable, ImageFilterMode.Average, 0.5f);
 			}
 			// Stores the full photo, the optional 720x800 download copy and a 0.15 thumbnail
 			// (720x800 gives 108x120).
-			ManagerSingleton<InventoryManager>.I().SavePhoto(tex, lowPoly, ResizeTexture(tex, ImageFilterMode.Average, 0.15f), uuidForThisImage);
+			ManagerSingleton<InventoryManager>.I().SavePhoto(tex, downloadCopy, ResizeTexture(tex, ImageFilterMode.Average, 0.15f), uuidForThisImage);
 			UI_ShowPhoto.instance.BeginClose();
 		}
 	}
