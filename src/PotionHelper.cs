@@ -39,15 +39,13 @@ public class PotionHelper : MonoBehaviour
 		// Refuses early when nothing follows the player, so the list and confirmation never open.
 		if (!ManagerSingleton<OobletManager>.I().PlayerHasFollowBabies(false))
 		{
-			UI_ErrorTip panel = ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0);
-			panel.Init(PotionHelper.noOobletsError.ToString(), -1, false, true, true);
+			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0).Init(PotionHelper.noOobletsError.ToString(), -1, false, true, true);
 			return;
 		}
 		PotionHelper.potionBeingUsed = potion;
-		UI_GenericOobletList panel2 = ManagerSingleton<UIManager>.I().GetPanel<UI_GenericOobletList>(null, 0);
 		// Cancelling the list does nothing, leaving potionBeingUsed set until the next use
 		// overwrites it.
-		panel2.Init(PotionHelper.usePotionHeader.ToString(), new Action<OobletStats>(this.UsePotionOnOoblet), new Action<OobletStats>(this.CancelUsePotionOnOoblet), true, false);
+		ManagerSingleton<UIManager>.I().GetPanel<UI_GenericOobletList>(null, 0).Init(PotionHelper.usePotionHeader.ToString(), new Action<OobletStats>(this.UsePotionOnOoblet), new Action<OobletStats>(this.CancelUsePotionOnOoblet), true, false);
 		UI_GenericOobletList.instance.ModalLayerMoveForward(2000);
 	}
 
@@ -126,14 +124,12 @@ public class PotionHelper : MonoBehaviour
 		// anything is consumed.
 		if (ooblet.embiggened_state >= 3 && PotionHelper.potionBeingUsed.template.referenceUUID == "d847688daf98b874eba0986319b51383")
 		{
-			UI_ErrorTip panel = ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0);
-			panel.Init(PotionHelper.oobletCantEmbiggen.ToString(), -1, false, true, true);
+			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0).Init(PotionHelper.oobletCantEmbiggen.ToString(), -1, false, true, true);
 			return;
 		}
 		if (ooblet.embiggened_state <= -3 && PotionHelper.potionBeingUsed.template.referenceUUID == "a2d27dc1461e2164aba09e54bcd09cb4")
 		{
-			UI_ErrorTip panel2 = ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0);
-			panel2.Init(PotionHelper.oobletCantEnsmallen.ToString(), -1, false, true, true);
+			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0).Init(PotionHelper.oobletCantEnsmallen.ToString(), -1, false, true, true);
 			return;
 		}
 		PotionHelper.oobletChosen = ooblet;
@@ -142,8 +138,7 @@ public class PotionHelper : MonoBehaviour
 			GraphicsLibrary.Highlight(PotionHelper.potionBeingUsed.template.DisplayName(false)),
 			PotionHelper.oobletChosen.NickName
 		});
-		UI_ConfirmationDialog panel3 = ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(null, 1);
-		panel3.Init(confirmThis, 0f, false);
+		ManagerSingleton<UIManager>.I().GetPanel<UI_ConfirmationDialog>(null, 1).Init(confirmThis, 0f, false);
 		UI_ConfirmationDialog.instance.action += new UI_ConfirmationDialog.DoThis(this.ConfirmPotion);
 	}
 
