@@ -148,8 +148,8 @@ public class PlaceableItem : CollectableItem
 		}
 		// containerSize_str is "columnsxrows", e.g. "4x3" gives 12 slots; a string without an "x"
 		// or with non-numeric parts throws.
-		string[] array = containerSize_str.Split("x"[0]);
-		return int.Parse(array[0]) * int.Parse(array[1]);
+		string[] dimensions = containerSize_str.Split("x"[0]);
+		return int.Parse(dimensions[0]) * int.Parse(dimensions[1]);
 	}
 
 	public int ContainerColumns()
@@ -171,8 +171,8 @@ public class PlaceableItem : CollectableItem
 			{
 				// Container furniture describes its slot count; other furniture has no description
 				// at all.
-				string text = "<color=#76b532>" + ContainerSize() + "</color>";
-				return CollectableItem.containerDesc.ToString(text);
+				string slotCount = "<color=#76b532>" + ContainerSize() + "</color>";
+				return CollectableItem.containerDesc.ToString(slotCount);
 			}
 			return "";
 		}
@@ -186,24 +186,24 @@ public class PlaceableItem : CollectableItem
 	public GameObject RenderInWorld(Vector3 pos, int rot, TileObject_Furniture furnData)
 	{
 		// rot counts quarter turns around the vertical axis, e.g. 3 gives 270 degrees.
-		Quaternion quaternion = Quaternion.Euler(0f, rot * 90, 0f);
+		Quaternion rotation = Quaternion.Euler(0f, rot * 90, 0f);
 		Material material = (enviromentalMat ? GraphicsLibrary.Get().environmentSwatch : GraphicsLibrary.Get().biggerSwatch);
-		GameObject obj = (usesPrefab ? UnityEngine.Object.Instantiate(prefab) : (useReplacementTexture ? HelperMonkey.MakeMesh(mesh, replacementTexture, material) : HelperMonkey.MakeMesh(mesh, material)));
+		GameObject placedObject = (usesPrefab ? UnityEngine.Object.Instantiate(prefab) : (useReplacementTexture ? HelperMonkey.MakeMesh(mesh, replacementTexture, material) : HelperMonkey.MakeMesh(mesh, material)));
 		ItemLibrary.ItemFootprintData itemFootprintData = ItemLibrary.Get().GetFootprint(size_n);
-		obj.transform.localScale = Vector3.one * placeable_scaleMultiplier;
-		obj.transform.position = pos;
-		obj.transform.rotation = quaternion;
+		placedObject.transform.localScale = Vector3.one * placeable_scaleMultiplier;
+		placedObject.transform.position = pos;
+		placedObject.transform.rotation = rotation;
 		if (isObstacle)
 		{
-			NavMeshObstacle navMeshObstacle = obj.AddComponent<NavMeshObstacle>();
+			NavMeshObstacle navMeshObstacle = placedObject.AddComponent<NavMeshObstacle>();
 			// Obstacle carves the navmesh with the footprint size scaled per axis by
 			// obstacleScaler.
 			navMeshObstacle.size = Vector3.Scale(itemFootprintData.GetWorldSize(), obstacleScaler);
 			navMeshObstacle.carving = true;
 			navMeshObstacle.center = Vector3.zero;
 		}
-		Interactable interactable = obj.AddComponent<Interactable>();
-		PlacedItemInteractor placedItemInteractor = obj.AddComponent<PlacedItemInteractor>();
+		Interactable interactable = placedObject.AddComponent<Interactable>();
+		PlacedItemInteractor placedItemInteractor = placedObject.AddComponent<PlacedItemInteractor>();
 		// Interactor is linked to both furnData and the Interactable before Init so later
 		// refreshes can reach it.
 		furnData.interactor = placedItemInteractor;
@@ -227,10 +227,10 @@ public class PlaceableItem : CollectableItem
 			PlacedItemInteractor.RefreshLamp(furnData.interactor.gameObject, furnData.lampTurnedOn);
 			// Lamps get a tooltip anchor 1.8 units above the object.
 			interactable.tooltipHook = new GameObject().transform;
-			interactable.tooltipHook.SetParent(obj.transform, worldPositionStays: false);
+			interactable.tooltipHook.SetParent(placedObject.transform, worldPositionStays: false);
 			interactable.tooltipHook.localPosition = new Vector3(0f, 1.8f, 0f);
 		}
-		return obj;
+		return placedObject;
 	}
 
 	/// <summary>
