@@ -88,8 +88,8 @@ public class OobnetLever : MonoBehaviour, IInteractable
 
     void RenderAsOnOrOff(Tower t)
     {
-        bool b = GetTowerStates()[((int)t)];
-        handle.localEulerAngles = new Vector3(b ? 50 : -50, 0, 0);
+        bool isOn = GetTowerStates()[((int)t)];
+        handle.localEulerAngles = new Vector3(isOn ? 50 : -50, 0, 0);
     }
 
     /// <summary>

@@ -72,11 +72,11 @@ public class SeedItem : CollectableItem
 			return "err";
 		}
 		// Grow time depends on the ooblet rarity; half days may be printed as halves.
-		string text = NumberLibrary.PrettyFloat(FarmingLibrary.Get().GetCropForSeed(seedItem).GrowTimeInDays(oobletRarity), allow_xx_halves: true);
+		string growTime = NumberLibrary.PrettyFloat(FarmingLibrary.Get().GetCropForSeed(seedItem).GrowTimeInDays(oobletRarity), allow_xx_halves: true);
 		if (!richText)
 		{
-			return text;
+			return growTime;
 		}
-		return "<color=#76b532>" + text + "</color>";
+		return "<color=#76b532>" + growTime + "</color>";
 	}
 }
