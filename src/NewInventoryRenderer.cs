@@ -18,7 +18,7 @@ public class NewInventoryRenderer : MonoBehaviour
     lbh.renderDelegate += RenderCell;
     // Layout assumes 5 cells per row, 100 units each. For example, a hotbar of 10 gives 2 rows, so
     // the background is 25 + 200 = 225 high.
-    float hotbarRows = Mathf.Ceil((float)NumberLibrary.PlayerCharacterProperties.HotbarSize() / 5f);
+    float hotbarRows = Mathf.Ceil(NumberLibrary.PlayerCharacterProperties.HotbarSize() / 5f);
     float inventoryRows = InventoryManager.PlayerInv().itms.Count - NumberLibrary.PlayerCharacterProperties.HotbarSize();
     inventoryRows /= 5;
     hotbarbg.sizeDelta = new Vector2(525, 25 + hotbarRows*100);
