@@ -42,11 +42,10 @@ public class OobletScanner : MonoBehaviour, IInteractable
     public static void WhatOobletAreWeAboutToResearch()
     {
         toResearch = WorldManager.ResearchOoblet.GetNonResearchedOoblet();
-        OobletStats oob = toResearch;
 
         // Rarity indexes the table directly, so rarity must cast to 0, 1 or 2; for example, index
         // 1 pays 100 money, and any fourth rarity value would throw.
-        int moneyFromRarity = new int[3] { 50, 100, 300 }[(int)oob.rarity];
+        int moneyFromRarity = new int[3] { 50, 100, 300 }[(int)toResearch.rarity];
 
         reward = new Reward();
         reward.rewardType = Reward.RewardType.money;
