@@ -65,7 +65,7 @@ public class OobletScanner : MonoBehaviour, IInteractable
 
     public string[] FetchHeaders() { return new string[] { }; }
 
-    public TownProjects.TownProjectStatus TPStatus1()
+    public TownProjects.TownProjectStatus ScannerProjectStatus()
     {
         return TownProjectState.Get(TownProjects.TownProjectTag.scanner).Status;
     }
@@ -76,12 +76,12 @@ public class OobletScanner : MonoBehaviour, IInteractable
     /// </summary>
     public void Scan(PlayerInteraction i)
     {
-        if (TPStatus1() == TownProjects.TownProjectStatus.available)
+        if (ScannerProjectStatus() == TownProjects.TownProjectStatus.available)
         {
             ManagerSingleton<UIManager>.I().GetPanel<UI_TinstleTaskInitiate>().Init(TownProjects.TownProjectTag.scanner, _transform);
             UI_TinstleTaskInitiate.instance.action += BeginScanTP;
         }
-        else if (TPStatus1() >= TownProjects.TownProjectStatus.active)
+        else if (ScannerProjectStatus() >= TownProjects.TownProjectStatus.active)
             Scan();
     }
 
