@@ -42,11 +42,10 @@ public class OobletScanner : MonoBehaviour, IInteractable
     public static void WhatOobletAreWeAboutToResearch()
     {
         toResearch = WorldManager.ResearchOoblet.GetNonResearchedOoblet();
-        OobletStats oob = toResearch;
 
         // Rarity indexes the table directly, so rarity must cast to 0, 1 or 2; for example, index
         // 1 pays 100 money, and any fourth rarity value would throw.
-        int moneyFromRarity = new int[3] { 50, 100, 300 }[(int)oob.rarity];
+        int moneyFromRarity = new int[3] { 50, 100, 300 }[(int)toResearch.rarity];
 
         reward = new Reward();
         reward.rewardType = Reward.RewardType.money;
@@ -66,7 +65,7 @@ public class OobletScanner : MonoBehaviour, IInteractable
 
     public string[] FetchHeaders() { return new string[] { }; }
 
-    public TownProjects.TownProjectStatus TPStatus1()
+    public TownProjects.TownProjectStatus ScannerProjectStatus()
     {
         return TownProjectState.Get(TownProjects.TownProjectTag.scanner).Status;
     }
@@ -77,12 +76,12 @@ public class OobletScanner : MonoBehaviour, IInteractable
     /// </summary>
     public void Scan(PlayerInteraction i)
     {
-        if (TPStatus1() == TownProjects.TownProjectStatus.available)
+        if (ScannerProjectStatus() == TownProjects.TownProjectStatus.available)
         {
             ManagerSingleton<UIManager>.I().GetPanel<UI_TinstleTaskInitiate>().Init(TownProjects.TownProjectTag.scanner, _transform);
             UI_TinstleTaskInitiate.instance.action += BeginScanTP;
         }
-        else if (TPStatus1() >= TownProjects.TownProjectStatus.active)
+        else if (ScannerProjectStatus() >= TownProjects.TownProjectStatus.active)
             Scan();
     }
 

@@ -106,7 +106,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 	{
 		if (i.btnPress == 0)
 		{
-			i.completeAction = (PlayerInteraction.InteractionDelegate)Delegate.Combine(i.completeAction, new PlayerInteraction.InteractionDelegate(TakePhoto));
+			i.completeAction += TakePhoto;
 		}
 	}
 
@@ -168,9 +168,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 
 	private void ConfirmTakePhoto()
 	{
-		// Compares against a literal 10 rather than costOfPhotos, so changing the constant alone
-		// leaves this check and the deduction at 10.
-		if (ManagerSingleton<InventoryManager>.I().money < 10)
+		if (ManagerSingleton<InventoryManager>.I().money < costOfPhotos)
 		{
 			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(notEnoughGummies.ToString());
 		}
@@ -228,7 +226,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 			}
 		}
 		yield return new WaitForSeconds(1f);
-		ManagerSingleton<InventoryManager>.I().money -= 10;
+		ManagerSingleton<InventoryManager>.I().money -= costOfPhotos;
 		yield return StartCoroutine(PlayerEnterRoutine(false));
 		ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.normal);
 		CameraLerp.InstantDefault();
@@ -357,14 +355,14 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 		}
 		else
 		{
-			Texture2D lowPoly = null;
+			Texture2D downloadCopy = null;
 			if (DownloadablePhotosEnabled())
 			{
-				lowPoly = ResizeTexture(downloadable, ImageFilterMode.Average, 0.5f);
+				downloadCopy = ResizeTexture(downloadable, ImageFilterMode.Average, 0.5f);
 			}
 			// Stores the full photo, the optional 720x800 download copy and a 0.15 thumbnail
 			// (720x800 gives 108x120).
-			ManagerSingleton<InventoryManager>.I().SavePhoto(tex, lowPoly, ResizeTexture(tex, ImageFilterMode.Average, 0.15f), uuidForThisImage);
+			ManagerSingleton<InventoryManager>.I().SavePhoto(tex, downloadCopy, ResizeTexture(tex, ImageFilterMode.Average, 0.15f), uuidForThisImage);
 			UI_ShowPhoto.instance.BeginClose();
 		}
 	}
@@ -387,16 +385,16 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 	{
 		Color[] pixels = pSource.GetPixels(0);
 		Vector2 sourceSize = new Vector2(pSource.width, pSource.height);
-		float newWidth = Mathf.RoundToInt((float)pSource.width * pScale);
-		float newHeight = Mathf.RoundToInt((float)pSource.height * pScale);
+		float newWidth = Mathf.RoundToInt(pSource.width * pScale);
+		float newHeight = Mathf.RoundToInt(pSource.height * pScale);
 		Texture2D result = new Texture2D((int)newWidth, (int)newHeight, TextureFormat.RGBA32, false);
 		int pixelCount = (int)newWidth * (int)newHeight;
 		Color[] newPixels = new Color[pixelCount];
 		Vector2 ratio = new Vector2(sourceSize.x / newWidth, sourceSize.y / newHeight);
 		for (int i = 0; i < pixelCount; i++)
 		{
-			float column = (float)i % newWidth;
-			float row = Mathf.Floor((float)i / newWidth);
+			float column = i % newWidth;
+			float row = Mathf.Floor(i / newWidth);
 			Vector2 samplePoint = new Vector2(column / newWidth * sourceSize.x, row / newHeight * sourceSize.y);
 			if (pFilterMode == ImageFilterMode.Nearest)
 			{
@@ -431,7 +429,7 @@ public class PhotoBooth : MonoBehaviour, IInteractable, IStandHelper
 				{
 					for (int k = minX; k < maxX; k++)
 					{
-						pcol += pixels[(int)((float)j * sourceSize.x + (float)k)];
+						pcol += pixels[(int)(j * sourceSize.x + k)];
 						sampleCount += 1f;
 					}
 				}
