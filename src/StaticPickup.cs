@@ -47,8 +47,8 @@ public class StaticPickup : MonoBehaviour, IInteractable, IRepeatActionHelper {
 				rot = Quaternion.Euler(new Vector3(0f, -146.787f, 0f));
 			}
 		}
-		GameObject gameObject = new GameObject("StaticPickup");
-		StaticPickup staticPickup = gameObject.AddComponent<StaticPickup>();
+		GameObject pickupObject = new GameObject("StaticPickup");
+		StaticPickup staticPickup = pickupObject.AddComponent<StaticPickup>();
 		// Called before the instance's Spawn, so it sees the component before pickupData is set.
 		p.DebugSet(staticPickup);
 		staticPickup.Spawn(p, pos, rot);
@@ -61,11 +61,11 @@ public class StaticPickup : MonoBehaviour, IInteractable, IRepeatActionHelper {
 		{
 			noPointLight = true;
 		}
-		GameObject sparkles = UnityEngine.Object.Instantiate(AudioLibrary.Get().sparkleSound);
-		GameObject gameObject = UnityEngine.Object.Instantiate(DataLibrary.Get().sparklePrefab, go.transform);
-		StaticPickup.DisablePointLightIfApplicable(noPointLight, gameObject);
-		sparkles.transform.position = go.transform.position;
-		sparkles.transform.parent = go.transform;
+		GameObject sound = UnityEngine.Object.Instantiate(AudioLibrary.Get().sparkleSound);
+		GameObject sparkles = UnityEngine.Object.Instantiate(DataLibrary.Get().sparklePrefab, go.transform);
+		StaticPickup.DisablePointLightIfApplicable(noPointLight, sparkles);
+		sound.transform.position = go.transform.position;
+		sound.transform.parent = go.transform;
 	}
 	private void Spawn(RegionLog.StaticPickupData p, Vector3 pos, Quaternion rot)
 	{
@@ -80,12 +80,12 @@ public class StaticPickup : MonoBehaviour, IInteractable, IRepeatActionHelper {
 		{
 			doSparkle = true;
 		}
-		GameObject obj = HelperMonkey.MakeMesh(mesh, null);
-		obj.transform.SetParent(base.transform, false);
+		GameObject meshObject = HelperMonkey.MakeMesh(mesh, null);
+		meshObject.transform.SetParent(base.transform, false);
 		// A failure to size the mesh is logged and spawning continues, so the pickup still becomes
 		// interactable.
 		try{
-			p.SetSize(obj.GetComponent<MeshRenderer>());
+			p.SetSize(meshObject.GetComponent<MeshRenderer>());
 		}
 		catch
 		{
@@ -93,7 +93,7 @@ public class StaticPickup : MonoBehaviour, IInteractable, IRepeatActionHelper {
 		}
 		if (doSparkle)
 		{
-			StaticPickup.SparkleItem(obj, pickupData.item);
+			StaticPickup.SparkleItem(meshObject, pickupData.item);
 		}
 		Interactable interactable = base.gameObject.AddComponent<Interactable>();
 		interactable.interactor = this;
@@ -105,10 +105,10 @@ public class StaticPickup : MonoBehaviour, IInteractable, IRepeatActionHelper {
 	{
 		if (noPointLight)
 		{
-			Light componentInChildren = sparkles.GetComponentInChildren<Light>();
-			if (componentInChildren != null)
+			Light pointLight = sparkles.GetComponentInChildren<Light>();
+			if (pointLight != null)
 			{
-				componentInChildren.enabled = false;
+				pointLight.enabled = false;
 			}
 		}
 	}
