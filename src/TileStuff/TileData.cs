@@ -353,9 +353,9 @@ namespace TileStuff
 
         #endregion
 
-        internal bool OccSubTile(Vector3 vector3, TileObject_Furniture with, PlaceableItem.PlaceableLayer layer)
+        internal bool OccSubTile(Vector3 subTile, TileObject_Furniture with, PlaceableItem.PlaceableLayer layer)
         {
-            var relative = vector3 - position;
+            var relative = subTile - position;
             var index = RelativeToSubtileIndex(relative, layer);
 
             // The slot array is sized lazily to PlaceableItem.LayeredTiles, with four quarter-tile
@@ -376,9 +376,9 @@ namespace TileStuff
             return true;
         }
 
-        internal bool DeOccSubTile(Vector3 vector3, PlaceableItem.PlaceableLayer layer)
+        internal bool DeOccSubTile(Vector3 subTile, PlaceableItem.PlaceableLayer layer)
         {
-            var relative = vector3 - position;
+            var relative = subTile - position;
             var index = RelativeToSubtileIndex(relative, layer);
 
             if (furnitureOnMe == null || furnitureOnMe.Length != PlaceableItem.LayeredTiles)
@@ -394,18 +394,17 @@ namespace TileStuff
             }
 
             furnitureOnMe[index] = null;
-            // This flag is actually true when any slot is still filled; the tile goes back to
-            // empty only when every slot is null.
-            var allNull = false;
+            // The tile goes back to empty only when every slot is null.
+            var anyFilled = false;
             for (var k = 0; k < furnitureOnMe.Length; k++)
             {
                 if (!TileObject_Furniture.CheckNull(furnitureOnMe[k]))
                 {
-                    allNull = true;
+                    anyFilled = true;
                 }
             }
 
-            if (!allNull)
+            if (!anyFilled)
             {
                 status = TileStatus.empty;
             }
