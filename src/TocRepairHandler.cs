@@ -114,23 +114,23 @@ public class TocRepairHandler : MonoBehaviour
         public void GetNewest()
         {
             int indexOfNewest = -1;
-            int mostRecentDate = -1;
+            int highestSaveIndex = -1;
 
             for (int i = 0; i < datas.Count; i++)
             {
                 var metaManager = HelperMonkey.SafeFetch_List<OobSave.MetaManager_Save>(1, datas[i].listOfMetaManager);
                 if (metaManager != null)
                 {
-                    if(metaManager.saveIndex > mostRecentDate)
+                    if(metaManager.saveIndex > highestSaveIndex)
                     {
-                        mostRecentDate = metaManager.saveIndex;
+                        highestSaveIndex = metaManager.saveIndex;
                         indexOfNewest = i;
                     }
                 }
                 
             }
 
-            newest = mostRecentDate % ServiceLocator.GetService<ServiceManager>().GetNumberOfSavesPerSlot();
+            newest = highestSaveIndex % ServiceLocator.GetService<ServiceManager>().GetNumberOfSavesPerSlot();
             // If no data has a readable meta entry, indexOfNewest stays -1 and there is no newest data.
             newestData = indexOfNewest < 0 ? null : datas[indexOfNewest];
         }
