@@ -219,9 +219,7 @@ public class TocRepairHandler : MonoBehaviour
                     {
                         if (result == SoldeNix.PlatformServices.StorageResult.Success)
                         {
-                            string path = pathToIndividualAutoSave;
-
-                            RepairPaths_ProcessThisSaveFile(path, content);
+                            RepairPaths_ProcessThisSaveFile(pathToIndividualAutoSave, content);
                         }
                         else
                         {
