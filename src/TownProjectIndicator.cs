@@ -30,11 +30,11 @@ public class TownProjectIndicator : MonoBehaviour
 	/// </summary>
 	public static TownProjectIndicator Find(TownProjects.TownProjectTag t)
 	{
-		TownProjectIndicator[] array = UnityEngine.Object.FindObjectsOfType<TownProjectIndicator>();
-		for (int i = 0; i < array.Length; i++)
+		TownProjectIndicator[] indicators = UnityEngine.Object.FindObjectsOfType<TownProjectIndicator>();
+		for (int i = 0; i < indicators.Length; i++)
 		{
-			if (array[i].tag == t) {
-				return array[i];
+			if (indicators[i].tag == t) {
+				return indicators[i];
 			}
 		}
 		return null;
@@ -93,13 +93,13 @@ public class TownProjectIndicator : MonoBehaviour
 			this.lr.SetPosition(2, this.target.position);
 		}
 		else {
-			Vector3 position = this.indic.position + Vector3.up * 0.1f;
-			Vector3 position2 = this.target.position;
-			this.lr.SetPosition(0, position);
+			Vector3 start = this.indic.position + Vector3.up * 0.1f;
+			Vector3 end = this.target.position;
+			this.lr.SetPosition(0, start);
 			// The midpoint drops 0.25 below the straight line, so the line sags between its two
 			// ends.
-			this.lr.SetPosition(1, Vector3.Lerp(position, position2, 0.5f) + Vector3.down * 0.25f);
-			this.lr.SetPosition(2, position2);
+			this.lr.SetPosition(1, Vector3.Lerp(start, end, 0.5f) + Vector3.down * 0.25f);
+			this.lr.SetPosition(2, end);
 		}
 		// The sphere stays at the target with no rotation, even while the marker turns toward the
 		// camera.
