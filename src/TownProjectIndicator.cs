@@ -45,11 +45,11 @@ public class TownProjectIndicator : MonoBehaviour
 		this.dist = _dist;
 		this.tag = t;
 		this.target = targ;
-		if ((bool) this.lr) {
+		if (this.lr) {
 			// LR always sets exactly three points.
 			this.lr.positionCount = 3;
 		}
-		if ((bool) this.aura) {
+		if (this.aura) {
 			this.instancedAura = UnityEngine.Object.Instantiate<GameObject>(this.aura, targ.transform.position, this.aura.transform.rotation);
 		}
 	}
