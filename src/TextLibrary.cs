@@ -118,23 +118,23 @@ public class TextLibrary : ScriptableObject {
 		string text = richText ? "<color=[color]>[n]</color>" : "[n]";
 		// Indexed by the Clubhouse enum value, so this array must stay in the same order as the
 		// enum; index 0 is for none.
-		string[] array = new string[] {
+		string[] clubColors = new string[] {
 			"#000000",
 			"#37A46A",
 			"#D12A75",
 			"#62C849",
 			"#2B71D2"
 		};
-		text = text.Replace("[color]", array[(int)ch]);
-		string arg;
+		text = text.Replace("[color]", clubColors[(int)ch]);
+		string clubName;
 		if (ch == Clubhouse.none) {
-			arg = "Clubhouse";
+			clubName = "Clubhouse";
 		}
 		else {
 			// Calls the one-argument overload, which does not add colour.
-			arg = TextLibrary.ClubhouseName(ch);
+			clubName = TextLibrary.ClubhouseName(ch);
 		}
-		return text.Replace("[n]", arg);
+		return text.Replace("[n]", clubName);
 	}
 
 	public static string ClubhouseName(Clubhouse ch) {
