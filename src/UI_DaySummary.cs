@@ -165,11 +165,11 @@ public class UI_DaySummary : UI_Panel, IRecordInstance
             }
             else
             {
-                ListBehaviourHandler temp = root.GetComponentInChildren<ListBehaviourHandler>();
-                temp.renderDelegate += RenderSpecific;
-                temp.FillList(specificActions.Count);
+                ListBehaviourHandler detailsList = root.GetComponentInChildren<ListBehaviourHandler>();
+                detailsList.renderDelegate += RenderSpecific;
+                detailsList.FillList(specificActions.Count);
 
-                float sizeHere = (temp.transform as RectTransform).sizeDelta.y;
+                float sizeHere = (detailsList.transform as RectTransform).sizeDelta.y;
                 (root as RectTransform).sizeDelta = new Vector2(1920, sizeHere + 20);
             }
         }
@@ -299,10 +299,10 @@ public class UI_DaySummary : UI_Panel, IRecordInstance
     {
         // Falls back to the last cap when the fetch gives 0 or less, so levels without their own
         // entry keep the final cap.
-        int tempInt = HelperMonkey.SafeFetch<int>(ManagerSingleton<InventoryManager>.I().PlayerLevel, NumberLibrary.Get().xpCaps);
-        if (tempInt <= 0)
-            tempInt = NumberLibrary.Get().xpCaps[NumberLibrary.Get().xpCaps.Length - 1];
-        return tempInt;
+        int cap = HelperMonkey.SafeFetch<int>(ManagerSingleton<InventoryManager>.I().PlayerLevel, NumberLibrary.Get().xpCaps);
+        if (cap <= 0)
+            cap = NumberLibrary.Get().xpCaps[NumberLibrary.Get().xpCaps.Length - 1];
+        return cap;
     }
 
     private void IncreaseXP(int by)
@@ -312,10 +312,10 @@ public class UI_DaySummary : UI_Panel, IRecordInstance
         // check level up
         while (true)
         {
-            int tempInt = GetCurrentCap();
-            if (ManagerSingleton<InventoryManager>.I().playerXP < tempInt)
+            int cap = GetCurrentCap();
+            if (ManagerSingleton<InventoryManager>.I().playerXP < cap)
                 break;
-            ManagerSingleton<InventoryManager>.I().playerXP -= tempInt;
+            ManagerSingleton<InventoryManager>.I().playerXP -= cap;
             ManagerSingleton<InventoryManager>.I().PlayerLevel++;
             // Each new level is recorded so the level-up panel can show every one reached.
             levelUpsHappened.Add(ManagerSingleton<InventoryManager>.I().PlayerLevel);
