@@ -69,7 +69,7 @@ public class UI_FloatingItemDescriber:UI_Panel,IRecordInstance{
 	}
 
 	void Pos(Transform hk){
-		var York = ManagerSingleton<UIManager>.instance.UICam().WorldToScreenPoint(hk.position);
+		var screenPoint = ManagerSingleton<UIManager>.instance.UICam().WorldToScreenPoint(hk.position);
 		mSos.UpdatePositionUICam(hk.position);
 		line.position = hk.position;
 		// The line aims from the box to the target. Its child is stretched to the distance minus
