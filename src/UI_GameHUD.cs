@@ -288,16 +288,16 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
         {
             // OutOfRange guards against having more pills than effect slots. Pills past the slot
             // count are hidden.
-            bool j = !HelperMonkey.OutOfRange(i, slots.Length)
+            bool hasEffect = !HelperMonkey.OutOfRange(i, slots.Length)
                 && slots[i] != null
                 && !slots[i].IsNull();
                        
             if (pills[i] != null)
             {
-                pills[i].SetActive(j);
+                pills[i].SetActive(hasEffect);
             }
 
-            if (j)
+            if (hasEffect)
             {
                 int duration = ManagerSingleton<InventoryManager>.I().playerEffectSlots[i].duration;
                 // duration is in minutes, so 75 becomes the TimeSpan 01:15:00. The first five
@@ -348,14 +348,14 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
                 }
 
                 HarvestedItem.PlayerEffect e = ManagerSingleton<InventoryManager>.I().playerEffectSlots[i];
-                bool isType = e != null && !e.IsNull();
+                bool hasEffect = e != null && !e.IsNull();
 
-                if (isType)
+                if (hasEffect)
                 {
                     n += 1;
                 }
                     
-                pills[i].SetActive(isType);
+                pills[i].SetActive(hasEffect);
             }
         }
         
