@@ -30,13 +30,13 @@ public class UI_EnergyHUD : UI_Panel, IRecordInstance
     {
         // ticksAsFloat is divided by 1440, so 1440 ticks make one full day; 720 gives t = 0.5,
         // half a turn of the hand.
-        float t = ServiceSingleton<GameManager>.I().ticksAsFloat / 1440f;
+        float t = ServiceSingleton<GameManager>.I().ticksAsFloat / GameManager.ticksPerDay;
         // While the game is paused, the whole-tick time of day is used instead of the running
         // float value.
         if (!ServiceSingleton<GameManager>.I().gameRunning)
         {
             t = ServiceSingleton<GameManager>.I().timeOfDayInTicks * 1f;
-            t = t/ 1440f;
+            t = t/ GameManager.ticksPerDay;
         }
 
         // Inverting the fraction turns the hand the other way, because a positive Z rotation in

@@ -325,8 +325,8 @@ public class UI_GameHUD : UI_Panel, IRecordInstance
     {
         switch (index)
         {
-            case 3: return TextObject.Create("UI_General/HudPlayerEffect_speedBoostDesc", "+{0}% speed");
-            case 11: return TextObject.Create("UI_General/HudPlayerEffect_groggyStatusDesc", "groggy");
+            case (int)HarvestedItem.ItemConsumeEffect.incRunSpeed: return TextObject.Create("UI_General/HudPlayerEffect_speedBoostDesc", "+{0}% speed");
+            case (int)HarvestedItem.ItemConsumeEffect.groggy: return TextObject.Create("UI_General/HudPlayerEffect_groggyStatusDesc", "groggy");
             default:
                 return null;
         }        

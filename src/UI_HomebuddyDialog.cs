@@ -113,7 +113,7 @@ public class UI_HomebuddyDialog : UI_Panel, IRecordInstance {
 		
 		string errorMessage = "";
 		
-		int maxBuddies = 8;
+		int maxBuddies = OobletManager.maxFollowBabies;
 		
 		if(previouslyNotPlayerOoblet)
 		{
