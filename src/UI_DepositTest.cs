@@ -557,16 +557,16 @@ public class UI_DepositTest : UI_Panel, IRecordInstance {
 		UI_LinearMeter lm = root.GetComponentInChildren<UI_LinearMeter>();
 		lm.SetValues(c.IsEmpty() ? 0 : c.amt, reqCase.amount);
         
-		var c1 = root.Find("btn/icon").GetComponent<Image>();
-		c1.sprite = reqCase.itm.Sprite;
-		GraphicsLibrary.GreyOut(c1.gameObject, c.IsEmpty());
-        c1.enabled = true; // this is to make sure the icon is not switched off.
-        GameObject c2 = root.Find("btn/amt_bg").gameObject;
-		c2.SetActive(true);
+		var icon = root.Find("btn/icon").GetComponent<Image>();
+		icon.sprite = reqCase.itm.Sprite;
+		GraphicsLibrary.GreyOut(icon.gameObject, c.IsEmpty());
+        icon.enabled = true; // this is to make sure the icon is not switched off.
+        GameObject amtBg = root.Find("btn/amt_bg").gameObject;
+		amtBg.SetActive(true);
 		// Empty slots show only the required count; filled ones show progress like 2/5, with a
 		// wider backing.
-		c2.GetComponentInChildren<TMP_Text>().text = c.IsEmpty() ? reqCase.amount.ToString() : c.amt + "/" + reqCase.amount;
-		((RectTransform)c2.transform).sizeDelta = new Vector2(c.IsEmpty() ? 40 : 100, 40);
+		amtBg.GetComponentInChildren<TMP_Text>().text = c.IsEmpty() ? reqCase.amount.ToString() : c.amt + "/" + reqCase.amount;
+		((RectTransform)amtBg.transform).sizeDelta = new Vector2(c.IsEmpty() ? 40 : 100, 40);
 		root.GetComponentInChildren<Button>().interactable = true;
 		root.GetComponentInChildren<ToolTippableUI>().aButton = c.IsEmpty() ? "" : "take";
 	}
