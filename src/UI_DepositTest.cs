@@ -68,8 +68,7 @@ public class UI_DepositTest : UI_Panel, IRecordInstance {
 		if (deposit.isNotTownProjectDeposit) {
 
 			InventoryContainer invDeposit = deposit.depositedItems;
-			bool deposit_status = deposit.depositRequirements.PlayerHas(invDeposit);
-			keyReady = deposit_status;
+			keyReady = deposit.depositRequirements.PlayerHas(invDeposit);
 		} else {
 			keyReady = deposit.tp.CanBeActivated();
 		}
