@@ -86,8 +86,8 @@ public class UI_Gotsapon : UI_Panel, IRecordInstance
 
         gummiesIcon.Render(bauble.GetUIMesh(), GraphicsLibrary.Get().biggerSwatch);
 
-        int m2 = InventoryManager.PlayerInv().HowManyOfThis(bauble);
-        playerMoney.text = $"{m2} {bauble.DisplayName(true)}";
+        int baubleCount = InventoryManager.PlayerInv().HowManyOfThis(bauble);
+        playerMoney.text = $"{baubleCount} {bauble.DisplayName(true)}";
     }
 
     public override void OnPanelIsClosing()

@@ -233,13 +233,13 @@ public class UI_HairChooser_New : UI_Panel, IRecordInstance
 
     public void RenderHairColourItem(int index, Transform root)   
     {
-        GameObject obj = HelperMonkey.MakeMesh_CustomMaterial(GraphicsLibrary.Get().sprayBottleMeshes[index], GraphicsLibrary.Get().hairMaterial);
-        obj.transform.parent = root.Find("btn/bottle");
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localScale = Vector3.one;
-        obj.layer = 5;
-        obj.AddComponent<SpinAThing>().speed = 127.27f;
-        obj.transform.localEulerAngles = new Vector3(20, Random.Range(0f, 360f), 0);
+        GameObject bottle = HelperMonkey.MakeMesh_CustomMaterial(GraphicsLibrary.Get().sprayBottleMeshes[index], GraphicsLibrary.Get().hairMaterial);
+        bottle.transform.parent = root.Find("btn/bottle");
+        bottle.transform.localPosition = Vector3.zero;
+        bottle.transform.localScale = Vector3.one;
+        bottle.layer = 5;
+        bottle.AddComponent<SpinAThing>().speed = 127.27f;
+        bottle.transform.localEulerAngles = new Vector3(20, Random.Range(0f, 360f), 0);
     }
 
     public void RenderHairItem(int index, Transform root)   

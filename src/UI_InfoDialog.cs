@@ -59,10 +59,10 @@ public class UI_InfoDialog : UI_Panel, IRecordInstance
     /// </summary>
     public void CalculateHeight(string text, float textWidth)
     {
-        var transform = scrollingText.transform as RectTransform;
-        var s = transform.sizeDelta;
+        var textRect = scrollingText.transform as RectTransform;
+        var s = textRect.sizeDelta;
         s.x = textWidth;
-        transform.sizeDelta = s;
+        textRect.sizeDelta = s;
 
         var tmpText = scrollingText.GetComponent<TMPro.TMP_Text>();
         tmpText.text = text;
