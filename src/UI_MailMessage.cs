@@ -63,11 +63,11 @@ public class UI_MailMessage : UI_Panel, IRecordInstance
 		switch (sentMail.template)
 		{
 		case SentMail.MailMessageTemplate.normal:
-			((Component)defaultMail).gameObject.SetActive(true);
+			defaultMail.gameObject.SetActive(true);
 			Init_Normal();
 			break;
 		case SentMail.MailMessageTemplate.hanker:
-			((Component)hankerMail).gameObject.SetActive(true);
+			hankerMail.gameObject.SetActive(true);
 			Init_Hanker();
 			break;
 		}
@@ -90,13 +90,13 @@ public class UI_MailMessage : UI_Panel, IRecordInstance
 			text = mail.customSender;
 			text2 = mail.customSender;
 		}
-		((Component)((Transform)defaultMail).Find("addressPlayer")).GetComponent<TMPro.TMP_Text>().text = toPrefix.ToString(ManagerSingleton<InventoryManager>.I().PlayerName);
-		((Component)((Transform)defaultMail).Find("fromwhom")).GetComponent<TMPro.TMP_Text>().text = fromPrefix.ToString(text2);
+		defaultMail.Find("addressPlayer").GetComponent<TMPro.TMP_Text>().text = toPrefix.ToString(ManagerSingleton<InventoryManager>.I().PlayerName);
+		defaultMail.Find("fromwhom").GetComponent<TMPro.TMP_Text>().text = fromPrefix.ToString(text2);
 		// The sign-off line is blanked now and only filled by EndLetter once typing finishes.
-		TMPro.TMP_Text component = ((Component)((Transform)defaultMail).Find("msg/end")).GetComponent<TMPro.TMP_Text>();
-		message = ((Component)((Transform)defaultMail).Find("msg")).GetComponent<NewScrollingText>();
+		TMPro.TMP_Text component = defaultMail.Find("msg/end").GetComponent<TMPro.TMP_Text>();
+		message = defaultMail.Find("msg").GetComponent<NewScrollingText>();
 		string text3 = StandardReplacer(mail.mailTemplate.Message);
-		((RectTransform)(object)((Component)message).transform).sizeDelta = message.CalculateHeight(text3);
+		((RectTransform)message.transform).sizeDelta = message.CalculateHeight(text3);
 		message.BeginWrite(text3);
 		component.text = "";
 		btnText.text = thanksBtn.ToString(text);
@@ -111,16 +111,16 @@ public class UI_MailMessage : UI_Panel, IRecordInstance
 
 	public void Init_Hanker()
 	{
-		((Component)((Transform)hankerMail).Find("addressPlayer")).GetComponent<TMPro.TMP_Text>().text = toPrefix.ToString(ManagerSingleton<InventoryManager>.I().PlayerName);
-		((Component)((Transform)hankerMail).Find("fromwhom")).GetComponent<TMPro.TMP_Text>().text = fromPrefix.ToString(hankerbotName.ToString());
-		TMPro.TMP_Text component = ((Component)((Transform)hankerMail).Find("end")).GetComponent<TMPro.TMP_Text>();
-		message = ((Component)((Transform)hankerMail).Find("msg")).GetComponent<NewScrollingText>();
+		hankerMail.Find("addressPlayer").GetComponent<TMPro.TMP_Text>().text = toPrefix.ToString(ManagerSingleton<InventoryManager>.I().PlayerName);
+		hankerMail.Find("fromwhom").GetComponent<TMPro.TMP_Text>().text = fromPrefix.ToString(hankerbotName.ToString());
+		TMPro.TMP_Text component = hankerMail.Find("end").GetComponent<TMPro.TMP_Text>();
+		message = hankerMail.Find("msg").GetComponent<NewScrollingText>();
 		message.BeginWrite(StandardReplacer(mail.customMessage));
 		btnText.text = thanksBtn.ToString(hankerbotName.ToString());
 		StartCoroutine(EndLetter(hankerbotName.ToString(), component));
-		// Delegate.Combine appends, so calling this twice on the same panel would draw each hanker
+		// The render delegate is appended, so calling this twice on the same panel would draw each hanker
 		// row twice.
-		hanker_list.renderDelegate = (ListBehaviourHandler.ItemDelegate)Delegate.Combine(hanker_list.renderDelegate, new ListBehaviourHandler.ItemDelegate(DrawHanker));
+		hanker_list.renderDelegate += DrawHanker;
 		hanker_list.FillList(ManagerSingleton<WorldManager>.I().hankerNPCs.Count);
 	}
 
@@ -128,13 +128,13 @@ public class UI_MailMessage : UI_Panel, IRecordInstance
 	{
 		NPCName nPCName = ManagerSingleton<WorldManager>.I().hankerNPCs[index];
 		CollectableItem hanker = NPCStatus.Get(nPCName).hanker;
-		((Component)root.Find("bgA/txtA")).GetComponent<TMPro.TMP_Text>().text = xHasAHankerFor.ToString(StaticNPCData.Get(nPCName).npcName_obj);
-		((Component)root.Find("bgB/txtB")).GetComponent<TMPro.TMP_Text>().text = hanker.DisplayName().ToUpper();
-		((Component)root.Find("bgC/itmSpriteA")).GetComponent<Image>().sprite = hanker.Sprite;
-		((Component)root.Find("bgC/itmSpriteA/itmSpriteB")).GetComponent<Image>().sprite = hanker.Sprite;
-		Image component = ((Component)root.Find("portrait_bg/portrait")).GetComponent<Image>();
+		root.Find("bgA/txtA").GetComponent<TMPro.TMP_Text>().text = xHasAHankerFor.ToString(StaticNPCData.Get(nPCName).npcName_obj);
+		root.Find("bgB/txtB").GetComponent<TMPro.TMP_Text>().text = hanker.DisplayName().ToUpper();
+		root.Find("bgC/itmSpriteA").GetComponent<Image>().sprite = hanker.Sprite;
+		root.Find("bgC/itmSpriteA/itmSpriteB").GetComponent<Image>().sprite = hanker.Sprite;
+		Image component = root.Find("portrait_bg/portrait").GetComponent<Image>();
 		component.sprite = StaticNPCData.Get(nPCName).portrait;
-		((Graphic)component).SetNativeSize();
+		component.SetNativeSize();
 	}
 
 	/// <summary>
@@ -147,8 +147,8 @@ public class UI_MailMessage : UI_Panel, IRecordInstance
 		{
 			yield return null;
 		}
-		yield return (object)new WaitForSecondsRealtime(0.1f);
-		if ((UnityEngine.Object)xxText != (UnityEngine.Object)null)
+		yield return new WaitForSecondsRealtime(0.1f);
+		if (xxText != null)
 		{
 			xxText.text = "- " + sender + " xx";
 		}

@@ -33,7 +33,7 @@ public class UI_MovesViewer : UI_Panel, IRecordInstance
 			oobletToView.UIOoblet().BeDrawn(oobletHook);
 			// Cancel is only read when this panel is the top modal and not still opening, so it
 			// cannot close a dialog stacked above.
-			if (!opening && !((UnityEngine.Object)ManagerSingleton<UIManager>.I().highestModal != (UnityEngine.Object)this))
+			if (!opening && ManagerSingleton<UIManager>.I().highestModal == this)
 			{
 				InputController.GetInputObjects(out InputController inputController, out Rewired.Player player);
 				if (inputController.CancelBtn(player))
@@ -62,28 +62,28 @@ public class UI_MovesViewer : UI_Panel, IRecordInstance
 		int num = ooblet.moveSet.moves.Length;
 		// The render delegate is appended, so Init must run once per panel or each card renders
 		// repeatedly.
-		cardRenderers.renderDelegate = (ListBehaviourHandler.ItemDelegate)Delegate.Combine(cardRenderers.renderDelegate, new ListBehaviourHandler.ItemDelegate(RenderCard));
+		cardRenderers.renderDelegate += RenderCard;
 		cardRenderers.FillList(num);
 		header.SetText(ooblet.NickName + "'s dance moves");
 	}
 
 	private void RenderCard(int index, Transform root)
 	{
-		RenderUIMesh componentInChildren = ((Component)root).GetComponentInChildren<RenderUIMesh>();
+		RenderUIMesh componentInChildren = root.GetComponentInChildren<RenderUIMesh>();
 		BattleMove_New visual = oobletToView.moveSet.moves[index].moveObj;
 		bool hasBeenUnlocked = oobletToView.moveSet.moves[index].hasBeenUnlocked;
-		componentInChildren.Render(msh, (Material)null, tex);
-		((Component)root.Find("nameOfCard_unlocked")).gameObject.SetActive(hasBeenUnlocked);
-		((Component)root.Find("nameOfCard_locked")).gameObject.SetActive(!hasBeenUnlocked);
+		componentInChildren.Render(msh, null, tex);
+		root.Find("nameOfCard_unlocked").gameObject.SetActive(hasBeenUnlocked);
+		root.Find("nameOfCard_locked").gameObject.SetActive(!hasBeenUnlocked);
 		// Locked moves show "?" and skip the special mesh render so the move is not revealed.
 		if (hasBeenUnlocked)
 		{
-			((Component)root.Find("nameOfCard_unlocked")).GetComponent<ContainedText>().SetText(visual.visualName_obj);
+			root.Find("nameOfCard_unlocked").GetComponent<ContainedText>().SetText(visual.visualName_obj);
 			OtugItem.SpecialMeshRender_Static(componentInChildren.GetRendereredMesh(), visual);
 		}
 		else
 		{
-			((Component)root.Find("nameOfCard_locked")).GetComponent<ContainedText>().SetText("?");
+			root.Find("nameOfCard_locked").GetComponent<ContainedText>().SetText("?");
 		}
 	}
 }

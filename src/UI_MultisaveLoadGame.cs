@@ -50,11 +50,11 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 		{
 			return;
 		}
-		UnityEngine.Debug.Log((object)"did refresh B");
+		UnityEngine.Debug.Log("did refresh B");
 		string[] allDirectories = OobSave.OobletsTOC.Get().GetAllDirectories();
 		for (int i = 0; i < allDirectories.Length; i++)
 		{
-			UnityEngine.Debug.Log((object)allDirectories[i]);
+			UnityEngine.Debug.Log(allDirectories[i]);
 		}
 		for (int j = 0; j < allDirectories.Length; j++)
 		{
@@ -64,13 +64,13 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 		saveDatas = CollectSaveDatas(allDirectories, OobSave.OobletsTOC.Get().GetAllGameNames(), OobSave.OobletsTOC.Get().saveGames);
 		// Delegates are combined on each refresh; this relies on savesLbh.Reset clearing them, or
 		// rows would render and select several times.
-		savesLbh.renderDelegate = (ListBehaviourHandler.ItemDelegate)Delegate.Combine(savesLbh.renderDelegate, new ListBehaviourHandler.ItemDelegate(RenderLoadButton));
-		savesLbh.selectDelegate = (ListBehaviourHandler.ItemDelegate)Delegate.Combine(savesLbh.selectDelegate, new ListBehaviourHandler.ItemDelegate(SelectLoadButton));
+		savesLbh.renderDelegate += RenderLoadButton;
+		savesLbh.selectDelegate += SelectLoadButton;
 		// Right-click delete is only wired when a mouse is in use; controllers delete through
 		// MenuActionBtn in Update.
 		if (ManagerSingleton<InputController>.I().UsingMouse())
 		{
-			savesLbh.rightClickDelegate = (ListBehaviourHandler.ItemDelegate)Delegate.Combine(savesLbh.rightClickDelegate, new ListBehaviourHandler.ItemDelegate(DeleteSave2));
+			savesLbh.rightClickDelegate += DeleteSave2;
 		}
 		savesLbh.FillList(saveDatas.Length);
 	}
@@ -100,30 +100,30 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 		}
 		catch
 		{
-			UnityEngine.Debug.LogError((object)"couldn't fill version/date field");
+			UnityEngine.Debug.LogError("couldn't fill version/date field");
 		}
 		SetText("name", root, GetPlayerName(sortHelper));
 		SetText("gummies", root, GetGummies(sortHelper).ToString());
 		// gameDay is zero-based, so a stored 0 shows as "Day 1".
 		SetText("day", root, "Day " + (GetDay(sortHelper) + 1));
-		((Graphic)((Component)root.Find("btn/color")).GetComponent<Image>()).color = new Color(0f, 0f, 0f, 0f);
+		root.Find("btn/color").GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
 		try
 		{
-			((Component)root.Find("btn/earlyAccessTag")).gameObject.SetActive(false);
+			root.Find("btn/earlyAccessTag").gameObject.SetActive(false);
 		}
 		catch (Exception ex)
 		{
-			UnityEngine.Debug.LogError((object)ex);
+			UnityEngine.Debug.LogError(ex);
 		}
 		try
 		{
-			((Component)root.Find("btn/experimentalTag")).gameObject.SetActive(sortHelper.tocEntry.everExperimental);
+			root.Find("btn/experimentalTag").gameObject.SetActive(sortHelper.tocEntry.everExperimental);
 		}
 		catch (Exception ex2)
 		{
-			UnityEngine.Debug.LogError((object)ex2);
+			UnityEngine.Debug.LogError(ex2);
 		}
-		ToolTipper componentInChildren = ((Component)root).GetComponentInChildren<ToolTipper>();
+		ToolTipper componentInChildren = root.GetComponentInChildren<ToolTipper>();
 		componentInChildren.SetBtn0OrMouseClick0("load");
 		componentInChildren.SetBtn1OrMouseClick1("delete");
 	}
@@ -152,7 +152,7 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 	private void Update()
 	{
 		// Input is ignored while a confirmation or saving panel is open.
-		if ((UnityEngine.Object)UI_ConfirmationDialog.instance == (UnityEngine.Object)null && (UnityEngine.Object)UI_Saving.instance == (UnityEngine.Object)null && (UnityEngine.Object)UI_Saving.instance == (UnityEngine.Object)null)
+		if (UI_ConfirmationDialog.instance == null && UI_Saving.instance == null && UI_Saving.instance == null)
 		{
 			InputController.GetInputObjects(out InputController inputController, out Rewired.Player player);
 			if (inputController.CancelBtn(player))
@@ -263,14 +263,14 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 			else
 			{
 				refreshAction();
-				UnityEngine.Debug.LogError((object)"something went wrong deleting save");
+				UnityEngine.Debug.LogError("something went wrong deleting save");
 			}
 		});
 	}
 
 	internal static void TryCloseImmediate()
 	{
-		if ((UnityEngine.Object)instance != (UnityEngine.Object)null)
+		if (instance != null)
 		{
 			instance.CloseImmediate();
 		}
@@ -305,7 +305,7 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 		{
 			if (tocEntry == null)
 			{
-				UnityEngine.Debug.Log((object)"why is this null?");
+				UnityEngine.Debug.Log("why is this null?");
 				// A missing entry returns -1 ticks, which makes new DateTime throw; the caller's
 				// catch handles that.
 				return -1L;
