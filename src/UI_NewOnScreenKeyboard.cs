@@ -203,7 +203,7 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 		text = "";
 		for (int i = 0; i < array.Length; i++)
 		{
-			if ("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ?!- ".Contains(array[i].ToString()))
+			if (UI_NewOnScreenKeyboard.appropriateKeys_forkbm.Contains(array[i].ToString()))
 			{
 				text += array[i].ToString();
 			}
@@ -270,7 +270,7 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 			UI_InfoDialog panel = ManagerSingleton<UIManager>.I().GetPanel<UI_InfoDialog>(null, 0);
 			panel.ShowText(UI_NewOnScreenKeyboard.profanityErr.ToString(), true, 700f);
 			panel.GetComponent<Canvas>().sortingOrder = 300;
-			panel.Reposition(260f);
+			panel.Reposition(UI_NewOnScreenKeyboard._InfoPanelPositionY);
 			// Subscribes only once per open warning so repeated Done presses don't stack close
 			// handlers.
 			if (!this.blockedByModals)
@@ -307,7 +307,7 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 		if (profanityService != null)
 		{
 			string text;
-			profanityService.CleanProfanity(Region.USA, output, out text);
+			profanityService.CleanProfanity(UI_NewOnScreenKeyboard._region, output, out text);
 			return text != output;
 		}
 		return false;
