@@ -76,48 +76,48 @@ public class UI_MailMessage : UI_Panel, IRecordInstance
 
 	public void Init_Normal()
 	{
-		string text = "n/a";
-		string text2 = "n/a";
+		string shortName = "n/a";
+		string fullName = "n/a";
 		// A fromWhom of 0 keeps the "n/a" placeholders; a non-empty customSender then overrides
 		// both names.
 		if (mail.fromWhom != 0)
 		{
-			text = StaticNPCData.Get(mail.fromWhom).npcNameShort_obj;
-			text2 = StaticNPCData.Get(mail.fromWhom).npcName_obj;
+			shortName = StaticNPCData.Get(mail.fromWhom).npcNameShort_obj;
+			fullName = StaticNPCData.Get(mail.fromWhom).npcName_obj;
 		}
 		if (mail.customSender != "" && mail.customSender != null)
 		{
-			text = mail.customSender;
-			text2 = mail.customSender;
+			shortName = mail.customSender;
+			fullName = mail.customSender;
 		}
 		defaultMail.Find("addressPlayer").GetComponent<TMPro.TMP_Text>().text = toPrefix.ToString(ManagerSingleton<InventoryManager>.I().PlayerName);
-		defaultMail.Find("fromwhom").GetComponent<TMPro.TMP_Text>().text = fromPrefix.ToString(text2);
+		defaultMail.Find("fromwhom").GetComponent<TMPro.TMP_Text>().text = fromPrefix.ToString(fullName);
 		// The sign-off line is blanked now and only filled by EndLetter once typing finishes.
-		TMPro.TMP_Text component = defaultMail.Find("msg/end").GetComponent<TMPro.TMP_Text>();
+		TMPro.TMP_Text signOff = defaultMail.Find("msg/end").GetComponent<TMPro.TMP_Text>();
 		message = defaultMail.Find("msg").GetComponent<NewScrollingText>();
-		string text3 = StandardReplacer(mail.mailTemplate.Message);
-		((RectTransform)message.transform).sizeDelta = message.CalculateHeight(text3);
-		message.BeginWrite(text3);
-		component.text = "";
-		btnText.text = thanksBtn.ToString(text);
+		string body = StandardReplacer(mail.mailTemplate.Message);
+		((RectTransform)message.transform).sizeDelta = message.CalculateHeight(body);
+		message.BeginWrite(body);
+		signOff.text = "";
+		btnText.text = thanksBtn.ToString(shortName);
 		// The template's own custom sender replaces the name used in the sign-off, but the button
 		// text was already set from the earlier name.
 		if (!string.IsNullOrEmpty(mail.mailTemplate.customSender_obj))
 		{
-			text = (text2 = mail.mailTemplate.customSender_obj);
+			shortName = (fullName = mail.mailTemplate.customSender_obj);
 		}
-		StartCoroutine(EndLetter(text, component));
+		StartCoroutine(EndLetter(shortName, signOff));
 	}
 
 	public void Init_Hanker()
 	{
 		hankerMail.Find("addressPlayer").GetComponent<TMPro.TMP_Text>().text = toPrefix.ToString(ManagerSingleton<InventoryManager>.I().PlayerName);
 		hankerMail.Find("fromwhom").GetComponent<TMPro.TMP_Text>().text = fromPrefix.ToString(hankerbotName.ToString());
-		TMPro.TMP_Text component = hankerMail.Find("end").GetComponent<TMPro.TMP_Text>();
+		TMPro.TMP_Text signOff = hankerMail.Find("end").GetComponent<TMPro.TMP_Text>();
 		message = hankerMail.Find("msg").GetComponent<NewScrollingText>();
 		message.BeginWrite(StandardReplacer(mail.customMessage));
 		btnText.text = thanksBtn.ToString(hankerbotName.ToString());
-		StartCoroutine(EndLetter(hankerbotName.ToString(), component));
+		StartCoroutine(EndLetter(hankerbotName.ToString(), signOff));
 		// The render delegate is appended, so calling this twice on the same panel would draw each hanker
 		// row twice.
 		hanker_list.renderDelegate += DrawHanker;
@@ -126,15 +126,15 @@ public class UI_MailMessage : UI_Panel, IRecordInstance
 
 	private void DrawHanker(int index, Transform root)
 	{
-		NPCName nPCName = ManagerSingleton<WorldManager>.I().hankerNPCs[index];
-		CollectableItem hanker = NPCStatus.Get(nPCName).hanker;
-		root.Find("bgA/txtA").GetComponent<TMPro.TMP_Text>().text = xHasAHankerFor.ToString(StaticNPCData.Get(nPCName).npcName_obj);
+		NPCName npc = ManagerSingleton<WorldManager>.I().hankerNPCs[index];
+		CollectableItem hanker = NPCStatus.Get(npc).hanker;
+		root.Find("bgA/txtA").GetComponent<TMPro.TMP_Text>().text = xHasAHankerFor.ToString(StaticNPCData.Get(npc).npcName_obj);
 		root.Find("bgB/txtB").GetComponent<TMPro.TMP_Text>().text = hanker.DisplayName().ToUpper();
 		root.Find("bgC/itmSpriteA").GetComponent<Image>().sprite = hanker.Sprite;
 		root.Find("bgC/itmSpriteA/itmSpriteB").GetComponent<Image>().sprite = hanker.Sprite;
-		Image component = root.Find("portrait_bg/portrait").GetComponent<Image>();
-		component.sprite = StaticNPCData.Get(nPCName).portrait;
-		component.SetNativeSize();
+		Image portrait = root.Find("portrait_bg/portrait").GetComponent<Image>();
+		portrait.sprite = StaticNPCData.Get(npc).portrait;
+		portrait.SetNativeSize();
 	}
 
 	/// <summary>

@@ -59,27 +59,27 @@ public class UI_MovesViewer : UI_Panel, IRecordInstance
 	public void Init(OobletStats ooblet)
 	{
 		oobletToView = ooblet;
-		int num = ooblet.moveSet.moves.Length;
+		int moveCount = ooblet.moveSet.moves.Length;
 		// The render delegate is appended, so Init must run once per panel or each card renders
 		// repeatedly.
 		cardRenderers.renderDelegate += RenderCard;
-		cardRenderers.FillList(num);
+		cardRenderers.FillList(moveCount);
 		header.SetText(ooblet.NickName + "'s dance moves");
 	}
 
 	private void RenderCard(int index, Transform root)
 	{
-		RenderUIMesh componentInChildren = root.GetComponentInChildren<RenderUIMesh>();
+		RenderUIMesh cardMesh = root.GetComponentInChildren<RenderUIMesh>();
 		BattleMove_New visual = oobletToView.moveSet.moves[index].moveObj;
 		bool hasBeenUnlocked = oobletToView.moveSet.moves[index].hasBeenUnlocked;
-		componentInChildren.Render(msh, null, tex);
+		cardMesh.Render(msh, null, tex);
 		root.Find("nameOfCard_unlocked").gameObject.SetActive(hasBeenUnlocked);
 		root.Find("nameOfCard_locked").gameObject.SetActive(!hasBeenUnlocked);
 		// Locked moves show "?" and skip the special mesh render so the move is not revealed.
 		if (hasBeenUnlocked)
 		{
 			root.Find("nameOfCard_unlocked").GetComponent<ContainedText>().SetText(visual.visualName_obj);
-			OtugItem.SpecialMeshRender_Static(componentInChildren.GetRendereredMesh(), visual);
+			OtugItem.SpecialMeshRender_Static(cardMesh.GetRendereredMesh(), visual);
 		}
 		else
 		{

@@ -123,9 +123,9 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 		{
 			UnityEngine.Debug.LogError(ex2);
 		}
-		ToolTipper componentInChildren = root.GetComponentInChildren<ToolTipper>();
-		componentInChildren.SetBtn0OrMouseClick0("load");
-		componentInChildren.SetBtn1OrMouseClick1("delete");
+		ToolTipper tooltipper = root.GetComponentInChildren<ToolTipper>();
+		tooltipper.SetBtn0OrMouseClick0("load");
+		tooltipper.SetBtn1OrMouseClick1("delete");
 	}
 
 	/// <summary>
@@ -134,19 +134,19 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 	/// </summary>
 	private SortHelper[] CollectSaveDatas(string[] directories, string[] gameNames, List<OobSave.OobletsTOC.SaveGame> tocEntries)
 	{
-		SortHelper[] array = new SortHelper[directories.Length];
+		SortHelper[] sortHelpers = new SortHelper[directories.Length];
 		for (int i = 0; i < directories.Length; i++)
 		{
-			array[i] = new SortHelper();
-			array[i].tocEntry = tocEntries[i];
-			array[i].directory = directories[i];
+			sortHelpers[i] = new SortHelper();
+			sortHelpers[i].tocEntry = tocEntries[i];
+			sortHelpers[i].directory = directories[i];
 			// Minutes since the save are computed once so the sort compares fixed values; smallest
 			// first puts the latest save at the top.
-			array[i].minutes = array[i].GetTimeSpanInMinutes();
-			array[i].gameName = gameNames[i];
+			sortHelpers[i].minutes = sortHelpers[i].GetTimeSpanInMinutes();
+			sortHelpers[i].gameName = gameNames[i];
 		}
-		Array.Sort(array, (SortHelper x, SortHelper y) => x.minutes.CompareTo(y.minutes));
-		return array;
+		Array.Sort(sortHelpers, (SortHelper x, SortHelper y) => x.minutes.CompareTo(y.minutes));
+		return sortHelpers;
 	}
 
 	private void Update()
@@ -212,12 +212,12 @@ public class UI_MultisaveLoadGame : UI_Panel, IRecordInstance
 	private void LoadGame()
 	{
 		BlockInteractions();
-		FadeInFadeOut.CompleteDelegate a = delegate
+		FadeInFadeOut.CompleteDelegate loadSave = delegate
 		{
 			MetaManager.I().LoadGameViaPath(toLoad.tocEntry);
 		};
 		// The load starts only when the fade to black completes.
-		FadeInFadeOut.I().FadeToBlack(0.5f, 0f , FadeInFadeOut.fademode.circle, a);
+		FadeInFadeOut.I().FadeToBlack(0.5f, 0f , FadeInFadeOut.fademode.circle, loadSave);
 	}
 
 	public void DeleteSave()
