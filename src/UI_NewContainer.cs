@@ -198,30 +198,30 @@ public class UI_NewContainer : UI_Panel, IRecordInstance {
 		prevtt = tt;
 
 		// A held cell means an item is already picked up; every hint below branches first on that.
-		bool hasHeldCellInContainer = UI_DepositTest.heldCell != null;
+		bool hasHeldCell = UI_DepositTest.heldCell != null;
 		bool cellIsEmpty = cell.IsEmpty();
 		bool splitStackModifierHeld = ManagerSingleton<InputController>.I().SplitStackBtnHeld() && MetaManager.I().ControlScheme() == DeveloperSettings.ControlScheme.keyboardAndMouse;
 
 		// With an item held, an empty slot or one with the same template takes a drop, or a single
 		// drop while the split modifier is held; any other slot offers a swap. With nothing held,
 		// an empty slot shows no hint.
-		tt.SetBtn0OrMouseClick0(hasHeldCellInContainer ? cellIsEmpty || UI_DepositTest.heldCell.template == cell.template ? 
+		tt.SetBtn0OrMouseClick0(hasHeldCell ? cellIsEmpty || UI_DepositTest.heldCell.template == cell.template ? 
 															(splitStackModifierHeld ? dropOneTooltip.ToString() : dropTooltip.ToString())
 															: swapTooltip.ToString()
 														  : cellIsEmpty ? "" 
 																		: (splitStackModifierHeld ? moveHalfTooltip.ToString() : moveTooltip.ToString()));
-		tt.SetBtn1OrMouseClick1(hasHeldCellInContainer ? "" : cellIsEmpty ? "" : quickMoveTooltip.ToString());
+		tt.SetBtn1OrMouseClick1(hasHeldCell ? "" : cellIsEmpty ? "" : quickMoveTooltip.ToString());
 
 		// Keyboard-primary players get a dedicated button for the half or single action, while
 		// other schemes show a modifier hint instead.
 		if (MetaManager.I().ControlScheme() == DeveloperSettings.ControlScheme.justKeyboard) {
-			tt.btn2 = hasHeldCellInContainer ? cellIsEmpty || UI_DepositTest.heldCell.template == cell.template ? dropOneTooltip.ToString() : "" : cellIsEmpty ? "" : moveHalfTooltip.ToString();
+			tt.btn2 = hasHeldCell ? cellIsEmpty || UI_DepositTest.heldCell.template == cell.template ? dropOneTooltip.ToString() : "" : cellIsEmpty ? "" : moveHalfTooltip.ToString();
 		}
 		else {
-            tt.stackModifier = hasHeldCellInContainer ? cellIsEmpty || UI_DepositTest.heldCell.template == cell.template ? modifierTooltip.ToString() : "" : cellIsEmpty ? "" : modifierTooltip.ToString();
+            tt.stackModifier = hasHeldCell ? cellIsEmpty || UI_DepositTest.heldCell.template == cell.template ? modifierTooltip.ToString() : "" : cellIsEmpty ? "" : modifierTooltip.ToString();
         }
 
-		if (hasHeldCellInContainer) {
+		if (hasHeldCell) {
 			// Hovering the slot the held item came from always offers a drop, overriding the swap
 			// hint; any other slot also offers cancel.
 			if (cell == UI_DepositTest.heldCell) {
@@ -442,11 +442,11 @@ public class UI_NewContainer : UI_Panel, IRecordInstance {
 		// Gathers matching items from both the container and the pockets, then holds their total
 		// as one stack; for example 3 in the container plus 5 in the pockets gives a held stack of
 		// 8.
-		InventoryCell container = UI_DepositTest.CondenceToCell(new InventoryCell(c), this.container);
-		InventoryCell inv = UI_DepositTest.CondenceToCell(new InventoryCell(c), InventoryManager.PlayerInv());
+		InventoryCell fromContainer = UI_DepositTest.CondenceToCell(new InventoryCell(c), this.container);
+		InventoryCell fromPockets = UI_DepositTest.CondenceToCell(new InventoryCell(c), InventoryManager.PlayerInv());
 
 		InventoryCell combined = invCell;
-		combined.amt = container.amt + inv.amt;
+		combined.amt = fromContainer.amt + fromPockets.amt;
 
 		UI_DepositTest.heldCell = combined;
 
