@@ -152,8 +152,8 @@ public class UI_Inventory : UI_Panel, IRecordInstance, IGrumboirePage
         // 1 gummy, 2 gummies.
         moneyText.text = amt .ToString() + " " + ItemLibrary.Get().gummy.DisplayName(amt != 1);
         // A null sparklePoints counts as 0.
-        int amt2 = ManagerSingleton<InventoryManager>.I().sparklePoints == null? 0: ManagerSingleton<InventoryManager>.I().sparklePoints.amt;
-        zowiesText.text = amt2.ToString() + " " + ItemLibrary.Get().zowie.DisplayName(amt2 != 1);
+        int zowieAmt = ManagerSingleton<InventoryManager>.I().sparklePoints == null? 0: ManagerSingleton<InventoryManager>.I().sparklePoints.amt;
+        zowiesText.text = zowieAmt.ToString() + " " + ItemLibrary.Get().zowie.DisplayName(zowieAmt != 1);
         gummiesIcon.Render(GraphicsLibrary.Get().gummiesMesh, GraphicsLibrary.Get().justForGummies);
         zowiesIcon.Render(ItemLibrary.Get().zowie.GetUIMesh(true), GraphicsLibrary.Get().biggerSwatch);
 

@@ -137,9 +137,9 @@ public class UI_NewFurnitureEditor : UI_Panel, IRecordInstance
     static void AddItemIfMIssingFromWorldAndInventory(string uuid)
     {
         var cab = FullItemLibrary.Get().GetItemByUUID(uuid);
-        bool a = ManagerSingleton<TileStuff.TileManager>.I().TilesContainThis(cab);
-        bool b = InventoryManager.I().furnitureInventory.HasItem(cab, 1);
-        if (!a && !b)
+        bool onTiles = ManagerSingleton<TileStuff.TileManager>.I().TilesContainThis(cab);
+        bool inInventory = InventoryManager.I().furnitureInventory.HasItem(cab, 1);
+        if (!onTiles && !inInventory)
         {
             InventoryManager.I().furnitureInventory.Add(cab);
         }
@@ -454,8 +454,8 @@ public class UI_NewFurnitureEditor : UI_Panel, IRecordInstance
                 ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null).Init(PlaceItemHelper.cantEditWhileOpen.ToString());
                 return false;
             }
-            UI_NewFurnitureEditor uIFurnitureEditor = ManagerSingleton<UIManager>.I().GetPanel<UI_NewFurnitureEditor>(null);
-            uIFurnitureEditor.Init(viaGrumboire);
+            UI_NewFurnitureEditor editor = ManagerSingleton<UIManager>.I().GetPanel<UI_NewFurnitureEditor>(null);
+            editor.Init(viaGrumboire);
             return true;
         }
         else

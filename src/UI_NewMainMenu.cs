@@ -123,18 +123,18 @@ public class UI_NewMainMenu : UI_Panel, IRecordInstance
     /// </summary>
     public static string GetTimeSpan(TimeSpan ts)
     {
-        int i = (int)Math.Floor(ts.TotalHours);
-        int j = (int)Math.Floor(ts.TotalMinutes);
-        int k = (int)Math.Floor(ts.TotalDays);
-        if (i < 1)
+        int hours = (int)Math.Floor(ts.TotalHours);
+        int minutes = (int)Math.Floor(ts.TotalMinutes);
+        int days = (int)Math.Floor(ts.TotalDays);
+        if (hours < 1)
         {
-            return j + (j == 1 ? " minute ago" : " minutes ago");
+            return minutes + (minutes == 1 ? " minute ago" : " minutes ago");
         }
-        if (k < 1)
+        if (days < 1)
         {
-            return i + (i == 1 ? " hour ago" : " hours ago");
+            return hours + (hours == 1 ? " hour ago" : " hours ago");
         }
-        return k + (k == 1 ? " day ago" : " days ago");
+        return days + (days == 1 ? " day ago" : " days ago");
     }
     public void LaunchViaScenarioButton(GameObject btn)
     {

@@ -50,8 +50,8 @@ public class UI_OobletInfoNew : MonoBehaviour {
 
         ooblet = o;
         // Picks a random dance idle each time the panel is rendered.
-        OobletAnimationGroup ret = OobletLibrary.Get().danceIdles[Random.Range(0, OobletLibrary.Get().danceIdles.Length)];
-        this.ooblet.UIOoblet().OverrideIdle(ret, 1f);
+        OobletAnimationGroup idle = OobletLibrary.Get().danceIdles[Random.Range(0, OobletLibrary.Get().danceIdles.Length)];
+        this.ooblet.UIOoblet().OverrideIdle(idle, 1f);
         Refresh();
     }
     public void RenameClosing() {
@@ -106,7 +106,7 @@ public class UI_OobletInfoNew : MonoBehaviour {
     /// 0 means it can be called back; 1 already following, 2 not on the player's farm, 3 not
     /// present in the world. The order matters: a following ooblet reports 1 even off the farm.
     /// </summary>
-    int CanRetrieveBool() {
+    int RetrieveStatus() {
         if(ooblet.status == OobletStats.Status.following) { return 1; }
         if (ServiceSingleton<GameManager>.I().WhatSceneAreWeIn() != SceneTag.playerFarm) { return 2; }
         if (ooblet.oobletInWorld == null) { return 3; }
@@ -116,7 +116,7 @@ public class UI_OobletInfoNew : MonoBehaviour {
 
     void RefreshButtonEnables() {
         bool isFollowing = ooblet.status == OobletStats.Status.following;
-        bool isNearYou = CanRetrieveBool() == 0;
+        bool isNearYou = RetrieveStatus() == 0;
 
         // Accessories, petting and sending home apply only to a following ooblet.
         if (!isFollowing) {
@@ -211,9 +211,9 @@ public class UI_OobletInfoNew : MonoBehaviour {
     }
 
     public void RetrieveBtn() {
-        // A disabled press still explains why, using the CanRetrieveBool code.
+        // A disabled press still explains why, using the RetrieveStatus code.
         if (retrieveBtn.IsDisabled()) {
-            switch(CanRetrieveBool()) {
+            switch(RetrieveStatus()) {
                 case 1:
                     ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(alreadyFollowing_to.ToString());
                     break;
