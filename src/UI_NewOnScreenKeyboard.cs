@@ -199,13 +199,13 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 	private void CorrectString()
 	{
 		string text = this.inputField.text;
-		char[] array = text.ToCharArray();
+		char[] chars = text.ToCharArray();
 		text = "";
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < chars.Length; i++)
 		{
-			if (UI_NewOnScreenKeyboard.appropriateKeys_forkbm.Contains(array[i].ToString()))
+			if (UI_NewOnScreenKeyboard.appropriateKeys_forkbm.Contains(chars[i].ToString()))
 			{
-				text += array[i].ToString();
+				text += chars[i].ToString();
 			}
 		}
 		this.inputField.text = text;
@@ -237,15 +237,15 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 	/// </summary>
 	private bool Valid(string text)
 	{
-		bool flag = false;
+		bool hasLetter = false;
 		for (int i = 0; i < text.Length; i++)
 		{
 			if (char.IsLetter(text[i]))
 			{
-				flag = true;
+				hasLetter = true;
 			}
 		}
-		return flag;
+		return hasLetter;
 	}
 
 	public void Done()
