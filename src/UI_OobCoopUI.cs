@@ -106,21 +106,21 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 		int currentCoopLevel = this.GetCurrentCoopLevel();
 		// Bonus percent by level, indexed directly by level: level 2 shows 10%, level 5 shows 45%.
 		// Levels outside 0-5 would throw.
-		int num = new int[] { -1, 5, 10, 20, 40, 45 }[currentCoopLevel];
-		bool flag = !this.coop.NoOobletsAssigned();
+		int bonusPercent = new int[] { -1, 5, 10, 20, 40, 45 }[currentCoopLevel];
+		bool hasOoblets = !this.coop.NoOobletsAssigned();
 		// With no ooblets assigned the bonus reads 0% and every stat stays greyed out.
-		if (!flag)
+		if (!hasOoblets)
 		{
-			num = 0;
+			bonusPercent = 0;
 		}
-		string text = UI_OobCoopUI.bonusHeader.ToString(num.ToString() + "%");
+		string text = UI_OobCoopUI.bonusHeader.ToString(bonusPercent.ToString() + "%");
 		this.stats_bonus.GetComponent<ContainedText>().SetText(text);
 		// Each stat unlocks at its level: clear 1, water 2, harvest 3, plant 4, heat 5.
-		this.RenderStat(this.stats_clear, currentCoopLevel >= 1 && flag);
-		this.RenderStat(this.stats_water, currentCoopLevel >= 2 && flag);
-		this.RenderStat(this.stats_harvest, currentCoopLevel >= 3 && flag);
-		this.RenderStat(this.stats_plant, currentCoopLevel >= 4 && flag);
-		this.RenderStat(this.stats_heat, currentCoopLevel >= 5 && flag);
+		this.RenderStat(this.stats_clear, currentCoopLevel >= 1 && hasOoblets);
+		this.RenderStat(this.stats_water, currentCoopLevel >= 2 && hasOoblets);
+		this.RenderStat(this.stats_harvest, currentCoopLevel >= 3 && hasOoblets);
+		this.RenderStat(this.stats_plant, currentCoopLevel >= 4 && hasOoblets);
+		this.RenderStat(this.stats_heat, currentCoopLevel >= 5 && hasOoblets);
 	}
 
 	private void RenderStat(Transform root, bool toggle)
@@ -132,10 +132,10 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 	private void RenderOoblet(int index, Transform root)
 	{
 		OobletStats oobletStats = this.ooblets[index];
-		bool flag = oobletStats == null;
-		root.Find("btn/content").gameObject.SetActive(!flag);
-		root.GetComponentInChildren<ToolTippableUI>().aButton = (flag ? UI_OobCoopUI.selectOobletTooltip.ToString() : UI_OobCoopUI.removeOobletTooltip.ToString());
-		if (flag)
+		bool isEmpty = oobletStats == null;
+		root.Find("btn/content").gameObject.SetActive(!isEmpty);
+		root.GetComponentInChildren<ToolTippableUI>().aButton = (isEmpty ? UI_OobCoopUI.selectOobletTooltip.ToString() : UI_OobCoopUI.removeOobletTooltip.ToString());
+		if (isEmpty)
 		{
 			return;
 		}
@@ -148,11 +148,11 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 		ItemLibrary.ItemAndAmount itemAndAmount = HelperMonkey.SafeFetch<ItemLibrary.ItemAndAmount>(index, this.coop.oobcoop_assignedSeeds);
 		// A slot whose amount has dropped to zero counts as empty even though its entry still
 		// exists.
-		bool flag = itemAndAmount == null || !(itemAndAmount.amount > 0);
-		root.Find("btn/content/seedSprite").gameObject.SetActive(!flag);
-		root.Find("btn/content/seedName").gameObject.SetActive(!flag);
-		root.Find("btn/content/amtbg").gameObject.SetActive(!flag);
-		if (!flag)
+		bool isEmpty = itemAndAmount == null || !(itemAndAmount.amount > 0);
+		root.Find("btn/content/seedSprite").gameObject.SetActive(!isEmpty);
+		root.Find("btn/content/seedName").gameObject.SetActive(!isEmpty);
+		root.Find("btn/content/amtbg").gameObject.SetActive(!isEmpty);
+		if (!isEmpty)
 		{
 			root.Find("btn/content/seedSprite").GetComponent<Image>().sprite = itemAndAmount.itm.sprite;
 			root.Find("btn/content/amtbg/amt").GetComponent<TMP_Text>().text = itemAndAmount.amount.ToString();
@@ -163,11 +163,11 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 	private void SubmitSeed(int index, Transform root)
 	{
 		ItemLibrary.ItemAndAmount itemAndAmount = HelperMonkey.SafeFetch<ItemLibrary.ItemAndAmount>(index, this.coop.oobcoop_assignedSeeds);
-		bool flag = itemAndAmount == null || !(itemAndAmount.amount > 0);
+		bool isEmpty = itemAndAmount == null || !(itemAndAmount.amount > 0);
 		// Remember the slot before opening the inventory picker, since SubmitThisSeed writes to
 		// selectedSeedSlot later.
 		this.selectedSeedSlot = index;
-		if (!flag)
+		if (!isEmpty)
 		{
 			this.TryToRemoveSeeds(index);
 		}
@@ -217,30 +217,30 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 
 	private void RenderUpgrade(int index, Transform root)
 	{
-		// Upgrade rows are 0-based while coop levels start at 1, so row num is the current coop.
-		int num = this.GetCurrentCoopLevel() + -1;
-		Image component = root.Find("rt").GetComponent<Image>();
-		Image component2 = root.Find("rt/sprite").GetComponent<Image>();
-		component2.sprite = this.upgrades[index].sprite;
-		GameObject gameObject = root.Find("rt/border").gameObject;
-		bool flag = !this.BlueprintUnlocked(index);
-		bool flag2 = index == num;
-		bool flag3 = index == num + 1;
-		bool flag4 = index < num;
-		bool flag5 = index > num + 1;
+		// Upgrade rows are 0-based while coop levels start at 1, so currentRow is the current coop.
+		int currentRow = this.GetCurrentCoopLevel() - 1;
+		Image background = root.Find("rt").GetComponent<Image>();
+		Image coopSprite = root.Find("rt/sprite").GetComponent<Image>();
+		coopSprite.sprite = this.upgrades[index].sprite;
+		GameObject border = root.Find("rt/border").gameObject;
+		bool blueprintLocked = !this.BlueprintUnlocked(index);
+		bool isCurrent = index == currentRow;
+		bool isUpgradable = index == currentRow + 1;
+		bool isPast = index < currentRow;
+		bool isUnavailable = index > currentRow + 1;
 		// The next level shows as unavailable instead of upgradable until its blueprint is
 		// unlocked.
-		if (flag3 && flag)
+		if (isUpgradable && blueprintLocked)
 		{
-			flag3 = false;
-			flag5 = true;
+			isUpgradable = false;
+			isUnavailable = true;
 		}
-		component2.material = ((flag4 || flag2) ? null : this.shadowShader);
-		component2.color = (flag3 ? this.spriteShadow_upgrade : (flag5 ? this.spriteShadow_unavailable : Color.white));
-		component.color = (flag3 ? this.upgrade_available : (flag2 ? Color.white : this.upgrade_default));
+		coopSprite.material = ((isPast || isCurrent) ? null : this.shadowShader);
+		coopSprite.color = (isUpgradable ? this.spriteShadow_upgrade : (isUnavailable ? this.spriteShadow_unavailable : Color.white));
+		background.color = (isUpgradable ? this.upgrade_available : (isCurrent ? Color.white : this.upgrade_default));
 		root.Find("rt/lvl").GetComponent<TMP_Text>().text = (index + 1).ToString();
 		root.Find("arrow").gameObject.SetActive(index != this.upgrades.Length - 1);
-		gameObject.gameObject.SetActive(flag2);
+		border.SetActive(isCurrent);
 	}
 
 	private bool BlueprintUnlocked(int index)
@@ -273,19 +273,19 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 			return;
 		}
 		int currentCoopLevel = this.GetCurrentCoopLevel();
-		int num = currentCoopLevel + -1;
+		int currentRow = currentCoopLevel - 1;
 		// At the last upgrade row there is nothing to upgrade to.
-		if (num == ItemLibrary.Get().oobcoops.Length - 1)
+		if (currentRow == ItemLibrary.Get().oobcoops.Length - 1)
 		{
 			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0).Init_CenterOfScreen(UI_OobCoopUI.oobcoopFullyUpgraded.ToString(), false, -1);
 			return;
 		}
-		if (!this.BlueprintUnlocked(num + 1))
+		if (!this.BlueprintUnlocked(currentRow + 1))
 		{
 			ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>(null, 0).Init_CenterOfScreen(UI_OobCoopUI.youHaventDiscoveredBlueprintYet.ToString(), false, -1);
 			return;
 		}
-		ManagerSingleton<UIManager>.I().GetPanel<UI_OobCoopUpgrade>(null, 0).Init(num);
+		ManagerSingleton<UIManager>.I().GetPanel<UI_OobCoopUpgrade>(null, 0).Init(currentRow);
 		// UpgradeCoop runs only after Confirm has taken the ingredients.
 		UI_OobCoopUpgrade.instance.action += this.UpgradeCoop;
 	}
@@ -298,8 +298,8 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 	private void UpgradeCoop()
 	{
 		// Equals the current level, which is also the 0-based index of the next coop item.
-		int num = this.GetCurrentCoopLevel() + -1 + 1;
-		this.coop.item = ItemLibrary.Get().oobcoops[num] as PlaceableItem;
+		int nextIndex = this.GetCurrentCoopLevel() - 1 + 1;
+		this.coop.item = ItemLibrary.Get().oobcoops[nextIndex] as PlaceableItem;
 		this.Refresh();
 	}
 
@@ -313,12 +313,12 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 		{
 			return;
 		}
-		int num = -1;
+		int speakingSlot = -1;
 		// Every 1.5 to 4 seconds one random slot is picked to speak and all others are hidden;
 		// between picks the comments stay as they are.
 		if (Time.unscaledTime > this.refreshCommentTimer)
 		{
-			num = UnityEngine.Random.Range(0, this.oobletList.uiList.items.Length);
+			speakingSlot = UnityEngine.Random.Range(0, this.oobletList.uiList.items.Length);
 			this.refreshCommentTimer = Time.unscaledTime + UnityEngine.Random.Range(1.5f, 4f);
 		}
 		for (int i = 0; i < this.oobletList.uiList.items.Length; i++)
@@ -329,12 +329,12 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 			}
 			else
 			{
-				Transform transform = this.oobletList.uiList.items[i].transform;
-				transform = transform.Find("btn/content/oobletHook");
-				this.ooblets[i].UIOoblet(0, false, false, false).BeDrawn(transform);
-				if (num != -1)
+				Transform hook = this.oobletList.uiList.items[i].transform;
+				hook = hook.Find("btn/content/oobletHook");
+				this.ooblets[i].UIOoblet(0, false, false, false).BeDrawn(hook);
+				if (speakingSlot != -1)
 				{
-					if (num == i)
+					if (speakingSlot == i)
 					{
 						this.RefreshComment(i, true);
 					}
@@ -349,22 +349,22 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 
 	private void RefreshComment(int i, bool enable)
 	{
-		Transform transform = this.oobletList.uiList.items[i].transform.Find("btn/content/comment_anchor");
-		Component component = this.commentList.uiList.items[i].transform.Find("comment");
-		ContainedText component2 = component.GetComponent<ContainedText>();
+		Transform anchor = this.oobletList.uiList.items[i].transform.Find("btn/content/comment_anchor");
+		Component comment = this.commentList.uiList.items[i].transform.Find("comment");
+		ContainedText commentText = comment.GetComponent<ContainedText>();
 		// Comment bubbles live in a separate list, so each frame they are moved onto their
 		// ooblet's anchor.
-		component.transform.position = transform.transform.position;
+		comment.transform.position = anchor.position;
 		string text = "";
 		if (enable)
 		{
 			TextObject[] workComment = this.ooblets[i].GetWorkComment();
 			text = workComment[UnityEngine.Random.Range(0, workComment.Length)].ToString();
 		}
-		component2.gameObject.SetActive(text != "");
+		commentText.gameObject.SetActive(text != "");
 		if (text != "")
 		{
-			component2.SetText(text);
+			commentText.SetText(text);
 		}
 	}
 
@@ -388,10 +388,10 @@ public class UI_OobCoopUI : UI_Panel, IRecordInstance
 	/// </summary>
 	public static void TakeOobletOutOfCoopOrProcessor(int index, ItemTag tag, TileObject_Furniture furn)
 	{
-		bool flag = ManagerSingleton<OobletManager>.I().Followbabies_SpaceInEntourage();
+		bool roomInEntourage = ManagerSingleton<OobletManager>.I().Followbabies_SpaceInEntourage();
 		OobletStats oobletStats = furn.oobcoop_assignedOoblets[index];
 		UI_OobCoopUI.ClearJobsForThisOoblet(oobletStats);
-		oobletStats.status = (flag ? OobletStats.Status.following : OobletStats.Status.atHome);
+		oobletStats.status = (roomInEntourage ? OobletStats.Status.following : OobletStats.Status.atHome);
 		oobletStats.workScene = SceneTag.notApplicable;
 		oobletStats.cached_coop = null;
 		if (tag != ItemTag.processor)
