@@ -87,18 +87,18 @@ public class UI_OobCoopUpgrade : UI_Panel, IRecordInstance
 	private void Render2(int index, Transform root)
 	{
 		CraftingRecipe.ProcessorRecipeItem processorRecipeItem = this.recipe.inItems[index];
-		int num = InventoryManager.PlayerInv().NumberOfThisItem(processorRecipeItem.itm);
+		int owned = InventoryManager.PlayerInv().NumberOfThisItem(processorRecipeItem.itm);
 		// Ingredients the player has none of show only the needed amount on a narrower 40-wide
 		// badge; otherwise "have/need" on a 100-wide one.
-		bool flag = num <= 0;
-		root.GetComponentInChildren<UI_LinearMeter>().SetValues(num, processorRecipeItem.amt);
-		Image component = root.Find("icon").GetComponent<Image>();
-		component.sprite = processorRecipeItem.itm.Sprite;
-		GraphicsLibrary.GreyOut(component.gameObject, flag, true, false);
-		component.enabled = true;
-		GameObject gameObject = root.Find("amt_bg").gameObject;
-		gameObject.GetComponentInChildren<TMP_Text>().text = (flag ? processorRecipeItem.amt.ToString() : (num.ToString() + "/" + processorRecipeItem.amt.ToString()));
-		((RectTransform)gameObject.transform).sizeDelta = new Vector2((float)(flag ? 40 : 100), 40f);
+		bool noneOwned = owned <= 0;
+		root.GetComponentInChildren<UI_LinearMeter>().SetValues(owned, processorRecipeItem.amt);
+		Image icon = root.Find("icon").GetComponent<Image>();
+		icon.sprite = processorRecipeItem.itm.Sprite;
+		GraphicsLibrary.GreyOut(icon.gameObject, noneOwned, true, false);
+		icon.enabled = true;
+		GameObject badge = root.Find("amt_bg").gameObject;
+		badge.GetComponentInChildren<TMP_Text>().text = (noneOwned ? processorRecipeItem.amt.ToString() : (owned.ToString() + "/" + processorRecipeItem.amt.ToString()));
+		((RectTransform)badge.transform).sizeDelta = new Vector2((noneOwned ? 40 : 100), 40f);
 	}
 
 	public static UI_OobCoopUpgrade instance;
