@@ -199,13 +199,13 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 	private void CorrectString()
 	{
 		string text = this.inputField.text;
-		char[] array = text.ToCharArray();
+		char[] chars = text.ToCharArray();
 		text = "";
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < chars.Length; i++)
 		{
-			if ("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ?!- ".Contains(array[i].ToString()))
+			if (UI_NewOnScreenKeyboard.appropriateKeys_forkbm.Contains(chars[i].ToString()))
 			{
-				text += array[i].ToString();
+				text += chars[i].ToString();
 			}
 		}
 		this.inputField.text = text;
@@ -237,15 +237,15 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 	/// </summary>
 	private bool Valid(string text)
 	{
-		bool flag = false;
+		bool hasLetter = false;
 		for (int i = 0; i < text.Length; i++)
 		{
 			if (char.IsLetter(text[i]))
 			{
-				flag = true;
+				hasLetter = true;
 			}
 		}
-		return flag;
+		return hasLetter;
 	}
 
 	public void Done()
@@ -270,7 +270,7 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 			UI_InfoDialog panel = ManagerSingleton<UIManager>.I().GetPanel<UI_InfoDialog>(null, 0);
 			panel.ShowText(UI_NewOnScreenKeyboard.profanityErr.ToString(), true, 700f);
 			panel.GetComponent<Canvas>().sortingOrder = 300;
-			panel.Reposition(260f);
+			panel.Reposition(UI_NewOnScreenKeyboard._InfoPanelPositionY);
 			// Subscribes only once per open warning so repeated Done presses don't stack close
 			// handlers.
 			if (!this.blockedByModals)
@@ -307,7 +307,7 @@ public class UI_NewOnScreenKeyboard : UI_Panel, IRecordInstance
 		if (profanityService != null)
 		{
 			string text;
-			profanityService.CleanProfanity(Region.USA, output, out text);
+			profanityService.CleanProfanity(UI_NewOnScreenKeyboard._region, output, out text);
 			return text != output;
 		}
 		return false;
