@@ -46,7 +46,7 @@ public class UI_PlatformEngagementScreen : UI_Panel, IRecordInstance
 
         ServiceManager service;
         ServiceLocator.TryGetService(out service);
-        if (service.GetRewiredPlayer().GetButtonDown(72))
+        if (service.GetRewiredPlayer().GetButtonDown(RewiredConsts.Action.Context1))
         {
             // Hidden during sign-in and shown again if it fails.
             m_group.alpha = 0;
