@@ -102,7 +102,7 @@ public class UI_Printer : UI_Panel, IRecordInstance
 		// here.
 		scrollbar.simpleScroller2 = activeLBH.transform.parent.GetComponent<SimpleScroller2>();
 
-		bool hasNurnies = InventoryManager.PlayerInv().HasItem(ItemLibrary.Get().nurny as CollectableItem, 1);
+		bool hasNurnies = InventoryManager.PlayerInv().HasItem(ItemLibrary.Get().nurny, 1);
 		noNurnies.SetActive(!hasNurnies);
 		nurniesQuantity.SetActive(hasNurnies);
 		if (hasNurnies)
@@ -121,7 +121,7 @@ public class UI_Printer : UI_Panel, IRecordInstance
 					cost += 100.ToString();
 					break;
 			}
-			nurniesQuantity.GetComponentInChildren<TMP_Text>().text = InventoryManager.PlayerInv().NumberOfThisItem(ItemLibrary.Get().nurny as CollectableItem).ToString() + cost;
+			nurniesQuantity.GetComponentInChildren<TMP_Text>().text = InventoryManager.PlayerInv().NumberOfThisItem(ItemLibrary.Get().nurny).ToString() + cost;
 		}
 		else
 		{
@@ -235,7 +235,7 @@ public class UI_Printer : UI_Panel, IRecordInstance
 		itmToPrint = unlockedTrinkets[index];
 		// Trinkets cost 100 nurnies, which is checked before confirmation; the dialog action is
 		// what prints.
-		if (!InventoryManager.PlayerInv().HasItem(ItemLibrary.Get().nurny as CollectableItem, 100))
+		if (!InventoryManager.PlayerInv().HasItem(ItemLibrary.Get().nurny, 100))
 		{
 			UIManager.I().GetPanel<UI_ErrorTip>(null).Init(needNurniesWarning.ToString(100.ToString()), -1, false);
 			return;
@@ -347,7 +347,7 @@ public class UI_Printer : UI_Panel, IRecordInstance
 			UIManager.I().GetPanel<UI_ErrorTip>().Init(oobletNotScannedError.ToString(), -1, false);
 			return;
 		}
-		else if(!InventoryManager.PlayerInv().HasItem(ItemLibrary.Get().nurny as CollectableItem, 5))
+		else if(!InventoryManager.PlayerInv().HasItem(ItemLibrary.Get().nurny, 5))
         {
 			UIManager.I().GetPanel<UI_ErrorTip>().Init(needNurniesWarning.ToString(5.ToString()), -1, false);
 			return;
