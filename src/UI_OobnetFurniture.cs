@@ -94,7 +94,7 @@ public class UI_OobnetFurniture : UI_OobnetShop, IRecordInstance
 
     public static List<CollectableItem> GetAllFurniture()
     {
-        List<CollectableItem> groceries = new List<CollectableItem>();
+        List<CollectableItem> furniture = new List<CollectableItem>();
 
         for (int i = 0; i < FullItemLibrary.Get().items.Length; i++)
         {
@@ -112,12 +112,12 @@ public class UI_OobnetFurniture : UI_OobnetShop, IRecordInstance
                         || ci.IsTaggedAs_DontCache(ItemTag.interiorDecor)
                         || ci.IsTaggedAs_DontCache(ItemTag.exteriorDecor))
                     {
-                        groceries.Add(ci);
+                        furniture.Add(ci);
                     }
                 }
             }
         }
 
-        return groceries;
+        return furniture;
     }
 }
