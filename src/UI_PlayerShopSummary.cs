@@ -120,10 +120,10 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
             }
 
             desiredAP = parAP;
-            int backwards = ManagerSingleton<PlayerShopManager>.I().purchaseHistory.Count;
+            int historyCount = ManagerSingleton<PlayerShopManager>.I().purchaseHistory.Count;
             // Index (Count - 1) - i walks history newest first; e.g. with 5 entries, i = 0 reads
             // entry 4.
-            int amt = ManagerSingleton<PlayerShopManager>.I().purchaseHistory[(backwards -1) - i].xpAmount;
+            int amt = ManagerSingleton<PlayerShopManager>.I().purchaseHistory[(historyCount -1) - i].xpAmount;
 
             // XP is applied to the real shop state here, so levels and upgrade points change as
             // the summary plays.
@@ -132,7 +132,7 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
             levelText.text = ManagerSingleton<PlayerShopManager>.I().playerShopLevel.ToString();
             upgradePointsText.text = ManagerSingleton<PlayerShopManager>.I().upgradePoints.ToString();
             sumXpAmt += amt;
-            sumGummiesAmt += ManagerSingleton<PlayerShopManager>.I().purchaseHistory[(backwards -1) - i].gummiesPrice;
+            sumGummiesAmt += ManagerSingleton<PlayerShopManager>.I().purchaseHistory[(historyCount -1) - i].gummiesPrice;
             sumXp.text = $"{sumXpAmt}";
             sumGummies.text = $"{sumGummiesAmt}";
 
@@ -168,9 +168,9 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
         // Rows start at zero scale and are grown into view one by one by AnimateStat.
         root.localScale = Vector3.zero;
 
-        var reverse = ManagerSingleton<PlayerShopManager>.I().purchaseHistory;
+        var history = ManagerSingleton<PlayerShopManager>.I().purchaseHistory;
 
-        var entry = reverse[index];
+        var entry = history[index];
 
         root.Find("stat_details/sprite").GetComponent<Image>().sprite = entry.soldItem != null ? entry.soldItem.sprite : null;
         
@@ -238,13 +238,13 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
     /// divides by an empty range.
     /// </summary>
     public static int GetCurrentCap() {
-        int data = HelperMonkey.SafeFetch(ManagerSingleton<PlayerShopManager>.I().playerShopLevel,PlayerShopLibrary.Get().shopXpCaps);                                                            
+        int cap = HelperMonkey.SafeFetch(ManagerSingleton<PlayerShopManager>.I().playerShopLevel,PlayerShopLibrary.Get().shopXpCaps);                                                            
         
-        if(data <= 0) {
-            data = PlayerShopLibrary.Get().shopXpCaps[PlayerShopLibrary.Get().shopXpCaps.Length - 1];
+        if(cap <= 0) {
+            cap = PlayerShopLibrary.Get().shopXpCaps[PlayerShopLibrary.Get().shopXpCaps.Length - 1];
         }
 
-        return data;
+        return cap;
     }
 
     void AddShopXP(int by) {
@@ -254,14 +254,14 @@ public class UI_PlayerShopSummary : UI_Panel, IRecordInstance {
         while(true) {
 
             //Fetch xp cap
-            int data = GetCurrentCap();
+            int cap = GetCurrentCap();
 
-            if(ManagerSingleton<PlayerShopManager>.I().playerShopXP < data) {
+            if(ManagerSingleton<PlayerShopManager>.I().playerShopXP < cap) {
                 //Did not exceed, break the loop
                 break;
             } else {
                 //Exceeds, level up.
-                ManagerSingleton<PlayerShopManager>.I().playerShopXP -= data;
+                ManagerSingleton<PlayerShopManager>.I().playerShopXP -= cap;
                 ManagerSingleton<PlayerShopManager>.I().playerShopLevel++;
                 HelperMonkey.I().PopThis(xpText_total.transform.parent);
                 ManagerSingleton<PlayerShopManager>.I().upgradePoints++;
