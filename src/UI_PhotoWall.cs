@@ -51,9 +51,9 @@ public class UI_PhotoWall : UI_Panel, IRecordInstance {
 
         //expand list to fit the correct number of items
         if (ManagerSingleton<InventoryManager>.I().photoWall.Count != numberOfPhotos) {
-            InventoryManager.PhotoLibraryPhoto[] array = ManagerSingleton<InventoryManager>.I().photoWall.ToArray();
-            array = HelperMonkey.ResizeArray(array, numberOfPhotos);
-            ManagerSingleton<InventoryManager>.I().photoWall = HelperMonkey.ArrayToList(array);
+            InventoryManager.PhotoLibraryPhoto[] wall = ManagerSingleton<InventoryManager>.I().photoWall.ToArray();
+            wall = HelperMonkey.ResizeArray(wall, numberOfPhotos);
+            ManagerSingleton<InventoryManager>.I().photoWall = HelperMonkey.ArrayToList(wall);
         }
 
         ManagerSingleton<InventoryManager>.I().photoWall[selectedPhotoBox] = photo;
@@ -133,9 +133,9 @@ public class UI_PhotoWall : UI_Panel, IRecordInstance {
     }
 
     void SwapPhoto() {
-        InventoryManager.PhotoLibraryPhoto ret = HelperMonkey.SafeFetch_List(selectedPhotoBox, ManagerSingleton<InventoryManager>.I().photoWall);
+        InventoryManager.PhotoLibraryPhoto photo = HelperMonkey.SafeFetch_List(selectedPhotoBox, ManagerSingleton<InventoryManager>.I().photoWall);
 
-        bool notEmpty = ret != null && ret.IsNull() == false;
+        bool notEmpty = photo != null && photo.IsNull() == false;
 
         if (InventoryManager.PhotoLibraryPhoto.GetAll(false).Count == 0) {
             ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(UI_ErrorTip.noMorePhotos.ToString());
