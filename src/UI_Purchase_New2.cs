@@ -191,14 +191,14 @@ public class UI_Purchase_New2 : UI_Panel, IRecordInstance
 		{
 			// 0 means allowed, and -1, -2 and -3 each map to a message; any other value gives the
 			// literal "unknown".
-			int index = WorldItemManager.PlayerBuildingTemplate.CanBuyThisUpgrade(ItemForSale());
-			if(index == 0)
+			int result = WorldItemManager.PlayerBuildingTemplate.CanBuyThisUpgrade(ItemForSale());
+			if(result == 0)
 			{
 				return true;
 			}
 			else
 			{
-				switch(index)
+				switch(result)
 				{
 					case -1:
 						cantBuyReason = alreadyUpgraded.ToString();
