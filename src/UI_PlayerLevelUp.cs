@@ -26,10 +26,10 @@ public class UI_PlayerLevelUp : UI_Panel, IRecordInstance {
         tps = new List<TownProjects.TownProjectTag>();
         foreach(TownProjects.TownProjectTag tag in allTags) {
             TownProjects.TownProject tp = TownProjects.TownProject.Get(tag);
-            TownProjectState vqs = TownProjectState.Get(tag, true);
+            TownProjectState projectState = TownProjectState.Get(tag, true);
             // A task is announced when unlocked, with a nonzero level requirement and unlock
             // requirements, and its level was one of those just reached.
-            if (vqs.EV().IsLocked() == false && tp.playerLevelRequirement != 0 && tp.unlockRequirements.Length != 0 && levelUpsHappened.Contains(tp.playerLevelRequirement)) {
+            if (projectState.EV().IsLocked() == false && tp.playerLevelRequirement != 0 && tp.unlockRequirements.Length != 0 && levelUpsHappened.Contains(tp.playerLevelRequirement)) {
                 tps.Add(tag);                
             }
         }

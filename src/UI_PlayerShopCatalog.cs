@@ -187,9 +187,9 @@ public class UI_PlayerShopCatalog : UI_Panel, IRecordInstance {
         // Falls back to the generic error when the prerequisite id matches no upgrade in the list.
         if(!(selectedReward.lockedBy_id == "" || IsRecieved(selectedReward.lockedBy_id))) {
             var text = notAvailableError;
-            foreach(var i in rewards) {
-                if(i.id == selectedReward.lockedBy_id) {
-                    text = string.Format(youNeedToError, i.reward.customUnlock_title_obj);
+            foreach(var upgrade in rewards) {
+                if(upgrade.id == selectedReward.lockedBy_id) {
+                    text = string.Format(youNeedToError, upgrade.reward.customUnlock_title_obj);
                     break;
                 }
             }

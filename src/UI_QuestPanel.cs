@@ -28,8 +28,8 @@ public class UI_QuestPanel : UI_Panel, IRecordInstance
 			return;
 		if (ManagerSingleton<UIManager>.I().highestModal != this)
 			return;
-		InputController.GetInputObjects(out InputController i, out Rewired.Player p);
-		if (i.CancelBtn(p))
+		InputController.GetInputObjects(out InputController input, out Rewired.Player p);
+		if (input.CancelBtn(p))
 		{
 			BeginClose();
 		}
