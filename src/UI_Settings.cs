@@ -275,17 +275,17 @@ public class UI_Settings : UI_Panel
 
     public void ResolutionInc(int amt)
     {
-        int num = (int)desiredResolution;
-        num = CycleEnum((int)(num + amt), typeof(MetaManager.UserPreferences.Resolution));
-        desiredResolution = (MetaManager.UserPreferences.Resolution)num; 
+        int resolutionIndex = (int)desiredResolution;
+        resolutionIndex = CycleEnum(resolutionIndex + amt, typeof(MetaManager.UserPreferences.Resolution));
+        desiredResolution = (MetaManager.UserPreferences.Resolution)resolutionIndex; 
         DisplayText();
     }
 
     public void QualitySettingsInc(int amt)
     {
-        int num = desiredGraphicsQuality;
-        num = CycleNumber((int)(num + amt), (int)QualitySettings.names.Length);
-        desiredGraphicsQuality = num;
+        int qualityIndex = desiredGraphicsQuality;
+        qualityIndex = CycleNumber(qualityIndex + amt, QualitySettings.names.Length);
+        desiredGraphicsQuality = qualityIndex;
         DisplayText();
     }
     
@@ -349,9 +349,9 @@ public class UI_Settings : UI_Panel
     {
         // C# % keeps the sign of the dividend, so -1 % 6 is -1; adding length wraps it to 5, and
         // stepping back from the first entry reaches the last.
-        int num = i % length;
-        if (num < 0) { num += length; }
-        return num;
+        int wrapped = i % length;
+        if (wrapped < 0) { wrapped += length; }
+        return wrapped;
     }
 
     public void OpenControls()
