@@ -288,12 +288,12 @@ public class UI_SparkleSpend : UI_Panel, IRecordInstance
         // An empty lockedBy_id means no prerequisite reward is needed.
         bool unlocked = selectedRew.lockedBy_id == "" || IsRecieved(selectedRew.lockedBy_id);
 
-        bool level = rewards[index].LvlUnlocked();
+        bool levelReached = rewards[index].LvlUnlocked();
 
         // Entries blocked by a prerequisite are ignored silently, while level-gated ones show an
         // error tip.
         if (!unlocked) return;
-        if (!level) {
+        if (!levelReached) {
             ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(isntAvailable.ToString(), -1, false);
             return;
         }
@@ -375,12 +375,12 @@ public class UI_SparkleSpend : UI_Panel, IRecordInstance
         bool moreLater = false;
         for (int i = 0; i < rewards.Length; i++)
         {
-            bool v1 = false;
+            bool prerequisiteMet = false;
 
             if (rewards[i].lockedBy_id == "" || IsRecieved(rewards[i].lockedBy_id))
-                v1 = true; 
+                prerequisiteMet = true; 
 
-            if (v1) {
+            if (prerequisiteMet) {
 
                 if (IsRecieved(rewards[i].id) && !rewards[i].repeat) continue;
 

@@ -58,13 +58,13 @@ public class UI_TinstleTaskInitiate : UI_Panel, IRecordInstance
     /// </summary>
     public void Init(TownProjectTag tag, Transform _target, CameraSetting overrideCam = null)
     {
-        Transform giveAttachmentJuice = _target;
+        Transform cameraTarget = _target;
 
         TownProjectIndicator tpi = TownProjectIndicator.Find(tag);
-        if (tpi != null) giveAttachmentJuice = tpi.transform;
+        if (tpi != null) cameraTarget = tpi.transform;
 
         ServiceSingleton<GameManager>.I().TransitionState(GameManager.GameState.cutscene);
-        CameraLerp.instance.ChangeTarget(giveAttachmentJuice);
+        CameraLerp.instance.ChangeTarget(cameraTarget);
 
         CameraSetting set = null;
         if (overrideCam == null)

@@ -37,10 +37,10 @@ public class UI_TippyTop : UI_Panel, IRecordInstance
         }
         
         // Coldness drives both the shader erosion and, through the curve, the overlay alpha.
-        float v1 = EventChain_TippyTop.GetColdness();
-        mRuntimeMat.SetFloat(mPropHash, v1);
-        Color v2 = imgScreenFrost.color;
-        v2.a = alphaFade.Evaluate(v1);
-        imgScreenFrost.color = v2;
+        float coldness = EventChain_TippyTop.GetColdness();
+        mRuntimeMat.SetFloat(mPropHash, coldness);
+        Color frostColor = imgScreenFrost.color;
+        frostColor.a = alphaFade.Evaluate(coldness);
+        imgScreenFrost.color = frostColor;
     }
 }
