@@ -157,7 +157,7 @@ public class UI_TinstleTasks_New : UI_Panel, IRecordInstance
         if (UIManager.I().highestModal != this) return;
 
         // input
-        InputController.GetInputObjects(out InputController ico, out Rewired.Player player);
-        if (ico.CancelBtn(player)) BeginClose();
+        InputController.GetInputObjects(out InputController input, out Rewired.Player player);
+        if (input.CancelBtn(player)) BeginClose();
     }
 }

@@ -182,11 +182,11 @@ public class UI_TownMap : UI_Panel, IRecordInstance
         if (badgetown_bottomRight == null || badgetown_topLeft == null) return;
         if (opening || closing) return;
 
-        InputController ico;
+        InputController input;
         Rewired.Player player;
-        InputController.GetInputObjects(out ico, out player);
+        InputController.GetInputObjects(out input, out player);
 
-        if (ico.CancelBtn(player))
+        if (input.CancelBtn(player))
             BeginClose();
         // Positions are redrawn every frame, since townsfolk and creatures move.
         for (int i = 0; i < npcsList.uiList.items.Length; i++)

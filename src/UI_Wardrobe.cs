@@ -314,9 +314,9 @@ public class UI_Wardrobe : UI_Panel, IRecordInstance
 
 		UIPlayer.I().BeDrawn(playerHook);
 
-		InputController.GetInputObjects(out InputController ic, out Rewired.Player rw);
+		InputController.GetInputObjects(out InputController input, out Rewired.Player player);
 
-		if (ic.CancelBtn(rw))
+		if (input.CancelBtn(player))
 		{
 			BeginClose();
 		}

@@ -533,8 +533,8 @@ public class UI_Wildlands : UI_Panel, IRecordInstance
         if (earning) return;
         if (closing||opening) return;
 
-        InputController.GetInputObjects(out InputController c, out Rewired.Player p);
-        if (c.CancelBtn(p) && ManagerSingleton<UIManager>.I().highestModal == this)
+        InputController.GetInputObjects(out InputController input, out Rewired.Player player);
+        if (input.CancelBtn(player) && ManagerSingleton<UIManager>.I().highestModal == this)
         {
             CloseUI();
         }
