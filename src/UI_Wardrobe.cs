@@ -182,17 +182,17 @@ public class UI_Wardrobe : UI_Panel, IRecordInstance
 	/// </summary>
 	List<WearableItem> FilterList(List<WearableItem> list, ItemFilterDelegate filter)
 	{
-		List<WearableItem> im = new List<WearableItem>();
+		List<WearableItem> filtered = new List<WearableItem>();
 
 		for (int i = 0; i < list.Count; i ++)
 		{
 			if (filter.Invoke(list[i]))
 			{
-				im.Add(list[i]);
+				filtered.Add(list[i]);
 			}
 		}
 
-		return im;
+		return filtered;
 	}
 
 	public override void OnPanelIsClosing()
@@ -230,7 +230,7 @@ public class UI_Wardrobe : UI_Panel, IRecordInstance
 
 	public void DrawWardrobeItem(int index, Transform root)
 	{
-		var inInv = InventoryManager.I().wornItems.Contains(wardrobe[index]);
+		var isWorn = InventoryManager.I().wornItems.Contains(wardrobe[index]);
 
 		var item = wardrobe[index];
 
@@ -240,10 +240,10 @@ public class UI_Wardrobe : UI_Panel, IRecordInstance
 		image.sprite = icon;
 
 		var tt = root.GetComponentInChildren<ToolTippableUI>();
-		tt.aButton = inInv ? removeTooltip.ToString() : wearTooltip.ToString();
+		tt.aButton = isWorn ? removeTooltip.ToString() : wearTooltip.ToString();
 		tt.xButton = "";
 
-		root.Find("check").gameObject.SetActive(inInv);
+		root.Find("check").gameObject.SetActive(isWorn);
 
 		// Refreshes the shared tooltip once per redraw, on the first row.
 		if (index == 0)

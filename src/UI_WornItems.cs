@@ -49,10 +49,10 @@ public class UI_WornItems : MonoBehaviour
 		// Resizing first guarantees one list entry per worn item before indexing items[i].
 		for (int i = 0; i < InventoryManager.I().wornItems.Count; i++)
 		{
-			Image component = wornItems.items[i].transform.Find("btn/icon").GetComponent<Image>();
-			component.sprite = InventoryManager.I().wornItems[i].Sprite;
+			Image icon = wornItems.items[i].transform.Find("btn/icon").GetComponent<Image>();
+			icon.sprite = InventoryManager.I().wornItems[i].Sprite;
 			wornItems.items[i].transform.Find("btn").GetComponent<ToolTippableUI>().tooltipMessage = InventoryManager.I().wornItems[i].DisplayName();
-			HelperMonkey.I().SpriteSizeClamped(component, 70);
+			HelperMonkey.I().SpriteSizeClamped(icon, 70);
 		}
 		wornItemsAsList = HelperMonkey.ArrayToList(wornItems.items);;
 	}
