@@ -236,9 +236,9 @@ public class UI_TooltipHUD : UI_Panel, IRecordInstance
         };
     }
 
-    private void ToggleHeaderDetails(string mode, IInteractable obj)
+    private void ToggleHeaderDetails(string mode, IInteractable interactor)
     {
-        IProgressShow progressShow = obj as IProgressShow;
+        IProgressShow progressShow = interactor as IProgressShow;
 
         bool showDetailsGeneric = false;
         bool showDetailsGummies = false;
@@ -441,8 +441,8 @@ public class UI_TooltipHUD : UI_Panel, IRecordInstance
 		if (show)
 		{
 			var iconAction = new string[]{"Context1", "Context2", "Context3"};
-			var iconIndex = InputController.I().GetIconForAction(iconAction[index], Rewired.AxisRange.Positive, false);
-			tt.btnSprite.sprite = iconIndex;
+			var iconSprite = InputController.I().GetIconForAction(iconAction[index], Rewired.AxisRange.Positive, false);
+			tt.btnSprite.sprite = iconSprite;
 
 			tt.energyCircle.SetActive(tt.energy);
 			tt.energyCost.text = pi.GetEnergyString();

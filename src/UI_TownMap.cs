@@ -224,11 +224,11 @@ public class UI_TownMap : UI_Panel, IRecordInstance
             // No current scene, or no scene info, puts the marker at world origin.
             if (sceneTag == SceneTag.notApplicable) { DrawPos(Vector3.zero, rectTransform); return; }
 
-            SceneInfo sI = SceneInfo.Get(sceneTag);
+            SceneInfo sceneInfo = SceneInfo.Get(sceneTag);
 
-            if(sI == null) { DrawPos(Vector3.zero, rectTransform); return; }
+            if(sceneInfo == null) { DrawPos(Vector3.zero, rectTransform); return; }
             
-            Vector3 pos = sI.positionOnMap;
+            Vector3 pos = sceneInfo.positionOnMap;
             
             DrawPos(pos, rectTransform);
         }
