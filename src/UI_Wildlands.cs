@@ -172,25 +172,25 @@ public class UI_Wildlands : UI_Panel, IRecordInstance
         Refresh();
     }
 
-    void RetrieveOoblet(OobletStats obj)
+    void RetrieveOoblet(OobletStats oobletStats)
     {
         // Retrieving is blocked while the meter animation runs, so the list cannot change mid
         // level-up.
         if (earning) return;
-        if (obj == ManagerSingleton<OobletManager>.I().hidingWildlandsOoblet)
+        if (oobletStats == ManagerSingleton<OobletManager>.I().hidingWildlandsOoblet)
         {
-            ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(obj.NickName + " is still hiding, find them first!");
+            ManagerSingleton<UIManager>.I().GetPanel<UI_ErrorTip>().Init(oobletStats.NickName + " is still hiding, find them first!");
             return;
         }
 
 
-        var oob = obj.oobletType.SpawnOoblet(obj, Player.instance.transform.position, Quaternion.identity);
-        var joined = UI_HomebuddyDialog.JoinEntourage(obj);
+        var oob = oobletStats.oobletType.SpawnOoblet(oobletStats, Player.instance.transform.position, Quaternion.identity);
+        var joined = UI_HomebuddyDialog.JoinEntourage(oobletStats);
         // If the ooblet cannot join the entourage, the spawned object is destroyed and its world
         // link cleared so no orphan stays in the scene.
         if (!joined)
         {
-            obj.oobletInWorld = null;
+            oobletStats.oobletInWorld = null;
             Destroy(oob);
             return;
         }

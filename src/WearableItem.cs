@@ -37,14 +37,14 @@ public class WearableItem : CollectableItem {
 		int increasesInventorySize = wearableProperties.increasesInventorySize;
 		int largestBackpackSize = InventoryManager.GetLargestBackpackSize();
 		// Shows the larger of this bag's bonus and the largest backpack size, clamped to 0 to 100.
-		int num = ((largestBackpackSize > increasesInventorySize) ? largestBackpackSize : increasesInventorySize);
-		num = Mathf.Clamp(num, 0, 100);
+		int shownSlots = ((largestBackpackSize > increasesInventorySize) ? largestBackpackSize : increasesInventorySize);
+		shownSlots = Mathf.Clamp(shownSlots, 0, 100);
 		// Singular text only for exactly one slot; zero uses the plural.
-		if (num != 1)
+		if (shownSlots != 1)
 		{
-			return backpackIncreasePlural.ToString(num.ToString());
+			return backpackIncreasePlural.ToString(shownSlots.ToString());
 		}
-		return backpackIncreaseSingular.ToString(num.ToString());
+		return backpackIncreaseSingular.ToString(shownSlots.ToString());
 	}
 
 	public bool IsClothing() {
