@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's cutscenes, held by DataLibrary.cutsceneLibrary. The code reaches each cutscene it plays through the
-/// library that names it (UnlockLibrary, an EventTemplate), so nothing is read from this one yet.
+/// The game's cutscenes, held by DataLibrary.cutsceneLibrary. Each cutscene that plays is reached through the
+/// library that names it (UnlockLibrary, an EventTemplate).
 /// </summary>
 public class CutsceneLibrary : ScriptableObject
 {

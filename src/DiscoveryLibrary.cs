@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A set of things the player can discover, held in DataLibrary.discoveryLibraries. Nothing in the code reads one
-/// yet.
+/// A set of things the player can discover, held in DataLibrary.discoveryLibraries.
 /// </summary>
 public class DiscoveryLibrary : ScriptableObject
 {

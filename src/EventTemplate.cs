@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A scene's event as written (an arrival, a tutorial, a trail's quest); the game names it as a type only.
+/// A scene's event as written (an arrival, a tutorial, a trail's quest), held by DataLibrary.
 /// </summary>
 public class EventTemplate : ScriptableObject
 {
