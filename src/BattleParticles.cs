@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The particles of a battle; the game reads only its helper's switch.
+/// The particles of a battle; ParticleHelper holds the switch that thins them out.
 /// </summary>
 public class BattleParticles : MonoBehaviour
 {

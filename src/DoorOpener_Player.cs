@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A door the player goes through to another scene; the game names only its text (TextLibrary builds it).
+/// A door the player goes through to another scene, and the text of its prompt (built with TextLibrary's strings).
 /// </summary>
 public class DoorOpener_Player : MonoBehaviour
 {
