@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Where an NPC is through the day; the game names it as a type only.
+/// Where an NPC is through the day (DataLibrary's NPC schedules).
 /// </summary>
 public class NPCSchedule : ScriptableObject
 {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A loose thing in the world the player can pick up and throw; the game names only its texts (TextLibrary builds
-/// them).
+/// A loose thing in the world the player can pick up and throw; it holds the texts of its prompts, which TextLibrary
+/// builds.
 /// </summary>
 public class NewPhysicsPickup : MonoBehaviour
 {
