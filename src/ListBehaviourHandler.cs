@@ -123,9 +123,9 @@ public class ListBehaviourHandler : MonoBehaviour
 	/// An item (or something in it) was clicked; a second click on it soon after is a double submit when anything
 	/// listens for one.
 	/// </summary>
-	public void Submit(GameObject obj)
+	public void Submit(GameObject clicked)
 	{
-		int index = List().GetIndex(obj);
+		int index = List().GetIndex(clicked);
 		if (index < 0)
 		{
 			return;

@@ -275,17 +275,17 @@ namespace OobSave
 		/// The index of an object's record, writing it first if this save has not yet; 0 for nothing or for
 		/// an instance that is not worth keeping.
 		/// </summary>
-		public int GetSaved(SaveableClass obj)
+		public int GetSaved(SaveableClass saveable)
 		{
-			if (obj == null || !obj.isImportantInstance)
+			if (saveable == null || !saveable.isImportantInstance)
 			{
 				return 0;
 			}
-			if (!obj.isSaved)
+			if (!saveable.isSaved)
 			{
-				obj.Save(this);
+				saveable.Save(this);
 			}
-			return obj.savedIndex;
+			return saveable.savedIndex;
 		}
 
 		public int[] GetSavedObjects_FromList<T>(List<T> list) where T : SaveableClass
