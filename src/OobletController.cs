@@ -39,8 +39,7 @@ public class OobletController : Ooblet, IInteractable
 		target = t;
 		run = running;
 		moving = t != null;
-		NavMeshAgent agent = NavAgent();
-		agent.isStopped = false;
+		NavAgent().isStopped = false;
 	}
 
 	public bool ReachedTarget()
