@@ -6,7 +6,6 @@ using UnityEngine;
 public class QuestData : ScriptableObject
 {
 	public string questName;
-	[TextArea]
 	public NPCName giver;
 	/// <summary>
 	/// Shown with its steps on the game HUD while it runs.
