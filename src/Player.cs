@@ -254,9 +254,9 @@ public class Player : ManagerSingleton<Player>
 		if (i.target != null && stand > 0f && i.target.GetProximityToPosition(transform.position) > stand)
 		{
 			Vector3 toward = i.target.transform.position;
-			Vector3 from = toward - transform.position;
-			from.y = 0f;
-			MoveTowards(toward, false, Mathf.Max(0.1f, from.magnitude - i.target.GetProximityToPosition(transform.position) + stand));
+			Vector3 to = toward - transform.position;
+			to.y = 0f;
+			MoveTowards(toward, false, Mathf.Max(0.1f, to.magnitude - i.target.GetProximityToPosition(transform.position) + stand));
 			return;
 		}
 		BeginInteraction(i);
