@@ -1,5 +1,5 @@
 /// <summary>
-/// Picks the ooblets that dance in a battle. Only its texts are reached from the game's code so far.
+/// Picks the ooblets that dance in a battle; it holds that choice's texts (TextLibrary builds them).
 /// </summary>
 public class UI_BattleOobletSelector : UI_Panel
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// An NPC challenges the player to a dance battle. Only its texts are reached from the game's code so far.
+/// An NPC challenges the player to a dance battle; it holds the challenge's texts (TextLibrary builds them).
 /// </summary>
 public class UI_OobletChallengePopup2 : UI_Panel
 {

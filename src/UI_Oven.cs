@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The cooking panel of an appliance; the game names only its texts (TextLibrary builds them).
+/// The cooking panel of an appliance; it holds the panel's texts (TextLibrary builds them).
 /// </summary>
 public class UI_Oven : UI_Panel
 {

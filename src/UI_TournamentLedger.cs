@@ -1,5 +1,5 @@
 /// <summary>
-/// The standings of a tournament. Only its texts are reached from the game's code so far.
+/// The standings of a tournament; it holds their texts (TextLibrary builds them).
 /// </summary>
 public class UI_TournamentLedger : UI_Panel
 {
