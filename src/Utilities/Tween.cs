@@ -1,7 +1,7 @@
 namespace Utilities
 {
 	/// <summary>
-	/// The tween helpers' home, imported with `using static Utilities.Tween`; nothing in it is used yet.
+	/// The tween helpers' home, imported with `using static Utilities.Tween`; it declares no members.
 	/// </summary>
 	public static class Tween
 	{
