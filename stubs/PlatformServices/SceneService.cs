@@ -15,8 +15,7 @@ namespace SoldeNix.PlatformServices
 
         public AsyncOperationHandle LoadAsset<T>(string address)
         {
-            AsyncOperationHandle handle = Addressables.LoadAssetAsync<T>(address);
-            return handle;
+            return Addressables.LoadAssetAsync<T>(address);
         }
     }
 }
