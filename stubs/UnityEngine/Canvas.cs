@@ -23,7 +23,7 @@ namespace UnityEngine
         /// <summary>Where a world point shows on the screen; with no camera the world point is taken as a screen point.</summary>
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
-            return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
+            return cam == null ? worldPoint : cam.WorldToScreenPoint(worldPoint);
         }
 
         /// <summary>The screen point in the rectangle's local plane; false when the camera's ray misses that plane.</summary>
