@@ -123,9 +123,8 @@ namespace UnityEngine.UI
 
         Selectable FindSelectable(MoveDirection dir)
         {
-            Navigation.Mode mode = navigation.mode;
             bool horizontal = dir == MoveDirection.Left || dir == MoveDirection.Right;
-            switch (mode)
+            switch (navigation.mode)
             {
                 case Navigation.Mode.None:
                     return null;
