@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         static readonly List<(Object obj, float at)> s_Destroys = new List<(Object, float)>();
         static float s_FixedTime;
-        const float FixedDeltaTime = 0.02f;
+        internal const float FixedDeltaTime = 0.02f;
 
         public static void Step(float deltaTime)
         {

@@ -19,7 +19,7 @@ namespace UnityEngine
         /// <summary>The change of velocity that a force of this mode gives a body of unit mass over one physics step.</summary>
         static Vector3 Change(Vector3 f, ForceMode mode)
         {
-            return mode == ForceMode.Force || mode == ForceMode.Acceleration ? f * 0.02f : f;
+            return mode == ForceMode.Force || mode == ForceMode.Acceleration ? f * EngineLoop.FixedDeltaTime : f;
         }
     }
 
