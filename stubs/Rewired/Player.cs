@@ -1,5 +1,5 @@
 // Stand-in for the input library's player: buttons and axes by action name or id, read from a state that host/
-// and tests set (the game never calls the setters):
+// and tests set with these setters:
 //   SetButton(action, down[, controller])   a button held (1) or let go (0)
 //   SetAxis(action, value[, controller])    an axis value, -1..1; GetButton is true above 0, negative buttons below
 // The controller is the one the input comes from (default: the keyboard); its input counts while it is one of the

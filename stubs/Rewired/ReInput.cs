@@ -1,5 +1,5 @@
 // Stand-in for the input library's entry point: the players, the controllers, the action table and the clock.
-// The input device's stand-in; the members that host/ and tests call (no game file does):
+// The input device's stand-in: the members that host/ and tests call to give input:
 //   player.SetButton(action, down[, controller]) / player.SetAxis(action, value[, controller])  (Player.cs)
 //   ReInput.controllers.AddJoystick(name[, extension]) -> Joystick, ReInput.controllers.RemoveJoystick(joystick)
 // A keyboard and a mouse are connected; no joystick is until one is added. Player 0 has the keyboard, the mouse

@@ -1,5 +1,5 @@
 // Stand-in for Unity's ScrollRect: a viewport onto a content rect that is moved by setting its anchored position.
-// No dragging or inertia runs, and the bounds are not kept (nothing reads them).
+// No dragging or inertia runs, and the bounds are not kept.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI

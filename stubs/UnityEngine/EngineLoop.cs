@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: the one member that no game file calls. host/ and the tests call Step to run
+// Stand-in for Unity's player loop, driven from outside the game: host/ and the tests call Step to run
 // one frame: the scene loads asked for, Start for new scripts, FixedUpdate, Update, coroutines, LateUpdate,
 // end-of-frame coroutines, then the objects destroyed during the frame go and the frame's key presses end.
 using System.Collections.Generic;
@@ -43,7 +43,7 @@ namespace UnityEngine
         }
 
         /// <summary>Starts the player as Unity does before its first scene: runs the game's static methods marked
-        /// [RuntimeInitializeOnLoadMethod] (host/ and tests call this; no game file does).</summary>
+        /// [RuntimeInitializeOnLoadMethod] (host/ and tests call this).</summary>
         public static void StartPlayer()
         {
             try { System.Reflection.Assembly.Load("Game"); }

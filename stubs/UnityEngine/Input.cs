@@ -1,5 +1,5 @@
 // Stand-in for Unity's Input, KeyCode, Cursor and CursorLockMode: no device is read. host/ and tests set the state
-// through members that no game file calls:
+// through these members, which are there for them only:
 //   Input.SetKey(KeyCode key, bool down)       holds a key down or lets it go
 //   Input.SetMouseButton(int button, bool down) the same for mouse button 0 (left), 1 (right) or 2 (middle)
 //   Input.SetMousePosition(Vector3 position)   the pointer, in screen pixels
