@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class Accessories_WornTests : G0Test
+public class Accessories_WornTests : ScenePathTest
 {
 	[Fact]
 	public void TheJournalShowsWhatItWears_AClickTakesItOff_UnlessPocketsAreFull()

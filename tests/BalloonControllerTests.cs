@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class BalloonControllerTests : G0Test
+public class BalloonControllerTests : ScenePathTest
 {
 	[Fact]
 	public void SteersByCamera_Bobs_BasketOnRope()

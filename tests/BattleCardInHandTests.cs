@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using State = BattleCardInHand.CardState;
 
-public class BattleCardInHandTests : G0Test
+public class BattleCardInHandTests : ScenePathTest
 {
 	// A battle begun with the bee (its two moves) following; the hand as UI_BattleShowHand deals it.
 	static UI_BattleShowHand Deal(int controlMode)

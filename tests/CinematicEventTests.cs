@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class CinematicEventTests : G0Test
+public class CinematicEventTests : ScenePathTest
 {
 	Player player;
 	CameraLerp cam;

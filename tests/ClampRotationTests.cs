@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ClampRotationTests : G0Test
+public class ClampRotationTests : ScenePathTest
 {
 	[Fact]
 	public void FootTurnsNoFurtherThanAllowed()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ClickableKeyTests : G0Test
+public class ClickableKeyTests : ScenePathTest
 {
 	[Fact]
 	public void ClickPressesItsKeyThatFrame()

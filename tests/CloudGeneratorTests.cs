@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using Xunit;
 
-public class CloudGeneratorTests : G0Test
+public class CloudGeneratorTests : ScenePathTest
 {
 	[Fact]
 	public void Awake_RingsSkyWithClouds()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class CollectableItemTests : G0Test
+public class CollectableItemTests : ScenePathTest
 {
 	[Fact]
 	public void Prices_FromTheCostTableOrTheBase()

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-public class CraftingRecipeTests : G0Test
+public class CraftingRecipeTests : ScenePathTest
 {
 	static CraftingRecipe Soup => ItemLibrary.Get().allRecipes[0];
 

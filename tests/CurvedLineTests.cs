@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class CurvedLineTests : G0Test
+public class CurvedLineTests : ScenePathTest
 {
 	[Fact]
 	public void RadiusCorners_SplitsInnerCorners()

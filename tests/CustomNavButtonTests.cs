@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class CustomNavButtonTests : G0Test
+public class CustomNavButtonTests : ScenePathTest
 {
 	class Shown : CustomNavButton
 	{

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class CustomScrollbarTests : G0Test
+public class CustomScrollbarTests : ScenePathTest
 {
 	RectTransform content;
 	Image bar, bg;

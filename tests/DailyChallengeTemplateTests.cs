@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 using Crop = WorldItemManager.CropTag;
 
-public class DailyChallengeTemplateTests : G0Test
+public class DailyChallengeTemplateTests : ScenePathTest
 {
 	[Fact]
 	public void TodaysChallenges_OnlyThosePossible()

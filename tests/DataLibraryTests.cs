@@ -4,7 +4,7 @@ using Xunit;
 using Day = GameManager.DayTag;
 using Level = DataLibrary.AvoidanceLevel;
 
-public class DataLibraryTests : G0Test
+public class DataLibraryTests : ScenePathTest
 {
 	[Fact]
 	public void Avoidance_BandsKeptUnlessForced()

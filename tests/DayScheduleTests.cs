@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Chunk = DaySchedule.DayChunk;
 
-public class DayScheduleTests : G0Test
+public class DayScheduleTests : ScenePathTest
 {
 	static DaySchedule Sunny => DataLibrary.Get().dayPresets[0];
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Cat = DecorativeItem.DecorativeCategory;
 
-public class DecorativeItemTests : G0Test
+public class DecorativeItemTests : ScenePathTest
 {
 	[Fact]
 	public void SurfaceSlots_Categories_Preview()

@@ -1,7 +1,7 @@
 using Xunit;
 using D = DeveloperSettings;
 
-public class DeveloperSettingsTests : G0Test
+public class DeveloperSettingsTests : ScenePathTest
 {
 	[Fact]
 	public void Version_AndCameraOffset()

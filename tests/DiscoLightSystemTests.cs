@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using S = DiscoLightSystem.State;
 
-public class DiscoLightSystemTests : G0Test
+public class DiscoLightSystemTests : ScenePathTest
 {
 	static DiscoLightSystem Disco(bool forBattle = true)
 	{

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class FaceForwardTests : G0Test
+public class FaceForwardTests : ScenePathTest
 {
 	[Fact]
 	public void TurnsOneGrassAFrame()

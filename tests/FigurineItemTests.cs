@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class FigurineItemTests : G0Test
+public class FigurineItemTests : ScenePathTest
 {
 	[Fact]
 	public void NamedBySpeciesAndRarity_FixedShelfScale()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class HalloweenCandyItemTests : G0Test
+public class HalloweenCandyItemTests : ScenePathTest
 {
 	[Fact]
 	public void UIMeshIsARandomVariation()

@@ -1,7 +1,7 @@
 using TMPro;
 using Xunit;
 
-public class HarvestedItemTests : G0Test
+public class HarvestedItemTests : ScenePathTest
 {
 	[Fact]
 	public void EdibleCrop_Description_Price_ShrineText()

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class HoldButtonTests : G0Test
+public class HoldButtonTests : ScenePathTest
 {
 	[Fact]
 	public void HoldingTheDialogsYes_FillsThenConfirmsTheDelete_ALetGoStartsOver()

@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-// Group 0's set-up: the program started on its own data (GameTest); the project's items by name; scene objects made
-// as a scene would hold them.
-public abstract class G0Test : GameTest
+// The program started on its own data (GameTest); the project's items by name; scene objects made at a path, as a
+// scene would hold them.
+public abstract class ScenePathTest : GameTest
 {
 	protected static DataLibrary Data => DataLibrary.Get();
 
