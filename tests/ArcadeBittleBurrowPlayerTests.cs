@@ -2,7 +2,7 @@ using Minigames.ArcadeBittleBurrow;
 using UnityEngine;
 using Xunit;
 
-public class ArcadeBittleBurrowPlayerTests : G1Test
+public class ArcadeBittleBurrowPlayerTests : WorldAndArcadeTest
 {
 	static Transform Ball(ArcadeBittleBurrowManager m)
 	{

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using CS = DeveloperSettings.ControlScheme;
 
-public class InputControllerTests : G1Test
+public class InputControllerTests : WorldAndArcadeTest
 {
 	class Thing : MonoBehaviour, IInteractable
 	{

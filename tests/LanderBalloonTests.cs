@@ -3,7 +3,7 @@ using TownProjects;
 using UnityEngine;
 using Xunit;
 
-public class LanderBalloonTests : G1Test
+public class LanderBalloonTests : WorldAndArcadeTest
 {
 	static HotAirBalloonCaller caller;
 

@@ -1,7 +1,7 @@
 using UnityEngine.UI;
 using Xunit;
 
-public class ListBehaviourHandler_ElementTests : G1Test
+public class ListBehaviourHandler_ElementTests : WorldAndArcadeTest
 {
 	[Fact]
 	public void ClickOnARow_SubmitsThatRowToItsList()

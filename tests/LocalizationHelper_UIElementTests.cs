@@ -1,7 +1,7 @@
 using TMPro;
 using Xunit;
 
-public class LocalizationHelper_UIElementTests : G1Test
+public class LocalizationHelper_UIElementTests : WorldAndArcadeTest
 {
 	static string Label(string button) => UI_PauseMenu.instance.transform.Find(button + "/label").GetComponent<TMP_Text>().text;
 

@@ -4,7 +4,7 @@ using Xunit;
 using E = LocalizedGroup.LocalizedElement;
 using L = LocalizedGroup.Language;
 
-public class LocalizedGroupTests : G1Test
+public class LocalizedGroupTests : WorldAndArcadeTest
 {
 	[Fact]
 	public void Lookups_FindAnEntryByGroupAndId_InTheLanguage()

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class LocalizedLibraryTests : G1Test
+public class LocalizedLibraryTests : WorldAndArcadeTest
 {
 	[Fact]
 	public void Texts_AreGivenInTheLanguage_OnlyWhileLocalisationIsOn()

@@ -3,7 +3,7 @@ using UnityEngine.AI;
 using Xunit;
 using B = OobletSpecies;
 
-public class LocateOobletTests : G1Test
+public class LocateOobletTests : WorldAndArcadeTest
 {
 	static QuestData quest;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ModularClockTests : G1Test
+public class ModularClockTests : WorldAndArcadeTest
 {
 	// The clock as a scene holds it: the project's prefab, placed once the game runs.
 	static ModularClock Clock()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class MusicalInstrumentTests : G1Test
+public class MusicalInstrumentTests : WorldAndArcadeTest
 {
 	// An instrument prop as its scene holds it, inactive until the scene starts.
 	static GameObject Prop(string name)

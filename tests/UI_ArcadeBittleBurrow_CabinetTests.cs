@@ -1,7 +1,7 @@
 using Minigames.ArcadeBittleBurrow;
 using Xunit;
 
-public class UI_ArcadeBittleBurrow_CabinetTests : G1Test
+public class UI_ArcadeBittleBurrow_CabinetTests : WorldAndArcadeTest
 {
 	[Fact]
 	public void OpeningTheCabinet_ShowsTheStartScreen()

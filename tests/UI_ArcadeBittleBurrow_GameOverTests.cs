@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_ArcadeBittleBurrow_GameOverTests : G1Test
+public class UI_ArcadeBittleBurrow_GameOverTests : WorldAndArcadeTest
 {
 	static bool Shown(UI_Panel p, string child) => p.transform.Find(child).gameObject.activeSelf;
 

@@ -2,7 +2,7 @@ using Minigames.ArcadeBittleBurrow;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_ArcadeBittleBurrow_GameTests : G1Test
+public class UI_ArcadeBittleBurrow_GameTests : WorldAndArcadeTest
 {
 	[Fact]
 	public void Hud_ShowsTheGameAndScoreWhilePlaying_AndHidesAtGameOver()

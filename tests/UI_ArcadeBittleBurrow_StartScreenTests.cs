@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class UI_ArcadeBittleBurrow_StartScreenTests : G1Test
+public class UI_ArcadeBittleBurrow_StartScreenTests : WorldAndArcadeTest
 {
 	static UI_ArcadeBittleBurrow_StartScreen Start(ArcadeBittleBurrowManager m, int tickets)
 	{

@@ -3,13 +3,14 @@ using Minigames.ArcadeBittleBurrow;
 using TMPro;
 using UnityEngine;
 
-/// <summary>Group 1's set-up: the program started on its own data; the scene objects that a scene would hold.</summary>
-public abstract class G1Test : GameTest, System.IDisposable
+/// <summary>The program started on its own data; the scene objects that a scene would hold: the running world, the
+/// burrow minigame.</summary>
+public abstract class WorldAndArcadeTest : GameTest, System.IDisposable
 {
 	protected static Rewired.Player P => Rewired.ReInput.players.GetPlayer(0);
 	protected static GameManager GM => ServiceSingleton<GameManager>.I();
 
-	protected G1Test()
+	protected WorldAndArcadeTest()
 	{
 		Interactable.interactablesQuadTree.Clear();
 		Interactable.dynamicInteractables.Clear();
