@@ -6,7 +6,7 @@ using static Xunit.Assert;
 
 // Issue 25: a crop's harvest, a blank description, a potion's close-up, the photo wall's right click and the printer's
 // figurines, on the project's own data and views.
-public class Issue25Tests : G2Test
+public class Issue25Tests : SpawnedPlayerTest
 {
 	[Xunit.Fact]
 	public void ARipeSweetiebeetie_IsNamedAndHarvestedAsItself()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class NewBoatCutsceneTests : G2Test
+public class NewBoatCutsceneTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void TheRideSailsJumpsAndEnds()

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class NewInventoryRendererTests : G2Test
+public class NewInventoryRendererTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void TheInventoryPageLaysOutTheCells()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class NewReconstitooterTests : G2Test
+public class NewReconstitooterTests : SpawnedPlayerTest
 {
 	readonly NewReconstitooter machine;
 	readonly CollectableItem can;

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 using static Xunit.Assert;
 
-public class NurnyItemTests : G2Test
+public class NurnyItemTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void VariationsPickMeshes()

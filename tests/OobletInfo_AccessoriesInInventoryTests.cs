@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class OobletInfo_AccessoriesInInventoryTests : G2Test
+public class OobletInfo_AccessoriesInInventoryTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void AClickPutsOnOrTakesOff_AWandNeedsHands()

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class OobletListRendererTests : G2Test
+public class OobletListRendererTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void RowsShowSortedOoblets_BusyGreyed_DrawnInView()

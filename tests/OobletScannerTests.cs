@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class OobletScannerTests : G2Test
+public class OobletScannerTests : SpawnedPlayerTest
 {
 	readonly OobletScanner scanner;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class OobletsItemTests : G2Test
+public class OobletsItemTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void RenderUIMesh_InTextureElseMaterialElseSwatch()

@@ -3,7 +3,7 @@ using Xunit;
 using static Xunit.Assert;
 using Tower = OobnetSignal.Tower;
 
-public class OobnetLeverTests : G2Test
+public class OobnetLeverTests : SpawnedPlayerTest
 {
 	public OobnetLeverTests() => GameManager.I().CreateEventChains();
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class Oobnet_InteractorTests : G2Test
+public class Oobnet_InteractorTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void Btn0OpensTheOobnet_ExitGivesBackPlay()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class PhotoBoothTests : G2Test
+public class PhotoBoothTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void APaidSessionPosesKeepsAndCharges()

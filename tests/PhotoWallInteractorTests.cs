@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class PhotoWallInteractorTests : G2Test
+public class PhotoWallInteractorTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void Btn0OpensTheWall_BakedPhotosHungOnce()

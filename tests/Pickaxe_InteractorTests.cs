@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class Pickaxe_InteractorTests : G2Test
+public class Pickaxe_InteractorTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void Btn0Mines_ClicksSwingWithEnergy_CancelStops()

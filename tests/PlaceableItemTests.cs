@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class PlaceableItemTests : G2Test
+public class PlaceableItemTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void FurniturePrice_ContainerDescription()

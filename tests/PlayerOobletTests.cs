@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class PlayerOobletTests : G2Test
+public class PlayerOobletTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void SavedOnce_SpawnsFollowingOrAtHome()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class PotionHelperTests : G2Test
+public class PotionHelperTests : SpawnedPlayerTest
 {
 	static void UseFromTheInventory()
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class ProxyItemTests : G2Test
+public class ProxyItemTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void GetItem_PicksAnyAtRandom()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class QuestBoardQuestsComponentTests : G2Test
+public class QuestBoardQuestsComponentTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void OrdersAreShown_Accepted_Delivered_Dropped()

@@ -3,7 +3,7 @@ using Xunit;
 using static EventChain_HalloweenEvent.EventState;
 using static Xunit.Assert;
 
-public class ReadableEventGraveTests : G2Test
+public class ReadableEventGraveTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void Btn0ShowsTheText_AdvancesHalloween()

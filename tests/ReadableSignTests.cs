@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class ReadableSignTests : G2Test
+public class ReadableSignTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void Btn0ShowsTheText_PlayerHiddenTillClosed()

@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class RecipeItemTests : G2Test
+public class RecipeItemTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void NamedAndDescribedByItsOutput()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class ReconstitooterTests : G2Test
+public class ReconstitooterTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void ConfirmsTurnCansIntoPrizes_TillCancel()

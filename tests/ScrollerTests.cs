@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class ScrollerTests : G2Test
+public class ScrollerTests : SpawnedPlayerTest
 {
 	// The journal's accessory slots of an ooblet wearing a wand and shoes, a row a cell below the other as the list's
 	// layout places them (the box shows one row); a click takes the wand off.

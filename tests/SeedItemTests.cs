@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class SeedItemTests : G2Test
+public class SeedItemTests : SpawnedPlayerTest
 {
 	[Fact]
 	public void NamedAndDescribedByCropOrOoblet()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class SimpleScrollerTests : G2Test
+public class SimpleScrollerTests : SpawnedPlayerTest
 {
 	// Nothing in the project's code holds, binds or instantiates a SimpleScroller, so no view has one: a scene's canvas
 	// holds it, and the test places it as the scene would, a mask over taller content.

@@ -5,14 +5,14 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-// Group 2's world, on the project's own data: the player as the game spawns it, the camera a scene holds, and the
-// scene objects and state each job starts from.
-public abstract class G2Test : GameTest
+// The world on the project's own data: the player as the game spawns it, the camera a scene holds, and the
+// scene objects and state each test starts from.
+public abstract class SpawnedPlayerTest : GameTest
 {
 	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 	protected readonly Player player;
 
-	protected G2Test()
+	protected SpawnedPlayerTest()
 	{
 		NewInventoryRenderer.gummyCell = null;
 		player = Object.Instantiate(DataLibrary.Get().playerPrefab2).GetComponent<Player>();
