@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Kind = RegionLog.StaticPickupData.PickupType;
 
-public class StaticPickupTests : G3Test
+public class StaticPickupTests : UIReadyTest
 {
 	readonly Player player;
 

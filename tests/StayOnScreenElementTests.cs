@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class StayOnScreenElementTests : G3Test
+public class StayOnScreenElementTests : UIReadyTest
 {
 	[Fact]
 	public void TheDescriptionBox_FollowsItsSlot_OnScreen()

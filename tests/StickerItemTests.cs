@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class StickerItemTests : G3Test
+public class StickerItemTests : UIReadyTest
 {
 	[Fact]
 	public void GivenAsTheWildlandsLevelSixReward_DrawnSmallerWithItsTexture()

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class TextLibraryTests : G3Test
+public class TextLibraryTests : UIReadyTest
 {
 	[Fact]
 	public void Get_BuildsOnce_StartUpBuildsTheStatics()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Layer = PlaceableItem.PlaceableLayer;
 
-public class TileDataTests : G3Test
+public class TileDataTests : UIReadyTest
 {
 	readonly TileData tile;
 	readonly InventoryCell hand = new InventoryCell();

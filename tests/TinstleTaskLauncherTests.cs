@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class TinstleTaskLauncherTests : G3Test
+public class TinstleTaskLauncherTests : UIReadyTest
 {
 	[Fact]
 	public void FirstButton_OpensTaskList()

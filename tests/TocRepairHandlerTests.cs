@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-public class TocRepairHandlerTests : G3Test
+public class TocRepairHandlerTests : UIReadyTest
 {
 	void Write(string file, int index = -1, int day = 0)
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class ToolTippableUITests : G3Test
+public class ToolTippableUITests : UIReadyTest
 {
 	[Fact]
 	public void TheJournalsFurnitureButton_ShowsItsTipWhileSelected()

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using Scheme = DeveloperSettings.ControlScheme;
 
-public class ToolTipperTests : G3Test
+public class ToolTipperTests : UIReadyTest
 {
 	/// <summary>The program started again on the saved game, the load list opened under that scheme (on a pad that was used), its row selected.</summary>
 	string[] Prompts(Scheme scheme)

@@ -2,7 +2,7 @@ using TownProjects;
 using UnityEngine;
 using Xunit;
 
-public class TownProjectIndicatorTests : G3Test
+public class TownProjectIndicatorTests : UIReadyTest
 {
 	Transform target;
 	TownProjectIndicator marker;

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class TutorialTextLibraryTests : G3Test
+public class TutorialTextLibraryTests : UIReadyTest
 {
 	[Fact]
 	public void End_ClosesTheHintOnce()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_BattleMoveRenderer2Tests : G3Test
+public class UI_BattleMoveRenderer2Tests : UIReadyTest
 {
 	readonly BattleMove_New boogie, shimmy;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Club = Clubhouse;
 
-public class UI_ClubhouseChooser2Tests : G3Test
+public class UI_ClubhouseChooser2Tests : UIReadyTest
 {
 	readonly UI_ClubhouseChooser2 chooser;
 

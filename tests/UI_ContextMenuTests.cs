@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_ContextMenuTests : G3Test
+public class UI_ContextMenuTests : UIReadyTest
 {
 	string ran;
 

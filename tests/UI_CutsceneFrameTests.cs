@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UI_CutsceneFrameTests : G3Test
+public class UI_CutsceneFrameTests : UIReadyTest
 {
 	[Fact]
 	public void CloseLatest_ClosesTheFrameOnce()

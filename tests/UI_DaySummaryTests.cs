@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Act = Stats.ActionType;
 
-public class UI_DaySummaryTests : G3Test
+public class UI_DaySummaryTests : UIReadyTest
 {
 	UI_DaySummary summary;
 

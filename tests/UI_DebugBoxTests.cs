@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class UI_DebugBoxTests : G3Test
+public class UI_DebugBoxTests : UIReadyTest
 {
 	public UI_DebugBoxTests()
 	{

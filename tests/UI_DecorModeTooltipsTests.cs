@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Mode = PlaceItemHelper.EditMode;
 
-public class UI_DecorModeTooltipsTests : G3Test
+public class UI_DecorModeTooltipsTests : UIReadyTest
 {
 	UI_DecorModeTooltips hints;
 

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-// Group 3's tests: the program as host/ starts it, on the project's own views and data (src/Resources).
-public abstract class G3Test : GameTest
+// The program as host/ starts it, its UIManager up, on the project's own views and data (src/Resources).
+public abstract class UIReadyTest : GameTest
 {
-	protected G3Test()
+	protected UIReadyTest()
 	{
 		UIManager.I();
 	}
