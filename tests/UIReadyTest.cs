@@ -17,7 +17,4 @@ public abstract class UIReadyTest : GameTest
 		return p;
 	}
 	protected static string Said() { return UI_NewDialogueBubble.instance.text.text; }
-
-	// The lead's UI_ConfirmationDialogTests still call this; the dialog has its own view now.
-	protected static void DialogView() { }
 }
