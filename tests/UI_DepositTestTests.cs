@@ -3,7 +3,7 @@ using Xunit;
 using D = UI_DepositTest;
 using Need = ItemLibrary.ItemAndAmount;
 
-public class UI_DepositTestTests : G4Game
+public class UI_DepositTestTests : PocketsAndListsTest
 {
 	const string Panel = "UIManager/UI/UI_DepositTest/";
 	readonly CollectableItem berries, mushroom, gummies;

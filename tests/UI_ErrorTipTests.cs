@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class UI_ErrorTipTests : G4Game
+public class UI_ErrorTipTests : PocketsAndListsTest
 {
 	[Fact]
 	public void ShowsOnSelectionOrCentred_ClosesInRealTime()

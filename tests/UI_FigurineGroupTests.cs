@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class UI_FigurineGroupTests : G4Game
+public class UI_FigurineGroupTests : PocketsAndListsTest
 {
 	readonly FigurineItem bee, gleamy;
 	readonly FigurineGroup shelf;

@@ -1,7 +1,7 @@
 using Xunit;
 using F = UI_FilteredInventoryList;
 
-public class UI_FilteredInventoryListTests : G4Game
+public class UI_FilteredInventoryListTests : PocketsAndListsTest
 {
 	readonly CollectableItem berries, mushroom;
 	InventoryCell chosen;

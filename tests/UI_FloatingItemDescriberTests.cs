@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using F = UI_FloatingItemDescriber;
 
-public class UI_FloatingItemDescriberTests : G4Game
+public class UI_FloatingItemDescriberTests : PocketsAndListsTest
 {
 	[Fact]
 	public void DescribesItem_FollowsItsControl_UntilClosed()

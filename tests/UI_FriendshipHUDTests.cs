@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UI_FriendshipHUDTests : G4Game
+public class UI_FriendshipHUDTests : PocketsAndListsTest
 {
 	static (double, double) Meters(UI_FriendshipHUD h) => (System.Math.Round(h.fastMeter.transform.localScale.x, 2), System.Math.Round(h.slowMeter.transform.localScale.x, 2));
 

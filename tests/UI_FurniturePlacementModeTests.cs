@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UI_FurniturePlacementModeTests : G4Game
+public class UI_FurniturePlacementModeTests : PocketsAndListsTest
 {
 	[Fact]
 	public void DecoratingShowsIt_EndingClosesIt()

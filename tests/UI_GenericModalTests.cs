@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_GenericModalTests : G4Game
+public class UI_GenericModalTests : PocketsAndListsTest
 {
 	[Fact]
 	public void Colours_AndParticlesOutliveIt()

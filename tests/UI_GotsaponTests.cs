@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_GotsaponTests : G4Game
+public class UI_GotsaponTests : PocketsAndListsTest
 {
 	[Fact]
 	public void ShowsPrizes_HadOnesGreyed_FiveTokensBuyOne_CancelLetsGo()

@@ -3,7 +3,7 @@ using Xunit;
 using G = UILibrary.GrumboirePage;
 using M = UI_GrumboireModal;
 
-public class UI_GrumboireModalTests : G4Game
+public class UI_GrumboireModalTests : PocketsAndListsTest
 {
 	const string Book = "UIManager/UI/UI_GrumboireModal/";
 	readonly M modal;

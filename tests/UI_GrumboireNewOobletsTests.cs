@@ -1,7 +1,7 @@
 using Xunit;
 using S = UI_OobletInfoNew.State;
 
-public class UI_GrumboireNewOobletsTests : G4Game
+public class UI_GrumboireNewOobletsTests : PocketsAndListsTest
 {
 	[Fact]
 	public void Focuses_BacksOut_SendsHome_Closes()

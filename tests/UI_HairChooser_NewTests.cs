@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_HairChooser_NewTests : G4Game
+public class UI_HairChooser_NewTests : PocketsAndListsTest
 {
 	readonly CollectableItem bob, mohawk;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_HairColourChooserTests : G4Game
+public class UI_HairColourChooserTests : PocketsAndListsTest
 {
 	readonly UI_HairColourChooser panel;
 	readonly ListBehaviourHandler list;

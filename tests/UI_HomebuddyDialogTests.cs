@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using S = GameManager.GameState;
 
-public class UI_HomebuddyDialogTests : G4Game
+public class UI_HomebuddyDialogTests : PocketsAndListsTest
 {
 	readonly CameraLerp cam;
 	readonly HomeBuddy bee;

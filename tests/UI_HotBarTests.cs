@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_HotBarTests : G4Game
+public class UI_HotBarTests : PocketsAndListsTest
 {
 	[Fact]
 	public void CellPerSlot_KeysAndClicksSelect()

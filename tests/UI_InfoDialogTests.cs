@@ -2,7 +2,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class UI_InfoDialogTests : G4Game
+public class UI_InfoDialogTests : PocketsAndListsTest
 {
 	[Fact]
 	public void TypesInFittedBox_CancelOnTopEnds()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_InformationTextTests : G4Game
+public class UI_InformationTextTests : PocketsAndListsTest
 {
 	[Fact]
 	public void ShowsItsLayout_AndIgnoresInputForARealSecond()

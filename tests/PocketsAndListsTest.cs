@@ -2,11 +2,11 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-/// <summary>Group 4's tests: the program as host/ starts it, past the licence check, on the project's own views and
-/// data; a test sets only the state a job starts from (pockets, money, a scene object).</summary>
-public abstract class G4Game : GameTest
+/// <summary>The program as host/ starts it, past the licence check, on the project's own views and data; a test sets
+/// only the state it starts from (pockets, money, a scene object) and picks from the panels' lists.</summary>
+public abstract class PocketsAndListsTest : GameTest
 {
-	protected G4Game()
+	protected PocketsAndListsTest()
 	{
 		BehindTheCheck();
 	}
