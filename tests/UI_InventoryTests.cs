@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_InventoryTests : G5Game
+public class UI_InventoryTests : OobletsAndFurnitureTest
 {
 	readonly CollectableItem berries, mushroom;
 	readonly InventoryManager inv;

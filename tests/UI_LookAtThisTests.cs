@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_LookAtThisTests : G5Game
+public class UI_LookAtThisTests : OobletsAndFurnitureTest
 {
 	[Fact]
 	public void Circle_FollowsRecoloursCloses()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_MailMessageTests : G5Game
+public class UI_MailMessageTests : OobletsAndFurnitureTest
 {
 	readonly SentMail mail = new SentMail { fromWhom = NPCName.polt };
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_MovesViewerTests : G5Game
+public class UI_MovesViewerTests : OobletsAndFurnitureTest
 {
 	[Fact]
 	public void Cards_NameUnlockedMoves_CancelCloses()

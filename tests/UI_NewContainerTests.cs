@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Xunit;
 
-public class UI_NewContainerTests : G5Game
+public class UI_NewContainerTests : OobletsAndFurnitureTest
 {
 	readonly CollectableItem berries, mushroom;
 	readonly List<InventoryCell> p;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class UI_NewFurnitureEditorTests : G5Game
+public class UI_NewFurnitureEditorTests : OobletsAndFurnitureTest
 {
 	readonly GameManager gm;
 	readonly WorldItemManager.PlayerBuildingTemplate house;

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UI_OobCoopUITests : G5Game
+public class UI_OobCoopUITests : OobletsAndFurnitureTest
 {
 	TileStuff.TileObject_Furniture coop;
 

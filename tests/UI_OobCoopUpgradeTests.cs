@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UI_OobCoopUpgradeTests : G5Game
+public class UI_OobCoopUpgradeTests : OobletsAndFurnitureTest
 {
 	[Fact]
 	public void ShowsBothCoopsAndCost_ConfirmPays()

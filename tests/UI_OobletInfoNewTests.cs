@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using State = UI_OobletInfoNew.State;
 
-public class UI_OobletInfoNewTests : G5Game
+public class UI_OobletInfoNewTests : OobletsAndFurnitureTest
 {
 	const string Info = "UIManager/UI/UI_GrumboireNewOoblets/info/";
 	readonly OobletStats bub = Oob("Bub");

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UI_OobletSummaryTests : G5Game
+public class UI_OobletSummaryTests : OobletsAndFurnitureTest
 {
 	static HerdLog Herd(OobletSpecies s, int rarity = 0, bool timid = false)
 	{

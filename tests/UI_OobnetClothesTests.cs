@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UI_OobnetClothesTests : G5Game
+public class UI_OobnetClothesTests : OobletsAndFurnitureTest
 {
 	[Fact]
 	public void ListsClothesOnSale_ByCategory()

@@ -2,11 +2,11 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-/// <summary>Group 5's tests: the program as host/ starts it, past the licence check, on the project's own views and
-/// data; a test sets only the state a job starts from (pockets, creatures, a scene object).</summary>
-public abstract class G5Game : GameTest
+/// <summary>The program as host/ starts it, past the licence check, on the project's own views and data; a test sets
+/// only the state it starts from (pockets, ooblets, furniture in place, a scene object).</summary>
+public abstract class OobletsAndFurnitureTest : GameTest
 {
-	protected G5Game()
+	protected OobletsAndFurnitureTest()
 	{
 		BehindTheCheck();
 	}
