@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_OobnetFurnitureTests : G6Test
+public class UI_OobnetFurnitureTests : CleanLogTest
 {
 	[Fact]
 	public void ListsSoldFurniture_InTabs_PickOpensBuy()

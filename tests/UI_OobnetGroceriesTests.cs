@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_OobnetGroceriesTests : G6Test
+public class UI_OobnetGroceriesTests : CleanLogTest
 {
 	[Fact]
 	public void ListsTheFixedItems_PickOpensBuy()

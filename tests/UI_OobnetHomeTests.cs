@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_OobnetHomeTests : G6Test
+public class UI_OobnetHomeTests : CleanLogTest
 {
 	[Fact]
 	public void ShowsLogoLabelsPetitionTab_ButtonsOpenPages()

@@ -2,7 +2,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_OobnetMessageTests : G6Test
+public class UI_OobnetMessageTests : CleanLogTest
 {
 	[Fact]
 	public void ThePetitionsButton_WorksOnlyInView_SignReadLogOff()

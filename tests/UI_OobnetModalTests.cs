@@ -1,6 +1,6 @@
 using static Xunit.Assert;
 
-public class UI_OobnetModalTests : G6Test
+public class UI_OobnetModalTests : CleanLogTest
 {
 	UI_OobnetModal browser;
 	string closes = "";

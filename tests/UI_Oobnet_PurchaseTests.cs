@@ -1,7 +1,7 @@
 using Stats;
 using static Xunit.Assert;
 
-public class UI_Oobnet_PurchaseTests : G6Test
+public class UI_Oobnet_PurchaseTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void ShowsPriceAndOwned_RefusesUnaffordable_BuyPaysGivesLogsRefreshesAlerts()

@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_Oobnet_SignNotifTests : G6Test
+public class UI_Oobnet_SignNotifTests : CleanLogTest
 {
 	[Fact]
 	public void ClosesAfterItsTime_EvenPaused()

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Xunit.Assert;
 
-public class UI_PhotoWallTests : G6Test
+public class UI_PhotoWallTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void HangsTwelve_SubmitShowsOrPlaces_RightClickMenu()

@@ -1,6 +1,6 @@
 using static Xunit.Assert;
 
-public class UI_PlatformEngagementScreenTests : G6Test
+public class UI_PlatformEngagementScreenTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void PadsToPlayer_StartGoesOn()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using TownProjects;
 using static Xunit.Assert;
 
-public class UI_PlayerLevelUpTests : G6Test
+public class UI_PlayerLevelUpTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void ListsTasksUnlocked_DoneOpensSummary()

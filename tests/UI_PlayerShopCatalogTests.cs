@@ -2,7 +2,7 @@ using Badges;
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_PlayerShopCatalogTests : G6Test
+public class UI_PlayerShopCatalogTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void ListsUpgrades_SubmitChecksThenBuys()

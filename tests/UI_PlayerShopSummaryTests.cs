@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_PlayerShopSummaryTests : G6Test
+public class UI_PlayerShopSummaryTests : CleanLogTest
 {
 	PlayerShopManager shop => PlayerShopManager.I();
 

@@ -2,7 +2,7 @@ using Minigames;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_PortforwardHighScoreBoardTests : G6Test
+public class UI_PortforwardHighScoreBoardTests : CleanLogTest
 {
 	[Fact]
 	public void TopScores_PlayersTinted_NullForNone_CancelCloses()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_PrinterTests : G6Test
+public class UI_PrinterTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void ListsFigurinesAndTrinkets_PrintNeedsNurnies()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_Purchase_New2Tests : G6Test
+public class UI_Purchase_New2Tests : CleanLogTest
 {
 	UI_Purchase_New2 dialog;
 	ShopInventory.ShopItem stock;

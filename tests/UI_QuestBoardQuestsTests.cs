@@ -1,6 +1,6 @@
 using static Xunit.Assert;
 
-public class UI_QuestBoardQuestsTests : G6Test
+public class UI_QuestBoardQuestsTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void ListsOrders_MenuActionCancels_CancelCloses()

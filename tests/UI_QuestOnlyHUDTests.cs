@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_QuestOnlyHUDTests : G6Test
+public class UI_QuestOnlyHUDTests : CleanLogTest
 {
 	[Fact]
 	public void SlidesInNewestQuest_CloseSlidesOut()

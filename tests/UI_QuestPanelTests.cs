@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_QuestPanelTests : G6Test
+public class UI_QuestPanelTests : CleanLogTest
 {
 	[Fact]
 	public void OpensWithQuestOrChallenge_ListsQuests_CancelCloses()

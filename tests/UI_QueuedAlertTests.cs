@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_QueuedAlertTests : G6Test
+public class UI_QueuedAlertTests : CleanLogTest
 {
 	[Fact]
 	public void PlayInTurn_PauseUnderModal_ResumeWritten()

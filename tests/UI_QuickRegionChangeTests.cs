@@ -1,6 +1,6 @@
 using static Xunit.Assert;
 
-public class UI_QuickRegionChangeTests : G6Test
+public class UI_QuickRegionChangeTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void ListsOtherRegions_GreysBlocked_ABlockedPickSaysWhy_TownCloses()

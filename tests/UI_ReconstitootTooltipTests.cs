@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_ReconstitootTooltipTests : G6Test
+public class UI_ReconstitootTooltipTests : CleanLogTest
 {
 	[Fact]
 	public void CountsTrash_BoopRecounts()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_ReconstitooterHUDTests : G6Test
+public class UI_ReconstitooterHUDTests : CleanLogTest
 {
 	[Fact]
 	public void ShowsSlurryAndProgress_UntilMachineCloses()

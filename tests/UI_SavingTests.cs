@@ -1,6 +1,6 @@
 using static Xunit.Assert;
 
-public class UI_SavingTests : G6Test
+public class UI_SavingTests : CleanLogTest
 {
 	[Xunit.Fact]
 	public void GoDelete_RunsWork_SaysDone_Closes()

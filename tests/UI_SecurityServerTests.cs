@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Xunit.Assert;
 
-public class UI_SecurityServerTests : G6Test
+public class UI_SecurityServerTests : CleanLogTest
 {
 	UI_SecurityServer server;
 

@@ -6,14 +6,14 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Group 6's tests: the program's start on the project's own views and data, and a log that fails the test on
-/// a caught exception.</summary>
-public abstract class G6Test : GameTest, IDisposable
+/// <summary>The program's start on the project's own views and data, and a log that fails the test on a caught
+/// exception.</summary>
+public abstract class CleanLogTest : GameTest, IDisposable
 {
 	readonly TextWriter console = Console.Out;
 	readonly StringWriter log = new StringWriter();
 
-	protected G6Test()
+	protected CleanLogTest()
 	{
 		Console.SetOut(log);
 	}
