@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_SparkleSpendTests : G7Test
+public class UI_SparkleSpendTests : SceneObjectTest
 {
 	MusicTag before;
 

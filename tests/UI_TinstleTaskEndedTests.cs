@@ -2,7 +2,7 @@ using TownProjects;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_TinstleTaskEndedTests : G7Test
+public class UI_TinstleTaskEndedTests : SceneObjectTest
 {
 	[Fact]
 	public void CelebratesTheTask_CancelEndsIt()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_TinstleTaskInitiateTests : G7Test
+public class UI_TinstleTaskInitiateTests : SceneObjectTest
 {
 	int started, cancelled;
 

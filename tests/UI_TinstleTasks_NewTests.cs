@@ -4,7 +4,7 @@ using Xunit;
 using static Xunit.Assert;
 using static TownProjects.TownProjectTag;
 
-public class UI_TinstleTasks_NewTests : G7Test
+public class UI_TinstleTasks_NewTests : SceneObjectTest
 {
 	static string Shows(UnityEngine.Transform card) => Str(card, "btn/bg/taskName_container") + "|" + Str(card, "btn/bg/tag");
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_TippyTopTests : G7Test
+public class UI_TippyTopTests : SceneObjectTest
 {
 	[Fact]
 	public void TheFrost_FollowsTheColdness()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_TooltipHUDTests : G7Test
+public class UI_TooltipHUDTests : SceneObjectTest
 {
 	UI_TooltipHUD Hud(bool lookAtASign)
 	{

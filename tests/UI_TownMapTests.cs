@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_TownMapTests : G7Test
+public class UI_TownMapTests : SceneObjectTest
 {
 	static string Marks(ListBehaviourHandler list) => string.Join(",", list.uiList.items.Select(r => Str(r.transform, "label") + ((RectTransform)r.transform).anchoredPosition));
 

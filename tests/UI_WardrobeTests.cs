@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_WardrobeTests : G7Test
+public class UI_WardrobeTests : SceneObjectTest
 {
 	static WearableItem Wear(string name) => (WearableItem)FullItemLibrary.Get().GetItem(name);
 

@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_WildlandsInfoTests : G7Test
+public class UI_WildlandsInfoTests : SceneObjectTest
 {
 	[Fact]
 	public void Init_NamesTheZone_CancelCloses()

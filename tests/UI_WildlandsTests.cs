@@ -4,7 +4,7 @@ using Xunit;
 using static WildlandsChallenge.WildlandsChallengeType;
 using static Xunit.Assert;
 
-public class UI_WildlandsTests : G7Test
+public class UI_WildlandsTests : SceneObjectTest
 {
 	QuestManager quests;
 

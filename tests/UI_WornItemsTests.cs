@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using static Xunit.Assert;
 
-public class UI_WornItemsTests : G7Test
+public class UI_WornItemsTests : SceneObjectTest
 {
 	[Fact]
 	public void ShowsWornItems_AClickTakesOneOff()

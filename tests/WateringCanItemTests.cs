@@ -1,7 +1,7 @@
 using Xunit;
 using static Xunit.Assert;
 
-public class WateringCanItemTests : G7Test
+public class WateringCanItemTests : SceneObjectTest
 {
 	[Fact]
 	public void TheCan_FollowsItsLevel()

@@ -2,7 +2,7 @@ using Xunit;
 using static WearableItem.ClothingCategory;
 using static Xunit.Assert;
 
-public class WearableItemTests : G7Test
+public class WearableItemTests : SceneObjectTest
 {
 	static WearableItem Wear(string name) => (WearableItem)FullItemLibrary.Get().GetItem(name);
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
 
-public class WildlandsControllerTests : G7Test
+public class WildlandsControllerTests : SceneObjectTest
 {
 	WildlandsController Wilds(int storedLevel)
 	{

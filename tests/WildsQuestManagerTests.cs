@@ -5,7 +5,7 @@ using Xunit;
 using static WildlandsChallenge.WildlandsChallengeType;
 using static Xunit.Assert;
 
-public class WildsQuestManagerTests : G7Test
+public class WildsQuestManagerTests : SceneObjectTest
 {
 	WildlandsPlant_Interactor[] open, closed;
 

@@ -2,10 +2,11 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>Group 7's tests: as group 6's, the program's start on the project's own views and data.</summary>
-public abstract class G7Test : CleanLogTest
+/// <summary>As CleanLogTest, the program's start on the project's own views and data; scene objects made as the scene
+/// holds them.</summary>
+public abstract class SceneObjectTest : CleanLogTest
 {
-	/// <summary>A job whose start is internal to the game (nothing in it calls it yet).</summary>
+	/// <summary>A method of the target, public or not, called by its name.</summary>
 	protected static void Call(object target, string method, params object[] args) =>
 		target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
 
