@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>The day ends and the next begins: the bed (or the late night running into morning) opens the day's
 /// summary, its Done and the ooblet summary's OK begin the next day; and what runs as the clock ticks.</summary>
-public class Issue21Tests : GameTest
+public class DayCycleTests : GameTest
 {
     static GameManager Game => GameManager.I();
 
