@@ -4,10 +4,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 22, in a new game in play: the town's shops hold stock (the world shop's shelf, the salon's chairs, the
+/// <summary>In a new game in play: the town's shops hold stock (the world shop's shelf, the salon's chairs, the
 /// web shop's pages) and sell once; the web shop's petition lets the player leave; the player's own shop sells, closes
 /// with its summary and shows its upgrades.</summary>
-public class Issue22Tests : GameTest
+public class ShoppingTests : GameTest
 {
     static InventoryManager Inv => InventoryManager.I();
 
