@@ -5,10 +5,10 @@ using Xunit;
 using static Xunit.Assert;
 using Need = ItemLibrary.ItemAndAmount;
 
-/// <summary>Issue 23, in a new game in play: the town tasks, the Plennys board, the scanner, the cinematic events and the
+/// <summary>In a new game in play: the town tasks, the Plennys board, the scanner, the cinematic events and the
 /// appliances, each world object placed ahead of the player as its scene holds it and used with the first context
 /// button.</summary>
-public class Issue23Tests : GameTest
+public class TownTasksAndAppliancesTests : GameTest
 {
     static Player Me => Player.instance;
     static InventoryContainer Pockets => InventoryManager.PlayerInv();
