@@ -13,7 +13,7 @@ public class Issue29PlayTests : GameTest
     [Fact]
     public void TheServersLostBattle_LeavesItUndone_AndItCanBeTriedAgain()
     {
-        Issue24Tests.IntoTheServersBattle(out _);
+        PanelOpenersTests.IntoTheServersBattle(out _);
         Press("FleeBattle");
         Frames(80, 0.05f);
         Assert.True(UI_SecurityServer.instance == null);
@@ -28,7 +28,7 @@ public class Issue29PlayTests : GameTest
         InPlay();
         Playing();
         GameManager.I().CreateEventChains();
-        Issue24Tests.Ahead<SecurityServerTerminal>("server");
+        PanelOpenersTests.Ahead<SecurityServerTerminal>("server");
         UseTheServer();
         Assert.EndsWith("> TOO FEW OOBLETS. LOGGING OFF\n", UI_SecurityServer.instance.introText.GetComponentInChildren<TMPro.TMP_Text>().text);
     }

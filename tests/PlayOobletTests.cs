@@ -12,7 +12,7 @@ public class PlayOobletTests : GameTest
     {
         GoTo(SceneTag.badgetownWilds);
         Playing();
-        Issue24Tests.Ahead<OobletDepositInteractor>("deposit");
+        PanelOpenersTests.Ahead<OobletDepositInteractor>("deposit");
         Press("Context1");
         Frames(10, 0.05f);
     }
@@ -72,7 +72,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void AfterEachTurnOfADanceBattle_TheHandShowsItsCardsOnce()
     {
-        Issue24Tests.IntoTheServersBattle(out _);
+        PanelOpenersTests.IntoTheServersBattle(out _);
         Press("EndTurn");
         Frames(2);
         Transform shown = GameObject.Find("UIManager/UI/UI_BattleShowHand/cards").transform;
@@ -82,7 +82,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void TheTooltipOfTheCardPointedAt_GoesWithTheHand_WhenTheBattleIsOver()
     {
-        Issue24Tests.IntoTheServersBattle(out _);
+        PanelOpenersTests.IntoTheServersBattle(out _);
         GameObject card = Opened<UI_BattleShowHand>().cards[0].root.Find("cardButton").gameObject;
         ExecuteEvents.Execute(card, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
         Assert.NotNull(Opened<UI_BattleCardTooltip>());
@@ -124,7 +124,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void OnAPad_TheBattlesCardsArePickedWithLeftAndRight_AndDancedWithSelect()
     {
-        Issue24Tests.IntoTheServersBattle(out _);
+        PanelOpenersTests.IntoTheServersBattle(out _);
         PickUpAPad();
         Rewired.Player input = Rewired.ReInput.players.GetPlayer(0);
         input.SetAxis("UI Horizontal", 1f);
@@ -154,7 +154,7 @@ public class PlayOobletTests : GameTest
     [Fact]
     public void TheGummiesOfAWonBattle_CountAsEarnedInTheDaysSummary()
     {
-        Issue24Tests.IntoTheServersBattle(out _);
+        PanelOpenersTests.IntoTheServersBattle(out _);
         int before = InventoryManager.I().money;
         BattleHandler.I().pointsToWin = 3;
         Click(Opened<UI_BattleShowHand>().cards[0].root.Find("cardButton").gameObject, 40);

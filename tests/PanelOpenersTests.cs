@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Panels and routines that the game now opens by their own openers: world objects the player uses, a scene's
+/// <summary>Panels and routines that the game opens by their own openers: world objects the player uses, a scene's
 /// load, an event chain's step, a view's button.</summary>
-public class Issue24Tests : GameTest
+public class PanelOpenersTests : GameTest
 {
     static Transform Me => Player.instance.transform;
 
