@@ -4,9 +4,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Xunit.Assert;
 
-// Issue 25: a crop's harvest, a blank description, a potion's close-up, the photo wall's right click and the printer's
+// A crop's harvest, a blank description, a potion's close-up, the photo wall's right click and the printer's
 // figurines, on the project's own data and views.
-public class Issue25Tests : SpawnedPlayerTest
+public class ItemActionsTests : SpawnedPlayerTest
 {
 	[Xunit.Fact]
 	public void ARipeSweetiebeetie_IsNamedAndHarvestedAsItself()
