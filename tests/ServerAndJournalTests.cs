@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The security server's outcome and text, the journal's first page and its sending an ooblet home.</summary>
-public class Issue29PlayTests : GameTest
+public class ServerAndJournalTests : GameTest
 {
     static void UseTheServer()
     {
