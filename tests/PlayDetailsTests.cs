@@ -1,9 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Faults met in play: the player's model and its drum, a pad at the menu, the HUD's challenges, the cooking
+/// <summary>In play: the player's model and its drum, a pad at the menu, the HUD's challenges, the cooking
 /// panel's ingredients, a talk that a quest counts, the prompts that follow the clock and the pad.</summary>
-public class Issue29Tests : GameTest
+public class PlayDetailsTests : GameTest
 {
     static Transform Me => Player.instance.transform;
 
