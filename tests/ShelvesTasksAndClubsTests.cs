@@ -5,9 +5,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 30, in a new game in play: the shops' shelves, the decorating list, the furniture warning, Tinstle,
+/// <summary>In a new game in play: the shops' shelves, the decorating list, the furniture warning, Tinstle,
 /// the task board, the club's starter and Badgetown's mystery cans.</summary>
-public class Issue30Tests : GameTest
+public class ShelvesTasksAndClubsTests : GameTest
 {
     static Transform Me => Player.instance.transform;
     static TownProjectState Task(TownProjectTag tag) => TownProjectState.Get(tag, true);
