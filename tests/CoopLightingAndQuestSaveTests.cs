@@ -2,9 +2,9 @@ using TileStuff;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 31, in a new game in play: the coop's ooblets at work in its area, the lighting of a gleamy day, and
+/// <summary>In a new game in play: the coop's ooblets at work in its area, the lighting of a gleamy day, and
 /// what a save keeps of the quests.</summary>
-public class Issue31Tests : GameTest
+public class CoopLightingAndQuestSaveTests : GameTest
 {
     static GameManager Game => GameManager.I();
 
