@@ -4,8 +4,7 @@ using static Xunit.Assert;
 
 public class SimpleScrollerTests : SpawnedPlayerTest
 {
-	// Nothing in the project's code holds, binds or instantiates a SimpleScroller, so no view has one: a scene's canvas
-	// holds it, and the test places it as the scene would, a mask over taller content.
+	// A scene's canvas holds a SimpleScroller; the test places it as the scene would, a mask over taller content.
 	[Fact]
 	public void TheWheelScrollsContentUnderTheMask_FittingContentStaysUp()
 	{

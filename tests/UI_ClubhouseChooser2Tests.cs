@@ -9,7 +9,7 @@ public class UI_ClubhouseChooser2Tests : UIReadyTest
 
 	public UI_ClubhouseChooser2Tests()
 	{
-		// The story's club choice: what opens it is not in the project, so it opens as UIManager opens any panel.
+		// The story's club choice, opened as its event chain opens it.
 		chooser = UIManager.I().GetPanel<UI_ClubhouseChooser2>();
 		Frames(10);
 	}

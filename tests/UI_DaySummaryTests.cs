@@ -10,7 +10,7 @@ public class UI_DaySummaryTests : UIReadyTest
 {
 	UI_DaySummary summary;
 
-	// The day's log, then the summary as going to sleep opens it (what opens it is not in the project).
+	// The day's log, then the summary as going to sleep opens it.
 	void Open()
 	{
 		QuestManager.I().wildlandsC = new WildlandsChallenge { endsOnDay = 99999 };

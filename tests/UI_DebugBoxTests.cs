@@ -7,7 +7,7 @@ public class UI_DebugBoxTests : UIReadyTest
 {
 	public UI_DebugBoxTests()
 	{
-		// What opens the debug box is not in the project; it opens as UI_DebugBox.Open does.
+		// Opened as UI_DebugBox.Open opens it.
 		UIManager.I().GetPanel<UI_DebugBox>(null, 0).Init();
 	}
 
