@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Faults met at the program's start and in its menus: the main menu, settings (from the menu and from the
+/// <summary>The program's start and its menus: the main menu, settings (from the menu and from the
 /// pause menu in play), the load list, and a new start of the program keeping the preferences.</summary>
 public class PlayMenuTests : GameTest
 {

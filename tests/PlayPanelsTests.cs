@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Faults met in the panels of play: the journal's pages, the pause menu and settings, the saves.</summary>
+/// <summary>The panels of play: the journal's pages, the pause menu and settings, the saves.</summary>
 public class PlayPanelsTests : GameTest
 {
     [Fact]
